@@ -1,0 +1,9 @@
+namespace Common
+{
+    public interface IUtility
+    {
+        void OutputToFile(string logText);
+        uint GetLogLevel();
+        string GetLogPath();
+    }
+}

@@ -1,0 +1,20 @@
+namespace OnshiAuth
+{
+    public class OnshiAuthConstant
+    {
+    }
+}
+
+namespace OnshiAuth.ReadPhoto
+{
+    class RpWrapper
+    {
+        public RpWrapper()
+        {
+        }
+    }
+
+    class RpCardAccess
+    {
+    }
+}
