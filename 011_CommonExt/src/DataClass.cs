@@ -1,4 +1,3 @@
-using Define;
 using System.Collections.Generic;
 using System.Linq;
 using ThirdPartyTools;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Threading;
-using ThirdPartyTools.EasyUSB;
 using ThirdPartyTools;
 
 

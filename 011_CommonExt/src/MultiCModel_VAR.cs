@@ -1,5 +1,4 @@
 using System;
-using Define;
 
 namespace CommonExt
 {

@@ -1,4 +1,3 @@
-using Define;
 using System;
 using System.Collections.Generic;
 using ThirdPartyTools;

@@ -1,5 +1,3 @@
-using Define;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

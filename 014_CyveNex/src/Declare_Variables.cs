@@ -345,7 +345,7 @@ namespace CyveNex
 			{
 				if(pBuffer.Length == 100)
 				{
-					output_data = new byte[64];
+					output_data = new byte[pBuffer.Length];
 					Array.Copy(pBuffer, output_data, pBuffer.Length);
 				}
 				else if(pBuffer.Length.NumberInRange(0, 33))

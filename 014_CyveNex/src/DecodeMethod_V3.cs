@@ -1,10 +1,8 @@
-using CommonDefine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CommonExt;
-using ThirdPartyTool;
 namespace CyveNex
 {
     public class DecodeMethod_V3 : FuncDecode
@@ -337,8 +335,8 @@ namespace CyveNex
             int iRawLen = InBuffer.Length;
             // Over wireless, resolution and sign come from the current selection, not from the
             // packet. Samples start at byte 0 with no header.
-            bool b2Byte = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == CommonExt.V3_CDC_MODE_Define._DATA_Resolution._16_BITS;
-            bool bSigned = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.CDC_Signed_Mutual == CommonExt.V3_CDC_MODE_Define._CDC_Signed._SIGNED;
+            bool b2Byte = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == CommonExt.V3_CDC_MODE_Define._DATA_Resolution._16_Bits;
+            bool bSigned = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.CDC_Signed_Mutual == CommonExt.V3_CDC_MODE_Define._CDC_Signed._Signed;
 
             int _index = 0;
             // Row-major order: all X cells of row 0, then row 1, and so on.
@@ -378,8 +376,8 @@ namespace CyveNex
         public override bool Wifi_Decode_CDC_SelfRawData(ref byte[] InBuffer, string cmd)
         {
             int iRawLen = InBuffer.Length;
-            bool b2Byte = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == CommonExt.V3_CDC_MODE_Define._DATA_Resolution._16_BITS;
-            bool bSigned = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.CDC_Signed_Self == CommonExt.V3_CDC_MODE_Define._CDC_Signed._SIGNED;
+            bool b2Byte = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == CommonExt.V3_CDC_MODE_Define._DATA_Resolution._16_Bits;
+            bool bSigned = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.CDC_Signed_Self == CommonExt.V3_CDC_MODE_Define._CDC_Signed._Signed;
             //Rx
             int _index = 0;
             // All X (Rx) channels come first, followed directly by all Y (Tx) channels.
@@ -436,8 +434,8 @@ namespace CyveNex
         {
             int iRawLen = InBuffer.Length;
             // Key data uses the mutual resolution and sign, matching the USB key decode.
-            bool b2Byte = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == CommonExt.V3_CDC_MODE_Define._DATA_Resolution._16_BITS;
-            bool bSigned = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.CDC_Signed_Mutual == CommonExt.V3_CDC_MODE_Define._CDC_Signed._SIGNED;
+            bool b2Byte = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == CommonExt.V3_CDC_MODE_Define._DATA_Resolution._16_Bits;
+            bool bSigned = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.CDC_Signed_Mutual == CommonExt.V3_CDC_MODE_Define._CDC_Signed._Signed;
 
             int _index = 0;
             // The number of keys comes from the length of MutualKey, not from the buffer.

@@ -188,12 +188,12 @@ namespace CyveNex {
             V6_CDC_MODE_Define.CDC_Type_Mutual TMP_MutualType = V6_CDC_MODE_Define.CDC_Type_Mutual.Key_CDC;
 
             // Returns false before any table is touched when field 4 does not parse as a
-            // CDC_Type_Mutual name.
-            if (!Enum.TryParse(Get_MutualName, out TMP_MutualType)) {
+            // CDC_Type_Mutual name (ignoring case: the format was upper-cased above).
+            if (!Enum.TryParse(Get_MutualName, true, out TMP_MutualType)) {
                 return false;
             }
 
-            if (Get_Type == enCDC_DecodeType.Mutual.ToString()) {
+            if (Get_Type == enCDC_DecodeType.Mutual.ToString().ToUpper()) {
                 int SettingCell = LocalVariable.VarCDCTool_Multi.MutualKey.Length;
 
                 // The cell count comes from MutualKey's length, not from the data range. Only the
@@ -219,7 +219,7 @@ namespace CyveNex {
                     LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Max_RX].ListArray.Add(tmp_GetShortData_Y);
                 }
             }
-            else if (Get_Type == enCDC_DecodeType.Self.ToString()) {
+            else if (Get_Type == enCDC_DecodeType.Self.ToString().ToUpper()) {
                 int tmp_iOffset = Data_0_Idx;       // The index after DataRange.Group[1]
                 // SelfKey tables are filled in enSelf order from one continuous run of bytes. Each
                 // table takes as many values as its length.

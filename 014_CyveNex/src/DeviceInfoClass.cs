@@ -4,11 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
-using static CommonExt;
+using CommonExt;
 using static DefineFunc;
-using static ErrorMessage;
+using ErrorMessage;
 using static Static_HID;
-using static ThirdPartyTools;
+using ThirdPartyTools;
 
 /// <summary>
 /// 設備資訊Class
@@ -62,7 +62,7 @@ public static class DeviceInfoClass
 
 		// DeviceIndex is zero-based; past the last device this fails, and the list is freed before
 		// returning.
-		if (!SetupDiEnumDeviceInfo(hPreInfoSet, DeviceIndex, did))
+		if (!SetupDiEnumDeviceInfo(hPreInfoSet, DeviceIndex, ref did))
 		{
 			Static_HID.SetupDiDestroyDeviceInfoList(hPreInfoSet);
 			s = new System.Text.StringBuilder("");
@@ -75,7 +75,7 @@ public static class DeviceInfoClass
 			// many bytes.
 			s.Capacity = 1000;
 
-			if (!SetupDiGetDeviceRegistryPropertyA(hPreInfoSet, did, (uint)item, 0, s, 1000, IntPtr.Zero))
+			if (!SetupDiGetDeviceRegistryPropertyA(hPreInfoSet, ref did, (uint)item, 0, s, 1000, IntPtr.Zero))
 			{
 				// A property the device lacks yields an empty string, so every enSPDRP value gets
 				// an entry; lst must not already hold any of these keys or Add throws.
@@ -126,7 +126,7 @@ public static class DeviceInfoClass
 
 		// Each key gets exactly one string per device, so entry i of every list belongs to device
 		// i.
-		for (int i = 0; SetupDiEnumDeviceInfo(hPreInfoSet, i, deviceInfoData); i++)
+		for (int i = 0; SetupDiEnumDeviceInfo(hPreInfoSet, i, ref deviceInfoData); i++)
 		{
 			Console.WriteLine("dev:{0}", i);
 			StringBuilder s;
@@ -135,7 +135,7 @@ public static class DeviceInfoClass
 			{
 				s = new StringBuilder("");
 				s.Capacity = 1000;
-				if (!SetupDiGetDeviceRegistryPropertyA(hPreInfoSet, deviceInfoData, (uint)item.Key, 0, s, 1000, IntPtr.Zero))
+				if (!SetupDiGetDeviceRegistryPropertyA(hPreInfoSet, ref deviceInfoData, (uint)item.Key, 0, s, 1000, IntPtr.Zero))
 				{
 					s = new StringBuilder("");
 				}
@@ -200,7 +200,7 @@ public static class DeviceInfoClass
 				 SetupDiEnumDeviceInfo(
 					 hPreInfoSet,
 						 iDev,
-						 deviceInfoData
+						 ref deviceInfoData
 						  );
 				 iDev++)
 		{
@@ -249,7 +249,7 @@ public static class DeviceInfoClass
 				{
 					s = new StringBuilder("");
 					s.Capacity = 1000;
-					if (!SetupDiGetDeviceRegistryPropertyA(hPreInfoSet, deviceInfoData, (uint)item, 0, s, 1000, IntPtr.Zero))
+					if (!SetupDiGetDeviceRegistryPropertyA(hPreInfoSet, ref deviceInfoData, (uint)item, 0, s, 1000, IntPtr.Zero))
 					{
 						s = new StringBuilder("");
 					}

@@ -302,10 +302,10 @@ namespace CyveNex
                 case enDECODE_TYPE.DECODE_CDC_OPEN:
                     if (LocalVariable.VarThread_Multi.Data_Decode_Type.bContinueDataAllRcved)
                     {
-                        // The greedy first group makes group 2 the text after the last ';';
-                        // "A;B;C" yields "C". Only Open data gets this trimmed format; the other
-                        // decoders get the full string.
-                        var strOpenData = Regex.Match(InterruptInFormat, "(.*);(.*)"); //format: decodeMAX; dataformat 
+                        // The lazy first group drops only the text before the first ';': "A;B;C"
+                        // yields "B;C", the two parts Parse_NewOpen_Data_HID splits. Only Open data
+                        // gets this trimmed format; the other decoders get the full string.
+                        var strOpenData = Regex.Match(InterruptInFormat, "(.*?);(.*)"); //format: decodeMAX; dataformat 
                         status = _DecodeMethod.Parse_NewOpen_Data_HID(get, strOpenData.Groups[2].ToString());
                     }
                     break;
@@ -461,10 +461,10 @@ namespace CyveNex
             string strFirstHexByte = strReadCMDHeader[0].Split(',')[0].ToUpper().Replace("0X", "");
             int iReportLength = USB_PACKET_SIZE;
             REPORT_ID eInputRP;
-            // The text after "0x" is handed to Enum.TryParse and, below, to Byte.Parse without a
-            // hex style. Both read the digits as decimal, so "0x12" selects report 12, not 18.
-            // Unrecognised or undefined IDs return false before anything is sent.
-            Enum.TryParse<REPORT_ID>(strFirstHexByte, out eInputRP);
+            // The text after "0x" is read as hex, so "0x0A" selects report 0x0A. Unrecognised or
+            // undefined IDs return false before anything is sent.
+            Byte.TryParse(strFirstHexByte, System.Globalization.NumberStyles.HexNumber, null, out byte byReportID);
+            eInputRP = (REPORT_ID)byReportID;
             if (!Enum.IsDefined(typeof(REPORT_ID), eInputRP))
                 return false;
             var strItemName = eInputRP.Desc();
@@ -486,7 +486,7 @@ namespace CyveNex
                     iReportLength = Convert.ToInt32(strItemName.Split(',').Where(x => x.Contains("HID")).ToArray()[0].Split(':')[1]);
                 }
                 buf = new byte[iReportLength];
-                buf[0] = Byte.Parse(strFirstHexByte);
+                buf[0] = Byte.Parse(strFirstHexByte, System.Globalization.NumberStyles.HexNumber);
                 _HID_API.USB_GetFeature(StaticVar.lsMain_USBDevInfo[m_iSelectedDev], ref buf, ref LocalVariable.Var_Multi.bUSBMonitor_Opened);
             }
             else
@@ -494,7 +494,7 @@ namespace CyveNex
                 int idx = 0;
                 iReportLength = Convert.ToInt32(strItemName.Split(',').Where(x => x.Contains("HID")).ToArray()[0].Split(':')[1]);
                 byte[] sendBuf = new byte[USB_PACKET_SIZE];
-                sendBuf[idx++] = Byte.Parse(strFirstHexByte);
+                sendBuf[idx++] = Byte.Parse(strFirstHexByte, System.Globalization.NumberStyles.HexNumber);
                 sendBuf[idx++] = 0xA3;
                 sendBuf[idx++] = 0x00;
                 sendBuf[idx++] = 0x00;
@@ -503,10 +503,10 @@ namespace CyveNex
                 // are sent.
                 sendBuf[idx++] = Convert.ToByte(Convert.ToUInt16(iReportLength) & 0xFF);
                 sendBuf[idx++] = Convert.ToByte(Convert.ToUInt16(iReportLength) >> 8);
-                CommonExt.Wifi_Var.AsyncSend((byte)Wifi_Var.PacketType._GET_FEATURE_REPORT_, ref sendBuf, idx);
+                CommonExt.Wifi_Var.AsyncSend((byte)Wifi_Var.enum_Wifi_PacketSendType.Type_GetFeatureData, ref sendBuf, idx);
                 // buf starts null, so AsyncReceive must assign it; the copy below reads
                 // buf.Length.
-                CommonExt.Wifi_Var.AsyncReceive(ref buf, iReportLength, 5000);
+                CommonExt.Wifi_Var.AsyncReceive(out buf, iReportLength, 5000);
             }
             // g_InBuffer is replaced by a copy sized to the report length. The other senders reset
             // it with its current Length, so this size carries over to later commands.

@@ -7,7 +7,6 @@ using System.Management;
 using System.Text.RegularExpressions;
 
 using CommonExt;
-using LibCyveNex;
 
 namespace CyveNex
 {

@@ -165,8 +165,6 @@ namespace ThirdPartyTools
         /// <returns></returns>
         public static int ArrayToInt(List<int> inArray)
         {
-            // ToArray passes a copy, so the in-place reversal below does not touch the caller's
-            // list.
             return ArrayToInt(inArray.ToArray());
         }
         public static int ArrayToInt(List<int> inArray, bool bReverse)
@@ -174,16 +172,16 @@ namespace ThirdPartyTools
             return ArrayToInt(inArray.ToArray(), bReverse);
         }
         /// <summary>
-        /// This reverses the caller's array in place, so the last element becomes the lowest byte:
-        /// {0x12, 0x34} gives 0x1234. Elements are OR'd rather than masked, so values above 255
-        /// overlap their neighbours. An int shift count wraps at 32, so a fifth element lands back
-        /// on the lowest byte.
+        /// The last element becomes the lowest byte: {0x12, 0x34} gives 0x1234. A reversed copy is
+        /// read, so the caller's array keeps its order. Elements are OR'd rather than masked, so
+        /// values above 255 overlap their neighbours. An int shift count wraps at 32, so a fifth
+        /// element lands back on the lowest byte.
         /// </summary>
         public static int ArrayToInt(int[] inArray)
         {
             int output = 0;
             int offset = 0;
-            System.Array.Reverse(inArray);
+            inArray = inArray.Reverse().ToArray();
 
             foreach (int b in inArray)
             {
@@ -194,7 +192,7 @@ namespace ThirdPartyTools
         }
         /// <summary>
         /// With bReverse false, the first element is the lowest byte: {0x12, 0x34} gives 0x3412.
-        /// With true it matches the one-argument overload, including the in-place reversal.
+        /// With true it matches the one-argument overload, which reads a reversed copy.
         /// </summary>
         public static int ArrayToInt(int[] inArray, bool bReverse)
         {
@@ -203,7 +201,7 @@ namespace ThirdPartyTools
 
             if (bReverse == true)
             {            
-                System.Array.Reverse(inArray);
+                inArray = inArray.Reverse().ToArray();
             }
 
             foreach (int b in inArray)
@@ -387,7 +385,7 @@ namespace ThirdPartyTools
         /// Both limits are inclusive, and their order does not matter: (5, 10, 1) and (5, 1, 10)
         /// both return true. When Max_Limit &lt;= Min_Limit the pair is read swapped.
         /// </summary>
-        public static bool NumberInRange(int inNumber, int Max_Limit, int Min_Limit)
+        public static bool NumberInRange(this int inNumber, int Max_Limit, int Min_Limit)
         {
             if (Max_Limit > Min_Limit)   // one sequence   (ave - 253) - (ave + 272)
             {

@@ -22,43 +22,30 @@ namespace ThirdPartyTools
 
         /// <summary>
         /// Each call starts from 0, not from the stored digest, so calls do not chain. EndAddr is
-        /// exclusive. An index past the data is swallowed and leaves the previous digest in place.
+        /// exclusive. An index past the data throws IndexOutOfRangeException and leaves the digest
+        /// unchanged.
         /// </summary>
         public void Update_Addr(byte[] data, uint offset, uint EndAddr,uint u32CrcRule)
         {
             uint crc = 0;
-            try
+            for(uint idx= offset; idx < EndAddr; idx++)
             {
-                for(uint idx= offset; idx < EndAddr; idx++)
-                {
-                    crc = UpdateCRC(crc, data[idx],u32CrcRule);
-                }
-
-                crc0_crnt = crc;
+                crc = UpdateCRC(crc, data[idx],u32CrcRule);
             }
-            catch(Exception ex)
-            {
 
-            }
+            crc0_crnt = crc;
         }
 
         public void Update_Range(byte[] data, uint offset, uint size, uint u32CrcRule)
         {
             uint crc = 0;
             uint EndAddr = size+offset;
-            try
+            for(uint idx= offset; idx < EndAddr; idx++)
             {
-                for(uint idx= offset; idx < EndAddr; idx++)
-                {
-                    crc = UpdateCRC(crc, data[idx],u32CrcRule);
-                }
-
-                crc0_crnt = crc;
+                crc = UpdateCRC(crc, data[idx],u32CrcRule);
             }
-            catch (Exception ex)
-            {
 
-            }
+            crc0_crnt = crc;
         }
 
         /// <summary>

@@ -21,7 +21,15 @@ namespace ErrorMessage
             [Description("設備ID未知")]
             UnknowDeviceID = 0,
             [Description("設備裝置符合")]
-            DeviceID_Match = 1
+            DeviceID_Match = 1,
+            [Description("沒有錯誤")]
+            NO_ERROR = 2,
+            [Description("沒有DLL")]
+            NO_DLL = -5,
+            [Description("SetupDiGetClassDevs失敗")]
+            SetupDiGetClassDevs_Fail = -6,
+            [Description("SetupDiEnumDeviceInterfaces失敗")]
+            SetupDiEnumDeviceInterfaces_Fail = -7
         }
 
         /// <summary>
