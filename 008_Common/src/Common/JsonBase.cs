@@ -105,7 +105,8 @@ namespace Common
             private void SetMessage(uint status)
             {
 
-                if ((status & 0x80000000) == 0)
+                // A code missing from the table reads as an internal error too.
+                if ((status & 0x80000000) == 0 && MessageTable.ContainsKey(status))
                     Message = MessageTable[status];
                 else
                     Message = MessageTable[(uint)F5frStatus.INTERNAL_ERROR];

@@ -12,6 +12,8 @@ namespace Common
 {
     public class Utility : IUtility
     {
+        public const uint SUCCESS = 0;
+
         public virtual string GetLogPath()
         {
             return LogPath;
@@ -230,7 +232,7 @@ namespace Common
         {
             if( ( UtilityIns.GetLogLevel() & LevelError ) == LevelError )
             {
-                var outlog = format.Replace( "{", "{{" ).Replace( "}", "}}" );
+                var outlog = args.Length == 0 ? format.Replace( "{", "{{" ).Replace( "}", "}}" ) : format;
 
 
                 Logging( LogLevel.ERROR, string.Format( "{0:X8} ", errorCode ) + string.Format( outlog, args ) );
@@ -241,7 +243,7 @@ namespace Common
         {
             if( ( UtilityIns.GetLogLevel() & LevelError ) == LevelError )
             {
-                var outlog = format.Replace( "{", "{{" ).Replace( "}", "}}" );
+                var outlog = args.Length == 0 ? format.Replace( "{", "{{" ).Replace( "}", "}}" ) : format;
 
                 Logging( LogLevel.ERROR, string.Format( outlog, args ) );
             }
@@ -251,7 +253,7 @@ namespace Common
         {
             if( ( UtilityIns.GetLogLevel() & LevelInfo ) == LevelInfo )
             {
-                var outlog = format.Replace( "{", "{{" ).Replace( "}", "}}" );
+                var outlog = args.Length == 0 ? format.Replace( "{", "{{" ).Replace( "}", "}}" ) : format;
                 Logging( LogLevel.INFO,  string.Format( outlog, args ) );
             }
         }
@@ -291,7 +293,7 @@ namespace Common
         {
             if( ( UtilityIns.GetLogLevel() & LevelDebug ) == LevelDebug )
             {
-                var outlog = format.Replace( "{", "{{" ).Replace( "}", "}}" );
+                var outlog = args.Length == 0 ? format.Replace( "{", "{{" ).Replace( "}", "}}" ) : format;
                 Logging( LogLevel.DEBUG, string.Format( outlog, args ) );
             }
         }

@@ -53,11 +53,12 @@ namespace NoPinCard
             //カードがはずされたら、再度カードセット通知を待つ
             do
             {
-                // Polls every 200 ms while the library returns 0x03000002. Any other code, success
-                // or failure, ends the loop and is returned unchanged.
+                // Polls every 200 ms while the library returns 0x03000002 and the token is not
+                // cancelled. Any other code, success or failure, ends the loop and is returned
+                // unchanged; a cancelled wait returns 0x03000002.
                 resultCode = F5frInstance.CheckCard(readerName);
 
-                if (resultCode != 0x03000002) // FJSIC_CheckCard_OK
+                if (resultCode != 0x03000002 || token.IsCancellationRequested) // FJSIC_CheckCard_OK
                 {
                     ContinueFlag = false;
                 }

@@ -63,9 +63,10 @@ namespace NoPinCard
                 return errorCode;
             }
 
-            // This is the byte index in byteData where the Part2 TLV begins. With one-byte lengths
-            // each header offset is 3, so a 64-byte Part1 gives 3 + 3 + 64 = 70.
-            int pos = info1.GetOffsetOfValue() + info1.GetOffsetOfValue() + info2.Length;
+            // This is the byte index in byteData where the Part2 TLV begins: the top header, the
+            // Part1 header and Part1. With one-byte lengths each header is 3, so a 64-byte Part1
+            // gives 3 + 3 + 64 = 70.
+            int pos = info1.GetOffsetOfValue() + info2.GetOffsetOfValue() + info2.Length;
             if (info2.Tag != EXHLTAGID_PART1)
             {
                 errorCode = Utility.ErrorCode(

@@ -99,6 +99,11 @@ namespace NoPinCard
 
         }
 
+        /// <summary>
+        /// The authentication handle that phase 2 leaves open for phase 3.
+        /// </summary>
+        private static nint authHandle;
+
         public static void NopinPhase2(JsonSerialize.Request request)
         {
             var response = new JsonSerialize.ResponsePhase2();
@@ -106,7 +111,7 @@ namespace NoPinCard
             // The empty reader name is passed unchanged to StartAuthentication.
             resultCode = CardAccess.VerifyCertificate(
                 "", request.RequestParam.Extauthnum,
-                out string challenge1, out nint handle);  // pw は送られてこない
+                out string challenge1, out authHandle);  // pw は送られてこない
             response.Text.SetStatus(resultCode);
             response.Text.Challenge1 = challenge1;
             SendResponse(Common.JsonBase.Serialize(response));
@@ -118,7 +123,7 @@ namespace NoPinCard
             uint resultCode;
             // Authenticate ends the handle it is given whether or not it succeeds.
             resultCode = CardAccess.Authenticate(
-                System.IntPtr.Zero,
+                authHandle,
                 request.RequestParam.Signature1, request.RequestParam.Challenge2,
                 out string certificate, out string signature2);
             response.Text.Certificate = certificate;

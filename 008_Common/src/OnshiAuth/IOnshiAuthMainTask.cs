@@ -62,5 +62,32 @@ namespace OnshiAuth
         /// [共通] 難病公費存在確認
         /// </summary>
         uint GetSpecificDiseasesCertificateInfoExists(string readerName, string insuranceId, out bool specificDiseasesDiseaseCategoryExists);
+
+        uint GetVersionInfo(string readerName, out uint version);
+        Task<OnshiAuthDispCtrlInfo> GetDispControlInfoAsync(string readerName, CancellationToken token);
+        uint GetPointTableCode(string readerName, ref string pointTableCode);
+        uint GetCertificateExpiry(string readerName, ref string certificateExpiry);
+        OnshiAuthCardReaderList GetCardReaderList();
+        uint GetRefillPrescriptionInfo(string readerName, string insuranceId, out bool refillNoSupportedDispFlg);
+        OnshiAuthPrescriptionList GetPrescriptionList(string readerName, string insuranceId);
+        uint GetPublicExpenseInfoExists(string readerName, string insuranceId, out bool publicExpenseInfoDispFlg, out string publicExpenseInfo);
+        uint GetVerificationNumberB(string readerName, string insuranceId, out string verificationNumberB);
+        OnshiAuthReferralList GetReferralList(string readerName, string insuranceId);
+        OnshiAuthConsentRecordInfo GetConsentRecord(string readerName, string insuranceId);
+        uint CheckSP(string readerName, string pairReaderName, int authType, OnshiAuthApi.CheckCardCallBack callBack, CancellationToken token);
+        uint CheckSPEject(string readerName, string pairReaderName);
+        uint EndCheckSP(string readerName, string pairReaderName);
+        Task<OnshiAuthResult> PinAuthAsyncSP(string readerName, string pairReaderName, string pin, CancellationToken token);
+        Task<OnshiAuthResult> BioAuthAsyncSP(string readerName, string pairReaderName, CancellationToken token);
+        Task<OnshiAuthResult> BioAuthAsync(string readerName, string pairReaderName, string secretKey, string secretKeyVersion, CancellationToken token);
+        Task<OnshiPasscodeVerificationInfo> PasscodeVerificationAsync(string readerName, string passcode, CancellationToken token);
+        uint UpdateTerms(int updateAfterPeriod, out string termsMessage);
+        OnshiAuthResult RecordInsurance(bool limitConsFlg, bool diseasesConsFlg, bool healthConsFlg, bool pharmConsFlg, bool bioAuthResult,
+            bool diagnosisInfoConsFlg, bool operationInfoConsFlg, string prescriptionIssuanceForm, bool publicExpenseInfoConsFlg, string verificationNumberB,
+            bool inclusiveConsentFlg, bool consentInheritanceFlg, ref uint authType, int timeout);
+        Task<uint> RecordInsuranceAsync(string readerName, string insuranceId, bool limitConsFlg, bool diseasesConsFlg, bool healthConsFlg, bool pharmConsFlg, bool bioAuthResult, CancellationToken token,
+            bool diagnosisInfoConsFlg, bool operationInfoConsFlg, string prescriptionIssuanceForm, string[] selectedPrescriptions, bool publicExpenseInfoConsFlg, string verificationNumberB,
+            bool inclusiveConsentFlg, bool consentInheritanceFlg, string[] selectedReferrals, uint authType, string[] selectedSubsidies);
+        uint Close();
     }
 }

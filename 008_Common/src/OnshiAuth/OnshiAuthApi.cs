@@ -15,7 +15,7 @@ namespace OnshiAuth
     /// <summary>
     /// 紐付け認証Api
     /// </summary>
-    public class OnshiAuthApi
+    public partial class OnshiAuthApi
     {
         /// <summary>
         /// KernelApi
@@ -62,6 +62,14 @@ namespace OnshiAuth
             /// カード排出中
             /// </summary>
             E_CARD_NOT_EJECT = 0x00000003,
+            /// <summary>
+            /// スマートフォン離脱
+            /// </summary>
+            E_SP_EJECTED = 0x00000006,
+            /// <summary>
+            /// スマートフォン離脱前
+            /// </summary>
+            E_SP_NOT_EJECT = 0x00000007,
             /// <summary>
             /// メモリエラー
             /// </summary>
@@ -314,7 +322,7 @@ namespace OnshiAuth
         /// 0 : 正常終了
         /// 上記以外：エラーコード
         /// </returns>.
-        public static async Task<OnshiAuthResult> NoPinAuthAsync(string readerName, CancellationToken token)
+        public static async Task<OnshiAuthResult> NoPinAuthAsync(string readerName, CancellationToken token, string staffId = null)
         {
             // false selects the normal authentication path. The FirstLink wrapper passes true.
             OnshiAuthResult result = await MainTask.NoPinAuthAsync(readerName, false, token);
@@ -332,9 +340,9 @@ namespace OnshiAuth
         /// First-link variant of NoPinAuthAsync. It uses the same call with the flag set to true
         /// and returns only the code, so InsuranceId is dropped.
         /// </summary>
-        public static async Task<uint> NoPinAuthFirstLinkAsync(string readerName, CancellationToken token)
+        public static async Task<uint> NoPinAuthFirstLinkAsync(string readerName, CancellationToken token, bool linkInfoFlag = true)
         {
-            OnshiAuthResult result = await MainTask.NoPinAuthAsync(readerName, true, token);
+            OnshiAuthResult result = await MainTask.NoPinAuthAsync(readerName, linkInfoFlag, token);
             if (token.IsCancellationRequested)
             {
                 result.RetCode = (uint)ReturnCode.E_REQUEST_WAS_CANCELLED;

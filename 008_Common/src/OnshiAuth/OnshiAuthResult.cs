@@ -1,6 +1,6 @@
 namespace OnshiAuth
 {
-    public class OnshiAuthResult
+    public partial class OnshiAuthResult
     {
         /// <summary>
         /// A new result starts as success. Error paths must set RetCode explicitly.
@@ -35,28 +35,28 @@ namespace OnshiAuth
             {
                 Info += "\"InsurerNumber\":\"" + resultOfQualificationConfirmation.InsurerNumber + "\"";
             }
-            addKanma();
 
             if (insuranceKeyList.hasInsuredCardSymbol())
             {
+                addKanma();
                 Info += "\"InsuredCardSymbol\":\"" + resultOfQualificationConfirmation.InsuredCardSymbol + "\"";
             }
-            addKanma();
 
             if (insuranceKeyList.hasInsuredIdentificationNumber())
             {
+                addKanma();
                 Info += "\"InsuredIdentificationNumber\":\"" + resultOfQualificationConfirmation.InsuredIdentificationNumber + "\"";
             }
-            addKanma();
 
             if (insuranceKeyList.hasInsuredBranchNumber())
             {
+                addKanma();
                 Info += "\"InsuredBranchNumber\":\"" + resultOfQualificationConfirmation.InsuredBranchNumber + "\"";
             }
-            addKanma();
 
             if (insuranceKeyList.hasReferenceNumber())
             {
+                addKanma();
                 Info += "\"ReferenceNumber\":\"" + resultOfQualificationConfirmation.ReferenceNumber + "\"";
             }
             // Braces are added last so that addKanma's emptiness check sees only field text.
@@ -72,5 +72,67 @@ namespace OnshiAuth
                 Info += ",";
             }
         }
+    }
+}
+
+namespace OnshiAuth
+{
+    public partial class OnshiAuthResult
+    {
+        /// <summary>
+        /// RecordInsurance's callers read the code under this name; it is RetCode.
+        /// </summary>
+        public uint ResultCode { get { return RetCode; } set { RetCode = value; } }
+    }
+
+    /// <summary>
+    /// Info holds the JSON of the display flags (DiseasesDispFlg ... PasscodeSetFlg).
+    /// </summary>
+    public class OnshiAuthDispCtrlInfo
+    {
+        public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+        public string Info = string.Empty;
+    }
+
+    /// <summary>
+    /// Info holds {"cardReaderList":[{"id","name"}]}.
+    /// </summary>
+    public class OnshiAuthCardReaderList
+    {
+        public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+        public string Info = string.Empty;
+    }
+
+    /// <summary>
+    /// Info holds {"prescriptionList":[{"id","date","medicalInstitutionName","subject","expired"}]}.
+    /// </summary>
+    public class OnshiAuthPrescriptionList
+    {
+        public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+        public string Info = string.Empty;
+    }
+
+    /// <summary>
+    /// Info holds {"referralList":[{"id","date","medicalInstitutionName","subject"}]}.
+    /// </summary>
+    public class OnshiAuthReferralList
+    {
+        public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+        public string Info = string.Empty;
+    }
+
+    /// <summary>
+    /// Info holds {"inheritanceFlg","healthConsFlg","pharmConsFlg","diagnosisInfoConsFlg","operationInfoConsFlg"}.
+    /// </summary>
+    public class OnshiAuthConsentRecordInfo
+    {
+        public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+        public string Info = string.Empty;
+    }
+
+    public class OnshiPasscodeVerificationInfo
+    {
+        public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+        public string staffId = string.Empty;
     }
 }

@@ -111,6 +111,11 @@ namespace OnshiAuth
                 cancelToken = value; 
             }
         }
+
+        /// <summary>
+        /// The pair reader on which CheckSP found the smartphone; null after EndCheckSP.
+        /// </summary>
+        public string PairReaderName { get; set; }
         #endregion
 
         /// <summary>

@@ -145,7 +145,9 @@ namespace pinCard
                         Utility.ErrorLog("User Abort Error. User stopped pin-input operation.");
                         break;
                     }
-                    rc = PinCardAccess.Sign(pin, random, out b64Certificate, out b64Signature);
+                    // The request names no reader: the empty name is the card on the one reader that
+                    // phase 1 checked (FJPIC_CheckCard takes no name either).
+                    rc = PinCardAccess.Sign("", pin, random, out b64Certificate, out b64Signature);
                     if (rc == (uint)PinCardConstant.PINCARD_SUCCESS) {
                         JsonSerialize.ResponsePinPhase2 outResponse = new JsonSerialize.ResponsePinPhase2 {
                             Type = PinCardConstant.ResponseTypePinPhase2

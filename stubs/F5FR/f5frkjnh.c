@@ -1,0 +1,29 @@
+/*
+ * Stand-in for F5FRKJNH.dll, which reads the face portrait from the card with the collation
+ * number (entry point of 016 InstallerTool/WrapperAPI/F5FRKJNH.cs, called by 013). Device model:
+ * f5fr_device.h; the portrait is a 32x40 8-bit grey PGM image drawn here.
+ */
+#include "f5fr_device.h"
+
+int32_t FJKJNH_GetPortraitR(const uint16_t *readerName, const unsigned char *pin, uint32_t pinLen,
+    unsigned char *portrait, uint32_t *portraitSize)
+{
+    char reader[256], header[32];
+    unsigned char image[32 + 32 * 40];
+    int w = 32, h = 40, n;
+    f5fr_reader_name(readerName, reader, sizeof reader);
+    if (!pin || !pinLen || !portrait || !portraitSize)
+        return (int32_t)F5FR_E_PARAM_ERROR;
+    if (!f5fr_card_present(reader))
+        return (int32_t)F5FR_E_CARD_NOT_FOUND;
+    n = snprintf(header, sizeof header, "P5\n%d %d\n255\n", w, h);
+    memcpy(image, header, (size_t)n);
+    for (int y = 0; y < h; y++)
+        for (int x = 0; x < w; x++)
+            image[n + y * w + x] = (unsigned char)((x * 255) / (w - 1) / 2 + (y * 255) / (h - 1) / 2);
+    if (*portraitSize < (uint32_t)(n + w * h))
+        return (int32_t)F5FR_E_PARAM_ERROR;
+    memcpy(portrait, image, (size_t)(n + w * h));
+    *portraitSize = (uint32_t)(n + w * h);
+    return (int32_t)F5FR_E_SUCCESS;
+}
