@@ -47,8 +47,8 @@ namespace FaceVerify
 
         // MW→UI エラー通知用定義
         internal const int DEF_APP_ERROR_LEVEL = 2;
-        internal const CommConst.DEF_ERROR_CODE DEF_APP_ERROR_CODE_FACEVERIFY = CommConst.DEF_ERROR_CODE.APP_ALL_FACEVERIFY_ERROR;
-        internal const CommConst.DEF_ERROR_CODE DEF_APP_ERROR_CODE_FACESD = CommConst.DEF_ERROR_CODE.APP_ALL_FACESD_ERROR;
+        internal const CommConst.DEF_ERROR_CODE DEF_APP_ERROR_CODE_FACEVERIFY = CommConst.DEF_ERROR_CODE.FACE_VERIFY_1VS1_LIB_ERROR;
+        internal const CommConst.DEF_ERROR_CODE DEF_APP_ERROR_CODE_FACESD = CommConst.DEF_ERROR_CODE.FACE_SD_LIB_ERROR;
 
         public const string DEV_ERROR_MSG_FV_INIT = "初期化異常";
         public const string DEV_ERROR_MSG_FV_INIT_FV = "初期化異常(顔照合ライブラリ)";
@@ -259,19 +259,19 @@ namespace FaceVerify
                                 // DEF_MSTATE values index its rows. The order of both enums must
                                 // match the table layout: INIT, FEATURE, FACE_VERIFY, VSTOP, EXIT
                                 // across; IDLE, INIT, VSTART down.
-                                case CommID.REQ_INIT:
+                                case CommMessage.DEF_MSGID_INIT_REQ:
                                     evt = DEF_MEVT.INIT;
                                     break;
-                                case CommID.REQ_FEATURE_EXTRACTION:
+                                case CommMessage.DEF_MSGID_FEATURE_EXTRACTION_REQ:
                                     evt = DEF_MEVT.FEATURE;
                                     break;
-                                case CommID.REQ_FACEAUTH:
+                                case CommMessage.DEF_MSGID_FACE_AUTH_REQ:
                                     evt = DEF_MEVT.FACE_VERIFY;
                                     break;
-                                case CommID.REQ_FACEAUTH_STOP:
+                                case CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ:
                                     evt = DEF_MEVT.VSTOP;
                                     break;
-                                case CommID.REQ_EXIT:
+                                case CommMessage.DEF_MSGID_EXIT_APP_REQ:
                                     evt = DEF_MEVT.EXIT;
                                     break;
 
@@ -326,7 +326,7 @@ namespace FaceVerify
             CommMessage sendMsg = new CommMessage();    //送信用
             msgInitMsgRes resBody = new msgInitMsgRes();
 
-            resBody.threadID = CommConst.ThreadID.FaceVerification;
+            resBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
 
             try
             {
@@ -366,7 +366,7 @@ namespace FaceVerify
                 }
 
                 resBody.msgBodyInitRsp = 0;    //INIT成功
-                resBody.threadID = CommConst.ThreadID.FaceVerification;
+                resBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
 
                 //メッセージ送信処理
                 sendMsg.head.transactionID = msg.head.transactionID;
@@ -418,7 +418,7 @@ namespace FaceVerify
                 // main thread may send a new extraction request.
                 if (reqBody.facePict == null)
                 {
-                    extractFeatureError(CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACE_NO_FORMAT, msg.head.transactionID);
+                    extractFeatureError(CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACEVERIFY_IMAGE_NG, msg.head.transactionID);
                     ReaderLog.Error("顔写真特徴量抽出要求：顔写真不正(NULL)");
                     return 0;
                 }
@@ -450,7 +450,7 @@ namespace FaceVerify
                 }
                 else if (retInt == 1)
                 {
-                    extractFeatureError(CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACE_NOT_DETECTED, msg.head.transactionID);
+                    extractFeatureError(CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACEVERIFY_NO_FACE, msg.head.transactionID);
                     return 0;
                 }
                 else
@@ -520,7 +520,7 @@ namespace FaceVerify
                 // picks it up in the same pass, which returns the state to INIT and clears the
                 // card features.
                 CommMessage loopbackMsg = new CommMessage();
-                loopbackMsg.head.messageID = CommID.REQ_FACEAUTH_STOP;
+                loopbackMsg.head.messageID = CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ;
 
                 msgFaceAuthMsgReq reqBody = new msgFaceAuthMsgReq();
                 msg.getMsgBody(ref reqBody);
@@ -536,7 +536,7 @@ namespace FaceVerify
                 // loopback.
                 if (bmp == null)
                 {
-                    faceVerifyError(DEF_RESULT_CODE.ERROR, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACE_NO_FORMAT);
+                    faceVerifyError(DEF_RESULT_CODE.ERROR, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACEVERIFY_IMAGE_NG);
                     ReaderLog.Error("顔照合要求：顔写真不正(NULL)");
                     setMessage(loopbackMsg);
                     return 0;
@@ -551,7 +551,7 @@ namespace FaceVerify
                 {
                     msg_detail = "FaceVerify1vs1ライブラリから予期せぬエラー";
                 }
-                ReaderLog.SecretLog(string.Format("FaceVerify1vs1 calcScoreFromFeature {0} score={1} maskCorrectionValue={2}", msg_detail, score, maskCorrectionValue));
+                ReaderLog.SecretLog(string.Format("FaceVerify1vs1 calcScoreFromFeature {0} score={1} maskCorrectionValue={2}", msg_detail, faceDataInfo.scoreVerify, maskCorrectionValue));
 
                 // No face (-32), spoofing (1) and outside the face frame (3) are reported with
                 // result SUCCESS and an NG reason. The state stays VSTART, so the next capture is
@@ -573,17 +573,17 @@ namespace FaceVerify
                 else if (retInt == -32)
                 {
                     ReaderLog.Info("顔照合要求：顔検出不可");
-                    faceVerifyError(DEF_RESULT_CODE.SUCCESS, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACE_NOT_DETECTED);
+                    faceVerifyError(DEF_RESULT_CODE.SUCCESS, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACEVERIFY_NO_FACE);
                 }
                 else if (retInt == 1)
                 {
                     ReaderLog.Info("顔照合要求：なりすまし検知");
-                    faceVerifyError(DEF_RESULT_CODE.SUCCESS, CommConst.DEF_FACEVERIFY_ERROR_TYPE.SPOOFING_DETECTION);
+                    faceVerifyError(DEF_RESULT_CODE.SUCCESS, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACESD_SPOOFING);
                 }
                 else if (retInt == 3)
                 {
                     ReaderLog.Info("顔照合要求：顔枠領域外");
-                    faceVerifyError(DEF_RESULT_CODE.SUCCESS, CommConst.DEF_FACEVERIFY_ERROR_TYPE.OUT_OF_FACE_FRAME);
+                    faceVerifyError(DEF_RESULT_CODE.SUCCESS, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACESD_UNKNOWN);
                 }
                 else
                 {
@@ -744,7 +744,7 @@ namespace FaceVerify
             // 1 means init failed; 0 means success.
             resBody.msgBodyInitRsp = 1;    //INIT失敗
             resBody.errorDetail = errorDetail;
-            resBody.threadID = CommConst.ThreadID.FaceVerification;
+            resBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
             resBody.errorCode = errorCode;
             sendMsg.head.transactionID = transactionId;
             sendMsg.setMsgBody(resBody);
@@ -760,11 +760,11 @@ namespace FaceVerify
             CommMessage sendMsg = new CommMessage();    //送信用
             msgErrorMsgReq resBody = new msgErrorMsgReq();
 
-            resBody.threadID = CommConst.ThreadID.FaceVerification;
-            resBody.errorCode = CommConst.DEF_ERROR_CODE.APP_ALL_FACESD_ERROR;
-            resBody.errorType = CommConst.DEF_ERROR_TYPE.SYSTEM;
-            resBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.APPLIB_ERROR;
-            resBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.APPLICATION_ERROR;
+            resBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
+            resBody.errorCode = errorCode;
+            resBody.errorType = CommConst.getErrorCode2ErrorType(errorCode);
+            resBody.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(errorCode);
+            resBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
             resBody.errorBranchNo = "004";
 
             sendMsg.setMsgBody(resBody);
@@ -811,7 +811,7 @@ namespace FaceVerify
             // no score. ERROR is used only for hard failures.
             resBody.result = (int)result;
             resBody.NGReason = (int)ngReason;
-            if (ngReason == CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACE_NOT_DETECTED)
+            if (ngReason == CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACEVERIFY_NO_FACE)
             {
                 // 顔照合スコアはマイナスの値が取れないため、
                 // UIのカウント処理で照合NGとして数えないよう-1000を送信する

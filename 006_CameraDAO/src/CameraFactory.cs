@@ -17,7 +17,9 @@ namespace CameraDAO
             UEYE,
             UVC,
             U3D,
-            DUMMY
+            DUMMY,
+            HAWKEYE_CAM,
+            HAWKEYE_CAM_SI400
         }
         /// <summary>
         /// GetCameraInstance does not read this; the type is always passed in explicitly.
@@ -26,14 +28,16 @@ namespace CameraDAO
 
 
         /// <summary>
-        /// Only UVC and DUMMY yield a camera; IP, UEYE, U3D and any other value return null, so
-        /// callers must check the result.
+        /// Only UVC (with the HAWKEYE face cameras, which are UVC devices) and DUMMY yield a camera;
+        /// IP, UEYE, U3D and any other value return null, so callers must check the result.
         /// </summary>
         public static ICamera GetCameraInstance(ECameraType cameraType, string cameraName)
         {
             switch (cameraType)
             {
                 case ECameraType.UVC:
+                case ECameraType.HAWKEYE_CAM:
+                case ECameraType.HAWKEYE_CAM_SI400:
                     return new UVCCamera(cameraName);
                 case ECameraType.DUMMY:
                     return new DummyCamera(cameraName);    

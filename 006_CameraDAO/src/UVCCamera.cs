@@ -113,8 +113,6 @@ namespace CameraDAO
 
         public byte[] CurrentFrame { get; set; }
 
-        public System.Windows.Media.Imaging.BitmapImage BitmapImage { get; set; }
-
         public int Brightness { get; set; }
 
         public VideoProcAmpFlags BrightnessAmpFlag { get; set; }

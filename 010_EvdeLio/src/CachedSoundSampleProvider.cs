@@ -165,8 +165,8 @@ namespace EvdeLio
             // ステレオ: 44100 * 2ch = 88200サンプルが1秒
             long fadeDurationSamples = (long)((fadeDurationMs / 1000.0) * 44100 * 2);
             // The end is measured from the current position, not from the old end. For example,
-            // 500 ms = 44100 floats past the position.
-            long newEndPosition = this.position + fadeDurationSamples;
+            // 500 ms = 44100 floats past the position. It never passes the end of the data.
+            long newEndPosition = Math.Min(this.position + fadeDurationSamples, this.cachedSound.AudioData.Length);
             ReaderLog.Debug(
                 $"CachedSoundSampleProvider: フェードアウトによる実効終端位置を設定。" +
                 $"position={this.position}, fadeDurationMs={fadeDurationMs}, effectiveEndPosition={this.effectiveEndPosition}");

@@ -85,6 +85,8 @@ namespace EvdeLio
             SP_NOT_EJECT = 0x00000007,
             /// <summary>(00000008)<summary>
             SUCCESS_NOT_PASSCODE_VERIFY = 0x00000008,
+            /// <summary>初期化応答(msgBodyInitRsp)の失敗 1</summary>
+            NG = 0x00000001,
 
             /// <summary>(01000001)引数エラー<summary>
             INVALID_PARAMETER = 0x01000001,

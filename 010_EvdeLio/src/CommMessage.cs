@@ -325,6 +325,9 @@ namespace EvdeLio
 
         public const uint DEF_MSGID_SP_LEFT_BEHIND_RES = 30043;
 
+        // 利用規約文書取得通知
+        public const uint DEF_MSGID_UPDATE_TERMS_REQ = 30044;
+
         public const uint DEF_MSGID_ICCARD_MONITORING_AND_MODE_CHECK = 3001;    // iCCard確認要求（モニタリング状態あるいは、確認モード服務）
 
         public const uint DEF_MSGID_START_OCR_CAMERA_REQ = 40000;
@@ -633,7 +636,10 @@ namespace EvdeLio
                     {
                         break;
                     }
-                    buffReceiveLength += this.ioStream.Read(headbuff, buffReceiveLength, FaceWantLength);
+                    int headReadSize = this.ioStream.Read(headbuff, buffReceiveLength, FaceWantLength);
+                    // 0バイトは相手側の切断 (IsConnectedが落ちない環境では閉じて次の判定で切断とする)
+                    if (headReadSize == 0) { this.ioStream.Close(); }
+                    buffReceiveLength += headReadSize;
                     if (buffReceiveLength != 0)
                     {
                         if (buffReceiveLength >= this.head.buffLength())
@@ -733,7 +739,10 @@ namespace EvdeLio
                     while (true)
                     {
                         ic++;
-                        getSize += this.ioStream.Read(this.msgBody, getSize, WantSize);
+                        int readSize = this.ioStream.Read(this.msgBody, getSize, WantSize);
+                        // 0バイトは相手側の切断: 次の受信で切断を検知する
+                        if (readSize == 0) { return -4; }
+                        getSize += readSize;
                         if (getSize != 0)
                         {
                             if (getSize >= (int)this.head.msgSize)
@@ -801,7 +810,7 @@ namespace EvdeLio
                 }
                 src = new byte[256];
                 src = Encoding.ASCII.GetBytes(this.head.transactionID);
-                Array.Copy(src, 0, buff, pos, src.Length);
+                Array.Copy(src, 0, buff, pos, Math.Min(src.Length, 256));   // 256バイトの欄に収める
                 pos += 256;
 
                 //-----------------------------------------
@@ -832,7 +841,7 @@ namespace EvdeLio
                 this.head.pipeName = pipeName;
                 src = new byte[256];
                 src = Encoding.ASCII.GetBytes(this.head.pipeName);
-                Array.Copy(src, 0, buff, pos, src.Length);
+                Array.Copy(src, 0, buff, pos, Math.Min(src.Length, 256));   // 256バイトの欄に収める
                 pos += 256;
 
                 //-----------------------------------------
@@ -2092,6 +2101,16 @@ namespace EvdeLio
         public int setMsgBody(msgSPLeftBehindMsgRes body)
         {
             head.messageID = DEF_MSGID_SP_LEFT_BEHIND_RES;
+            SaveToBinaryMemory(body, out this.msgBody);
+            head.msgSize = ((ulong)this.msgBody.Length);
+
+            return (0);
+        }
+
+        // 利用規約文書取得通知
+        public int setMsgBody(msgTerms body)
+        {
+            head.messageID = DEF_MSGID_UPDATE_TERMS_REQ;
             SaveToBinaryMemory(body, out this.msgBody);
             head.msgSize = ((ulong)this.msgBody.Length);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Reader;
 using Microsoft.Win32;
 
 namespace EvdeLio

@@ -3,7 +3,6 @@ using System.Web;
 using System.IO.Pipes;
 using System.Security.Principal;
 using System.Security.AccessControl;
-using System.DirectoryServices.ActiveDirectory;
 using NAudio.Wave;
 using Microsoft.Win32;
 using System.Windows.Interop;

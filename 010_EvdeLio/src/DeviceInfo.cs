@@ -12,6 +12,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgDevicePowerOnMsgRes
     {
+        public int resultCode;               // 処理結果コード
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
         Int32 nextAction;               // Shall be set to “0” to indicate that the core is to complete booting.
         Int32 status;                   // Status of rear LED
@@ -23,6 +24,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgDevicePowerOffMsgRes
     {
+        public int resultCode;               // 処理結果コード
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -32,6 +34,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgDevicePowerInitMsgReq
     {
+        public int trgDeviceType;            // 起動対象デバイス
         Int32 statusCode;               // 装置駆動状態    Status of core board application
         Int32 powerMode;                // 電源動作状態    Power on mode (always 1, warm boot)
     }
@@ -42,6 +45,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgDevicePowerInitMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -55,6 +59,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgWDTResetMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -68,6 +73,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetScreenBrightnessMsgReq
     {
+        public int brightnessValue;          // 輝度設定値
         Int32 screenBrightness;         // 輝度設定値 Shall be set to maximum 0~255 values
     }
 
@@ -81,6 +87,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetScreenBrightnessMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -94,6 +101,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetRearIndicatorMsgReq
     {
+        public int colorRed, colorGreen, colorBlue;
         Int32 indicator;                // Set rear LED indicator colour value. Light off (0), To set Green Light (1),Light steadily in Amber (2),To Blink Amber (3)
                                         // 裏面インジケータ色変更要求値。消灯(0), 緑点灯(1), 橙点灯(2), 橙点滅(3)
         Int32 blinkingCycle;            // Default value to blink rear LED per minute (60). Min 30 and Max 120 cycle per since the Rear indicator will in ON state during the time of APP launch.
@@ -110,6 +118,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetRearIndicatorMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -123,6 +132,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetNFCStatusMsgReq
     {
+        public int nfcType, changeType;
         Int32 status;                   // 0 message is ON, 1 message is OFF
     }
 
@@ -136,6 +146,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetNFCStatusMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -149,6 +160,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgNFCSettingMsgReq
     {
+        public int changeTypeNFC1, changeTypeNFC2;
         Int32 status;                   // Remote setting/Remote release (0), Remote cancellation (1)
         Int32 plans_category;
     }
@@ -163,6 +175,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgNFCSettingMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
         Int32 power;                    // NFC module power status
         Int32 hostEmu;                  // Host based card emulation support
@@ -179,6 +192,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgLightSwitchMsgReq
     {
+        public int brightnessValue;          // ライト輝度
         Int32 lightSwitch;              // 0 message is ON, 1 message is OFF
     }
 
@@ -192,6 +206,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgLightSwitchMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -234,6 +249,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgInitDrawMsgReq
     {
+        public object trgWindow;             // 描画対象Window (プロセス内のみ)
         Int32 operatingMode;            // Set drawing operating mode 運用・検証モード
                                         // 0: Operation mode 運用モード
                                         // 1: Verification mode 検証モード
@@ -257,6 +273,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgInitDrawMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         public Int32 statusCode;
 
         public Int32 threadId;
@@ -268,6 +285,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgStartDrawMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;
     }
 
@@ -286,6 +304,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgStopDrawMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;
     }
 
@@ -295,6 +314,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgResumeDrawMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;
     }
 
@@ -304,6 +324,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgExitDrawMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;
     }
 
@@ -313,6 +334,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgDeviceValidCheckMsgRes
     {
+        public int resultValue;              // 有効性確認結果
         Int32 statusCode;
         public Int32 deviceStatus;
         public Int32 deviceData;
@@ -324,6 +346,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetNFCIndicatorMsgReq
     {
+        public int colorRed, colorGreen, colorBlue;
         Int32 indicator;                // Blue (0), Orange (1)
         Int32 status;                   // Light off (0), Steady light (1), Blink(2)-Cycle(2000ms)
     }
@@ -334,6 +357,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgSetNFCIndicatorMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -352,6 +376,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgHardwareThreadEndMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -369,6 +394,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgInitGpioPwmMsgRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Shall be set to “0” to indicate a nominal response.
     }
 
@@ -387,6 +413,7 @@ namespace EvdeLio
     [Serializable()]
     public class msgBLEDSwitchControlRes
     {
+        public bool resultFlg;               // 処理結果 (true:成功)
         Int32 statusCode;               // Always 0 (DEF_FC_SUCCESS)
     }
 }

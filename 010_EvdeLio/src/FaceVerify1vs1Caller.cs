@@ -353,7 +353,8 @@ namespace EvdeLio
                 //特徴点、特徴量を抽出
                 ret = NativeMethodsFaceVerify1vs1.WrapperFaceVerify1vs1_ExtractFeature(
                     pImg,
-                    (ushort)bmp.Width,
+                    // convertImageBGR pads the rows to a width that is a multiple of 4.
+                    (ushort)(bmp.Width % 4 == 0 ? bmp.Width : bmp.Width + (4 - bmp.Width % 4)),
                     (ushort)bmp.Height,
                     pFeatureData,
                     ref sFaceOut,
@@ -366,8 +367,8 @@ namespace EvdeLio
                 //検知された顔情報を変換
                 aiFace[0] = sFaceOut.face.x;
                 aiFace[1] = sFaceOut.face.y;
-                aiFace[2] = sFaceOut.face.h;
-                aiFace[3] = sFaceOut.face.w;
+                aiFace[2] = sFaceOut.face.w;
+                aiFace[3] = sFaceOut.face.h;
 
                 //検知された顔情報を設定
                 sFace.setFaceInfo(aiFace);
@@ -439,7 +440,7 @@ namespace EvdeLio
                 ret = NativeMethodsFaceVerify1vs1.DLLFaceVerify_CalcScoreFromFeature(
                     pFeatureData,
                     pBmpData,
-                    (ushort)pImg.Width,
+                    (ushort)(pImg.Width % 4 == 0 ? pImg.Width : pImg.Width + (4 - pImg.Width % 4)),
                     (ushort)pImg.Height,
                     mask_correction_value,
                     systemFlag,

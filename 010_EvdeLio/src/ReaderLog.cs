@@ -223,6 +223,17 @@ namespace EvdeLio
 
             generalLogger.Trace(message2);
         }
+        /// <summary>
+        /// 暗証番号なし認証要求の内容をInfo出力
+        /// </summary>
+        /// <param name="body">暗証番号なし認証要求</param>
+        public static void LogNoPin(msgNoPINAuthMsgReq body)
+        {
+            string function = Function();
+
+            generalLogger.Info(function + string.Format("NoPINAuthMsgReq prescriptionExecutionFlg={0}, cisUsageFlg={1}, resultCode={2}",
+                body.prescriptionExecutionFlg, body.cisUsageFlg, body.resultCode));
+        }
         #endregion
 
 

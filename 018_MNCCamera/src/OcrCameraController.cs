@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using MediaFoundation;
 using MediaFoundation.ReadWrite;
 using MediaFoundation.Transform;
-using MNCCamera.MFController;
+using CameraDAO.MFController;
 using EvdeLio;
 
 namespace MNCCamera
@@ -93,7 +93,7 @@ namespace MNCCamera
         {
             if (mediaItem == null) return "ocr media source is empty";
             return "ocr media source information=[" +
-                "Name=" + mediaItem.Name.Replace("{", "]").Replace("}", "]") + "]";
+                "Name=" + mediaItem.Name.Replace("{", "[").Replace("}", "]") + "]";
         }
 
         /// <summary>

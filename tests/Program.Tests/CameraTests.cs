@@ -1,0 +1,107 @@
+using System.Collections.Concurrent;
+using System.Drawing;
+using System.Threading;
+using CameraDAO;
+using EvdeLio;
+using MNCCamera;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// 006 CameraDAO (face camera) and 018 MNCCamera (card OCR camera thread). The Media
+    /// Foundation stand-in finds no device, as on a machine without cameras.
+    /// </summary>
+    public class CameraTests
+    {
+        public CameraTests()
+        {
+            // As the programs do at start (009 App.Main).
+            ReaderLog.startLog();
+        }
+
+        /// <summary>Waits for the next message a worker thread puts on the main thread's queue.</summary>
+        internal static CommMessage NextMessage(ConcurrentQueue<CommMessage> queue, AutoResetEvent ev)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                if (queue.TryDequeue(out CommMessage msg))
+                {
+                    return msg;
+                }
+                ev.WaitOne(100);
+            }
+            return null;
+        }
+
+        [Fact]
+        public void DummyCameraGivesFramesOfTheConfiguredSize()
+        {
+            using (ICamera camera = CameraFactory.GetCameraInstance(CameraFactory.ECameraType.DUMMY, "dummy"))
+            {
+                Assert.Equal(0, camera.initCamera());
+                Assert.Equal(0, camera.startCamera());
+                Assert.Equal(0, camera.readImage(out Bitmap frame));
+                using (frame)
+                {
+                    Assert.Equal(Configure.DEF_CAMERA_RESOLUTION_X, frame.Width);
+                    Assert.Equal(Configure.DEF_CAMERA_RESOLUTION_Y, frame.Height);
+                }
+                Assert.Equal(0, camera.stopCamera());
+                Assert.Equal(0, camera.exitCamera());
+            }
+        }
+
+        [Theory]
+        [InlineData(CameraFactory.ECameraType.HAWKEYE_CAM)]
+        [InlineData(CameraFactory.ECameraType.HAWKEYE_CAM_SI400)]
+        public void FaceCameraTypesAreUvcCamerasThatReportAMissingDevice(CameraFactory.ECameraType type)
+        {
+            using (ICamera camera = CameraFactory.GetCameraInstance(type, Configure.DEF_FACE_CAMERA_DEVICE_NAME))
+            {
+                Assert.NotNull(camera);
+                Assert.Equal(-1, camera.initCamera());
+                Assert.False(camera.IsConnected);
+            }
+        }
+
+        [Fact]
+        public void OcrCameraThreadAnswersInitAndReadRequests()
+        {
+            // As 009 MainThread.4.cs creates it: the main thread's queue and event, no OCR engine.
+            var queue = new ConcurrentQueue<CommMessage>();
+            var ev = new AutoResetEvent(false);
+            var thread = new MNCCameraThread(queue, ev, null);
+            try
+            {
+                var init = new CommMessage();
+                init.setMsgHead(CommMessage.DEF_MSGID_INIT_REQ);
+                thread.setMessage(init);
+                CommMessage res = NextMessage(queue, ev);
+                Assert.Equal(CommMessage.DEF_MSGID_INIT_RES, res.head.messageID);
+                var initBody = new msgInitMsgRes();
+                res.getMsgBody(ref initBody);
+                Assert.Equal(CommConst.ThreadID.OCRCAMERA_THREAD, initBody.threadID);
+                Assert.Equal(1u, initBody.msgBodyInitRsp);
+                Assert.Equal(CommConst.DEF_ERROR_CODE.MY_NUMBER_CAMERA_ERROR, initBody.errorCode);
+
+                var read = new CommMessage();
+                read.setMsgHead(CommMessage.DEF_MSGID_START_OCR_REQ);
+                thread.setMessage(read);
+                res = NextMessage(queue, ev);
+                Assert.Equal(CommMessage.DEF_MSGID_OCR_RESULT_RES, res.head.messageID);
+                var ocrBody = new msgOcrResultMsgRes();
+                res.getMsgBody(ref ocrBody);
+                Assert.Equal(CommConst.DEF_OCRPROCESS_RES.ERROR_OTHERTHAN_LIB, ocrBody.resultDetail);
+                Assert.Null(ocrBody.collationNumber);
+            }
+            finally
+            {
+                var exit = new CommMessage();
+                exit.setMsgHead(CommMessage.DEF_MSGID_EXIT_APP_REQ);
+                thread.setMessage(exit);
+                Assert.True(thread.fThisThread.Join(5000));
+            }
+        }
+    }
+}

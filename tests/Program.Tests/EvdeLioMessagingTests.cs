@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvdeLio;
+using Xunit;
+
+namespace Program.Tests
+{
+    // EvdeLio's messaging as the main app (pipe server, 009 MainThread) and the connection
+    // process (pipe client, 013 ConnectionThread) use it, and CommConst's error mapping.
+    public class EvdeLioMessagingTests
+    {
+        // the programs start their log before anything else
+        public EvdeLioMessagingTests() { ReaderLog.startLog(); }
+
+        static CommMessage Wait(AutoResetEvent evt, ConcurrentQueue<CommMessage> queue)
+        {
+            CommMessage msg;
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!queue.TryDequeue(out msg))
+            {
+                Assert.True(DateTime.Now < end, "no message arrived");
+                evt.WaitOne(500);
+            }
+            return msg;
+        }
+
+        [Fact]
+        public void ServerAndClientExchangeMessagesWithBodies()
+        {
+            string name = "evtest_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var srvEvt = new AutoResetEvent(false); var srvQueue = new ConcurrentQueue<CommMessage>();
+            var cliEvt = new AutoResetEvent(false); var cliQueue = new ConcurrentQueue<CommMessage>();
+            IProcessConnector server = new ProcessConnector(srvEvt, srvQueue);
+            IProcessConnector client = new ProcessConnector(cliEvt, cliQueue);
+            try
+            {
+                Task<int> serverStart = Task.Run(() => server.createServerProcessComm(name));
+                Thread.Sleep(300);
+                Assert.Equal(0, client.createClientProcessComm(name));
+                Assert.True(serverStart.Wait(20000));
+                Assert.Equal(0, serverStart.Result);
+
+                // client -> server: init response, with a transaction ID longer than its 256-byte field
+                var init = default(msgInitMsgRes);
+                init.threadID = CommConst.ThreadID.CONNECTION_THREAD;
+                init.msgBodyInitRsp = 0u;
+                init.medicalCode = 3u;
+                init.pharmDispFlg = true;
+                init.errorDetail = "detail";
+                var initMsg = new CommMessage();
+                initMsg.setMsgBody(init);
+                initMsg.head.transactionID = new string('T', 300);
+                initMsg.head.resCode = 7;
+                client.sendProcessMsg(initMsg);
+
+                CommMessage got = Wait(srvEvt, srvQueue);
+                Assert.Equal(CommMessage.DEF_MSGID_INIT_RES, got.head.messageID);
+                Assert.Equal(new string('T', 256), got.head.transactionID);
+                Assert.Equal(7, got.head.resCode);
+                Assert.Equal(name, got.head.pipeName);
+                var initRes = default(msgInitMsgRes);
+                got.getMsgBody(ref initRes);
+                Assert.Equal(CommConst.ThreadID.CONNECTION_THREAD, initRes.threadID);
+                Assert.Equal(3u, initRes.medicalCode);
+                Assert.True(initRes.pharmDispFlg);
+                Assert.Equal("detail", initRes.errorDetail);
+
+                // server -> client: the auth request
+                var req = new msgNoPINAuthMsgReq { prescriptionExecutionFlg = true, cisUsageFlg = true };
+                var reqMsg = new CommMessage();
+                reqMsg.setMsgBody(req);
+                server.sendProcessMsg(reqMsg);
+                got = Wait(cliEvt, cliQueue);
+                Assert.Equal(CommMessage.DEF_MSGID_NOPIN_AUTH_REQ, got.head.messageID);
+                var reqBody = new msgNoPINAuthMsgReq();
+                got.getMsgBody(ref reqBody);
+                Assert.True(reqBody.prescriptionExecutionFlg && reqBody.cisUsageFlg);
+
+                // client -> server: its reply carrying prescriptions, referrals and subsidies
+                var res = new msgNoPINAuthMsgRes
+                {
+                    retCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS,
+                    identifier = "ID-1",
+                    name = "山田太郎",
+                    specialInfoFlag = 1,
+                    prescriptions = new List<Prescription>
+                    {
+                        new Prescription { id = "P1", date = "20240101", subject = "s", medicalInstitutionName = "m", expireKbn = 1 },
+                    },
+                    referrals = new List<Referral> { new Referral { id = "R1" } },
+                    medicalExpenseSubsidyList = new List<MedicalExpenseSubsidy> { new MedicalExpenseSubsidy { subsidyID = "S1", abbreviation = "a" } },
+                    pharmConsFlg = true,
+                };
+                var resMsg = new CommMessage();
+                resMsg.setMsgBody(res);
+                client.sendProcessMsg(resMsg);
+
+                got = Wait(srvEvt, srvQueue);
+                Assert.Equal(CommMessage.DEF_MSGID_NOPIN_AUTH_RES, got.head.messageID);
+                var body = new msgNoPINAuthMsgRes();
+                got.getMsgBody(ref body);
+                Assert.Equal("ID-1", body.identifier);
+                Assert.Equal("山田太郎", body.name);
+                Assert.Equal(1, body.specialInfoFlag);
+                Assert.True(body.pharmConsFlg);
+                Assert.Equal("P1", Assert.Single(body.prescriptions).id);
+                Assert.Equal("20240101", body.prescriptions[0].date);
+                Assert.Equal(1, body.prescriptions[0].expireKbn);
+                Assert.Equal("R1", Assert.Single(body.referrals).id);
+                Assert.Equal("a", Assert.Single(body.medicalExpenseSubsidyList).abbreviation);
+
+                // once the client has gone, a send fails and the server's owner gets 10003
+                client.closeConnectProcess();
+                Thread.Sleep(500);
+                server.sendProcessMsg(reqMsg);
+                got = Wait(srvEvt, srvQueue);
+                Assert.Equal(10003u, got.head.messageID);
+                var err = new msgDeviceErrorRsp();
+                got.getMsgBody(ref err);
+                Assert.Equal(1u, err.msgBodyDeviceErrorRsp);
+            }
+            finally
+            {
+                client.closeConnectProcess();
+                server.closeConnectProcess();
+            }
+        }
+
+        [Fact]
+        public void ResultCodesMapToMessageCodeBranchAndText()
+        {
+            // constInit takes the first three characters of the vendor ID for "xxx907" texts
+            Configure.DEF_REGISTRATION_VENDER_ID = "ABC123";
+            CommConst.constInit();
+
+            var code = CommConst.DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR;
+            Assert.Equal(CommConst.DEF_ERROR_MESSAGE_CODE.CODE001, CommConst.getOnshiAuthNoPINResCode2MessageCode(code));
+            string text = CommConst.getErrorMessage(CommConst.getOnshiAuthNoPINResCode2MessageCode(code));
+            Assert.False(string.IsNullOrEmpty(text));
+            Assert.Equal(Configure.DEF_ERRMSG_001, text);
+
+            // the PIN table: remaining PIN tries 1 and 2 give CODE003
+            Assert.Equal(CommConst.DEF_ERROR_MESSAGE_CODE.CODE003,
+                CommConst.getOnshiAuthPinResCode2MessageCode(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_1_MORE_TIME));
+
+            // branch numbers: listed codes give theirs, others "011"
+            Assert.Equal("014", CommConst.getOnshiAuthResCode2BranchNo(CommConst.DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_NOT_EXIST));
+            Assert.Equal("015", CommConst.getOnshiAuthResCode2BranchNo(CommConst.DEF_CONNECTION_RESULT_CODE.SUBSIDY_INFO_NOT_EXIST));
+            Assert.Equal("011", CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)0x7FFFFFFEu));
+
+            // an unlisted result code shows as xxx907, whose text carries the vendor prefix
+            Assert.Equal(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907,
+                CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)0x7FFFFFFEu));
+            Assert.Equal(Configure.DEF_ERRMSG_XXX907.Replace("XXX907", "ABC907"),
+                CommConst.getErrorMessage(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907));
+
+            Assert.Equal(CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG, CommConst.getErrorCode2ErrorType(CommConst.DEF_ERROR_CODE.FACE_CAMERA_ERROR));
+            Assert.Equal(CommConst.DEF_ERROR_TYPE.GENERAL, CommConst.getErrorCode2ErrorType(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR));
+        }
+    }
+}
