@@ -113,15 +113,15 @@ namespace VbusControl
             int returnValue = TRUE_EXIT_CODE;
             int driverResult = HardwareDriver.HardwareDriver.Instance.DevicePowerOn();
 
-            // Bits 3 and 4 of the driver result decide the outcome. If either bit is clear, the
-            // raw driver value becomes the exit code. Only a result with both bits set is reported
-            // as 0; for example, 0x18 gives 0 and 0x08 gives 8.
-            bool success1 = ((uint)driverResult & (1 << 3)) == 0;
-            bool success2 = ((uint)driverResult & (1 << 4)) == 0;
+            // Bits 3 (NFC2) and 4 (NFC1) of the driver result decide the outcome. Only a result
+            // with both bits set is reported as 0; any other gives FALSE_EXIT_CODE, for example
+            // 0x18 gives 0 and 0x08 or 0 (the driver's failure) give -1.
+            bool success1 = ((uint)driverResult & (1 << 3)) != 0;
+            bool success2 = ((uint)driverResult & (1 << 4)) != 0;
 
-            if (success2 || success1)
+            if (!success2 || !success1)
             {
-                returnValue = driverResult;
+                returnValue = FALSE_EXIT_CODE;
             }
             return returnValue;
         }

@@ -32,10 +32,11 @@ namespace HardwareDriver
             {
                 switch (keyEvent.Action)
                 {
+                    // A Press of the 0xFF key (None) is no key at all and never passes.
                     case SerialKeyAction.Press:
-                        return true;
+                        return keyEvent.Key != SerialKeyType.None && OnPress(keyEvent);
                     case SerialKeyAction.Release:
-                        return true;
+                        return OnRelease(keyEvent);
                     case SerialKeyAction.None:
                         return false;
                     // Any action value outside the three named enum members clears the pressed-key

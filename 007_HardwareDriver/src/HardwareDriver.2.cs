@@ -24,7 +24,7 @@ namespace HardwareDriver
                 ReaderLog.Info("HardwareThread DevicePowerInit_Proc 開始");
 
                 msgDevicePowerInitMsgReq reqMsg = new msgDevicePowerInitMsgReq();
-                msg.getMsgBody(out reqMsg);
+                msg.getMsgBody(ref reqMsg);
 
                 val = reqMsg.trgDeviceType;
                 switch (val)
@@ -144,7 +144,7 @@ namespace HardwareDriver
                 do
                 {
                     msgSetScreenBrightnessMsgReq reqMsg = new msgSetScreenBrightnessMsgReq();
-                    msg.getMsgBody(out reqMsg);
+                    msg.getMsgBody(ref reqMsg);
 
                     val = reqMsg.brightnessValue;
                     if (val < 0 || val > DEF_HW_BRIGHTNESS_MAX)
@@ -247,7 +247,7 @@ namespace HardwareDriver
             try
             {
                 msgSetRearIndicatorMsgReq reqMsg = new msgSetRearIndicatorMsgReq();
-                msg.getMsgBody(out reqMsg);
+                msg.getMsgBody(ref reqMsg);
 
                 // An out-of-range colour leaves ret false and skips the hardware, so the reply
                 // reports failure.
@@ -352,7 +352,7 @@ namespace HardwareDriver
             try
             {
                 msgSetNFCStatusMsgReq reqMsg = new msgSetNFCStatusMsgReq();
-                msg.getMsgBody(out reqMsg);
+                msg.getMsgBody(ref reqMsg);
 
                 changeType = reqMsg.changeType;
                 nfcType = reqMsg.nfcType;
@@ -620,7 +620,7 @@ namespace HardwareDriver
             try
             {
                 msgNFCSettingMsgReq reqMsg = new msgNFCSettingMsgReq();
-                msg.getMsgBody(out reqMsg);
+                msg.getMsgBody(ref reqMsg);
 
                 changeTypeNFC1 = reqMsg.changeTypeNFC1;
                 changeTypeNFC2 = reqMsg.changeTypeNFC2;
@@ -928,7 +928,7 @@ namespace HardwareDriver
             try
             {
                 msgLightSwitchMsgReq reqMsg = new msgLightSwitchMsgReq();
-                msg.getMsgBody(out reqMsg);
+                msg.getMsgBody(ref reqMsg);
 
                 // Values from 0 to 255 map straight to the PWM value with no board-specific
                 // inversion; 128 is sent as "80".
@@ -1003,7 +1003,7 @@ namespace HardwareDriver
             {
                 ReaderLog.Debug("HardwareThread InitDraw_Proc 開始");
                 msgInitDrawMsgReq reqMsg = new msgInitDrawMsgReq();
-                msg.getMsgBody(out reqMsg);
+                msg.getMsgBody(ref reqMsg);
 
                 // A trgWindow that is not a Window throws here and is answered by the catch. A
                 // null value passes the cast and is handled below.

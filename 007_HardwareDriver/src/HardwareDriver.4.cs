@@ -307,7 +307,10 @@ namespace HardwareDriver
                 {
                     EvdeLio.ReaderLog.Fatal("HardwareDriver SusiLibInitializeが失敗しました。", new object[0]);
                 }
-                EvdeLio.ReaderLog.Info("HardwareDriver SusiLibInitialize 成功", new object[0]);
+                else
+                {
+                    EvdeLio.ReaderLog.Info("HardwareDriver SusiLibInitialize 成功", new object[0]);
+                }
             }
             catch (Exception ex)
             {
@@ -328,9 +331,8 @@ namespace HardwareDriver
         /// <summary>
         /// Activation
         /// </summary>
-        /// <returns>Device activation result
-        /// Normal：0
-        /// Abnormal：-1</returns>
+        /// <returns>Bit mask of the devices powered on (0x1 tenkey, 0x2 face camera, 0x4 OCR camera,
+        /// 0x8 NFC2, 0x10 NFC1, 0x20 audio, 0x40 fan, 0x80 PWM); 0 when the request fails</returns>
         public int DevicePowerOn()
         {
             int returnResultCode = 0;
@@ -344,13 +346,13 @@ namespace HardwareDriver
                     EvdeLio.ReaderLog.Info("Note:DevicePowerOn Start", new object[0]);
                     //Message Inclusion
                     EvdeLio.CommMessage reqMsg = new EvdeLio.CommMessage();
-                    reqMsg.setMsgHead((UInt32)msgDef.MSG_Def.MSG_DEVICE_POWERON_REQ);
+                    reqMsg.setMsgHead(CommMessage.DEF_MSGID_DEVICE_POWER_ON_REQ);
                     // If the send fails, the method returns without waiting, so the API event and
                     // queue are left untouched.
                     if (sendMsg4HardwareThread(reqMsg) != 0)
                     {
                         EvdeLio.ReaderLog.Warn("HardwareDriver DevicePowerOn sendMsg4HardwareThread Error", new object[0]);
-                        return -1;
+                        return 0;
                     }
                     EvdeLio.ReaderLog.Info("HardwareDriver DevicePowerOn スレッドへメッセージ送信開始", new object[0]);
                     EvdeLio.ReaderLog.Info("応答待機時間 hw_ReceiveWaitTime：" + hw_ReceiveWaitTime.ToString(), new object[0]);
@@ -365,25 +367,24 @@ namespace HardwareDriver
                         if (!mThisHardwareThreadAPIRcvQueue.TryDequeue(out rcvMsg))
                         {
                             EvdeLio.ReaderLog.Warn("Not exist rcvmsg", new object[0]);
-                            return -1;
+                            return 0;
                         }
                         // The reply must carry the ID that matches the request. A reply with any
                         // other ID is still dequeued and dropped, and the call reports NG.
-                        if (rcvMsg.head.messageID == (uint)msgDef.MSG_Def.MSG_DEVICE_POWERON_RES)
+                        if (rcvMsg.head.messageID == CommMessage.DEF_MSGID_DEVICE_POWER_ON_RES)
                         {
                             EvdeLio.ReaderLog.Info("HardwareDriver DevicePowerOn スレッドからメッセージ受信", new object[0]);
                             msgDevicePowerOnMsgRes devicePowerOnMsgRes = new msgDevicePowerOnMsgRes();
                             rcvMsg.getMsgBody(ref devicePowerOnMsgRes);
-                            // The worker's result code is passed through unchanged, so a caller
-                            // may see values other than 0 and -1. Early failures here return the
-                            // literal -1, while a timeout or a wrong reply returns HW_RESULT_NG.
+                            // The worker's result code is passed through unchanged: a bit mask of
+                            // the devices that came up. Every failure here returns 0 (no device).
                             returnResultCode = devicePowerOnMsgRes.resultCode;
                             EvdeLio.ReaderLog.Info("HardwareDriver DevicePowerOn スレッド実行結果：" + returnResultCode.ToString(), new object[0]);
                         }
                         else
                         {
                             EvdeLio.ReaderLog.Warn("Invalid messageID={0}", new object[] { rcvMsg.head.messageID });
-                            returnResultCode = (int)hwDef.Return_Def.HW_RESULT_NG;
+                            returnResultCode = 0;
                         }
                     }
                     else
@@ -400,7 +401,7 @@ namespace HardwareDriver
                         {
                             mThisHardwareThread.Abort();
                         }
-                        returnResultCode = (int)hwDef.Return_Def.HW_RESULT_NG;
+                        returnResultCode = 0;
                     }
                     // Returning inside the try block still runs the finally block, so the exit and
                     // end lines are logged on every path.
@@ -409,7 +410,7 @@ namespace HardwareDriver
                 catch (Exception ex)
                 {
                     EvdeLio.ReaderLog.Fatal("HardwareDriver DevicePowerOn error. msg={0}", new object[] { ex.Message });
-                    return -1;
+                    return 0;
                 }
                 finally
                 {
@@ -438,7 +439,7 @@ namespace HardwareDriver
                     EvdeLio.CommMessage reqMsg = new EvdeLio.CommMessage();
                     // This follows the same send-and-wait pattern as DevicePowerOn, and a timeout
                     // also stops the worker thread.
-                    reqMsg.setMsgHead((UInt32)msgDef.MSG_Def.MSG_DEVICE_POWEROFF_REQ);
+                    reqMsg.setMsgHead(CommMessage.DEF_MSGID_DEVICE_POWER_OFF_REQ);
                     if (sendMsg4HardwareThread(reqMsg) != 0)
                     {
                         EvdeLio.ReaderLog.Warn("HardwareDriver DevicePowerOff sendMsg4HardwareThread Error", new object[0]);
@@ -457,7 +458,7 @@ namespace HardwareDriver
                             EvdeLio.ReaderLog.Warn("Not exist rcvmsg", new object[0]);
                             return -1;
                         }
-                        if (rcvMsg.head.messageID == (uint)msgDef.MSG_Def.MSG_DEVICE_POWEROFF_RES)
+                        if (rcvMsg.head.messageID == CommMessage.DEF_MSGID_DEVICE_POWER_OFF_RES)
                         {
                             EvdeLio.ReaderLog.Info("HardwareDriver DevicePowerOff スレッドからメッセージ受信", new object[0]);
                             msgDevicePowerOffMsgRes devicePowerOffMsgRes = new msgDevicePowerOffMsgRes();
@@ -507,8 +508,8 @@ namespace HardwareDriver
         ///    HW_DEVICETYPE_10KEY = 1,       //10  key
         ///    HW_DEVICETYPE_FACECAMERA = 2,  //Face authentication camera
         ///    HW_DEVICETYPE_OCRCAMERA = 3,   // OCR camera
-        ///    HW_DEVICETYPE_NFC1 = 4,        //NFC card sensor
-        ///    HW_DEVICETYPE_NFC2 = 5,        //NFC phone sensor
+        ///    HW_DEVICETYPE_NFC2 = 4,        //NFC phone sensor
+        ///    HW_DEVICETYPE_NFC1 = 5,        //NFC card sensor
         ///    HW_DEVICETYPE_SPEAKER = 6      //speaker
         /// </param>
         /// <returns>Device initialize
@@ -558,7 +559,7 @@ namespace HardwareDriver
                             EvdeLio.ReaderLog.Warn("Not exist rcvmsg", new object[0]);
                             return false;
                         }
-                        if (rcvMsg.head.messageID == (uint)msgDef.MSG_Def.MSG_DEVICE_POWERINIT_RES)
+                        if (rcvMsg.head.messageID == CommMessage.DEF_MSGID_DEVICE_POWER_INIT_RES)
                         {
                             EvdeLio.ReaderLog.Info("HardwareDriver DevicePowerInit メッセージ受信", new object[0]);
                             msgDevicePowerInitMsgRes sresultCodeCharge = new msgDevicePowerInitMsgRes();
@@ -618,7 +619,7 @@ namespace HardwareDriver
                     EvdeLio.CommMessage reqMsg = new EvdeLio.CommMessage();
                     // Even a watchdog-reset request that times out stops the worker thread, just
                     // like every other request.
-                    reqMsg.setMsgHead((UInt32)msgDef.MSG_Def.MSG_WDT_RESET_REQ);
+                    reqMsg.setMsgHead(CommMessage.DEF_MSGID_WDT_RESET_REQ);
                     if (sendMsg4HardwareThread(reqMsg) != 0)
                     {
                         EvdeLio.ReaderLog.Warn("HardwareDriver WDTReset sendMsg4HardwareThread Error", new object[0]);
@@ -637,7 +638,7 @@ namespace HardwareDriver
                             EvdeLio.ReaderLog.Warn("Not exist rcvmsg", new object[0]);
                             return false;
                         }
-                        if (rcvMsg.head.messageID == (uint)msgDef.MSG_Def.MSG_WDT_RESET_RES)
+                        if (rcvMsg.head.messageID == CommMessage.DEF_MSGID_WDT_RESET_RES)
                         {
                             EvdeLio.ReaderLog.Debug("HardwareDriver WDTReset メッセージ受信", new object[0]);
                             msgWDTResetMsgRes msgBodyWdt = new msgWDTResetMsgRes();
@@ -727,7 +728,7 @@ namespace HardwareDriver
                             EvdeLio.ReaderLog.Warn("Not exist rcvmsg", new object[0]);
                             return false;
                         }
-                        if (rcvMsg.head.messageID == (uint)msgDef.MSG_Def.MSG_SET_SCRN_BRIGHTNESS_RES)
+                        if (rcvMsg.head.messageID == CommMessage.DEF_MSGID_SET_SCREEN_BRIGHTNESS_RES)
                         {
                             EvdeLio.ReaderLog.Debug("HardwareDriver SetScreenBrightness メッセージ受信", new object[0]);
                             msgSetScreenBrightnessMsgRes msgBodyBrightnessRes = new msgSetScreenBrightnessMsgRes();
@@ -829,7 +830,7 @@ namespace HardwareDriver
                             EvdeLio.ReaderLog.Warn("Not exist rcvmsg", new object[0]);
                             return false;
                         }
-                        if (rcvMsg.head.messageID == (uint)msgDef.MSG_Def.MSG_SET_REAR_IND_RES)
+                        if (rcvMsg.head.messageID == CommMessage.DEF_MSGID_SET_REAR_INDICATOR_RES)
                         {
                             EvdeLio.ReaderLog.Info("HardwareDriver SetRearIndicator メッセージ受信", new object[0]);
                             msgSetRearIndicatorMsgRes msgBodyIndRes = new msgSetRearIndicatorMsgRes();

@@ -79,7 +79,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgSetNFCStatusMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_SET_NFC_STATUS_RES)
                         {
                             ReaderLog.Info("HardwareDriver SetNFCStatus メッセージ受信");
                             msgSetNFCStatusMsgRes resBody = new msgSetNFCStatusMsgRes();
@@ -198,7 +198,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgNFCSettingMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_NFC_SETTING_RES)
                         {
                             ReaderLog.Info("HardwareDriver NFCSetting メッセージ受信");
                             msgNFCSettingMsgRes resBody = new msgNFCSettingMsgRes();
@@ -292,7 +292,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgLightSwitchMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_LIGHT_SWITCH_RES)
                         {
                             ReaderLog.Info("HardwareDriver LightSwitch メッセージ受信");
                             msgLightSwitchMsgRes resBody = new msgLightSwitchMsgRes();
@@ -373,7 +373,7 @@ namespace HardwareDriver
                         FormCaptureToSPMonitorLib.SPMonitorConfig config = new FormCaptureToSPMonitorLib.SPMonitorConfig()
                         {
                             logMsgCb = logMsgCallback,
-                            targetHide = FormCaptureToSPMonitorLib.HideMode.DRAW
+                            targetHide = FormCaptureToSPMonitorLib.HideMode.None  // DRAW: 描画のみ（隠さない）
                         };
 
                         //コンフィグ設定
@@ -430,7 +430,7 @@ namespace HardwareDriver
             {
                 /* メッセージパケット作成・デバイス状態確認スレッドへ通知 */
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead((uint)Common.MessageID.msgStartDrawMsgReq);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_START_DRAW_REQ);
 
                 // The send comes before the try. An exception thrown while building or sending the
                 // request is not caught here, so it reaches the caller instead of becoming false,
@@ -454,7 +454,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgStartDrawMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_START_DRAW_RES)
                         {
                             msgStartDrawMsgRes msgBody = new msgStartDrawMsgRes();
                             rcvMessage.getMsgBody(ref msgBody);
@@ -505,7 +505,7 @@ namespace HardwareDriver
             {
                 /* メッセージパケット作成・デバイス状態確認スレッドへ通知 */
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead((uint)Common.MessageID.msgStopDrawMsgReq);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_DRAW_REQ);
 
                 // As in StartDraw, the send is outside the try, so an exception from it is not
                 // turned into false here.
@@ -528,7 +528,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgStopDrawMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_STOP_DRAW_RES)
                         {
                             msgStopDrawMsgRes msgBody = new msgStopDrawMsgRes();
                             rcvMessage.getMsgBody(ref msgBody);
@@ -579,7 +579,7 @@ namespace HardwareDriver
             {
                 /* メッセージパケット作成・デバイス状態確認スレッドへ通知 */
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead((uint)Common.MessageID.msgResumeDrawMsgReq);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_RESUME_DRAW_REQ);
 
                 // As in StartDraw, the send is outside the try, so an exception from it is not
                 // turned into false here.
@@ -602,7 +602,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgResumeDrawMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_RESUME_DRAW_RES)
                         {
                             msgResumeDrawMsgRes msgBody = new msgResumeDrawMsgRes();
                             rcvMessage.getMsgBody(ref msgBody);
@@ -653,7 +653,7 @@ namespace HardwareDriver
             {
                 /* メッセージパケット作成・デバイス状態確認スレッドへ通知 */
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead((uint)Common.MessageID.msgExitDrawMsgReq);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_EXIT_DRAW_REQ);
 
                 // As in StartDraw, the send is outside the try, so an exception from it is not
                 // turned into false here.
@@ -676,7 +676,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgExitDrawMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_EXIT_DRAW_RES)
                         {
                             msgExitDrawMsgRes msgBody = new msgExitDrawMsgRes();
                             rcvMessage.getMsgBody(ref msgBody);
@@ -735,7 +735,7 @@ namespace HardwareDriver
                     /* メッセージパケット作成・デバイス状態確認スレッドへ通知 */
                     CommMessage sendMsg = new CommMessage();
                     // Head-only request. The reply body carries an int value rather than a flag.
-                    sendMsg.setMsgHead((uint)Common.MessageID.msgDeviceValidCheckMsgReq);
+                    sendMsg.setMsgHead(CommMessage.DEF_MSGID_DEVICE_VALID_CHECK_REQ);
 
                     if (sendMsg4HardwareThread(sendMsg) != ResultCode.SUCCESS)
                     {
@@ -758,7 +758,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgDeviceValidCheckMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_DEVICE_VALID_CHECK_RES)
                         {
                             ReaderLog.Debug("HardwareDriver DeviceValidCheck メッセージ受信");
                             msgDeviceValidCheckMsgRes msgBody = new msgDeviceValidCheckMsgRes();
@@ -863,7 +863,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgSetNFCIndicatorMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_SET_NFC_INDICATOR_RES)
                         {
                             ReaderLog.Info("HardwareDriver SetNFCIndicator メッセージ受信");
                             msgSetNFCIndicatorMsgRes resBody = new msgSetNFCIndicatorMsgRes();
@@ -920,7 +920,7 @@ namespace HardwareDriver
                     CommMessage sendMsg = new CommMessage();
                     // Requests with no parameters set only the head message ID. The ID alone tells
                     // the worker what to do.
-                    sendMsg.setMsgHead((uint)Common.MessageID.msgHardwareThreadEndMsgReq);
+                    sendMsg.setMsgHead(CommMessage.DEF_MSGID_HARDWARE_THREAD_END_REQ);
 
                     if (sendMsg4HardwareThread(sendMsg) != ResultCode.SUCCESS)
                     {
@@ -943,7 +943,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgHardwareThreadEndMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_HARDWARE_THREAD_END_RES)
                         {
                             ReaderLog.Info("HardwareDriver HardwareThreadEnd メッセージ受信");
                             msgHardwareThreadEndMsgRes msgBody = new msgHardwareThreadEndMsgRes();
@@ -1000,7 +1000,7 @@ namespace HardwareDriver
                     ReaderLog.Info("HardwareDriver InitGpioPwm 開始");
                     /* メッセージパケット作成・デバイス状態確認スレッドへ通知 */
                     CommMessage sendMsg = new CommMessage();
-                    sendMsg.setMsgHead((uint)Common.MessageID.msgInitGpioPwmMsgReq);
+                    sendMsg.setMsgHead(CommMessage.DEF_MSGID_INIT_GPIO_PWM_REQ);
 
                     if (sendMsg4HardwareThread(sendMsg) != ResultCode.SUCCESS)
                     {
@@ -1023,7 +1023,7 @@ namespace HardwareDriver
                         }
 
                         /* 処理結果取得からの設定 */
-                        if (rcvMessage.head.messageID == (uint)Common.MessageID.msgInitGpioPwmMsgRes)
+                        if (rcvMessage.head.messageID == CommMessage.DEF_MSGID_INIT_GPIO_PWM_RES)
                         {
                             ReaderLog.Info("HardwareDriver InitGpioPwm メッセージ受信");
                             msgInitGpioPwmMsgRes msgBody = new msgInitGpioPwmMsgRes();

@@ -491,61 +491,61 @@ namespace HardwareDriver
                             DEF_MEVT mEvt;
                             switch (rcvmsg.head.messageID)
                             {
-                                case (int)DEF_MID.DevicePowerOnMsgReq:
+                                case CommMessage.DEF_MSGID_DEVICE_POWER_ON_REQ:
                                     mEvt = DEF_MEVT.E00_DEVICE_POWERON;
                                     break;
-                                case (int)DEF_MID.DevicePowerOffMsgReq:
+                                case CommMessage.DEF_MSGID_DEVICE_POWER_OFF_REQ:
                                     mEvt = DEF_MEVT.E01_DEVICE_POWEROFF;
                                     break;
-                                case (int)DEF_MID.DevicePowerInitMsgReq:
+                                case CommMessage.DEF_MSGID_DEVICE_POWER_INIT_REQ:
                                     mEvt = DEF_MEVT.E02_DEVICE_POWERINIT;
                                     break;
-                                case (int)DEF_MID.WDTResetMsgReq:
+                                case CommMessage.DEF_MSGID_WDT_RESET_REQ:
                                     mEvt = DEF_MEVT.E03_WDT_RESET;
                                     break;
-                                case (int)DEF_MID.SetScreenBrightnessMsgReq:
+                                case CommMessage.DEF_MSGID_SET_SCREEN_BRIGHTNESS_REQ:
                                     mEvt = DEF_MEVT.E04_SET_SCREEN_BRIGHTNESS;
                                     break;
-                                case (int)DEF_MID.SetRearIndicatorMsgReq:
+                                case CommMessage.DEF_MSGID_SET_REAR_INDICATOR_REQ:
                                     mEvt = DEF_MEVT.E05_SET_REAR_INDICATOR;
                                     break;
-                                case (int)DEF_MID.SetNFCStatusMsgReq:
+                                case CommMessage.DEF_MSGID_SET_NFC_STATUS_REQ:
                                     mEvt = DEF_MEVT.E06_SET_NFC_STATUS;
                                     break;
-                                case (int)DEF_MID.NFCSettingMsgReq:
+                                case CommMessage.DEF_MSGID_NFC_SETTING_REQ:
                                     mEvt = DEF_MEVT.E07_NFC_SETTING;
                                     break;
-                                case (int)DEF_MID.LightSwitchMsgReq:
+                                case CommMessage.DEF_MSGID_LIGHT_SWITCH_REQ:
                                     mEvt = DEF_MEVT.E08_LIGHTSWITCH;
                                     break;
-                                case (int)DEF_MID.InitDrawMsgReq:
+                                case CommMessage.DEF_MSGID_INIT_DRAW_REQ:
                                     mEvt = DEF_MEVT.E09_INIT_DRAW;
                                     break;
-                                case (int)DEF_MID.StartDrawMsgReq:
+                                case CommMessage.DEF_MSGID_START_DRAW_REQ:
                                     mEvt = DEF_MEVT.E10_START_DRAW;
                                     break;
-                                case (int)DEF_MID.StopDrawMsgReq:
+                                case CommMessage.DEF_MSGID_STOP_DRAW_REQ:
                                     mEvt = DEF_MEVT.E11_STOP_DRAW;
                                     break;
-                                case (int)DEF_MID.ResumeDrawMsgReq:
+                                case CommMessage.DEF_MSGID_RESUME_DRAW_REQ:
                                     mEvt = DEF_MEVT.E12_RESUME_DRAW;
                                     break;
-                                case (int)DEF_MID.ExitDrawMsgReq:
+                                case CommMessage.DEF_MSGID_EXIT_DRAW_REQ:
                                     mEvt = DEF_MEVT.E13_EXIT_DRAW;
                                     break;
-                                case (int)DEF_MID.DeviceValidCheckMsgReq:
+                                case CommMessage.DEF_MSGID_DEVICE_VALID_CHECK_REQ:
                                     mEvt = DEF_MEVT.E14_DEVICE_VALIDCHECK;
                                     break;
-                                case (int)DEF_MID.SetNFCIndicatorMsgReq:
+                                case CommMessage.DEF_MSGID_SET_NFC_INDICATOR_REQ:
                                     mEvt = DEF_MEVT.E15_SET_NFC_INDICATOR;
                                     break;
-                                case (int)DEF_MID.HardwareThreadEndMsgReq:
+                                case CommMessage.DEF_MSGID_HARDWARE_THREAD_END_REQ:
                                     mEvt = DEF_MEVT.E16_HARDWARE_THREAD_END;
                                     break;
-                                case (int)DEF_MID.Init_GPIO_PWM_Req:
+                                case CommMessage.DEF_MSGID_INIT_GPIO_PWM_REQ:
                                     mEvt = DEF_MEVT.E17_INIT_GPIO_PWM;
                                     break;
-                                case (int)DEF_MID.BLEDSwitchControlMsgReq:
+                                case CommMessage.DEF_MSGID_BLED_SWITCH_CONTROL_REQ:
                                     mEvt = DEF_MEVT.E18_BLED_SWITCH_CONTROL;
                                     break;
                                 default:

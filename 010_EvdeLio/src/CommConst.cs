@@ -313,6 +313,8 @@ namespace EvdeLio
             NFC_CARD_ERROR,
             /// <summary>マイナンバーNFC（スマートフォン）検出</summary>
             NFC_SP_ERROR,
+            /// <summary>スピーカーエラー (音量設定の失敗、005 管理者画面)</summary>
+            SPEAKER_ERROR,
         };
 
         /// <summary>エラー種別</summary>

@@ -374,7 +374,8 @@ namespace FanWatchdogTool
             string value = ConfigurationManager.AppSettings[key];
             if (string.IsNullOrWhiteSpace(value))
             {
-                ConfigurationManager.AppSettings.Set(key, defaultValue);
+                // AppSettings is read-only: NLog.config takes the default from the GDC.
+                GlobalDiagnosticsContext.Set(key, defaultValue);
                 Log.Warn("設定 {0} が未設定のためデフォルト値 {1} を使用します。", key, defaultValue);
                 return defaultValue;
             }

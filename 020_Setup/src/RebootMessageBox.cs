@@ -57,8 +57,9 @@ namespace Setup
         private void RebootTimer_Tick(object sender, EventArgs e)
         {
             timeLeft--;
-            if (timeLeft < 0)
+            if (timeLeft <= 0)
             {
+                RebootTimer.Stop();
                 Reboot();
                 return;
             }

@@ -34,6 +34,16 @@ namespace Setup
             OcrCamera_FirmwareVersion,
             AudioCodec_FirmwareVersion,
             DriverPackageVersion,
+            // インストーラがエラー時に0に戻す設定値 (同名のレジストリ値)
+            T3_CURRENT_VER,
+            T3_LATEST_VER,
+            T3_CHANGE_IMG_VER,
+            T3_DRIVER_VER,
+            T3_DELAY,
+            T3_DELAY_HOUR,
+            T3_PLACEMENT,
+            T3_UPDATE,
+            T3_REBOOT,
         }
 
         /// <summary>
@@ -68,7 +78,8 @@ namespace Setup
             //SOFTWARE\Lorvolin\FaceAuthReader\FixedMessage\Ja、連携アプリ1Forcably、DWORD(32ビット)
             //SOFTWARE\Lorvolin\FaceAuthReader\FixedMessage\Ja、連携アプリ2、String
 
-            using RegistryKey regkey = Registry.LocalMachine.CreateSubKey(FIXED_PATH_AUTHENTICATESETTINGTOOL);
+            using RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using RegistryKey regkey = baseKey.CreateSubKey(FIXED_PATH_AUTHENTICATESETTINGTOOL);
 
             return regkey.GetValue(key.ToString());
         }
@@ -201,7 +212,8 @@ namespace Setup
         {
             if (value is not (int or uint or string))
                 throw new ArgumentException("RegistVersion には int/uint/string のみ指定可能です。", nameof(value));
-            using RegistryKey regkey = Registry.LocalMachine.CreateSubKey(REGISTRY_PATH)!;
+            using RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using RegistryKey regkey = baseKey.CreateSubKey(REGISTRY_PATH)!;
             Logger.WriteLog($"[レジストリキー:{REGISTRY_PATH}\\{key}, 値:{value}] を登録します", nameof(RegistVersion));
             regkey.SetValue(key.ToString(), value);
         }
@@ -216,7 +228,8 @@ namespace Setup
         {
             //レジストリ更新
             Logger.WriteLog("情報をレジストリに登録します.", nameof(Regist));
-            using RegistryKey regkey = Registry.LocalMachine.CreateSubKey(REGISTRY_PATH)!;
+            using RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using RegistryKey regkey = baseKey.CreateSubKey(REGISTRY_PATH)!;
 
 
             #region 内部メソッド
@@ -359,6 +372,39 @@ namespace Setup
                         Kind = RegistryValueKind.ExpandString,
                         Value = decoded,
                     };
+                }
+                else if (valuePart.StartsWith("hex:", StringComparison.OrdinalIgnoreCase) ||
+                         valuePart.StartsWith("hex(7):", StringComparison.OrdinalIgnoreCase) ||
+                         valuePart.StartsWith("hex(b):", StringComparison.OrdinalIgnoreCase))
+                {
+                    // ExportSubKey が書き出す BINARY / MULTI_SZ / QWORD
+                    string hexBody = valuePart.Substring(valuePart.IndexOf(':') + 1).TrimEnd('\\').Trim();
+                    byte[] bytes;
+                    try
+                    {
+                        bytes = Array.ConvertAll(hexBody.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), h => Convert.ToByte(h.Trim(), 16));
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.WriteLog("ParseRegFile: HEX 値のデコードに失敗したためスキップします。[" + valueName + "]", nameof(ParseRegFile), ex);
+                        continue;
+                    }
+                    entry = new RegEntry { SubKeyPath = currentSubKey, ValueName = valueName };
+                    if (valuePart.StartsWith("hex(7):", StringComparison.OrdinalIgnoreCase))
+                    {
+                        entry.Kind = RegistryValueKind.MultiString;
+                        entry.Value = Encoding.Unicode.GetString(bytes).TrimEnd('\0').Split('\0');
+                    }
+                    else if (valuePart.StartsWith("hex(b):", StringComparison.OrdinalIgnoreCase))
+                    {
+                        entry.Kind = RegistryValueKind.QWord;
+                        entry.Value = BitConverter.ToInt64(bytes, 0);
+                    }
+                    else
+                    {
+                        entry.Kind = RegistryValueKind.Binary;
+                        entry.Value = bytes;
+                    }
                 }
                 else
                 {
@@ -556,7 +602,8 @@ namespace Setup
             // ルートキー
             string defaultPath = @"SOFTWARE\Lorvolin\FaceAuthReader";
             // ルートキー取得
-            using var regkey1 = Registry.LocalMachine.CreateSubKey(defaultPath, RegistryKeyPermissionCheck.ReadWriteSubTree, rules);
+            using var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using var regkey1 = baseKey.CreateSubKey(defaultPath, RegistryKeyPermissionCheck.ReadWriteSubTree, rules);
             if (regkey1 is not null)
             {
                 regkey1.SetAccessControl(rules);
@@ -564,7 +611,7 @@ namespace Setup
 
 
             // Audio Files
-            using var regkey2 = Registry.LocalMachine.CreateSubKey(REGISTRY_PATH_SOUND, RegistryKeyPermissionCheck.ReadWriteSubTree, rules);
+            using var regkey2 = baseKey.CreateSubKey(REGISTRY_PATH_SOUND, RegistryKeyPermissionCheck.ReadWriteSubTree, rules);
             if (regkey2 is not null)
             {
                 regkey2.SetAccessControl(rules);

@@ -92,7 +92,7 @@ namespace Setup
 
         public virtual bool FindZipFile()
         {
-            return File.Exists($@"{UPDATE_TEMP_PATH}\{ZipFileName}");
+            return File.Exists(Path.Combine(UPDATE_TEMP_PATH, ZipFileName));
         }
         public virtual void Run()
         {
@@ -694,7 +694,7 @@ namespace Setup
             List<string> unzippedfilename = new List<string>();
             this.ForEach(s =>
             {
-                string zipFullName = SetupBase.UPDATE_TEMP_PATH + @"\" + s.ZipFileName;
+                string zipFullName = Path.Combine(SetupBase.UPDATE_TEMP_PATH, s.ZipFileName);
 
                 // 既に解凍済みのZIPファイルは解凍せずにスキップする
                 if (unzippedfilename.Contains(s.ZipFileName))
@@ -710,7 +710,7 @@ namespace Setup
                 // the subfolder. An updater's RootDirectoryName under temp exists only if the
                 // archive holds a folder of that name.
                 string currentPath = $"{SetupBase.UPDATE_TEMP_PATH}";
-                string unzipPath = $"{SetupBase.UPDATE_TEMP_PATH}\\{s.UnzipFolderName}";
+                string unzipPath = Path.Combine(SetupBase.UPDATE_TEMP_PATH, s.UnzipFolderName);
                 // Removes this setup's previous extraction so no stale files remain.
                 if (Directory.Exists(unzipPath))
                 {
