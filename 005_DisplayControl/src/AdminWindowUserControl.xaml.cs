@@ -165,7 +165,7 @@ namespace DisplayControl
             {
                 btn.Opacity = 1.0;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.AUDIO_FACE_CALL_VOL_SET;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.VOLUME;
             }
         }
 
@@ -182,7 +182,7 @@ namespace DisplayControl
             {
                 btn.Opacity = 1.0;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.RANDOMIZE_SET;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.TENKEY;
             }
         }
 
@@ -198,7 +198,7 @@ namespace DisplayControl
             if (btn.Opacity == 0.5)
             {
                 btn.Opacity = 1.0;
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.PINCODE_INPUT;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.PINSET;
             }
         }
 
@@ -215,7 +215,7 @@ namespace DisplayControl
             {
                 btn.Opacity = 1.0;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.BRIGHTNESS_SET;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.BRIGHTNESS;
             }
         }
 
@@ -232,7 +232,7 @@ namespace DisplayControl
             {
                 btn.Opacity = 1.0;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.RESTORATION_SET;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.RESTORATION;
             }
         }
 
@@ -301,7 +301,7 @@ namespace DisplayControl
                 // ランダム化ラジオボタンを反映前の状態に戻す
                 SetTenKeyRandomizeRadio();
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
         private void tenKeyRandomizeBtnOK_MouseEnter(object sender, MouseEventArgs e)
@@ -319,7 +319,7 @@ namespace DisplayControl
                 // テンキーランダム配置設定を反映
                 Configure.DEF_PIN_RANDOMIZE_FLAG = tmpRandomize;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
 
@@ -580,7 +580,7 @@ namespace DisplayControl
                 SetCallStaffVolumeRadio();
                 SetVoiceGuideVolumeRadio();
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
         private void volBtnOK_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
@@ -603,11 +603,11 @@ namespace DisplayControl
                     // システム制御への通知
                     CommMessage msg = new CommMessage();
                     msgErrorMsgReq msgBody = new msgErrorMsgReq();
-                    msgBody.threadID = CommConst.ThreadID.DISPLAY_CONTROL;
-                    msgBody.errorCode = CommConst.DEF_ERROR_CODE.DEVICE_CONTROL_ERROR;
-                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.DEVICE_CONTROL_ERROR_SPEAKER;
-                    msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.FM_ERROR_MESSAGE_MC9_APP_SPEAKER_ERROR;
-                    msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.S11_SPEAKER_ERROR;
+                    msgBody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
+                    msgBody.errorCode = CommConst.DEF_ERROR_CODE.SPEAKER_ERROR;
+                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                    msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                    msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     msgBody.errorBranchNo = "005";
                     msg.setMsgBody(msgBody);
                     owner.sendMsg4MainThread(msg);
@@ -617,7 +617,7 @@ namespace DisplayControl
                 Configure.DEF_SOUND_VOLUME_GUIDE = tmpVoiceGuideVolume;
                 Configure.DEF_SOUND_VOLUME_CALL_STAFF = tmpStaffCallVolume;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
 
@@ -676,7 +676,7 @@ namespace DisplayControl
                 // ラジオボタンを反映前の状態に戻す
                 SetBrightnessRadio();
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
         private void brightnessBtnOK_MouseEnter(object sender, MouseEventArgs e)
@@ -697,18 +697,18 @@ namespace DisplayControl
                     // システム制御への通知
                     CommMessage msg = new CommMessage();
                     msgErrorMsgReq msgBody = new msgErrorMsgReq();
-                    msgBody.threadID = CommConst.ThreadID.DISPLAY_CONTROL;
-                    msgBody.errorCode = CommConst.DEF_ERROR_CODE.DEVICE_CONTROL_ERROR;
-                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.DEVICE_CONTROL_ERROR_SPEAKER;
-                    msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.FM_ERROR_MESSAGE_MC9_APP_SPEAKER_ERROR;
-                    msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.S11_SPEAKER_ERROR;
+                    msgBody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
+                    msgBody.errorCode = CommConst.DEF_ERROR_CODE.DISPLAY_ERROR;
+                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                    msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE103;
+                    msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     msgBody.errorBranchNo = "005";
                     msg.setMsgBody(msgBody);
                     owner.sendMsg4MainThread(msg);
                 }
                 Configure.DEF_SCREEN_BRIGHTNESS_LEVEL = tmpBrightness;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
 
@@ -788,7 +788,7 @@ namespace DisplayControl
                 // ラジオボタンを反映前の状態に戻す
                 SetRestorationRadio();
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
         private void restorationBtnOK_MouseEnter(object sender, MouseEventArgs e)
@@ -806,7 +806,7 @@ namespace DisplayControl
                 // 再起動設定を反映
                 Configure.DEF_SELF_REBOOT_ALLOW_FLG = tmpRestoration;
 
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
 
@@ -961,7 +961,7 @@ namespace DisplayControl
                 this.InfoLbl.Visibility = Visibility.Hidden;
                 pinInput = "";
                 PINDisplayUpdate();
-                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.ADMIN_PAGE;
+                this.tab.SelectedIndex = (int)CommConst.TAB_INDEX.SETTING;
             }
         }
         private void ClearBtn_MouseEnter(object sender, MouseEventArgs e)
@@ -1219,40 +1219,37 @@ namespace DisplayControl
 
             switch (tab.SelectedIndex)
             {
-                case (int)CommConst.TAB_INDEX.ADMIN_PAGE:
+                case (int)CommConst.TAB_INDEX.SETTING:
                     break;
 
-                case (int)CommConst.TAB_INDEX.RANDOMIZE_SET:
+                case (int)CommConst.TAB_INDEX.TENKEY:
                     SetTenKeyRandomizeRadio();
                     break;
 
-                case (int)CommConst.TAB_INDEX.AUDIO_FACE_CALL_VOL_SET:
+                case (int)CommConst.TAB_INDEX.VOLUME:
                     SetVoiceGuideVolumeRadio();
                     SetCallStaffVolumeRadio();
                     break;
 
-                case (int)CommConst.TAB_INDEX.BRIGHTNESS_SET:
+                case (int)CommConst.TAB_INDEX.BRIGHTNESS:
                     SetBrightnessRadio();
                     break;
 
-                case (int)CommConst.TAB_INDEX.RESTORATION_SET:
+                case (int)CommConst.TAB_INDEX.RESTORATION:
                     SetRestorationRadio();
                     break;
 
-                case (int)CommConst.TAB_INDEX.SHUTDOWN_CONFIRM:
+                case (int)CommConst.TAB_INDEX.SHUTDOWN:
                     break;
 
-                case (int)CommConst.TAB_INDEX.RESTART_CONFIRM:
+                case (int)CommConst.TAB_INDEX.REBOOT:
                     break;
 
-                case (int)CommConst.TAB_INDEX.PIN_CODE_AUTH:
+                case (int)CommConst.TAB_INDEX.PINAUTH:
                     PINAuthBtnSetting(0);   // PIN入力の認証ボタンを有効にする
                     break;
 
-                case (int)CommConst.TAB_INDEX.PINCODE_INPUT:
-                case (int)CommConst.TAB_INDEX.READER_MAINTENANCE:
-                case (int)CommConst.TAB_INDEX.READING_ADJUSTMENT:
-                case (int)CommConst.TAB_INDEX.ADMIN_INFO_ACQUISITION:
+                case (int)CommConst.TAB_INDEX.PINSET:
                 default:
                     break;
             }

@@ -344,7 +344,7 @@ namespace DisplayControl
             CommMessage rspmsg = new CommMessage();
             msgInitMsgRes rspbody;
             rspbody = new msgInitMsgRes();
-            rspbody.threadID = CommConst.ThreadID.DisplayThreadID;
+            rspbody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
             rspbody.msgBodyInitRsp = 1;
 
             // 画面オーナーを設定
@@ -363,8 +363,8 @@ namespace DisplayControl
                 mSubWindow.Left = 0;
                 mSubWindow.Top = 0;
                 ReaderLog.Debug("SubWindow Show Top = {0}, Left = {1}", mSubWindow.Top, mSubWindow.Left);
-                ReaderLog.Info("ChangeDisplay displayID = {0}, displayMessage = {1}", CommMessage.DisplayID.InitDisplay, "");
-                mSubWindow.ChangeDisplay(CommMessage.DisplayID.InitDisplay, "", "", false, false, false, "", CommConst.DEF_CONNECTION_RESULT_CODE.Success);
+                ReaderLog.Info("ChangeDisplay displayID = {0}, displayMessage = {1}", CommMessage.DisplayID.StandUp, "");
+                mSubWindow.ChangeDisplay(CommMessage.DisplayID.StandUp, "", "", false, false, false, "", CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS);
 
                 ReaderLog.Info("画面再表示");
             });
@@ -415,8 +415,8 @@ namespace DisplayControl
             mPreviewLastFaceGetThread.Priority = ThreadPriority.Normal;
             mPreviewLastFaceGetThread.Start();
 
-            // From here on, every reply carries msgBodyInitRsp 0, and a failure shows only in
-            // errorCode.
+            // From here on a reply carries msgBodyInitRsp 0 (success) unless a step below fails,
+            // in which case it carries 1 and the failure in errorCode.
             rspbody.msgBodyInitRsp = 0;
 
             // LCD描画開始
@@ -434,7 +434,8 @@ namespace DisplayControl
             if (!lcdDrawflg)
             {
                 ReaderLog.Warn("LCD描画に失敗しました。");
-                rspbody.errorCode = CommConst.DEF_ERROR_CODE.NODESIGNATIONERROR;
+                rspbody.msgBodyInitRsp = 1;
+                rspbody.errorCode = CommConst.DEF_ERROR_CODE.DISPLAY_ERROR;
                 rspmsg.setMsgBody(rspbody);
                 sendMsg4MainThread(rspmsg);
                 return 0;
@@ -444,7 +445,8 @@ namespace DisplayControl
             if (!HardwareDriver.HardwareDriver.Instance.SetScreenBrightness(Configure.DEF_SCREEN_BRIGHTNESS_LEVEL))
             {
                 ReaderLog.Warn("画面輝度の設定に失敗しました。");
-                rspbody.errorCode = CommConst.DEF_ERROR_CODE.NODESIGNATIONERROR;
+                rspbody.msgBodyInitRsp = 1;
+                rspbody.errorCode = CommConst.DEF_ERROR_CODE.DISPLAY_ERROR;
                 rspmsg.setMsgBody(rspbody);
                 sendMsg4MainThread(rspmsg);
                 return 0;
@@ -609,11 +611,11 @@ namespace DisplayControl
                 msgErrorMsgReq pBody;
                 pBody = new msgErrorMsgReq();
 
-                pBody.threadID = CommConst.ThreadID.DisplayThreadID;
-                pBody.errorCode = CommConst.DEF_ERROR_CODE.INTERNALERROR;
-                pBody.errorType = CommConst.DEF_ERROR_TYPE.ERR;
-                pBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.INTERNAL_ERROR;
-                pBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.internalError;
+                pBody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
+                pBody.errorCode = CommConst.DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR;
+                pBody.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                pBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                pBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                 pBody.errorBranchNo = "011";
 
                 objCommMessage.setMsgBody(pBody);
@@ -712,11 +714,11 @@ namespace DisplayControl
                     msgErrorMsgReq pBody;
                     pBody = new msgErrorMsgReq();
 
-                    pBody.threadID = CommConst.ThreadID.DisplayThreadID;
-                    pBody.errorCode = CommConst.DEF_ERROR_CODE.INTERNALERROR;
-                    pBody.errorType = CommConst.DEF_ERROR_TYPE.ERR;
-                    pBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.INTERNAL_ERROR;
-                    pBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.internalError;
+                    pBody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
+                    pBody.errorCode = CommConst.DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR;
+                    pBody.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                    pBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                    pBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     pBody.errorBranchNo = "011";
 
                     objCommMessage.setMsgBody(pBody);
@@ -740,8 +742,8 @@ namespace DisplayControl
             // 終了時の画面表示
             mSubWindow.Dispatcher.Invoke(() =>
             {
-                ReaderLog.Info("ChangeDisplay displayID = {0}, displayMessage = {1}", CommMessage.DisplayID.AdminTool, "");
-                mSubWindow.ChangeDisplay(CommMessage.DisplayID.AdminTool, "", "", false, false, false, "", CommConst.DEF_CONNECTION_RESULT_CODE.Success);
+                ReaderLog.Info("ChangeDisplay displayID = {0}, displayMessage = {1}", CommMessage.DisplayID.ControlPanel, "");
+                mSubWindow.ChangeDisplay(CommMessage.DisplayID.ControlPanel, "", "", false, false, false, "", CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS);
             });
 
             if (!mThisThreadStatus)

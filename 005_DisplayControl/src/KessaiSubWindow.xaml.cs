@@ -153,7 +153,7 @@ namespace DisplayControl
                 ReaderLog.Info("[Info] next Display show!");
 
                 // Mainに送るときに使いたいので画面を切り替えるだけにする
-                SubsidyChangeDisplay(DisplayID.SUBSIDY, index);
+                SubsidyChangeDisplay(DisplayID.PublicExpenseInformationSelect, index);
 
                 CommMessage msg = new CommMessage();
 
@@ -682,8 +682,8 @@ namespace DisplayControl
                 CommMessage msg = new CommMessage();
                 // Cancel sends 20018 only on the PIN input and PIN auth error screens. On any
                 // other screen it sends 20050, the same id as the end button.
-                if ((tab.SelectedIndex == (int)DisplayID.SP_PIN_INPUT) ||
-                    (tab.SelectedIndex == (int)DisplayID.SP_PIN_AUTH_ERROR))
+                if ((tab.SelectedIndex == (int)DisplayID.PasswordAuth_SP) ||
+                    (tab.SelectedIndex == (int)DisplayID.PasswordError_SP))
                 {
                     msg.head.messageID = 20018;
                 }
@@ -741,12 +741,12 @@ namespace DisplayControl
                 // 前に表示していた画面のDisplayIDを記録しておく
                 prevDisplayID = (DisplayID)tab.SelectedIndex;
                 // 画面切替
-                ChangeDisplay(DisplayID.CALL_STAFF,
+                ChangeDisplay(DisplayID.CallStaff,
                               "",
                               GetRemoveHonorificName(_viewModel.fName),
                               _viewModel.SPAuthFlg,
                               _viewModel.SPUsageFlg,
-                              _viewModel.PasscodeUsageFlg, "", DEF_CONNECTION_RESULT_CODE.NON);
+                              _viewModel.PasscodeUsageFlg, "", DEF_CONNECTION_RESULT_CODE.SUCCESS);
 
                 // リーサポ送信
                 CommMessage msg = new CommMessage();
@@ -845,7 +845,7 @@ namespace DisplayControl
                 // screen is redrawn with an empty number text.
                 switch (prevDisplayID)
                 {
-                    case DisplayID.COUNTER_IN_OUTPATIENT:
+                    case DisplayID.SelectPrescription:
                         numeroMsg = _viewModel.fNumeroMsg;
                         break;
                     default:
@@ -858,7 +858,7 @@ namespace DisplayControl
                               GetRemoveHonorificName(_viewModel.fName),
                               _viewModel.SPAuthFlg,
                               _viewModel.SPUsageFlg,
-                              _viewModel.PasscodeUsageFlg, "", DEF_CONNECTION_RESULT_CODE.NON);
+                              _viewModel.PasscodeUsageFlg, "", DEF_CONNECTION_RESULT_CODE.SUCCESS);
 
                 // リーサポ送信
                 CommMessage msg = new CommMessage();
@@ -1093,7 +1093,7 @@ namespace DisplayControl
                 voiceGuidanceStatus.Text = "オン";
 
                 // 読み上げ
-                PlayVoiceGuidanceReaderButton(DisplayID.STANDBY, _viewModel.SPAuthFlg, _viewModel.fText1);
+                PlayVoiceGuidanceReaderButton(DisplayID.StandBy, _viewModel.SPAuthFlg, _viewModel.fText1);
 
                 // 画面蓄光停止用タイマーを起動
                 owner.StartScreenBrightnessChangeTimer();

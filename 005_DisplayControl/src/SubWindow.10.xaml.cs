@@ -41,7 +41,7 @@ namespace DisplayControl
             ReaderLog.Info("Diagnosis_NotAgreeAuthButton MouseDown");
             (sender as Button).Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace DisplayControl
             ReaderLog.Info("Diagnosis_YesAgreeAuthButton MouseDown");
             (sender as Button).Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         /// <summary>
         /// 質問画面_許諾するボタンマウスアップイベントハンドラ
@@ -142,7 +142,7 @@ namespace DisplayControl
             // a Click is raised, MouseLeave performs the toggle instead.
             this.PrevMouseUpButtonName = "";
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
 
             ReaderLog.Info("[Info]Prescription_1_Pressed Click.");
         }
@@ -231,7 +231,7 @@ namespace DisplayControl
             // follows.
             this.PrevMouseUpButtonName = "";
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
 
             ReaderLog.Info("[Info]Prescription_2_Pressed Click.");
         }
@@ -345,7 +345,7 @@ namespace DisplayControl
                 // played on press.
                 if (this.mVoiceGuidanceFlg)
                 {
-                    this.soundController.PlaySoundAns(SoundDataName.checkOnSound, false);
+                    this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_CHECK_ON_SOUND, false);
                 }
             }
             else
@@ -373,7 +373,7 @@ namespace DisplayControl
                 }
                 if (this.mVoiceGuidanceFlg)
                 {
-                    this.soundController.PlaySoundAns(SoundDataName.checkOffSound, false);
+                    this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_CHECK_OFF_SOUND, false);
                 }
             }
 
@@ -434,7 +434,7 @@ namespace DisplayControl
             // Clears the recorded name so that a later prescription MouseLeave is not skipped.
             this.PrevMouseUpButtonName = "";
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         /// <summary>
@@ -473,7 +473,7 @@ namespace DisplayControl
                 ReaderLog.Info(String.Format("[Info]index:{0}", index));
 
                 ReaderLog.Info("[Info] next Display show!");
-                ChangeDisplay(CommMessage.DisplayID.PRESCRIPTION_DISPLAY_2, index, false);
+                ChangeDisplay(CommMessage.DisplayID.IndividualSelectionPrescription, index, false);
 
                 CommMessage msg = new CommMessage();
                 msgBuzzerExtendMsgReq body = new msgBuzzerExtendMsgReq();
@@ -497,7 +497,7 @@ namespace DisplayControl
             (sender as Button).Opacity = 1;
             this.PrevMouseUpButtonName = "";
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         
         /// <summary>
@@ -565,7 +565,7 @@ namespace DisplayControl
             this.Prescription_BackButton_Pressed.Opacity = 1;
             this.PrevMouseUpButtonName = "";
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         // 黎明対応 マウスアップに変更
         private void BackSelectFormButton_MouseUp(object sender, RoutedEventArgs e)
@@ -630,7 +630,7 @@ namespace DisplayControl
             ReaderLog.Info(this.ExpiredPreButton_Pressed.Name + " MouseDown");
             this.ExpiredPreButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         // 黎明対応 マウスアップに変更
         private void ExpiredPreButton_MouseUp(object sender, RoutedEventArgs e)
@@ -675,7 +675,7 @@ namespace DisplayControl
             ReaderLog.Info(btn.Name + " MouseDown");
             btn.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         // 黎明対応 マウスアップに変更
         private void PaperFormButton_MouseUp(object sender, RoutedEventArgs e)
@@ -720,7 +720,7 @@ namespace DisplayControl
             ReaderLog.Info(btn.Name + " MouseDown");
             btn.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         // 黎明対応 マウスアップに変更
         private void ElectronicFormButton_MouseUp(object sender, RoutedEventArgs e)
@@ -764,7 +764,7 @@ namespace DisplayControl
             ReaderLog.Info(this.DoNotKnowButton_Pressed.Name + " MouseDown");
             this.DoNotKnowButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         // 黎明対応 マウスアップに変更
         private void DoNotKnowButton_MouseUp(object sender, RoutedEventArgs e)
@@ -805,7 +805,7 @@ namespace DisplayControl
             ReaderLog.Info(this.YesAllButton_Pressed.Name + " MouseDown");
             this.YesAllButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         // 黎明対応 マウスアップに変更
@@ -847,7 +847,7 @@ namespace DisplayControl
             ReaderLog.Info(this.IndivisualButton_Pressed.Name + " MouseDown");
             this.IndivisualButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         // 黎明対応 マウスアップに変更
@@ -889,7 +889,7 @@ namespace DisplayControl
             ReaderLog.Info(this.ConfirmedButton_Pressed.Name + " MouseDown");
             this.ConfirmedButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         // 黎明対応 マウスアップに変更
@@ -932,7 +932,7 @@ namespace DisplayControl
             ReaderLog.Info(this.ContactedButton_Pressed.Name + " MouseDown");
             this.ContactedButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         // 黎明対応 マウスアップに変更
@@ -953,7 +953,7 @@ namespace DisplayControl
                 CommMessage msg = new CommMessage();
                 msgSubmissionSelectionMsg body = new msgSubmissionSelectionMsg();
                 // The three contact buttons send NECESSARY, UNNECESSARY and BOTH.
-                body.SubmissionSelection = CommConst.DEF_SUBMISSION_SELECTION.NECESSARY;
+                body.SubmissionSelection = CommConst.DEF_SUBMISSION_SELECTION.CONTACTED;
                 msg.setMsgBody(body);
                 owner.sendMsg4MainThread(msg);
 
@@ -975,7 +975,7 @@ namespace DisplayControl
             ReaderLog.Info(this.NoContactedButton_Pressed.Name + " MouseDown");
             this.NoContactedButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         private void NoContactedButton_MouseUp(object sender, RoutedEventArgs e)
         {
@@ -993,7 +993,7 @@ namespace DisplayControl
 
                 CommMessage msg = new CommMessage();
                 msgSubmissionSelectionMsg body = new msgSubmissionSelectionMsg();
-                body.SubmissionSelection = CommConst.DEF_SUBMISSION_SELECTION.UNNECESSARY;
+                body.SubmissionSelection = CommConst.DEF_SUBMISSION_SELECTION.NO_CONTACTED;
                 msg.setMsgBody(body);
                 owner.sendMsg4MainThread(msg);
 
@@ -1014,7 +1014,7 @@ namespace DisplayControl
             ReaderLog.Info(this.BothButton_Pressed.Name + " MouseDown");
             this.BothButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         // 黎明対応 マウスアップに変更
@@ -1064,7 +1064,7 @@ namespace DisplayControl
             ReaderLog.Info("NotPublicExpenseButton MouseDown");
             this.NotPublicExpenseButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
 
         // 黎明対応 マウスアップに変更
@@ -1108,7 +1108,7 @@ namespace DisplayControl
             ReaderLog.Info("YesPublicExpenseButton MouseDown");
             this.YesPublicExpenseButton_Pressed.Opacity = 1;
 
-            this.soundController.PlaySoundAns(SoundDataName.touch, true);
+            this.soundController.PlaySoundAns(SoundController.DEF_SOUND_KEY_PANEL_TOUCH, true);
         }
         //パフォーマンス対応END
         #endregion

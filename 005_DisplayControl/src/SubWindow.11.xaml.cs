@@ -151,13 +151,13 @@ namespace DisplayControl
             CommMessage.DisplayID currentDisplayID = outputdisplayID;
             if (Configure.DEF_PIN_RANDOMIZE_FLAG == 0)
             {
-                outputdisplayID = CommMessage.DisplayID.submanager_NUMERIC_MANUAL;
+                outputdisplayID = CommMessage.DisplayID.CertificationNumberError;
                 switch (currentDisplayID)
                 {
-                    case CommMessage.DisplayID.submanager_NUM_PLATE_64:
+                    case CommMessage.DisplayID.CertificationNumberAuth:
                         this.GrayMessageBlock_.Visibility = Visibility.Collapsed;
                         break;
-                    case CommMessage.DisplayID.submanager_NUMERIC_MANUAL:
+                    case CommMessage.DisplayID.CertificationNumberError:
                         this.GrayMessageBlock_.Visibility = Visibility.Visible;
                         break;
                     default:
@@ -171,13 +171,13 @@ namespace DisplayControl
                 {
                     // This branch sets GrayMessageBlock. The other two branches set
                     // GrayMessageBlock_.
-                    outputdisplayID = CommMessage.DisplayID.submanager_NUM_PLATE_64;
+                    outputdisplayID = CommMessage.DisplayID.CertificationNumberAuth;
                     switch (currentDisplayID)
                     {
-                        case CommMessage.DisplayID.submanager_NUM_PLATE_64:
+                        case CommMessage.DisplayID.CertificationNumberAuth:
                             this.GrayMessageBlock.Visibility = Visibility.Collapsed;
                             break;
-                        case CommMessage.DisplayID.submanager_NUMERIC_MANUAL:
+                        case CommMessage.DisplayID.CertificationNumberError:
                             this.GrayMessageBlock.Visibility = Visibility.Visible;
                             break;
                         default:
@@ -188,13 +188,13 @@ namespace DisplayControl
                 }
                 else
                 {
-                    outputdisplayID = CommMessage.DisplayID.submanager_NUMERIC_MANUAL;
+                    outputdisplayID = CommMessage.DisplayID.CertificationNumberError;
                     switch (currentDisplayID)
                     {
-                        case CommMessage.DisplayID.submanager_NUM_PLATE_64:
+                        case CommMessage.DisplayID.CertificationNumberAuth:
                             this.GrayMessageBlock_.Visibility = Visibility.Collapsed;
                             break;
-                        case CommMessage.DisplayID.submanager_NUMERIC_MANUAL:
+                        case CommMessage.DisplayID.CertificationNumberError:
                             this.GrayMessageBlock_.Visibility = Visibility.Visible;
                             break;
                         default:
@@ -506,7 +506,7 @@ namespace DisplayControl
 
                 //表示の変更
                 ReaderLog.Info("[Info] next Display show!");
-                ReferralChangeDisplay(CommMessage.DisplayID.submanager_PRESCRIPTION_REFERRAL_SELECT, index);
+                ReferralChangeDisplay(CommMessage.DisplayID.SelectionReferral, index);
 
                 //送信処理
                 CommMessage msg = new CommMessage();
@@ -644,7 +644,7 @@ namespace DisplayControl
                 //メイン画面へ通知する
                 EvdeLio.CommMessage msg = new EvdeLio.CommMessage();
                 // This message carries only a header ID, with no body.
-                msg.head.messageID = (uint)EvdeLio.CommMessage.MessageID.SUBWINDOW_SUBWINDOW_STATE_BACK_REQ;
+                msg.head.messageID = EvdeLio.CommMessage.DEF_MSGID_SELECT_REFERRAL_RETURN;
                 owner.sendMsg4MainThread(msg);
             }
         }
@@ -819,7 +819,7 @@ namespace DisplayControl
 
                 CommMessage msg = new CommMessage();
                 // The message ID alone carries this request; no body is attached.
-                msg.head.messageID = (uint)CommMessage.MessageID.SUBWINDOW_MAIN_SUBSIDY_INFO_RECIPIENT_SELECT_REQ;
+                msg.head.messageID = CommMessage.DEF_MSGID_SUBSIDY_LIST;
                 owner.sendMsg4MainThread(msg);
             }
         }

@@ -44,7 +44,7 @@ namespace DisplayControl
                 // mVoiceGuidanceFlg is read before the toggle is switched off, so the return clip
                 // depends on the state left by the previous screen. The toggle is reset to off on
                 // every return to standby, whether or not a clip played.
-                case EvdeLio.CommMessage.DisplayID.DefStandBy:
+                case EvdeLio.CommMessage.DisplayID.StandBy:
                     //スタンバイに戻ったときのみボイスガイダンス再生
                     if (mVoiceGuidanceFlg == true)
                     {
@@ -52,13 +52,13 @@ namespace DisplayControl
                     }
                     SetVoiceGuidanceToggleStatus(false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.SelectMenu:
+                case EvdeLio.CommMessage.DisplayID.SelectAuth:
                     soundController.PlaySoundAns("selectAuth", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.ShowFaceVideo:
+                case EvdeLio.CommMessage.DisplayID.FacePreview:
                     soundController.PlaySoundAns("facePreview", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.InputPinCode:
+                case EvdeLio.CommMessage.DisplayID.PINInput:
                     // A null message counts as empty here. Both null and an empty string play the
                     // first PIN clip, and any text plays the second.
                     if(string.IsNullOrEmpty(message))
@@ -70,10 +70,10 @@ namespace DisplayControl
                         soundController.PlaySoundAns("pinInput2", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.InputPinCodeLast:
+                case EvdeLio.CommMessage.DisplayID.PINFinalInput:
                     soundController.PlaySoundAns("pinfinalInput", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.ShowPharmacyShareConfirmation:
+                case EvdeLio.CommMessage.DisplayID.Consent_Pharm:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentPharmSP", false);
@@ -83,7 +83,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentPharm", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.ShowHealthInsuranceReferralConfirmation:
+                case EvdeLio.CommMessage.DisplayID.Consent_Health:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentHealthSP", false);
@@ -103,10 +103,10 @@ namespace DisplayControl
                         soundController.PlaySoundAns("update", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.Complete:
+                case EvdeLio.CommMessage.DisplayID.ConfirmComplete:
                     soundController.PlaySoundAns("confirmComplete", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.SelectSharingFunction:
+                case EvdeLio.CommMessage.DisplayID.SelectProvision:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("selectProvisionSP", false);
@@ -116,13 +116,13 @@ namespace DisplayControl
                         soundController.PlaySoundAns("selectProvision", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.ErrorExpired:
+                case EvdeLio.CommMessage.DisplayID.Expired:
                     soundController.PlaySoundAns("expired1", false);
                     break;   
-                case EvdeLio.CommMessage.DisplayID.ErrorLocked:
+                case EvdeLio.CommMessage.DisplayID.PINLocked:
                     soundController.PlaySoundAns("pinLocked", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefFaceAuthError:
+                case EvdeLio.CommMessage.DisplayID.FaceAuthNgRetry:
                     // With passcode use on, only an empty string plays faceauthNg3. A null
                     // message, like any other unlisted text, reaches the inner break and plays
                     // nothing. Without passcode use, an empty message also plays nothing.
@@ -178,31 +178,31 @@ namespace DisplayControl
                 case EvdeLio.CommMessage.DisplayID.ConfirmError:
                     soundController.PlaySoundAns("confirmError", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.ErrorCancel:
+                case EvdeLio.CommMessage.DisplayID.Cancellation:
                     soundController.PlaySoundAns("cancellation", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.InitialRegister:
+                case EvdeLio.CommMessage.DisplayID.FirstRegistration:
                     soundController.PlaySoundAns("firstRegistration", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceRegisterGuide:
+                case EvdeLio.CommMessage.DisplayID.HealthInsuranceCardRegistration:
                     soundController.PlaySoundAns("healthinsurancecardRegistration", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceRegisterComplete:
+                case EvdeLio.CommMessage.DisplayID.HealthInsuranceCardRegistComplete:
                     soundController.PlaySoundAns("healthinsurancecardregistComplete", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceRegisterFailed:
+                case EvdeLio.CommMessage.DisplayID.HealthInsuranceCardRegistError:
                     soundController.PlaySoundAns("haelthinsurancecardregistError", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefRegisterFinish:
+                case EvdeLio.CommMessage.DisplayID.RegistEnd:
                     soundController.PlaySoundAns("registEnd", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceOcrError:
+                case EvdeLio.CommMessage.DisplayID.OCRError:
                     soundController.PlaySoundAns("ocrError", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.Error:
+                case EvdeLio.CommMessage.DisplayID.NoOperation:
                     soundController.PlaySoundAns("error", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefNaviError:
+                case EvdeLio.CommMessage.DisplayID.ReadingCardError:
                     string errmsg1 = EvdeLio.Configure.DEF_NAVIGATION_ERRMSG_001;
                     string errmsg3 = EvdeLio.Configure.DEF_NAVIGATION_ERRMSG_002;
                     string errmsg5 = EvdeLio.Configure.DEF_NAVIGATION_ERRMSG_006;
@@ -234,31 +234,31 @@ namespace DisplayControl
                         EvdeLio.ReaderLog.Info("紐づけ番号なし");
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefModeError:
+                case EvdeLio.CommMessage.DisplayID.ModeError:
                     soundController.PlaySoundAns("modeError", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSoundStopRequest:
+                case EvdeLio.CommMessage.DisplayID.CheckingQualifications:
                     // A stop request only silences. It plays no clip.
                     soundController.StopAll();
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefMismatchRequest:
+                case EvdeLio.CommMessage.DisplayID.InvalidQualified:
                     soundController.PlaySoundAns("invalidQualified", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceRegisterAccepted:
+                case EvdeLio.CommMessage.DisplayID.HealthInsuranceCardRegistAccept:
                     soundController.PlaySoundAns("healthinsurancecardregistAccept", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefOnshikakubError:
+                case EvdeLio.CommMessage.DisplayID.OnShikakuBError:
                     soundController.PlaySoundAns("onshikakubError", false);
                     break;
                 // Both OCR slip screens share one clip.
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceMedicalSlipOcrReadError:
-                case EvdeLio.CommMessage.DisplayID.DefHealthInsuranceMedicalSlipOcrConfirmation:
+                case EvdeLio.CommMessage.DisplayID.InsurerInquiry:
+                case EvdeLio.CommMessage.DisplayID.InsurerInquiryNWS:
                     soundController.PlaySoundAns("insurerinquiry", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSignboardDisplyConfirmation:
+                case EvdeLio.CommMessage.DisplayID.MNPMaintenance:
                     soundController.PlaySoundAns("mnpMaintenance", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSignboardShareConfirmation:
+                case EvdeLio.CommMessage.DisplayID.Consent_Diagnosis:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentDiagnosisSP", false);
@@ -268,7 +268,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentDiagnosis", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefPrescriptionSelectIssuanceForm:
+                case EvdeLio.CommMessage.DisplayID.SelectIssuanceForm:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("selectissuanceFormSP", false);
@@ -278,7 +278,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("selectissuanceForm", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefPrescriptionTypeSelect:
+                case EvdeLio.CommMessage.DisplayID.SelectKindOfPrescription:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("selectkindofPrescriptionSP", false);
@@ -288,7 +288,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("selectkindofPrescription", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.PrescriptionList:
+                case EvdeLio.CommMessage.DisplayID.SelectPrescription:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("selectPrescriptionSP", false);
@@ -298,7 +298,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("selectPrescription", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.PrescriptionListDetail:
+                case EvdeLio.CommMessage.DisplayID.IndividualSelectionPrescription:
                     // The clip depends on which button the screen already shows, so the buttons'
                     // visibility must be set before this is called. Next is checked first. If
                     // neither button is visible, nothing plays.
@@ -325,7 +325,7 @@ namespace DisplayControl
                         }
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefNoPrescription:
+                case EvdeLio.CommMessage.DisplayID.PrescriptionExpired:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("prescriptionExpiredSP", false);
@@ -335,13 +335,13 @@ namespace DisplayControl
                         soundController.PlaySoundAns("prescriptionExpired", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.PrescriptionReceiptConfirmation:
+                case EvdeLio.CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected:
                     soundController.PlaySoundAns("confirmcompleteprescriptionSelected", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefNoPrescriptionConfirmation:
+                case EvdeLio.CommMessage.DisplayID.ConfirmComplete_PrescriptionNoExist:
                     soundController.PlaySoundAns("confirmcompleteprescriptionnoExist", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSpOperationConfirmation:
+                case EvdeLio.CommMessage.DisplayID.Consent_Operation:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentOperationSP", false);
@@ -351,7 +351,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentOperation", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefRefillSelectInapplicable:
+                case EvdeLio.CommMessage.DisplayID.RefillNoSupported:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("refillnoSupportedSP", false);
@@ -361,7 +361,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("refillnoSupported", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSubmissionSelection:
+                case EvdeLio.CommMessage.DisplayID.SubmissionSelection:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("submissionSelectionSP", false);
@@ -371,7 +371,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("submissionSelection", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSelectOfficialInfo:
+                case EvdeLio.CommMessage.DisplayID.SelectPublicExpenseInfo:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("selectpublicexpenseInfoSP", false);
@@ -381,13 +381,13 @@ namespace DisplayControl
                         soundController.PlaySoundAns("selectpublicexpensInfo", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefFailureToObtainOfficialInfo:
+                case EvdeLio.CommMessage.DisplayID.SelectPublicExpenseInfoFailure:
                     soundController.PlaySoundAns("selectpublicexpenseinfoFailure", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefConnectError:
+                case EvdeLio.CommMessage.DisplayID.ConnectError:
                     soundController.PlaySoundAns("connectError", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefInclusiveAgreementConfirmation:
+                case EvdeLio.CommMessage.DisplayID.Consent_Inclusive:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentInclusiveSP", false);
@@ -397,7 +397,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentInclusive", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefInheritAgreementConfirmation:
+                case EvdeLio.CommMessage.DisplayID.Consent_Inheritance:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentInheritanceSP", false);
@@ -407,7 +407,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentInheritance", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefPublicExpenseAgreementConfirmation:
+                case EvdeLio.CommMessage.DisplayID.ConsentInformation_Confirmation:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentinformationConfirmationSP", false);
@@ -417,10 +417,10 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentinformationConfirmation", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefCertificateProcessing:
+                case EvdeLio.CommMessage.DisplayID.CertificateInvalidation_CredenialsValid:
                     soundController.PlaySoundAns("certificateinvalidationCredenialsvalid", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReferralList:
+                case EvdeLio.CommMessage.DisplayID.SelectionReferral:
                     // The four branches cover Next or SelectComplete visible, each with Back
                     // visible or collapsed. Any other combination, including Back set to Hidden,
                     // plays nothing, so the buttons must be set before this is called.
@@ -473,10 +473,10 @@ namespace DisplayControl
                         break;
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefFailureToObtainReferralInfo:
+                case EvdeLio.CommMessage.DisplayID.ReferralInformationFailure:
                     soundController.PlaySoundAns("referralinformationFailure", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefOperation:
+                case EvdeLio.CommMessage.DisplayID.Consent_OperationInformations:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentoperationInfomationsSP", false);
@@ -486,7 +486,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentoperationInfomations", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefDisease:
+                case EvdeLio.CommMessage.DisplayID.Consent_DiagnosisInformations:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("consentdiagnosisInformationsSP", false);
@@ -496,10 +496,10 @@ namespace DisplayControl
                         soundController.PlaySoundAns("consentdiagnosisInformations", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefCancelSPMode:
+                case EvdeLio.CommMessage.DisplayID.PhoneCancel_SP:
                     soundController.PlaySoundAns("SPcancel", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefOfficialInfoList:
+                case EvdeLio.CommMessage.DisplayID.PublicExpenseInformationList1:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("publicexpenseinformationList1SP", false);
@@ -509,7 +509,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("publicexpenseinformationList1", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefOfficialInfoListDetail:
+                case EvdeLio.CommMessage.DisplayID.PublicExpenseInformationList2:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("publicexpenseinformationList2SP", false);
@@ -519,7 +519,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("publicexpenseinformationList2", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefOfficialInfoConfirmation:
+                case EvdeLio.CommMessage.DisplayID.PublicExpenseInformationConfirmation:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("publicexpenseinformationConfirmationSP", false);
@@ -529,7 +529,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("publicexpenseinformationConfirmation", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefOfficialInfoSelection:
+                case EvdeLio.CommMessage.DisplayID.PublicExpenseInformationSelect:
                     // These are the same four button combinations as the referral list, tested in
                     // a different order. A Back button set to Hidden matches none of them and
                     // plays nothing.
@@ -583,67 +583,67 @@ namespace DisplayControl
                     }
                     break;
                 // These screens always play their SP clip, and spAuthFlg is not consulted.
-                case EvdeLio.CommMessage.DisplayID.DefCompletionConfirmation:
+                case EvdeLio.CommMessage.DisplayID.ConfirmComplete_SP:
                     soundController.PlaySoundAns("confirmCompleteSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefPrescriptionQualificationConfirmation:
+                case EvdeLio.CommMessage.DisplayID.ConfirmationCompletePrescriptionSelected_SP:
                     soundController.PlaySoundAns("confirmationcompleteprescriptionSelectedSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefNoPrescriptionQualification:
+                case EvdeLio.CommMessage.DisplayID.ConfirmationCompleteNoPrescription_SP:
                     soundController.PlaySoundAns("confirmationcompletenoPrescriptionSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefNoAuthentication:
+                case EvdeLio.CommMessage.DisplayID.InvalidQualified_SP:
                     soundController.PlaySoundAns("invalidQualifiedSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSpTimeoutMessage:
+                case EvdeLio.CommMessage.DisplayID.PhoneTimeout_SP:
                     soundController.PlaySoundAns("SPtimeout", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefDetectOtherMessage:
+                case EvdeLio.CommMessage.DisplayID.PhoneDetect_SP:
                     soundController.PlaySoundAns("phoneDetectSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefUnregisteredMessage:
+                case EvdeLio.CommMessage.DisplayID.HealthInsuranceCardUnregistered_SP:
                     soundController.PlaySoundAns("healthinsurancecardUnregisteredSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefDateChangeMessage:
+                case EvdeLio.CommMessage.DisplayID.ExpirationOfTerm_SP:
                     soundController.PlaySoundAns("expirationOftermSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefConnectErrorMessage:
+                case EvdeLio.CommMessage.DisplayID.ConnectError_SP:
                     soundController.PlaySoundAns("connectErrorSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefPublicInfoErrorMessage:
+                case EvdeLio.CommMessage.DisplayID.PublicExpenseInformationFalure_SP:
                     soundController.PlaySoundAns("publicexpenseinfoFailureSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReferralErrorMessage:
+                case EvdeLio.CommMessage.DisplayID.ReferralInformationFailure_SP:
                     soundController.PlaySoundAns("referralinformationFailureSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSPModePhoneGuide:
+                case EvdeLio.CommMessage.DisplayID.PhoneSelect_SP:
                     soundController.PlaySoundAns("phoneSelectSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefSPModeReaderGuide:
+                case EvdeLio.CommMessage.DisplayID.ReaderNotConnectError_SP:
                     soundController.PlaySoundAns("readernotconnectErrorSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReaderIphoneNfcOnGuide:
+                case EvdeLio.CommMessage.DisplayID.iPhoneGuide_SP:
                     soundController.PlaySoundAns("iphoneGuidSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReaderPasscodeInput:
+                case EvdeLio.CommMessage.DisplayID.PasswordAuth_SP:
                     soundController.PlaySoundAns("passwordAuthSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReaderAndriodNfcOnGuide:
+                case EvdeLio.CommMessage.DisplayID.AndroidGuide_SP:
                     soundController.PlaySoundAns("androidGuidSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReaderPasscodeError:
+                case EvdeLio.CommMessage.DisplayID.PasswordError_SP:
                     soundController.PlaySoundAns("passwordErrorSp", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReaderRetransmissionGuide:
+                case EvdeLio.CommMessage.DisplayID.ReadFailure_SP:
                     soundController.PlaySoundAns("readerFailureSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefPasscodeLock:
+                case EvdeLio.CommMessage.DisplayID.PasswordLock_SP:
                     soundController.PlaySoundAns("passwordlockSP", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefReaderVisualGuide:
+                case EvdeLio.CommMessage.DisplayID.StaffVisualGuide:
                     soundController.PlaySoundAns("staffvisualGuide", false);
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefCallStaffGuidance:
+                case EvdeLio.CommMessage.DisplayID.CallStaff:
                     // Voice guidance on and a non-muted guide volume allow a spoken clip, and a
                     // non-muted call-staff volume adds the call sound to it. If guidance is off or
                     // the guide volume is muted, only callStaffSound plays and spAuthFlg is not
@@ -678,7 +678,7 @@ namespace DisplayControl
                         soundController.PlaySoundAns("callStaffSound", false);
                     }
                     break;
-                case EvdeLio.CommMessage.DisplayID.DefCompleteOfReadingMynumber:
+                case EvdeLio.CommMessage.DisplayID.ScreenAfterSelectMynumber:
                     soundController.PlaySoundAns("screennafterelectMynumber", false);
                     break;
                 // Screens without a clip silence whatever is playing. The listed cases issue no
@@ -699,7 +699,7 @@ namespace DisplayControl
                 // Standby here picks one of four clips, from SP usage and whether the COM port is
                 // available. Unlike PlayVoiceGuidance, this path does not reset the voice guidance
                 // toggle.
-                case EvdeLio.CommMessage.DisplayID.DefStandBy:
+                case EvdeLio.CommMessage.DisplayID.StandBy:
                     if (_viewModel.SPUsageFlg == true)
                     {
                         if (HardwareDriver.HardwareDriver.Instance.GetComportAvailable() == true)
@@ -725,7 +725,7 @@ namespace DisplayControl
                     break;
                 // Call-staff here always plays the voice-only clip, without the guidance and
                 // volume checks that PlayVoiceGuidance applies.
-                case EvdeLio.CommMessage.DisplayID.DefCallStaffGuidance:
+                case EvdeLio.CommMessage.DisplayID.CallStaff:
                     if (spAuthFlg == true)
                     {
                         soundController.PlaySoundAns("callStaffSP", false);
@@ -797,7 +797,7 @@ namespace DisplayControl
 
             // The chime is replayed only once it has finished. While it is still playing the
             // balance is not reloaded, so the next call checks again straight away.
-            if(soundController.getSoundStatus(key) == (int)SoundController.SoundStatus.Standby)
+            if(soundController.getSoundStatus(key) == SoundController.SOUND_CODE_STOPPED)
             {
                 EvdeLio.ReaderLog.Info("PlaySound");
                 soundController.PlaySoundAns(key, false);

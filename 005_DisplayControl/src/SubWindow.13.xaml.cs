@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Interop;
-using SpMonitor;
 using Brushes = System.Windows.Media.Brushes;
 
 
@@ -354,13 +353,13 @@ namespace DisplayControl
                     // A mode not listed here leaves the previous text unchanged.
                     switch (modeResult)
                     {
-                        case CommConst.DEF_PROCESS_MODE.UNMANNED_MODE:
+                        case CommConst.DEF_PROCESS_MODE.MODE_UNMANNED:
                             adminWindowUserControl.LblProcessMode.Content = "無人運転";
                             break;
-                        case CommConst.DEF_PROCESS_MODE.BIONIC:
+                        case CommConst.DEF_PROCESS_MODE.MODE_PIN:
                             adminWindowUserControl.LblProcessMode.Content = "暗証番号認証固定";
                             break;
-                        case CommConst.DEF_PROCESS_MODE.VISUAL_CONFIRM:
+                        case CommConst.DEF_PROCESS_MODE.MODE_VISUALLY:
                             adminWindowUserControl.LblProcessMode.Content = "目視確認";
                             break;
                     }
@@ -385,37 +384,37 @@ namespace DisplayControl
                         // Each listed state sets the text and both colors together.
                         switch (val)
                         {
-                            case CommConst.DEF_APP_STAUTS.UNKONOWN:
+                            case CommConst.DEF_APP_STAUTS.STATUS_NONE:
                                 adminUC.LblMainStatus.Content = "未起動";
                                 adminUC.LblMainStatus.Background = Brushes.Gray;
                                 adminUC.LblMainStatus.Foreground = Brushes.White;
                                 break;
-                            case CommConst.DEF_APP_STAUTS.BOOTTING:
+                            case CommConst.DEF_APP_STAUTS.STATUS_OK:
                                 adminUC.LblMainStatus.Content = "起動中";
                                 adminUC.LblMainStatus.Background = Brushes.Yellow;
                                 adminUC.LblMainStatus.Foreground = Brushes.Black;
                                 break;
-                            case CommConst.DEF_APP_STAUTS.STANDBY:
+                            case CommConst.DEF_APP_STAUTS.STANDBY_SCREEN:
                                 adminUC.LblMainStatus.Content = "待機中";
                                 adminUC.LblMainStatus.Background = Brushes.Blue;
                                 adminUC.LblMainStatus.Foreground = Brushes.White;
                                 break;
-                            case CommConst.DEF_APP_STAUTS.SERVICING:
+                            case CommConst.DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE:
                                 adminUC.LblMainStatus.Content = "使用中";
                                 adminUC.LblMainStatus.Background = Brushes.Blue;
                                 adminUC.LblMainStatus.Foreground = Brushes.White;
                                 break;
-                            case CommConst.DEF_APP_STAUTS.SHUTTINGDOWN:
+                            case CommConst.DEF_APP_STAUTS.STATUS_NO:
                                 adminUC.LblMainStatus.Content = "終了中";
                                 adminUC.LblMainStatus.Background = Brushes.Yellow;
                                 adminUC.LblMainStatus.Foreground = Brushes.Black;
                                 break;
-                            case CommConst.DEF_APP_STAUTS.NOT_READY:
+                            case CommConst.DEF_APP_STAUTS.ABNORMALITY_LIGHT:
                                 adminUC.LblMainStatus.Content = "顔認証不可";
                                 adminUC.LblMainStatus.Background = Brushes.Orange;
                                 adminUC.LblMainStatus.Foreground = Brushes.White;
                                 break;
-                            case CommConst.DEF_APP_STAUTS.SYSTEM_ERROR:
+                            case CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY:
                                 adminUC.LblMainStatus.Content = "システムエラー";
                                 adminUC.LblMainStatus.Background = Brushes.Red;
                                 adminUC.LblMainStatus.Foreground = Brushes.White;

@@ -1,12 +1,8 @@
-using DisplayControl.Definitions;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using FrontApp;
 using System.Windows.Media.Animation;
 using System.Xml.Serialization;
-using FA.Common.UVData;
-using PresentLib;
 using LibSPMonitor;
 using HardwareDriver;
 using System.Windows.Threading;

@@ -1,6 +1,4 @@
 using EvdeLio;
-using EvdeLio.ConstData;
-using EvdeLio.SendCommon;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -182,9 +180,9 @@ namespace DisplayControl
 		private System.Timers.Timer PanelTouchTimer = new System.Timers.Timer();
 		private System.Timers.Timer WPFLibraryMonitoringTimer = new System.Timers.Timer();
 		/// <summary>
-		/// Starts as Display_ON.
+		/// Starts as StandBy.
 		/// </summary>
-		private EvdeLio.CommMessage.DisplayID prevDisplayID = EvdeLio.CommMessage.DisplayID.Display_ON;
+		private EvdeLio.CommMessage.DisplayID prevDisplayID = EvdeLio.CommMessage.DisplayID.StandBy;
 		private int mPrevreferralDispCount = 1;
 		/// <summary>
 		/// Repeating timer, set up in the constructor but not started there. isIndicatorLightingFlg
@@ -303,6 +301,7 @@ namespace DisplayControl
 				// where used, is OperationAbortButton_Pressed. Position 8 holds the CallStaff
 				// handlers where present. Rows made entirely of dummies, such as row 0, react to
 				// no key.
+				// Row n is the screen with DisplayID n (0 to 102); row 0 and the unused ids hold dummies.
 				matrixPressedFunctions = new MatrixPressedFunctions[,]
 				{
 					{ PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
@@ -347,6 +346,7 @@ namespace DisplayControl
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
+					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, Diagnosis_YesAgreeAuthButton_Pressed, Diagnosis_NotAgreeAuthButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationAbortButton_Pressed, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, ElectronicForm_Pressed, PaperForm_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationAbortButton_Pressed, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, ElectronicForm_Pressed, PaperForm_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationAbortButton_Pressed, PressedDummy, DoNotKnowButton_MouseDown },
@@ -381,8 +381,10 @@ namespace DisplayControl
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationEndButton_Pressed },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationEndButton_Pressed },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationEndButton_Pressed },
+					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationEndButton_Pressed },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationEndButton_Pressed },
+					{ PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy },
 					{ ReadingButton_Pressed, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, PressedDummy, OperationEndButton_Pressed },
@@ -455,6 +457,7 @@ namespace DisplayControl
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy },
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy },
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy },
+					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy },
 					{ ReadingButton_Released, Diagnosis_YesAgreeAuthButton_Released, Diagnosis_NotAgreeAuthButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationAbortButton_Released, ReleasedDummy, ReleasedDummy },
 					{ ReadingButton_Released, ElectronicForm_Released, PaperForm_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationAbortButton_Released, ReleasedDummy, ReleasedDummy },
 					{ ReadingButton_Released, ElectronicForm_Released, PaperForm_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationAbortButton_Released, ReleasedDummy, DoNotKnowButton_MouseUp },
@@ -485,6 +488,7 @@ namespace DisplayControl
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, CallStaffButton_Released, OperationAbortButton_Released, ReleasedDummy, NextProvideSubsidyButton_MouseUp },
 					{ ReadingButton_Released, IndividualProvideSubsidyButton_MouseUp, NotProvideSubsidyButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationAbortButton_Released, ReleasedDummy, ProvideSubsidyButton_Released },
 					{ ReadingButton_Released, Subsidy_1_Click, Subsidy_2_Button_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationAbortButton_Released, SubsidyBackSelectFormButton_Released, SubsidyHashButton_Released },
+					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationEndButton_Released },
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationEndButton_Released },
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationEndButton_Released },
 					{ ReadingButton_Released, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, ReleasedDummy, OperationEndButton_Released },

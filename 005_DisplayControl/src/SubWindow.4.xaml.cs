@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using HardwareDriver;
 using System.Windows.Media.Animation;
-using SPMonitorCommon.Controller;
 using System.ComponentModel;
 
 namespace DisplayControl
@@ -103,40 +102,40 @@ namespace DisplayControl
                 // a name from it. Any other key is logged and dropped before any state changes.
                 switch (keyEvent.Key)
                 {
-                    case HardwareDriver.SerialKeyType.ZERO:
+                    case HardwareDriver.SerialKeyType.Key0:
                         keyType = 0;
                         break;
-                    case HardwareDriver.SerialKeyType.ONE:
+                    case HardwareDriver.SerialKeyType.Key1:
                         keyType = 1;
                         break;
-                    case HardwareDriver.SerialKeyType.TWO:
+                    case HardwareDriver.SerialKeyType.Key2:
                         keyType = 2;
                         break;
-                    case HardwareDriver.SerialKeyType.THREE:
+                    case HardwareDriver.SerialKeyType.Key3:
                         keyType = 3;
                         break;
-                    case HardwareDriver.SerialKeyType.FOUR:
+                    case HardwareDriver.SerialKeyType.Key4:
                         keyType = 4;
                         break;
-                    case HardwareDriver.SerialKeyType.FIVE:
+                    case HardwareDriver.SerialKeyType.Key5:
                         keyType = 5;
                         break;
-                    case HardwareDriver.SerialKeyType.SIX:
+                    case HardwareDriver.SerialKeyType.Key6:
                         keyType = 6;
                         break;
-                    case HardwareDriver.SerialKeyType.SEVEN:
+                    case HardwareDriver.SerialKeyType.Key7:
                         keyType = 7;
                         break;
-                    case HardwareDriver.SerialKeyType.EIGHT:
+                    case HardwareDriver.SerialKeyType.Key8:
                         keyType = 8;
                         break;
-                    case HardwareDriver.SerialKeyType.NINE:
+                    case HardwareDriver.SerialKeyType.Key9:
                         keyType = 9;
                         break;
-                    case HardwareDriver.SerialKeyType.ASTERISK:
+                    case HardwareDriver.SerialKeyType.KeyAsterisk:
                         keyType = 10;
                         break;
-                    case HardwareDriver.SerialKeyType.HASH:
+                    case HardwareDriver.SerialKeyType.KeyHash:
                         keyType = 11;
                         break;
                     default:
@@ -149,7 +148,7 @@ namespace DisplayControl
                 Button maskButton = (Button)tab.Template.FindName("MaskButton", tab);
                 
                 // 押下イベント
-                if (keyEvent.Action == SerialKeyAction.Pressed)
+                if (keyEvent.Action == SerialKeyAction.Press)
                 {
                     // A press that arrives before the screen has finished drawing is dropped. No
                     // key becomes held and the timer does not start.
@@ -180,7 +179,7 @@ namespace DisplayControl
                     ChangeZIndex(maskButton, 1);
                 }
                 // リリースイベント
-                else if (keyEvent.Action == SerialKeyAction.Released)
+                else if (keyEvent.Action == SerialKeyAction.Release)
                 {
                     // When the screen is not drawn yet, the release still clears everything a
                     // press may have set: it stops the timer, clears the held key and lowers the
@@ -469,10 +468,10 @@ namespace DisplayControl
             // any screen not listed, the key does nothing.
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.CANCEL_PRESSSELECT:
+                case CommMessage.DisplayID.SelectAuth:
                     CancelButton_MouseDown(CancelPressed_SelectButton, e);
                     break;
-                case CommMessage.DisplayID.PINREMAINING:
+                case CommMessage.DisplayID.PINFinalInput:
                     CancelButton_MouseDown(PinRemaining_AbortButton_Pressed, e);
                     break;
             }
@@ -484,10 +483,10 @@ namespace DisplayControl
             // would get a press without a release, or a release without a press.
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.CANCEL_PRESSSELECT:
+                case CommMessage.DisplayID.SelectAuth:
                     CancelButton_MouseUp(CancelPressed_SelectButton, e);
                     break;
-                case CommMessage.DisplayID.PINREMAINING:
+                case CommMessage.DisplayID.PINFinalInput:
                     CancelButton_MouseUp(PinRemaining_AbortButton_Pressed, e);
                     break;
             }
@@ -504,67 +503,67 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SPCREDENTIALCONFIRM:
+                case CommMessage.DisplayID.PhoneCancel_SP:
                     OperationEndButton_MouseDown(Cancel_SP_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCONFIRM:
+                case CommMessage.DisplayID.ConfirmComplete_SP:
                     OperationEndButton_MouseDown(SPConfirm_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCONFIRMPRESCRIPTION:
+                case CommMessage.DisplayID.ConfirmationCompletePrescriptionSelected_SP:
                     OperationEndButton_MouseDown(SPConfirmPrescription_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPKARTEZERO:
+                case CommMessage.DisplayID.ConfirmationCompleteNoPrescription_SP:
                     OperationEndButton_MouseDown(SPKarteZero_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.CredentialABORT:
+                case CommMessage.DisplayID.InvalidQualified_SP:
                     OperationEndButton_MouseDown(CredentialAbort_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPNOOPERATIONABORT:
+                case CommMessage.DisplayID.PhoneTimeout_SP:
                     OperationEndButton_MouseDown(SPNoOperationAbort_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.UNREGISTERED:
+                case CommMessage.DisplayID.HealthInsuranceCardUnregistered_SP:
                     OperationEndButton_MouseDown(Unregistered_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPEXPIRED:
+                case CommMessage.DisplayID.ExpirationOfTerm_SP:
                     OperationEndButton_MouseDown(SPExpired_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCONNECTIONERROR:
+                case CommMessage.DisplayID.ConnectError_SP:
                     OperationEndButton_MouseDown(SPConnectionError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPUBLICEXPENSEERROR:
+                case CommMessage.DisplayID.PublicExpenseInformationFalure_SP:
                     OperationEndButton_MouseDown(SPPublicExpenseError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPREFERRALINFORMATIONERROR:
+                case CommMessage.DisplayID.ReferralInformationFailure_SP:
                     OperationEndButton_MouseDown(SPReferralInformationError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTSPTYPE:
+                case CommMessage.DisplayID.PhoneSelect_SP:
                     OperationEndButton_MouseDown(SelectSPType_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPREADERNOTCONNECT:
+                case CommMessage.DisplayID.ReaderNotConnectError_SP:
                     OperationEndButton_MouseDown(SPReaderNotConnect_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.iPHONETOUCH:
+                case CommMessage.DisplayID.iPhoneGuide_SP:
                     OperationEndButton_MouseDown(iPhoneTouch_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.ANDROIDTOUCH:
+                case CommMessage.DisplayID.AndroidGuide_SP:
                     OperationEndButton_MouseDown(AndroidTouch_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPINAUTHERROR:
+                case CommMessage.DisplayID.PasswordError_SP:
                     OperationEndButton_MouseDown(SPPinAuthError_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPLOADFAIL:
+                case CommMessage.DisplayID.ReadFailure_SP:
                     OperationEndButton_MouseDown(SPLoadFail_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPINUNAVAILABLE:
+                case CommMessage.DisplayID.PasswordLock_SP:
                     OperationEndButton_MouseDown(SPPinUnavailable_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.VISUALLYAUTH:
+                case CommMessage.DisplayID.StaffVisual:
                     OperationEndButton_MouseDown(VisuallyAuth_CancelButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPMISCERROR:
+                case CommMessage.DisplayID.PasscodeVerificationError:
                     OperationEndButton_MouseDown(SPMiscError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPINREMAINING:
+                case CommMessage.DisplayID.ScreenAfterSelectMynumber:
                     OperationEndButton_MouseDown(PinReaining_AbortButton_Pressed, e);
                     break;
 
@@ -580,67 +579,67 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SPCREDENTIALCONFIRM:
+                case CommMessage.DisplayID.PhoneCancel_SP:
                     OperationEndButton_MouseUp(Cancel_SP_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCONFIRM:
+                case CommMessage.DisplayID.ConfirmComplete_SP:
                     OperationEndButton_MouseUp(SPConfirm_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCONFIRMPRESCRIPTION:
+                case CommMessage.DisplayID.ConfirmationCompletePrescriptionSelected_SP:
                     OperationEndButton_MouseUp(SPConfirmPrescription_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPKARTEZERO:
+                case CommMessage.DisplayID.ConfirmationCompleteNoPrescription_SP:
                     OperationEndButton_MouseUp(SPKarteZero_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.CredentialABORT:
+                case CommMessage.DisplayID.InvalidQualified_SP:
                     OperationEndButton_MouseUp(CredentialAbort_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPNOOPERATIONABORT:
+                case CommMessage.DisplayID.PhoneTimeout_SP:
                     OperationEndButton_MouseUp(SPNoOperationAbort_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.UNREGISTERED:
+                case CommMessage.DisplayID.HealthInsuranceCardUnregistered_SP:
                     OperationEndButton_MouseUp(Unregistered_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPEXPIRED:
+                case CommMessage.DisplayID.ExpirationOfTerm_SP:
                     OperationEndButton_MouseUp(SPExpired_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCONNECTIONERROR:
+                case CommMessage.DisplayID.ConnectError_SP:
                     OperationEndButton_MouseUp(SPConnectionError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPUBLICEXPENSEERROR:
+                case CommMessage.DisplayID.PublicExpenseInformationFalure_SP:
                     OperationEndButton_MouseUp(SPPublicExpenseError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPREFERRALINFORMATIONERROR:
+                case CommMessage.DisplayID.ReferralInformationFailure_SP:
                     OperationEndButton_MouseUp(SPReferralInformationError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTSPTYPE:
+                case CommMessage.DisplayID.PhoneSelect_SP:
                     OperationEndButton_MouseUp(SelectSPType_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPREADERNOTCONNECT:
+                case CommMessage.DisplayID.ReaderNotConnectError_SP:
                     OperationEndButton_MouseUp(SPReaderNotConnect_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.iPHONETOUCH:
+                case CommMessage.DisplayID.iPhoneGuide_SP:
                     OperationEndButton_MouseUp(iPhoneTouch_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.ANDROIDTOUCH:
+                case CommMessage.DisplayID.AndroidGuide_SP:
                     OperationEndButton_MouseUp(AndroidTouch_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPINAUTHERROR:
+                case CommMessage.DisplayID.PasswordError_SP:
                     OperationEndButton_MouseUp(SPPinAuthError_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPLOADFAIL:
+                case CommMessage.DisplayID.ReadFailure_SP:
                     OperationEndButton_MouseUp(SPLoadFail_AbortButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPINUNAVAILABLE:
+                case CommMessage.DisplayID.PasswordLock_SP:
                     OperationEndButton_MouseUp(SPPinUnavailable_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.VISUALLYAUTH:
+                case CommMessage.DisplayID.StaffVisual:
                     OperationEndButton_MouseUp(VisuallyAuth_CancelButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPMISCERROR:
+                case CommMessage.DisplayID.PasscodeVerificationError:
                     OperationEndButton_MouseUp(SPMiscError_EndButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPPINREMAINING:
+                case CommMessage.DisplayID.ScreenAfterSelectMynumber:
                     OperationEndButton_MouseUp(PinReaining_AbortButton_Pressed, e);
                     break;
             }
@@ -657,10 +656,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.CANCEL_PRESSSELECT:
+                case CommMessage.DisplayID.SelectAuth:
                     FaceAuthButton_MouseDown(FacePressedButton, e);
                     break;
-                case CommMessage.DisplayID.SELECTAUTH:
+                case CommMessage.DisplayID.FaceAuthNgRetry:
                     FaceAuthButton_MouseDown(FaceAuthSelectPressed, e);
                     break;
             }
@@ -670,10 +669,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.CANCEL_PRESSSELECT:
+                case CommMessage.DisplayID.SelectAuth:
                     FaceAuthButton_MouseUp(FacePressedButton, e);
                     break;
-                case CommMessage.DisplayID.SELECTAUTH:
+                case CommMessage.DisplayID.FaceAuthNgRetry:
                     FaceAuthButton_MouseUp(FaceAuthSelectPressed, e);
                     break;
             }
@@ -691,14 +690,14 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.CANCEL_PRESSSELECT:
+                case CommMessage.DisplayID.SelectAuth:
                     PinAuthButton_MouseDown(PinPressedButton, e);
                     break;
-                case CommMessage.DisplayID.PINREMAINING:
+                case CommMessage.DisplayID.PINFinalInput:
                     PinAuthButton_MouseDown(PinRemaining_NextButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTAUTH:
-                    PinAuthButton_MouseDown((Button)sender, e);
+                case CommMessage.DisplayID.FaceAuthNgRetry:
+                    PinAuthButton_MouseDown(PinAuthSelectPressed.Visibility == Visibility.Visible ? PinAuthSelectPressed : PinAuthSelect2Pressed, e);
                     break;
             }
         }
@@ -707,14 +706,14 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.CANCEL_PRESSSELECT:
+                case CommMessage.DisplayID.SelectAuth:
                     PinAuthButton_MouseUp(PinPressedButton, e);
                     break;
-                case CommMessage.DisplayID.PINREMAINING:
+                case CommMessage.DisplayID.PINFinalInput:
                     PinAuthButton_MouseUp(PinRemaining_NextButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTAUTH:
-                    PinAuthButton_MouseUp((Button)sender, e);
+                case CommMessage.DisplayID.FaceAuthNgRetry:
+                    PinAuthButton_MouseUp(PinAuthSelectPressed.Visibility == Visibility.Visible ? PinAuthSelectPressed : PinAuthSelect2Pressed, e);
                     break;
             }
         }
@@ -732,13 +731,13 @@ namespace DisplayControl
         {
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.SPMANUAL:
+                case CommMessage.DisplayID.PINInput:
                     NumberButton_MouseDown(string.Format("Button{0}_Pressed", (int)sender), e); break;
-                case CommMessage.DisplayID.SPphoneAuth:
+                case CommMessage.DisplayID.PasswordAuth_SP:
                     NumberButton_MouseDown(string.Format("SPphone_Button_{0}_Pressed", (int)sender), e); break;
-                case CommMessage.DisplayID.StaffSPCredentialHandwritingButton:
+                case CommMessage.DisplayID.CertificationNumberAuth:
                     NumberButton_MouseDown(string.Format("Button_{0}_Pressed_Staff", (int)sender), e);break;
-                case CommMessage.DisplayID.StaffSPCredentialHandwritingDoubleButton:
+                case CommMessage.DisplayID.CertificationNumberError:
                     NumberButton_MouseDown(string.Format("Button_{0}{1}_Pressed_Staff", (int)sender, (int)sender), e);break;
             }
         }
@@ -750,13 +749,13 @@ namespace DisplayControl
         {
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.SPMANUAL:
+                case CommMessage.DisplayID.PINInput:
                     NumberButton_MouseUp(string.Format("Button{0}_Pressed", (int)sender), e);break;
-                case CommMessage.DisplayID.SPphoneAuth:
+                case CommMessage.DisplayID.PasswordAuth_SP:
                     NumberButton_MouseUp(string.Format("SPphone_Button_{0}_Pressed", (int)sender), e); break;
-                case CommMessage.DisplayID.StaffSPCredentialHandwritingButton:
+                case CommMessage.DisplayID.CertificationNumberAuth:
                     NumberButton_MouseUp(string.Format("Button_{0}_Pressed_Staff", (int)sender), e);break;
-                case CommMessage.DisplayID.StaffSPCredentialHandwritingDoubleButton:
+                case CommMessage.DisplayID.CertificationNumberError:
                     NumberButton_MouseUp(string.Format("Button_{0}{1}_Pressed_Staff", (int)sender, (int)sender), e);break;
                     
             }
@@ -773,10 +772,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTDIAGNOSIS:
+                case CommMessage.DisplayID.Consent_Diagnosis:
                     Diagnosis_YesAgreeAuthButton_MouseDown(Diagnosis_YesAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.DIAGNOSISINFO:
+                case CommMessage.DisplayID.Consent_DiagnosisInformations:
                     Diagnosis_YesAgreeAuthButton_MouseDown(DiagnosisInfo_YesAgreeButton_Pressed, e);
                     break;
             }
@@ -787,10 +786,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTDIAGNOSIS:
+                case CommMessage.DisplayID.Consent_Diagnosis:
                     Diagnosis_YesAgreeAuthButton_MouseUp(Diagnosis_YesAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.DIAGNOSISINFO:
+                case CommMessage.DisplayID.Consent_DiagnosisInformations:
                     Diagnosis_YesAgreeAuthButton_MouseUp(DiagnosisInfo_YesAgreeButton_Pressed, e);
                     break;
             }
@@ -807,10 +806,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTDIAGNOSIS:
+                case CommMessage.DisplayID.Consent_Diagnosis:
                     Diagnosis_NotAgreeAuthButton_MouseDown(Diagnosis_NotAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.DIAGNOSISINFO:
+                case CommMessage.DisplayID.Consent_DiagnosisInformations:
                     Diagnosis_NotAgreeAuthButton_MouseDown(DiagnosisInfo_NotAgreeButton_Pressed, e);
                     break;
             }
@@ -820,10 +819,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTDIAGNOSIS:
+                case CommMessage.DisplayID.Consent_Diagnosis:
                     Diagnosis_NotAgreeAuthButton_MouseUp(Diagnosis_NotAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.DIAGNOSISINFO:
+                case CommMessage.DisplayID.Consent_DiagnosisInformations:
                     Diagnosis_NotAgreeAuthButton_MouseUp(DiagnosisInfo_NotAgreeButton_Pressed, e);
                     break;
             }
@@ -839,10 +838,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTPAPERFORMAT:
+                case CommMessage.DisplayID.SelectIssuanceForm:
                     ElectronicFormButton_MouseDown(ElectronicFormButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTPAPERFORMATSTAFF:
+                case CommMessage.DisplayID.SelectKindOfPrescription:
                     ElectronicFormButton_MouseDown(ElectronicButton_Pressed, e);
                     break;
             }
@@ -852,10 +851,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTPAPERFORMAT:
+                case CommMessage.DisplayID.SelectIssuanceForm:
                     ElectronicFormButton_MouseUp(ElectronicFormButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTPAPERFORMATSTAFF:
+                case CommMessage.DisplayID.SelectKindOfPrescription:
                     ElectronicFormButton_MouseUp(ElectronicButton_Pressed, e);
                     break;
             }
@@ -871,10 +870,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTPAPERFORMAT:
+                case CommMessage.DisplayID.SelectIssuanceForm:
                     PaperFormButton_MouseDown(PaperFormButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTPAPERFORMATSTAFF:
+                case CommMessage.DisplayID.SelectKindOfPrescription:
                     PaperFormButton_MouseDown(PaperButton_Pressed, e);
                     break;
             }
@@ -884,10 +883,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTPAPERFORMAT:
+                case CommMessage.DisplayID.SelectIssuanceForm:
                     PaperFormButton_MouseUp(PaperFormButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SELECTPAPERFORMATSTAFF:
+                case CommMessage.DisplayID.SelectKindOfPrescription:
                     PaperFormButton_MouseUp(PaperButton_Pressed, e);
                     break;
             }
@@ -903,10 +902,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTOPERATION:
+                case CommMessage.DisplayID.Consent_Operation:
                     Operation_YesAgreeAuthButton_MouseDown(Operation_YesAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.OPERATIONINFO:
+                case CommMessage.DisplayID.Consent_OperationInformations:
                     Operation_YesAgreeAuthButton_MouseDown(OperationInfo_YesAgreeButton_Pressed, e);
                     break;
             }
@@ -916,10 +915,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTOPERATION:
+                case CommMessage.DisplayID.Consent_Operation:
                     Operation_YesAgreeAuthButton_MouseUp(Operation_YesAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.OPERATIONINFO:
+                case CommMessage.DisplayID.Consent_OperationInformations:
                     Operation_YesAgreeAuthButton_MouseUp(OperationInfo_YesAgreeButton_Pressed, e);
                     break;
             }
@@ -935,10 +934,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTOPERATION:
+                case CommMessage.DisplayID.Consent_Operation:
                     Operation_NotAgreeAuthButton_MouseDown(Operation_NotAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.OPERATIONINFO:
+                case CommMessage.DisplayID.Consent_OperationInformations:
                     Operation_NotAgreeAuthButton_MouseDown(OperationInfo_NotAgreeButton_Pressed, e);
                     break;
             }
@@ -948,10 +947,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SELECTOPERATION:
+                case CommMessage.DisplayID.Consent_Operation:
                     Operation_NotAgreeAuthButton_MouseUp(Operation_NotAgreeButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.OPERATIONINFO:
+                case CommMessage.DisplayID.Consent_OperationInformations:
                     Operation_NotAgreeAuthButton_MouseUp(OperationInfo_NotAgreeButton_Pressed, e);
                     break;
             }
@@ -968,10 +967,10 @@ namespace DisplayControl
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
 
-                case CommMessage.DisplayID.SPCREDENTIALMEDICALTREATMENT:
+                case CommMessage.DisplayID.PublicExpenseInformationList1:
                     ProvideSubsidyButton_MouseDown(SP_ProvideMedicalButton_Pressed, e);
                     break;
-                case CommMessage.DisplayID.SPCREDENTIALMEDICALTREATMENTREMAINING0:
+                case CommMessage.DisplayID.PublicExpenseInformationConfirmation:
                     ProvideSubsidyButton_MouseDown(SP_AllProvideButton_Pressed, e);
                     break;
             }

@@ -37,11 +37,11 @@ namespace DisplayControl {
             // release.
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.SP_GOLD_CONFIRMATION:
+                case CommMessage.DisplayID.PublicExpenseInformationList1:
                     ProvideSubsidyButton_MouseUp(SP_ProvideMedicalButton_Pressed, e);
                     break;
 
-                case CommMessage.DisplayID.SP_GAIYA_CONFIRMATION:
+                case CommMessage.DisplayID.PublicExpenseInformationConfirmation:
                     ProvideSubsidyButton_MouseUp(SP_AllProvideButton_Pressed, e);
                     break;
             }
@@ -54,11 +54,11 @@ namespace DisplayControl {
         {            
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.SP_GOLD_CONFIRMATION:
+                case CommMessage.DisplayID.PublicExpenseInformationList1:
                     NotProvideSubsidyButton_MouseDown(SP_NotProvideButton2_Pressed, e);
                     break;
 
-                case CommMessage.DisplayID.SP_GAIYA_CONFIRMATION:
+                case CommMessage.DisplayID.PublicExpenseInformationConfirmation:
                     NotProvideSubsidyButton_MouseDown(SP_NotProvideButton3_Pressed, e);
                     break;
             }
@@ -71,11 +71,11 @@ namespace DisplayControl {
         {
             switch ((CommMessage.DisplayID)tab.SelectedIndex)
             {
-                case CommMessage.DisplayID.SP_GOLD_CONFIRMATION:
+                case CommMessage.DisplayID.PublicExpenseInformationList1:
                     NotProvideSubsidyButton_MouseUp(SP_NotProvideButton2_Pressed, e);
                     break;
 
-                case CommMessage.DisplayID.SP_GAIYA_CONFIRMATION:
+                case CommMessage.DisplayID.PublicExpenseInformationConfirmation:
                     NotProvideSubsidyButton_MouseUp(SP_NotProvideButton3_Pressed, e);
                     break;
             }
@@ -904,11 +904,11 @@ namespace DisplayControl {
                     CommMessage message = new CommMessage();
                     msgErrorMsgReq msgErrorMsjreq = new msgErrorMsgReq
                     {
-                        threadID = CommConst.ThreadID.TC_DISP_SUBTDISPLAYMANAGER,
-                        errorCode = CommConst.DEF_ERROR_CODE.DEF_ERR_NOTIFY,
-                        errorType = CommConst.DEF_ERROR_TYPE.DEF_WARNING,
-                        errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.MESSAGE_CODE_0211,
-                        errorSubtype = CommConst.DEF_ERROR_SUBTYPE.DEF_NONE,
+                        threadID = CommConst.ThreadID.DISPLAY_THREAD,
+                        errorCode = CommConst.DEF_ERROR_CODE.SETTING_FILE_ERROR,
+                        errorType = CommConst.DEF_ERROR_TYPE.GENERAL,
+                        errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.NON,
+                        errorSubtype = CommConst.DEF_ERROR_SUBTYPE.NONE,
                         errorBranchNo = "011"
                     };
                     message.setMsgBody(msgErrorMsjreq);
@@ -937,11 +937,11 @@ namespace DisplayControl {
                 CommMessage message = new CommMessage();
                 msgErrorMsgReq msgErrorMsjreq = new msgErrorMsgReq
                 {
-                    threadID = CommConst.ThreadID.TC_DISP_SUBTDISPLAYMANAGER,
-                    errorCode = CommConst.DEF_ERROR_CODE.DEF_ERR_NOTIFY,
-                    errorType = CommConst.DEF_ERROR_TYPE.DEF_WARNING,
-                    errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.MESSAGE_CODE_0211,
-                    errorSubtype = CommConst.DEF_ERROR_SUBTYPE.DEF_NONE,
+                    threadID = CommConst.ThreadID.DISPLAY_THREAD,
+                    errorCode = CommConst.DEF_ERROR_CODE.SETTING_FILE_ERROR,
+                    errorType = CommConst.DEF_ERROR_TYPE.GENERAL,
+                    errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.NON,
+                    errorSubtype = CommConst.DEF_ERROR_SUBTYPE.NONE,
                     errorBranchNo = "002"
                 };
                 message.setMsgBody(msgErrorMsjreq);

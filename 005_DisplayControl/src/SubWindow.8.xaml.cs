@@ -136,7 +136,7 @@ namespace DisplayControl
                 this.isButtonMashingFlg = true;
                 CommMessage commMsg = new CommMessage();
                 // This request carries only a message ID and no body.
-                commMsg.head.messageID = (int)MSGID.CancelButtonPushMsgReq;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_CANCELBUTTON_REQ;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -220,7 +220,7 @@ namespace DisplayControl
                 this.isButtonMashingFlg = true;
                 CommMessage commMsg = new CommMessage();
                 // This request carries only a message ID and no body.
-                commMsg.head.messageID = (int)MSGID.ConsentInfomationButtonPushMsgReq;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_CONSENT_INFORMATION_CONFIRMATION_BUTTON_SELECT;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -298,7 +298,7 @@ namespace DisplayControl
                 ConsentInformation_ReturnButton_Pressed.Opacity = 0;
                 this.isButtonMashingFlg = true;
                 CommMessage commMsg = new CommMessage();
-                commMsg.head.messageID = (int)MSGID.ConsentInfomationReturnButtonPushMsgReq;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_CONSENT_INFORMATION_RETURN_BUTTON_SELECT;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -323,7 +323,7 @@ namespace DisplayControl
                 CertificateInvalidation_NextButton_Pressed.Opacity = 0;
                 this.isButtonMashingFlg = true;
                 CommMessage commMsg = new CommMessage();
-                commMsg.head.messageID = (int)MSGID.CertificateInvalidationButtonPushMsgReq;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_CERTIFICATE_INVALIDATION_NEXT_BUTTON_SELECT;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -459,7 +459,7 @@ namespace DisplayControl
                 // NumberButtonPushMsgReq with no body, so the main thread learns that a key was
                 // pressed but not which one.
                 CommMessage commMsg = new CommMessage();
-                commMsg.head.messageID = (int)MSGID.NumberButtonPushMsgReq;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_NUMBER_BUTTON_PUSH_REQ;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -501,7 +501,7 @@ namespace DisplayControl
                 }
 
                 CommMessage commMsg = new CommMessage();
-                commMsg.head.messageID = (int)MSGID.NumberButtonPushMsgReq;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_NUMBER_BUTTON_PUSH_REQ;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -608,21 +608,21 @@ namespace DisplayControl
             ReaderLog.Info("pin input Update = {0}",num);
             switch (displayId)
             {
-                case CommMessage.DisplayID.PIN_INPUT:
+                case CommMessage.DisplayID.PINInput:
 
                     pinUpdate(num, ref pinBox1a, ref pinBox1b, ref pinBox2a, ref pinBox2b, ref pinBox3a, ref pinBox3b, ref pinBox4a, ref pinBox4b);
                     break;
 
-                case CommMessage.DisplayID.SP_WEB:
+                case CommMessage.DisplayID.PasswordAuth_SP:
 
                     pinUpdate(num, ref sppinBox1a, ref sppinBox1b, ref sppinBox2a, ref sppinBox2b, ref sppinBox3a, ref sppinBox3b, ref sppinBox4a, ref sppinBox4b);
                     break;
 
-                case CommMessage.DisplayID.STAFF_INPUT_PIN:
+                case CommMessage.DisplayID.CertificationNumberAuth:
 
                     pinUpdate(num, ref pinBox1a_, ref pinBox1b_, ref pinBox2a_, ref pinBox2b_, ref pinBox3a_, ref pinBox3b_, ref pinBox4a_, ref pinBox4b_);
                     break;
-                case CommMessage.DisplayID.STAFF_INPUT_PIN2:
+                case CommMessage.DisplayID.CertificationNumberError:
 
                     pinUpdate(num, ref pinBox5a_, ref pinBox5b_, ref pinBox6a_, ref pinBox6b_, ref pinBox7a_, ref pinBox7b_, ref pinBox8a_, ref pinBox8b_);
                     break;

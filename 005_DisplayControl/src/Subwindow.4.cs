@@ -529,7 +529,7 @@ using System.Windows.Shapes;
 
                 CommMessage displayMessage = new CommMessage();
                 msgDisplayUpdateMsgReq displayBody = default(msgDisplayUpdateMsgReq);
-                displayBody.displayID = CommMessage.DisplayID.MynumberCardSet;
+                displayBody.displayID = CommMessage.DisplayID.ScreenAfterSelectMynumber;
                 displayBody.spUsageFlg = _viewModel.SPUsageFlg;
                 displayBody.spAuthTypeFlg = _viewModel.SPAuthFlg;
                 displayBody.passcodeUsageFlg = _viewModel.PasscodeUsageFlg;
@@ -540,7 +540,7 @@ using System.Windows.Shapes;
 
                 CommMessage buzzerMessage = new CommMessage();
                 msgBuzzerStartMsgReq buzzerBody = default(msgBuzzerStartMsgReq);
-                buzzerBody.buzzTime = CommConst.BuzzTime.Short;
+                buzzerBody.buzzTime = CommConst.BuzzTime.DO;
                 buzzerMessage.setMsgBody(buzzerBody);
                 owner.sendMsg4MainThread(buzzerMessage);
             }

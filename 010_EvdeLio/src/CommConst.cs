@@ -279,6 +279,18 @@ namespace EvdeLio
             REFERRAL_INFO_OUTPUT_ERROR = 0x82000009,
             /// <summary>起動バージョンのハードを認識し、初期化自体はできた場合</summary>
             VER_ACQUISITION_NOT_SUPPORTED = 0x82000200,
+            // 顔写真の判定結果 (009 MainThread F0205: 顔写真取得のリトライ対象、F0309: 顔照合不一致)
+            RES_PICT_SPOOFING_ERROR_NG = 0x07000001,
+            RES_PICT_SPOOFING_ERROR = 0x07000002,
+            RES_PICT_FACE_QUALITY_ERROR = 0x07000003,
+            RES_PICT_FACE_DETECTION_ERROR = 0x07000004,
+            RES_PICT_DETECTION_COUNTER_ERROR = 0x07000005,
+            RES_PICT_FACE_POSE_ERROR = 0x07000006,
+            RES_PICT_FACE_SIZE_ERROR = 0x07000007,
+            RES_PICT_FACE_POSITION_ERROR = 0x07000008,
+            RES_PICT_BRIGHTNESS_ERROR = 0x07000009,
+            RES_NO_FACE_AUTH_CARD = 0x0700000A,
+            RES_FACE_AUTH_MISMATCH = 0x0700000B,
         }
 
         /// <summary>エラーコード</summary>

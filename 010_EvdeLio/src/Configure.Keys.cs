@@ -5,7 +5,8 @@ namespace EvdeLio
         #region レジストリ値名
         // Value names of the settings. The name is the constant's words in PascalCase
         // (DEF_REGNAME_STANDBY_TITLE -> StandbyTitle), except where another program already names
-        // the value (019: HW_DeviceName*, 020: version keys, 016: deviceId / readerName).
+        // the value (019: HW_DeviceName*, 020: version keys, 016: deviceId / readerName, 017: the
+        // screen texts its app.config lists).
         // The part before the value name is the sub key under DEF_REG_ROOT: screen texts under
         // VariableMessage\ja (017 edits them), sound files under Sound\Ja, the rest under Settings.
         public const string DEF_REGNAME_ONSHI_AUTH_DEBUG_ENDCHECKSP_RESULT = REG_SETTINGS + "OnshiAuthDebugEndcheckspResult";
@@ -43,9 +44,9 @@ namespace EvdeLio
         public const string DEF_REGNAME_VERSION_UNSUPPORTED_SP_MESSAGE = REG_MESSAGE + "VersionUnsupportedSpMessage";
         public const string DEF_REGNAME_CREDENTIAL_EXPIRED_SP_MESSAGE = REG_MESSAGE + "CredentialExpiredSpMessage";
         public const string DEF_REGNAME_CONNECTION_ERROR_SP_MESSAGE = REG_MESSAGE + "ConnectionErrorSpMessage";
-        public const string DEF_REGNAME_INVALID_QUALIFIED_SP_MESSAGE = REG_MESSAGE + "InvalidQualifiedSpMessage";
+        public const string DEF_REGNAME_INVALID_QUALIFIED_SP_MESSAGE = REG_MESSAGE + "InvalidQualifiedMessage_SP";
         public const string DEF_REGNAME_EXPENSE_INFORMATION_FAILURE_MESSAGE = REG_MESSAGE + "ExpenseInformationFailureMessage";
-        public const string DEF_REGNAME_REFERRAL_INFORMATION_FAILURE_SP_MESSAGE = REG_MESSAGE + "ReferralInformationFailureSpMessage";
+        public const string DEF_REGNAME_REFERRAL_INFORMATION_FAILURE_SP_MESSAGE = REG_MESSAGE + "ReferralInformationFailureMessage_SP";
         public const string DEF_REGNAME_PHONE_CANCEL_SP_TITLE = REG_MESSAGE + "PhoneCancelSpTitle";
         public const string DEF_REGNAME_PHONE_CANCEL_SP_MESSAGE = REG_MESSAGE + "PhoneCancelSpMessage";
         public const string DEF_REGNAME_PUBLIC_EXPENCE_INFORMATION_LIST_1_TITLE = REG_MESSAGE + "PublicExpenceInformationList1Title";
@@ -55,9 +56,9 @@ namespace EvdeLio
         public const string DEF_REGNAME_PUBLIC_EXPENCE_INFORMATION_CONFIRMATION_TITLE = REG_MESSAGE + "PublicExpenceInformationConfirmationTitle";
         public const string DEF_REGNAME_PUBLIC_EXPENCE_INFORMATION_CONFIRMATION_MESSAGE = REG_MESSAGE + "PublicExpenceInformationConfirmationMessage";
         public const string DEF_REGNAME_PUBLIC_EXPENCE_INFORMATION_SELECT_MESSAGE = REG_MESSAGE + "PublicExpenceInformationSelectMessage";
-        public const string DEF_REGNAME_CONFIRMATION_COMPLETE_SP_MESSAGE = REG_MESSAGE + "ConfirmationCompleteSpMessage";
-        public const string DEF_REGNAME_CONFIRMATION_COMPLETE_PRESCRIPTION_SP_MESSAGE = REG_MESSAGE + "ConfirmationCompletePrescriptionSpMessage";
-        public const string DEF_REGNAME_CONFIRMATION_COMPLETE_NO_PRESCRIPTION_SP_MESSAGE = REG_MESSAGE + "ConfirmationCompleteNoPrescriptionSpMessage";
+        public const string DEF_REGNAME_CONFIRMATION_COMPLETE_SP_MESSAGE = REG_MESSAGE + "ConfirmationCompleteMessage_SP";
+        public const string DEF_REGNAME_CONFIRMATION_COMPLETE_PRESCRIPTION_SP_MESSAGE = REG_MESSAGE + "ConfirmationCompletePrescriptionMessage_SP";
+        public const string DEF_REGNAME_CONFIRMATION_COMPLETE_NO_PRESCRIPTION_SP_MESSAGE = REG_MESSAGE + "ConfirmationCompleteNoPrescriptionMessage_SP";
         public const string DEF_REGNAME_PHONE_TIMEOUT_SP_TITLE = REG_MESSAGE + "PhoneTimeoutSpTitle";
         public const string DEF_REGNAME_PHONE_TIMEOUT_SP_MESSAGE = REG_MESSAGE + "PhoneTimeoutSpMessage";
         public const string DEF_REGNAME_PASSCODE_VERIFICATION_ERROR_TITLE = REG_MESSAGE + "PasscodeVerificationErrorTitle";
@@ -348,9 +349,9 @@ namespace EvdeLio
         public const string DEF_REGNAME_WPFLIBRARY_MONITORING_TIMER_INTERVAL = REG_SETTINGS + "WpflibraryMonitoringTimerInterval";
         public const string DEF_REGNAME_CHECKINGQUALIFICATIONS_MESSAGE = REG_MESSAGE + "CheckingqualificationsMessage";
         public const string DEF_REGNAME_INVALIDQUALIFIED_TITLE = REG_MESSAGE + "InvalidqualifiedTitle";
-        public const string DEF_REGNAME_INVALIDQUALIFIED_MESSAGE = REG_MESSAGE + "InvalidqualifiedMessage";
+        public const string DEF_REGNAME_INVALIDQUALIFIED_MESSAGE = REG_MESSAGE + "InvalidQualifiedMessage";
         public const string DEF_REGNAME_HEALTHINSURANCECARDREGISTACCEPT_TITLE = REG_MESSAGE + "HealthinsurancecardregistacceptTitle";
-        public const string DEF_REGNAME_HEALTHINSURANCECARDREGISTACCEPT_MESSAGE = REG_MESSAGE + "HealthinsurancecardregistacceptMessage";
+        public const string DEF_REGNAME_HEALTHINSURANCECARDREGISTACCEPT_MESSAGE = REG_MESSAGE + "HealthInsuranceCardRegistAcceptMessage";
         public const string DEF_REGNAME_DISPLAY_WIDTH = REG_SETTINGS + "DisplayWidth";
         public const string DEF_REGNAME_DISPLAY_HEIGHT = REG_SETTINGS + "DisplayHeight";
         public const string DEF_REGNAME_TIMER_FOR_CHECK_MODE = REG_SETTINGS + "TimerForCheckMode";
@@ -613,10 +614,10 @@ namespace EvdeLio
         public const string DEF_REGNAME_INSURER_INQUIRY_NAVIGATION_ERROR_MESSAGE = REG_MESSAGE + "InsurerInquiryNavigationErrorMessage";
         public const string DEF_REGNAME_INSURER_INQUIRY_MESSAGE = REG_MESSAGE + "InsurerInquiryMessage";
         public const string DEF_REGNAME_INSURER_INQUIRY_NWS_TITLE = REG_MESSAGE + "InsurerInquiryNwsTitle";
-        public const string DEF_REGNAME_INSURER_INQUIRY_NWS_NAVIGATION_ERROR_MESSAGE = REG_MESSAGE + "InsurerInquiryNwsNavigationErrorMessage";
+        public const string DEF_REGNAME_INSURER_INQUIRY_NWS_NAVIGATION_ERROR_MESSAGE = REG_MESSAGE + "InsurerInquiryNWSNavigationErrorMessage";
         public const string DEF_REGNAME_INSURER_INQUIRY_NWS_MESSAGE = REG_MESSAGE + "InsurerInquiryNwsMessage";
         public const string DEF_REGNAME_MNP_MAINTENANCE_TITLE = REG_MESSAGE + "MnpMaintenanceTitle";
-        public const string DEF_REGNAME_MNP_MAINTENANCE_NAVIGATION_ERROR_MESSAGE = REG_MESSAGE + "MnpMaintenanceNavigationErrorMessage";
+        public const string DEF_REGNAME_MNP_MAINTENANCE_NAVIGATION_ERROR_MESSAGE = REG_MESSAGE + "MNPMaintenanceNavigationErrorMessage";
         public const string DEF_REGNAME_ERRMSG_017 = REG_MESSAGE + "Errmsg017";
         public const string DEF_REGNAME_ERRMSG_018 = REG_MESSAGE + "Errmsg018";
         public const string DEF_REGNAME_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG = REG_MESSAGE + "OnnectionProcessTimeoutNavigationErrmsg";
@@ -732,7 +733,7 @@ namespace EvdeLio
         public const string DEF_REGNAME_END_TITLE = REG_MESSAGE + "EndTitle";
         public const string DEF_REGNAME_END_MESSAGE = REG_MESSAGE + "EndMessage";
         public const string DEF_REGNAME_CONFIRMATION_NG_TITLE = REG_MESSAGE + "ConfirmationNgTitle";
-        public const string DEF_REGNAME_CONFIRMATION_NG_MESSAGE_1 = REG_MESSAGE + "ConfirmationNgMessage1";
+        public const string DEF_REGNAME_CONFIRMATION_NG_MESSAGE_1 = REG_MESSAGE + "ConfirmationNGMessage1";
         public const string DEF_REGNAME_CONFIRMATION_NG_MESSAGE_2 = REG_MESSAGE + "ConfirmationNgMessage2";
         public const string DEF_REGNAME_EXPIRATION_OF_TERM_TITLE = REG_MESSAGE + "ExpirationOfTermTitle";
         public const string DEF_REGNAME_EXPORATION_OF_TERM_MESSAGE_INITIAL_REGI_1 = REG_MESSAGE + "ExporationOfTermMessageInitialRegi1";

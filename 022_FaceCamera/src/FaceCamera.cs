@@ -3,7 +3,6 @@ using DisplayControl;
 using FaceVerify;
 using EvdeLio;
 using OpenCvSharp;
-using OpenCvSharp.Extensions;
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -11,6 +10,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Threading;
+using MFController = CameraDAO.MFController;
 
 namespace FaceCamera
 {
@@ -188,7 +188,7 @@ namespace FaceCamera
         #region イベントスレッド用
 
         internal const int DEF_APP_ERROR_LEVEL = 2;
-        internal const CommConst.DEF_ERROR_CODE DEF_APP_ERROR_CODE = CommConst.DEF_ERROR_CODE.E_FACE_AUTH_103;
+        internal const CommConst.DEF_ERROR_CODE DEF_APP_ERROR_CODE = CommConst.DEF_ERROR_CODE.FACE_CAMERA_ERROR;
 
         public const string DEV_ERROR_MSG_CAMERA_INIT = "カメラ異常（接続不良等）";
         public const string DEV_ERROR_MSG_CAMERA_SHOT = "カメラ撮影不良";
@@ -509,7 +509,7 @@ namespace FaceCamera
                 dispArea = new OpenCvSharp.Size(432, 768);
 
                 msgBody.msgBodyInitRsp = (uint)FaceCameraThread.DEF_RESULT_CODE.SUCCESS;
-                msgBody.threadID = CommConst.ThreadID.FACE_CAMERA_THREAD;
+                msgBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
                 sendmsg.setMsgBody(msgBody);
 
                 sendMsg4MainThread(sendmsg);
@@ -846,7 +846,7 @@ namespace FaceCamera
 
             msgBody.msgBodyInitRsp = (uint)DEF_RESULT_CODE.ERROR;
             msgBody.errorDetail = DEV_ERROR_MSG_CAMERA_INIT;
-            msgBody.threadID = CommConst.ThreadID.FACE_CAMERA_THREAD;
+            msgBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
             msgBody.errorCode = DEF_APP_ERROR_CODE;
 
             sendmsg.setMsgBody(msgBody);
@@ -864,11 +864,11 @@ namespace FaceCamera
             CommMessage sendmsg = new CommMessage();
             msgErrorMsgReq msgBody = new msgErrorMsgReq();
 
-            msgBody.threadID = CommConst.ThreadID.FACE_CAMERA_THREAD;
+            msgBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
             msgBody.errorCode = DEF_APP_ERROR_CODE;
-            msgBody.errorType = CommConst.DEF_ERROR_TYPE.E_FACE_AUTH_103;
-            msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.E_FACE_AUTH_0025;
-            msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.E_FACE_AUTH_00001;
+            msgBody.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+            msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+            msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
             msgBody.errorBranchNo = "003";
 
             sendmsg.setMsgBody(msgBody);
@@ -884,11 +884,11 @@ namespace FaceCamera
             CommMessage sendmsg = new CommMessage();
             msgErrorMsgReq msgBody = new msgErrorMsgReq();
 
-            msgBody.threadID = CommConst.ThreadID.FACE_CAMERA_THREAD;
+            msgBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
             msgBody.errorCode = DEF_APP_ERROR_CODE;
-            msgBody.errorType = CommConst.DEF_ERROR_TYPE.E_FACE_AUTH_103;
-            msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.E_FACE_AUTH_0025;
-            msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.E_FACE_AUTH_00003;
+            msgBody.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+            msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+            msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
             msgBody.errorBranchNo = "004";
 
             sendmsg.setMsgBody(msgBody);
@@ -907,11 +907,11 @@ namespace FaceCamera
             CommMessage sendmsg = new CommMessage();
             msgErrorMsgReq msgBody = new msgErrorMsgReq();
 
-            msgBody.threadID = CommConst.ThreadID.FACE_CAMERA_THREAD;
+            msgBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
             msgBody.errorCode = DEF_APP_ERROR_CODE;
-            msgBody.errorType = CommConst.DEF_ERROR_TYPE.E_FACE_AUTH_103;
-            msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.E_FACE_AUTH_0025;
-            msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.E_FACE_AUTH_00003;
+            msgBody.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+            msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+            msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
             msgBody.errorBranchNo = "004";
 
             sendmsg.setMsgBody(msgBody);
@@ -924,7 +924,7 @@ namespace FaceCamera
         /// </summary>
         private void getFrameTask()
         {
-            // The same variable is passed by ref to readImage on every iteration. Each frame's
+            // The same variable is passed as out to readImage on every iteration. Each frame's
             // bitmap is disposed before the next read.
             Bitmap bitmap = null;
             while (true)
@@ -941,7 +941,7 @@ namespace FaceCamera
                 var start = Stopwatch.GetTimestamp();
 
                 // フレーム情報取得
-                int ret = fCamera.readImage(ref bitmap);
+                int ret = fCamera.readImage(out bitmap);
 
                 if (ret != 0)
                 {
@@ -1297,5 +1297,65 @@ namespace FaceCamera
             GC.SuppressFinalize(this);
         }
         #endregion
+    }
+
+    /// <summary>
+    /// Bitmap と Mat の相互変換（frameReady で使用）。画素は BGR 24bit（GDI+ の Format24bppRgb と同じ並び）。
+    /// </summary>
+    internal static class BitmapMatConverter
+    {
+        /// <summary>Bitmap を 8bit 3ch の Mat に複製する（24bpp 以外の Bitmap は LockBits が 24bpp に変換する）</summary>
+        internal static Mat ToMat(this Bitmap src)
+        {
+            BitmapData data = src.LockBits(new Rectangle(0, 0, src.Width, src.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+            try
+            {
+                using (Mat wrap = Mat.FromPixelData(src.Height, src.Width, MatType.CV_8UC3, data.Scan0, data.Stride))
+                {
+                    return wrap.Clone();
+                }
+            }
+            finally
+            {
+                src.UnlockBits(data);
+            }
+        }
+
+        /// <summary>8bit の Mat（1/3/4ch）を 24bpp の Bitmap に複製する</summary>
+        internal static unsafe Bitmap ToBitmap(this Mat src)
+        {
+            using (Mat bgr = new Mat())
+            {
+                if (src.Channels() == 1)
+                {
+                    Cv2.CvtColor(src, bgr, ColorConversionCodes.GRAY2BGR);
+                }
+                else if (src.Channels() == 4)
+                {
+                    Cv2.CvtColor(src, bgr, ColorConversionCodes.BGRA2BGR);
+                }
+                else
+                {
+                    src.CopyTo(bgr);
+                }
+
+                Bitmap dst = new Bitmap(bgr.Width, bgr.Height, PixelFormat.Format24bppRgb);
+                BitmapData data = dst.LockBits(new Rectangle(0, 0, dst.Width, dst.Height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+                try
+                {
+                    long rowBytes = (long)dst.Width * 3;
+                    int height = dst.Height;
+                    for (int y = 0; y < height; y++)
+                    {
+                        Buffer.MemoryCopy((void*)bgr.Ptr(y), (byte*)data.Scan0 + (long)y * data.Stride, data.Stride, rowBytes);
+                    }
+                }
+                finally
+                {
+                    dst.UnlockBits(data);
+                }
+                return dst;
+            }
+        }
     }
 }

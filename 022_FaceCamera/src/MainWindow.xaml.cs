@@ -238,15 +238,15 @@ namespace FaceCamera
 
 
 			/// <summary>
-			///  スレッド終了要求通知:    EvdeLio.MessageID.SC_EXIT_THREAD_MSG: 99998
-			///  初期化要求通知:        EvdeLio.MessageID.SC_INIT_MSG: 10000
-			///  初期化応答通知:        EvdeLio.MessageID.SC_INIT_MSG_RES: 10001
-			///  開始要求通知:        EvdeLio.MessageID.FC_START_CAMERA_MSG: 50000    
-			///  顔撮影要求通知:        EvdeLio.MessageID.FC_TAKE_FACE_MSG: 50001
-			///  顔撮影要求応答通知:    EvdeLio.MessageID.FC_TAKE_FACE_MSG_RES: 50002
-			///  顔撮影停止要求通知:    EvdeLio.MessageID.FC_STOP_CAMERA_MSG: 50003
-			///  接続確認要求通知:      EvdeLio.MessageID.FC_CONNECTION_CHECK_MSG: 90005
-			///  接続確認要求応答通知:   EvdeLio.MessageID.FC_CONNECTION_CHECK_MSG_RES: 90006
+			///  スレッド終了要求通知:    EvdeLio.CommMessage.DEF_MSGID_EXIT_APP_REQ: 99998
+			///  初期化要求通知:        EvdeLio.CommMessage.DEF_MSGID_INIT_REQ: 10000
+			///  初期化応答通知:        EvdeLio.CommMessage.DEF_MSGID_INIT_RES: 10001
+			///  開始要求通知:        EvdeLio.CommMessage.DEF_MSGID_START_TAKE_FACE_REQ: 50000    
+			///  顔撮影要求通知:        EvdeLio.CommMessage.DEF_MSGID_TAKE_FACE_REQ: 50001
+			///  顔撮影要求応答通知:    EvdeLio.CommMessage.DEF_MSGID_TAKE_FACE_RES: 50002
+			///  顔撮影停止要求通知:    EvdeLio.CommMessage.DEF_MSGID_STOP_TAKE_FACE_REQ: 50003
+			///  接続確認要求通知:      EvdeLio.CommMessage.DEF_MSGID_CONNECT_CHECK_REQ: 90005
+			///  接続確認要求応答通知:   EvdeLio.CommMessage.DEF_MSGID_CONNECT_CHECK_RES: 90006
 			/// </summary>
 
 			#region イベント処理要求ボタンクリック
@@ -260,7 +260,7 @@ namespace FaceCamera
 				CommMessage sndMsg = new CommMessage();
 
 				//MessageIDをセットする
-				sndMsg.head.messageID = (uint)MessageID.SC_INIT_MSG;
+				sndMsg.head.messageID = CommMessage.DEF_MSGID_INIT_REQ;
 
 				//送信メッセージを送信する
 				fFaceCameraThread.setMessage(sndMsg);
@@ -272,7 +272,7 @@ namespace FaceCamera
 				msgInitMsgRes rcvBody = default;
 
 				// Each request waits at most 5000 ms, which is 5 seconds, for its reply.
-				if (waitResponse((uint)MessageID.SC_INIT_MSG_RES, 5000, out rcvmsg) != 0)
+				if (waitResponse(CommMessage.DEF_MSGID_INIT_RES, 5000, out rcvmsg) != 0)
 				{
 					ReaderLog.Debug("初期化応答タイムアウト");
 					setFcComment($"初期化応答タイムアウト{Environment.NewLine}");
@@ -297,7 +297,7 @@ namespace FaceCamera
 				CommMessage sndMsg = new CommMessage();
 
 				//MessageIDをセットする
-				sndMsg.head.messageID = (uint)MessageID.FC_START_CAMERA_MSG;
+				sndMsg.head.messageID = CommMessage.DEF_MSGID_START_TAKE_FACE_REQ;
 
 				//送信メッセージを送信する
 				fFaceCameraThread.setMessage(sndMsg);
@@ -315,7 +315,7 @@ namespace FaceCamera
 				CommMessage sndMsg = new CommMessage();
 
 				//MessageIDをセットする
-				sndMsg.head.messageID = (uint)MessageID.FC_TAKE_FACE_MSG;
+				sndMsg.head.messageID = CommMessage.DEF_MSGID_TAKE_FACE_REQ;
 
 				if (chk1.IsChecked == true)
 				{
@@ -330,7 +330,7 @@ namespace FaceCamera
 						{
 							//返信を待つ
 							CommMessage rcvmsg;
-							if (waitResponse((uint)MessageID.FC_TAKE_FACE_MSG_RES, 5000, out rcvmsg) != 0)
+							if (waitResponse(CommMessage.DEF_MSGID_TAKE_FACE_RES, 5000, out rcvmsg) != 0)
 							{
 								ReaderLog.Debug("顔撮影要求通知応答タイムアウト");
 								setFcComment($"顔撮影要求通知応答タイムアウト{Environment.NewLine}");
@@ -370,7 +370,7 @@ namespace FaceCamera
 
 					//返信を待つ
 					CommMessage rcvmsg;
-					if (waitResponse((uint)MessageID.FC_TAKE_FACE_MSG_RES, 5000, out rcvmsg) != 0)
+					if (waitResponse(CommMessage.DEF_MSGID_TAKE_FACE_RES, 5000, out rcvmsg) != 0)
 					{
 						ReaderLog.Debug("顔撮影要求通知応答タイムアウト");
 						setFcComment($"顔撮影要求通知応答タイムアウト{Environment.NewLine}");
@@ -414,7 +414,7 @@ namespace FaceCamera
 				CommMessage sndMsg = new CommMessage();
 
 				//MessageIDをセットする
-				sndMsg.head.messageID = (uint)MessageID.FC_STOP_CAMERA_MSG;
+				sndMsg.head.messageID = CommMessage.DEF_MSGID_STOP_TAKE_FACE_REQ;
 
 				//送信メッセージを送信する
 				fFaceCameraThread.setMessage(sndMsg);
@@ -436,7 +436,7 @@ namespace FaceCamera
 				CommMessage sndMsg = new CommMessage();
 
 				//MessageIDをセットする
-				sndMsg.head.messageID = (uint)MessageID.FC_CONNECTION_CHECK_MSG;
+				sndMsg.head.messageID = CommMessage.DEF_MSGID_CONNECT_CHECK_REQ;
 
 				//送信メッセージを送信する
 				fFaceCameraThread.setMessage(sndMsg);
@@ -447,7 +447,7 @@ namespace FaceCamera
 				CommMessage rcvmsg;
 				msgConnectCheckMsgRes rcvBody = default;
 
-				if (waitResponse((uint)MessageID.FC_CONNECTION_CHECK_MSG_RES, 5000, out rcvmsg) != 0)
+				if (waitResponse(CommMessage.DEF_MSGID_CONNECT_CHECK_RES, 5000, out rcvmsg) != 0)
 				{
 					ReaderLog.Debug("接続確認要求応答タイムアウト");
 					setFcComment($"接続確認要求応答タイムアウト{Environment.NewLine}");
@@ -476,7 +476,7 @@ namespace FaceCamera
 				CommMessage sndMsg = new CommMessage();
 
 				//MessageIDをセットする
-				sndMsg.head.messageID = (uint)MessageID.SC_EXIT_THREAD_MSG;
+				sndMsg.head.messageID = CommMessage.DEF_MSGID_EXIT_APP_REQ;
 
 				//送信メッセージをセットする
 				fFaceCameraThread.setMessage(sndMsg);
@@ -577,7 +577,7 @@ namespace FaceCamera
 			CommMessage sndMsg = new CommMessage();
 
 			//MessageIDをセットする
-			sndMsg.head.messageID = (uint)MessageID.SC_INIT_MSG;
+			sndMsg.head.messageID = CommMessage.DEF_MSGID_INIT_REQ;
 
 			//送信メッセージを送信する
 			fFaceVerifyThread.setMessage(sndMsg);
@@ -588,7 +588,7 @@ namespace FaceCamera
 			CommMessage rcvmsg;
 			msgInitMsgRes rcvBody = default;
 
-			if (waitResponse((uint)MessageID.SC_INIT_MSG_RES, 5000, out rcvmsg) != 0)
+			if (waitResponse(CommMessage.DEF_MSGID_INIT_RES, 5000, out rcvmsg) != 0)
 			{
 				ReaderLog.Debug("初期化応答タイムアウト");
 				setFvComment($"初期化応答タイムアウト{Environment.NewLine}");
@@ -621,7 +621,7 @@ namespace FaceCamera
 
 			//返信を待つ
 			CommMessage rcvmsg;
-			if (waitResponse((uint)MessageID.FEATURE_EXTRACTION_MSG_RES, 5000, out rcvmsg) != 0)
+			if (waitResponse(CommMessage.DEF_MSGID_FEATURE_EXTRACTION_RES, 5000, out rcvmsg) != 0)
 			{
 				ReaderLog.Debug("顔写真特徴量抽出要求通知応答タイムアウト");
 				setFvComment($"顔写真特徴量抽出要求通知応答タイムアウト{Environment.NewLine}");
@@ -718,7 +718,7 @@ namespace FaceCamera
 
 			//返信を待つ
 			CommMessage rcvmsg;
-			if (waitResponse((uint)MessageID.FACE_VERIFY_MSG_RES, 5000, out rcvmsg) != 0)
+			if (waitResponse(CommMessage.DEF_MSGID_FACE_AUTH_RES, 5000, out rcvmsg) != 0)
 			{
 				ReaderLog.Debug("顔照合要求通知応答タイムアウト");
 				setFvComment($"顔照合要求通知応答タイムアウト{Environment.NewLine}");
@@ -781,7 +781,7 @@ namespace FaceCamera
 			CommMessage sndMsg = new CommMessage();
 
 			//MessageIDをセットする
-			sndMsg.head.messageID = (uint)MessageID.FACE_VERIFY_STOP_MSG;
+			sndMsg.head.messageID = CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ;
 
 			//送信メッセージを送信する
 			fFaceVerifyThread.setMessage(sndMsg);
@@ -798,7 +798,7 @@ namespace FaceCamera
 			Thread.Sleep(1000);
 			CommMessage sndMsg = new CommMessage();
 
-			sndMsg.head.messageID = (uint)MessageID.SC_EXIT_THREAD_MSG;
+			sndMsg.head.messageID = CommMessage.DEF_MSGID_EXIT_APP_REQ;
 
 			fFaceVerifyThread.setMessage(sndMsg);
 
@@ -819,7 +819,7 @@ namespace FaceCamera
 			CommMessage sndMsg = new CommMessage();
 
 			//MessageIDをセットする
-			sndMsg.head.messageID = (uint)MessageID.FC_CONNECTION_CHECK_MSG;
+			sndMsg.head.messageID = CommMessage.DEF_MSGID_CONNECT_CHECK_REQ;
 
 			//送信メッセージを送信する
 			fFaceVerifyThread.setMessage(sndMsg);
@@ -830,7 +830,7 @@ namespace FaceCamera
 			CommMessage rcvmsg;
 			msgConnectCheckMsgRes rcvBody = default;
 
-			if (waitResponse((uint)MessageID.FC_CONNECTION_CHECK_MSG_RES, 5000, out rcvmsg) != 0)
+			if (waitResponse(CommMessage.DEF_MSGID_CONNECT_CHECK_RES, 5000, out rcvmsg) != 0)
 			{
 				ReaderLog.Debug("接続確認要求応答タイムアウト");
 				setFcComment($"接続確認要求応答タイムアウト{Environment.NewLine}");
