@@ -516,9 +516,9 @@ namespace FaceVerify
                 CommMessage sendMsg = new CommMessage();    //送信用
                 msgFaceAuthMsgRes resBody = new msgFaceAuthMsgRes();
 
-                // On a hard error this stop request is queued to this same thread. The drain loop
-                // picks it up in the same pass, which returns the state to INIT and clears the
-                // card features.
+                // On a hard error this stop request is queued to this same thread before the reply
+                // is sent, so it is handled ahead of any request the main thread sends on that
+                // reply. It returns the state to INIT and clears the card features.
                 CommMessage loopbackMsg = new CommMessage();
                 loopbackMsg.head.messageID = CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ;
 
@@ -536,9 +536,9 @@ namespace FaceVerify
                 // loopback.
                 if (bmp == null)
                 {
+                    setMessage(loopbackMsg);
                     faceVerifyError(DEF_RESULT_CODE.ERROR, CommConst.DEF_FACEVERIFY_ERROR_TYPE.FACEVERIFY_IMAGE_NG);
                     ReaderLog.Error("顔照合要求：顔写真不正(NULL)");
-                    setMessage(loopbackMsg);
                     return 0;
                 }
 
@@ -588,8 +588,8 @@ namespace FaceVerify
                 else
                 {
                     ReaderLog.Info("顔照合要求：その他のエラー");
-                    faceVerifyError(DEF_RESULT_CODE.ERROR, CommConst.DEF_FACEVERIFY_ERROR_TYPE.OTHER_ERROR);
                     setMessage(loopbackMsg);
+                    faceVerifyError(DEF_RESULT_CODE.ERROR, CommConst.DEF_FACEVERIFY_ERROR_TYPE.OTHER_ERROR);
                 }
 
                 return 0;
