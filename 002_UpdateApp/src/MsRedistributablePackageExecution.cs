@@ -19,10 +19,10 @@ namespace UpdateApp
         private const string MSRPE2015 = "VC_redist.x64.exe";
 
         // vc++ 2013 再頒布可能パッケージのパス
-        public string Ms2013PkgFile { get; private set; } = "C:\\FaceAuthReader3\\updater\\vcredist_x64.exe";
+        public string Ms2013PkgFile { get; private set; } = System.IO.Path.Combine(Setup.SetupBase.INSTALL_PATH, "updater", MSRPE2013);
 
         // vc++ 2015 再頒布可能パッケージのパス
-        public string Ms2015PkgFile { get; private set; } = "C:\\FaceAuthReader3\\updater\\VC_redist.x64.exe";
+        public string Ms2015PkgFile { get; private set; } = System.IO.Path.Combine(Setup.SetupBase.INSTALL_PATH, "updater", MSRPE2015);
         #endregion
 
         /// <summary>

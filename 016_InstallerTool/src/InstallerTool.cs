@@ -61,8 +61,8 @@ namespace InstallerTool
       // UI thread.
       await Task.Run(() =>
       {
-        // Counts the setup steps that have ended. Only the success and failure hooks advance it,
-        // and the catch block uses it to decide how many rollback lines to show.
+        // Counts the setup steps that have completed. Only the success hook advances it, and the
+        // catch block marks that many steps as rolled back.
         int rnum = 0;
 
         try
@@ -115,16 +115,16 @@ namespace InstallerTool
           });
 
 
-          // The before hook reads rnum, and the end hooks post-increment it, so both messages for
-          // a step carry the same index. For example, the first step reports 0 and then rnum
-          // becomes 1.
+          // The before hook reads rnum, and the success hook post-increments it, so both messages
+          // for a step carry the same index. For example, the first step reports 0 and then rnum
+          // becomes 1. A failed step keeps its index, so rnum stays the count of completed steps.
           setupList.RunAll(
             // 事前に実施しておく処理
             () => { SetMessage("インストール中...", rnum, 1); },
             // 正常終了
             () => { SetMessage("最新版インストール済み", rnum++, 1); },
             // 異常終了
-            () => { SetMessage("エラーが発生しました。", rnum++, 1); }
+            () => { SetMessage("エラーが発生しました。", rnum, 1); }
             );
 
           //-----------------------------------------------------
@@ -135,19 +135,19 @@ namespace InstallerTool
           VersionInfoAccess.SaveCurrentVersionInfo();
 
           // ここから先は全て最新バージョンが入ったものとしてバージョンアップをする
-          var version_tampx = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.T3_TAMPERX_VER, AppDomain.CurrentDomain.BaseDirectory);
+          var version_tampx = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.HardwareVersion, AppDomain.CurrentDomain.BaseDirectory);
           // Each of the three blocks looks up the latest version under the base folder, writes it
           // to the registry, and then saves it. If anything after this point throws, the catch
           // block sets each of these keys back to 0.
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_TAMPERX_VER, version_tampx); // 顔認証リーダーver
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.HardwareVersion, version_tampx); // 顔認証リーダーver
           VersionInfoAccess.SaveHardwareVersion(version_tampx);
 
-          var version_fimg = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.T3_FIMG_VER, AppDomain.CurrentDomain.BaseDirectory);
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_FIMG_VER, version_fimg); // 認証ｲﾒｰｼﾞ証明書最養成ver
+          var version_fimg = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.LatestVersion, AppDomain.CurrentDomain.BaseDirectory);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.LatestVersion, version_fimg); // 認証ｲﾒｰｼﾞ証明書最養成ver
           VersionInfoAccess.SaveLatestVersion(version_fimg);
 
-          var version_driver = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.DRIVER_PACKAGE_VER, AppDomain.CurrentDomain.BaseDirectory);
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.DRIVER_PACKAGE_VER, version_driver); // ﾄﾞﾗｲﾊﾞﾊﾟｯｹｰｼﾞver
+          var version_driver = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.DriverPackageVersion, AppDomain.CurrentDomain.BaseDirectory);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.DriverPackageVersion, version_driver); // ﾄﾞﾗｲﾊﾞﾊﾟｯｹｰｼﾞver
           VersionInfoAccess.SaveDriverPackageVersion(version_driver);
 
           // A registration failure is rethrown and so leads to rollback, while shortcut and
@@ -233,15 +233,14 @@ namespace InstallerTool
           RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_PLACEMENT, 0);
           RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_UPDATE, 0);
           RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_REBOOT, 0);
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_TAMPERX_VER, 0);
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.T3_FIMG_VER, 0);
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.DRIVER_PACKAGE_VER, 0);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.HardwareVersion, 0);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.LatestVersion, 0);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.DriverPackageVersion, 0);
 
           // ｽﾃｯﾌﾟ数に合わせてﾛｰﾙﾊﾞｯｸ
-          for (var i = 0; i < rnum - 1 && i < 4; i++)
+          for (var i = 0; i < rnum; i++)
           {
-            // Shows one fewer line than rnum, capped at four. For example, rnum 3 shows indices 0
-            // and 1, rnum 10 shows 0 to 3, and rnum 0 or 1 shows none.
+            // Marks every completed step: rnum 3 shows indices 0 to 2, rnum 0 shows none.
             SetMessage("ロールバック済み", i, 1);
           }
 

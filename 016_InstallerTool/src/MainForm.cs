@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Setup;
 using EvdeLio;
@@ -85,7 +86,7 @@ namespace InstallerTool
             // Only the application's registry file sits under a "bin" subfolder. The other
             // components read it directly under their root directory.
             string appRegPath = Path.Combine(setupApp.RootDirectoryName, "bin", setupApp.RegistryFileName);
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.App, appRegPath))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.AppsVersion, appRegPath))
             {
                 Logger.WriteLog("すでにアプリケーションの最新版はインストール済みです。", nameof(MainForm), null);
                 app_msg = "最新版インストール済み";
@@ -97,14 +98,14 @@ namespace InstallerTool
                 BtnRegistLoginId.Enabled = false;
                 applicationInstallFlg = true;
             }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.Model, Path.Combine(setupModel.RootDirectoryName, setupModel.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.ModelVersion, Path.Combine(setupModel.RootDirectoryName, setupModel.RegistryFileName)))
             {
                 Logger.WriteLog("すでにモデルファイルの最新版はインストール済みです。", nameof(MainForm), null);
                 mode_msg = "最新版インストール済み";
                 modelInstallFlg = false;
             }
             else { modelInstallFlg = true; }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.AppLib, Path.Combine(setupAppLib.RootDirectoryName, setupAppLib.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.FaceAuthLibVersion, Path.Combine(setupAppLib.RootDirectoryName, setupAppLib.RegistryFileName)))
             {
                 Logger.WriteLog("すでにライブラリの最新版はインストール済みです。", nameof(MainForm), null);
                 applib_msg = "最新版インストール済み";
@@ -116,7 +117,7 @@ namespace InstallerTool
             string audioFileRegPath = Path.Combine(setupSound.RootDirectoryName, "Audio", Path.GetFileName(setupSound.RegistryFileName));
             // Path.GetFileName drops any folder in RegistryFileName, so the version is read from
             // the copy directly under Audio.
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.AppSound, audioFileRegPath))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.AudioFilesVersion, audioFileRegPath))
             {
                 Logger.WriteLog("すでに音声ファイルの最新版はインストール済みです。", nameof(MainForm), null);
                 sound_msg = "最新版インストール済み";
@@ -124,14 +125,14 @@ namespace InstallerTool
             }
             else { audiofileInstallFlg = true; }
 
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.UpdateApp, Path.Combine(setupUpdateApp.RootDirectoryName, setupUpdateApp.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.UpdaterVersion, Path.Combine(setupUpdateApp.RootDirectoryName, setupUpdateApp.RegistryFileName)))
             {
                 Logger.WriteLog("すでにアップデートアプリの最新版はインストール済みです。", nameof(MainForm), null);
                 updateapp_msg = "最新版インストール済み";
                 updateappInstallFlg = false;
             }
             else { updateappInstallFlg = true; }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.TouchPanelDriver, Path.Combine(setupTouchPanel.RootDirectoryName, setupTouchPanel.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.MonitorVersion, Path.Combine(setupTouchPanel.RootDirectoryName, setupTouchPanel.RegistryFileName)))
             {
                 Logger.WriteLog("すでにタッチパネルドライバの最新版はインストール済みです。", nameof(MainForm), null);
                 touchpanel_msg = "最新版インストール済み";
@@ -140,7 +141,7 @@ namespace InstallerTool
             else { touchpanelInstallFlg = true; }
             // Out-of-date firmware is logged and queued in firmupdateList only. It has no flag and
             // no grid row, so SetMessage can't address it.
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.TouchPanelFirmwareVersion, Path.Combine(setupTouchPanelFirm.RootDirectoryName, setupTouchPanelFirm.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.Monitor_FirmwareVersion, Path.Combine(setupTouchPanelFirm.RootDirectoryName, setupTouchPanelFirm.RegistryFileName)))
             {
                 Logger.WriteLog("すでにタッチパネルファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -150,14 +151,14 @@ namespace InstallerTool
                 firmupdateList.Add(setupTouchPanelFirm);
             }
 
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.CardReaderDriver, Path.Combine(setupCardReader.RootDirectoryName, setupCardReader.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.CardreaderDriverVersion, Path.Combine(setupCardReader.RootDirectoryName, setupCardReader.RegistryFileName)))
             {
                 Logger.WriteLog("すでにカードリーダードライバの最新版はインストール済みです。", nameof(MainForm), null);
                 cardreader_msg = "最新版インストール済み";
                 cardreaderInstallFlg = false;
             }
             else { cardreaderInstallFlg = true; }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.CardReaderFirmwareVersion, Path.Combine(setupCardReaderFirm.RootDirectoryName, setupCardReaderFirm.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.Cardreader_FirmwareVersion, Path.Combine(setupCardReaderFirm.RootDirectoryName, setupCardReaderFirm.RegistryFileName)))
             {
                 Logger.WriteLog("すでにカードリーダーファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -167,14 +168,14 @@ namespace InstallerTool
                 firmupdateList.Add(setupCardReaderFirm);
             }
 
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.TenkeyDriver, Path.Combine(setupTenkey.RootDirectoryName, setupTenkey.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.TenkeyVersion, Path.Combine(setupTenkey.RootDirectoryName, setupTenkey.RegistryFileName)))
             {
                 Logger.WriteLog("すでに10キードライバの最新版はインストール済みです。", nameof(MainForm), null);
                 tenkey_msg = "最新版インストール済み";
                 tenkeyInstallFlg = false;
             }
             else { tenkeyInstallFlg = true; }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.TenkeyFirmwareVersion, Path.Combine(setupTenkeyFirm.RootDirectoryName, setupTenkeyFirm.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.Tenkey_FirmwareVersion, Path.Combine(setupTenkeyFirm.RootDirectoryName, setupTenkeyFirm.RegistryFileName)))
             {
                 Logger.WriteLog("すでに10キーファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -184,14 +185,14 @@ namespace InstallerTool
                 firmupdateList.Add(setupTenkeyFirm);
             }
 
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.KibanDriver, Path.Combine(setupKiban.RootDirectoryName, setupKiban.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.KibanVersion, Path.Combine(setupKiban.RootDirectoryName, setupKiban.RegistryFileName)))
             {
                 Logger.WriteLog("すでに基盤ドライバの最新版はインストール済みです。", nameof(MainForm), null);
                 kiban_msg = "最新版インストール済み";
                 kibanInstallFlg = false;
             }
             else { kibanInstallFlg = true; }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.KibanFirmwareVersion, Path.Combine(setupKibanFirm.RootDirectoryName, setupKibanFirm.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.Kiban_FirmwareVersion, Path.Combine(setupKibanFirm.RootDirectoryName, setupKibanFirm.RegistryFileName)))
             {
                 Logger.WriteLog("すでに基盤ファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -200,7 +201,7 @@ namespace InstallerTool
                 Logger.WriteLog("基盤ファームウェアの最新版が未インストールです。", nameof(MainForm), null);
                 firmupdateList.Add(setupKibanFirm);
             }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.FaceCameraFirmwareVersion, Path.Combine(setupFaceFirm.RootDirectoryName, setupFaceFirm.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.FaceCamera_FirmwareVersion, Path.Combine(setupFaceFirm.RootDirectoryName, setupFaceFirm.RegistryFileName)))
             {
                 Logger.WriteLog("すでに顔カメラファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -209,7 +210,7 @@ namespace InstallerTool
                 Logger.WriteLog("顔カメラファームウェアの最新版が未インストールです。", nameof(MainForm), null);
                 firmupdateList.Add(setupFaceFirm);
             }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.OcrCameraFirmwareVersion, Path.Combine(setupOcrFirm.RootDirectoryName, setupOcrFirm.RegistryFileName)))
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.OcrCamera_FirmwareVersion, Path.Combine(setupOcrFirm.RootDirectoryName, setupOcrFirm.RegistryFileName)))
             {
                 Logger.WriteLog("すでにOCRカメラファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -218,7 +219,7 @@ namespace InstallerTool
                 Logger.WriteLog("OCRカメラファームウェアの最新版が未インストールです。", nameof(MainForm), null);
                 firmupdateList.Add(setupOcrFirm);
             }
-            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.AudiocodecFirmwareVersion, Path.Combine(setupAudioFirm.RootDirectoryName, setupAudioFirm.RegistryFileName))) 
+            if (RegistryEdit.HasVersion(RegistryEdit.VersionKey.AudioCodec_FirmwareVersion, Path.Combine(setupAudioFirm.RootDirectoryName, setupAudioFirm.RegistryFileName))) 
             {
                 Logger.WriteLog("すでにAudioCodecファームウェアの最新版はインストール済みです。", nameof(MainForm), null);
             }
@@ -245,6 +246,11 @@ namespace InstallerTool
         /// <summary>
         /// 指定 title とメッセージから DataGridViewRow を生成
         /// </summary>
+        /// <summary>
+        /// The setups of the running install. MyInstaller reports a step by its index in this list.
+        /// </summary>
+        private SetupList installingList;
+
         private DataGridViewRow CreateRow<T>(string title, string msg)
             where T : SetupBase
         {
@@ -272,6 +278,7 @@ namespace InstallerTool
             this.Cursor = Cursors.WaitCursor;
 
             SetupList setuplist = new SetupList();
+            installingList = setuplist;
             foreach (DataGridViewRow row in InstallTargetView.Rows)
             {
                 // The "as" checks match subclasses too, so the first branch whose type fits takes
@@ -543,6 +550,11 @@ namespace InstallerTool
             {
                 this.Invoke(new Action(() =>
                 {
+                    // rnum is the step's index in the install list; its row holds that setup.
+                    if (installingList != null && rnum >= 0 && rnum < installingList.Count)
+                    {
+                        rnum = this.InstallTargetView.Rows.Cast<DataGridViewRow>().First(r => r.Tag == installingList[rnum]).Index;
+                    }
                     // Out-of-range indices are logged and ignored instead of throwing into the
                     // installer. Valid ranges are rows 0 to 8 and columns 0 to 1.
                     if (rnum < 0 || rnum >= this.InstallTargetView.Rows.Count)

@@ -476,9 +476,9 @@ namespace FaceAuthReaderSettingTool {
         /// <param name="input"></param>
         /// <returns></returns>
         private int countLength(string input) {
-            // Hiragana, katakana, CJK ideographs, full-width forms and the ideographic space count
-            // as 2. Everything else counts as 1, including "、" (U+3001), "。" (U+3002) and
-            // half-width katakana. Each half of a surrogate pair counts separately.
+            // Hiragana, katakana, CJK ideographs, full-width forms and CJK symbols and punctuation
+            // (the ideographic space, "、", "。", ...) count as 2. Everything else counts as 1,
+            // including half-width katakana. Each half of a surrogate pair counts separately.
             int bytelen = 0;
             string jsctext = input;
 
@@ -495,7 +495,7 @@ namespace FaceAuthReaderSettingTool {
                     bytelen += 2;
                 } else if((u >= 0xFF01 && u <= 0xFF60) || (u >= 0xFFE0 && u <= 0xFFE6)) { // 全角記号
                     bytelen += 2;
-                } else if(u >= 0x3000 && u <= 0x3000) { // 全角スペース
+                } else if(u >= 0x3000 && u <= 0x303F) { // 全角スペース・句読点
                     bytelen += 2;
                 } else {
                     bytelen += 1;
@@ -667,9 +667,9 @@ namespace FaceAuthReaderSettingTool {
 
                 // 【改行必要】
                 case "NavigationErrorMessage004":
-                    // Under countLength these lines count 26, 27 and 3. "マイナンバーカードを取り出" is 13
-                    // full-width characters, and "、" adds only 1. The text needs a width limit of
-                    // at least 27 and a line limit of at least 3.
+                    // Under countLength these lines count 26, 28 and 4. "マイナンバーカードを取り出" is 13
+                    // full-width characters. The text needs a width limit of at least 28 and a line
+                    // limit of at least 3.
                     return @"マイナンバーカードを取り出\nし、受付窓口までお越しくださ\nい。";
 
                 case "CancelMessage":

@@ -603,8 +603,13 @@ namespace MonitoringTool
         {
             Logger.WriteLog("!!! CleaningBackupFolder()開始 !!!", "CleaningBackupFolder");
 
-            // GetDirectories throws if this folder does not exist.
             var parent = new DirectoryInfo(@"C:\FaceAuthReader3\backup");
+            // A missing backup folder leaves nothing to clean, and must not stop the updater start.
+            if (!parent.Exists)
+            {
+                Logger.WriteLog($"バックアップフォルダが存在しません.[{parent.FullName}]", "CleaningBackupFolder");
+                return;
+            }
 
             //空フォルダを削除
             parent.GetDirectories()
@@ -689,10 +694,14 @@ namespace MonitoringTool
         {
             Logger.WriteLog("!!! ExistsComplete()開始 !!!", "ExistsComplete");
 
-            string completePath = @"C:\FaceAuthReader3\share\download\complete";
+            string completePath = Path.Combine(SetupBase.DOWNLOAD_PATH, SetupBase.COMPLETE_FILE_NAME);
             DirectoryInfo root = new DirectoryInfo(@"C:\FaceAuthReader3\share\download");
-            // GetDirectories throws if share/download is missing. That exception reaches Run's
-            // outer catch.
+            // A missing share/download holds no update, and must not stop the updater start.
+            if (!root.Exists)
+            {
+                Logger.WriteLog($"共有(配信)フォルダが存在しません.[{root.FullName}]", "ExistsComplete");
+                return false;
+            }
             string dirNames = string.Join(Environment.NewLine, root.GetDirectories().Select(d => d.Name).ToArray());
             string fileNames = string.Join(Environment.NewLine, root.GetFiles().Select(f => f.Name).ToArray());
             // A newline is added only when folders exist, so the listing has no blank line when
@@ -774,7 +783,7 @@ namespace MonitoringTool
             // The flag files live in temp. Run sets a flag to false only after CopyUpdateFolder
             // has recreated temp. When there is no update, temp may not exist, and a delete
             // attempt there is logged as a failure.
-            string flagfileUpdAppUpdFailed = @"C:\FaceAuthReader3\temp\updapp_failed.flag";
+            string flagfileUpdAppUpdFailed = Path.Combine(SetupBase.UPDATE_TEMP_PATH, SetupBase.UPDAPP_FAILED_FLAG_FILE_NAME);
             if (File.Exists(flagfileUpdAppUpdFailed) == true)
             {
                 try
@@ -805,7 +814,7 @@ namespace MonitoringTool
                 }
             }
 
-            string flagFileFanWatchingToolFailed = @"C:\FaceAuthReader3\temp\fanwatchingtool_stop_failed.flag";
+            string flagFileFanWatchingToolFailed = Path.Combine(SetupBase.UPDATE_TEMP_PATH, SetupBase.FANWATCHINGTOOL_STOP_FAILED_FLAG_FILE_NAME);
             if (File.Exists(flagFileFanWatchingToolFailed) == true)
             {
                 try
@@ -836,8 +845,8 @@ namespace MonitoringTool
             // The updater is not waited for. Run calls Application.Exit right after this returns.
             Process.Start(new ProcessStartInfo()
             {
-                FileName = @"C:\FaceAuthReader3\updater\updater.exe",
-                WorkingDirectory = @"C:\FaceAuthReader3\updater\",
+                FileName = Path.Combine(SetupBase.INSTALL_PATH, "updater", "updater.exe"),
+                WorkingDirectory = Path.Combine(SetupBase.INSTALL_PATH, "updater"),
                 UseShellExecute = false,
                 CreateNoWindow = true
             });
