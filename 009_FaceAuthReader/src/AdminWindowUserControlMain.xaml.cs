@@ -234,7 +234,7 @@ namespace FaceAuthReader
         /// </summary>
         private void settingVolGBtn_Click(object sender, RoutedEventArgs e)
         {
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.VOLUME_CONTROL;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.VOLUME;
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace FaceAuthReader
         /// </summary>
         private void settingTenKeyBtn_Click(object sender, RoutedEventArgs e)
         {
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TENKEY_DISPLAY_CONTROL;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TENKEY;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace FaceAuthReader
         /// </summary>
         private void settingWatchSummaryBtn_Click(object sender, RoutedEventArgs e)
         {
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DISPLAY_WATCH_SUMMARY_SETTING;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.SUMMARY;
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace FaceAuthReader
         /// </summary>
         private void settingPINCodeBtn_Click(object sender, RoutedEventArgs e)
         {
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.PINCODE_CHANGE;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.PINSET;
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace FaceAuthReader
         /// </summary>
         private void settingBrightnessBtn_Click(object sender, RoutedEventArgs e)
         {
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.BRIGHTNESS_SETTING;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.BRIGHTNESS;
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace FaceAuthReader
         /// </summary>
         private void settingRestorationBtn_Click(object sender, RoutedEventArgs e)
         {
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.RETORATION_SETTING;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.RESTORATION;
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace FaceAuthReader
         {
             //画面を元の設定に戻して前画面に戻る
             SetTenKeyRandomizeRadio();
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace FaceAuthReader
         {
             //画面に設定されている値をコンフィグに反映
             Configure.DEF_PIN_RANDOMIZE_FLAG = tmpRandomize;
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         private void SetTenKeyRandomizeRadio()
@@ -493,7 +493,7 @@ namespace FaceAuthReader
             //画面を元の設定に戻して前画面に戻る
             SetCallStaffVolumeRadio();
             SetVoiceGuideVolumeRadio();
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         private void volBtnOK_Click(object sender, RoutedEventArgs e)
@@ -511,11 +511,11 @@ namespace FaceAuthReader
                 CommMessage senderMsg = new CommMessage();
                 msgErrorMsgReq msgErrorMessageRequest = new msgErrorMsgReq
                 {
-                    threadID = CommConst.ThreadID.MAIN_THREAD_ID,
-                    errorCode = CommConst.DEF_ERROR_CODE.MOUNT_PARAMETER_ERROR,
-                    errorType = CommConst.DEF_ERROR_TYPE.TYPE_UNLOCK,
-                    errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.INTERNAL_SYSTEM_ERROR,
-                    errorSubtype = CommConst.DEF_ERROR_SUBTYPE.OTHER_ERROR_SUBTYPE,
+                    threadID = CommConst.ThreadID.MAIN_THREAD,
+                    errorCode = CommConst.DEF_ERROR_CODE.SPEAKER_ERROR,
+                    errorType = CommConst.DEF_ERROR_TYPE.NONE,
+                    errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE906,
+                    errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP,
                     errorBranchNo = "010"
                 };
 
@@ -526,7 +526,7 @@ namespace FaceAuthReader
             Configure.DEF_SOUND_VOLUME_GUIDE = tmpVoiceGuideVolume;
             Configure.DEF_SOUND_VOLUME_CALL_STAFF = tmpStaffCallVolume;
 
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
         #endregion //音量設定のイベント処理
 
@@ -557,7 +557,7 @@ namespace FaceAuthReader
             // 輝度設定画面キャンセル
             //画面を元の設定に戻して前画面に戻る
             SetBrightnessRadio();
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -572,11 +572,11 @@ namespace FaceAuthReader
                 CommMessage msgDisplay = new CommMessage();
                 msgErrorMsgReq msgDisplayError = new msgErrorMsgReq
                 {
-                    threadID = CommConst.ThreadID.MAIN_THREAD_ID,
-                    errorCode = CommConst.DEF_ERROR_CODE.MOUNT_PARAMETER_ERROR,
-                    errorType = CommConst.DEF_ERROR_TYPE.TYPE_UNLOCK,
-                    errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.INTERNAL_SYSTEM_ERROR,
-                    errorSubtype = CommConst.DEF_ERROR_SUBTYPE.OTHER_ERROR_SUBTYPE,
+                    threadID = CommConst.ThreadID.MAIN_THREAD,
+                    errorCode = CommConst.DEF_ERROR_CODE.SPEAKER_ERROR,
+                    errorType = CommConst.DEF_ERROR_TYPE.NONE,
+                    errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE906,
+                    errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP,
                     errorBranchNo = "005"
                 };
                 msgDisplay.setMsgBody(msgDisplayError);
@@ -589,7 +589,7 @@ namespace FaceAuthReader
             owner.mDisplayThread.CheckScreenBrightnessLow();
 
 
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -655,7 +655,7 @@ namespace FaceAuthReader
         {
             //画面を元の設定に戻して前画面に戻る
             SetRestorationRadio();
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -665,7 +665,7 @@ namespace FaceAuthReader
         {
             //画面に設定されている値をコンフィグに反映
             Configure.DEF_SELF_REBOOT_ALLOW_FLG = tmpRestoration;
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -719,7 +719,7 @@ namespace FaceAuthReader
         {
             //画面を元の設定に戻して前画面に戻る
             SetDisplaySummaryRadio();
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -729,7 +729,7 @@ namespace FaceAuthReader
         {
             //画面に設定されている値をコンフィグに反映
             Configure.DEF_SUBWINDOW_SUMMARY_DISPLAY_ALLOW_FLAG = tmpSummary;
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -777,7 +777,7 @@ namespace FaceAuthReader
             shutdownBtnNo.IsEnabled = false;
 
             CommMessage senderMessage = new CommMessage();
-            senderMessage.setMsgHead((uint)CommConst.CONSOLE_MSG_TYPE.CONSOLE_MSG_TYPE_SHTDOWN);
+            senderMessage.setMsgHead(CommMessage.DEF_MSGID_READER_POWER_OFF);
             owner.sendMessage(senderMessage);
         }
 
@@ -803,7 +803,7 @@ namespace FaceAuthReader
             restartBtnNo.IsEnabled = false;
 
             CommMessage senderMessage = new CommMessage();
-            senderMessage.setMsgHead((uint)CommConst.CONSOLE_MSG_TYPE.CONSOLE_MSG_TYPE_RESTART);
+            senderMessage.setMsgHead(CommMessage.DEF_MSGID_READER_REBOOT);
             owner.sendMessage(senderMessage);
         }
 
@@ -850,7 +850,7 @@ namespace FaceAuthReader
             InfoLbl.Visibility = System.Windows.Visibility.Collapsed;
             pinInput = "";
             PINDisplayUpdate();
-            tab.SelectedIndex = (int)CommConst.TAB_INDEX.DEVICE_STATUS;
+            tab.SelectedIndex = (int)CommConst.TAB_INDEX.TOP;
         }
 
         /// <summary>
@@ -1012,26 +1012,26 @@ namespace FaceAuthReader
                         //ボタンを初期化
                         ReSetButtonParameter();
                         break;
-                    case (int)CommConst.TAB_INDEX.TENKEY_DISPLAY_CONTROL:
+                    case (int)CommConst.TAB_INDEX.TENKEY:
                         SetTenKeyRandomizeRadio();
                         break;
-                    case (int)CommConst.TAB_INDEX.VOLUME_CONTROL:
+                    case (int)CommConst.TAB_INDEX.VOLUME:
                         //音量値更新
                         SetVoiceGuideVolumeRadio();
                         SetCallStaffVolumeRadio();
                         break;
-                    case (int)CommConst.TAB_INDEX.BRIGHTNESS_SETTING:
+                    case (int)CommConst.TAB_INDEX.BRIGHTNESS:
                         //輝度：Set
                         SetBrightnessRadio();
                         break;
-                    case (int)CommConst.TAB_INDEX.RETORATION_SETTING:
+                    case (int)CommConst.TAB_INDEX.RESTORATION:
                         //再起動：Set
                         SetRestorationRadio();
                         break;
-                    case (int)CommConst.TAB_INDEX.DISPLAY_WATCH_SUMMARY_SETTING:
+                    case (int)CommConst.TAB_INDEX.SUMMARY:
                         SetDisplaySummaryRadio();
                         break;
-                    case (int)CommConst.TAB_INDEX.PINCODE_CHANGE:
+                    case (int)CommConst.TAB_INDEX.PINSET:
                         break;
                     default:
                         break;

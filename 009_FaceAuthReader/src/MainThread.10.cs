@@ -53,8 +53,8 @@ namespace FaceAuthReader
                     // never clears.
                     CheckinheritanceFlg();
                     String displayMessage = ComprehensiveConsentMessage();
-                    UpdateDisplay(CommMessage.DisplayID.RSG23, in displayMessage, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-                    startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                    UpdateDisplay(CommMessage.DisplayID.Consent_Inclusive, in displayMessage, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                     mTransactionData.comprehensiveDispFlg = true;
                     mTransactionData.consentConfirmationFlg = true;
                     return;
@@ -69,8 +69,8 @@ namespace FaceAuthReader
                 //継承情報表示
                 if (mTransactionData.inheritanceFlg && !mTransactionData.inheritanceDispFlg)
                 {
-                    UpdateDisplay(CommMessage.DisplayID.RSG24, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-                    startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                    UpdateDisplay(CommMessage.DisplayID.Consent_Inheritance, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                     mTransactionData.inheritanceDispFlg = true;
                     mTransactionData.consentConfirmationFlg = true;
                     return;
@@ -84,13 +84,13 @@ namespace FaceAuthReader
                 // pharmacy and health screens have a single ID.
                 if (mCISUsageFlg)
                 {
-                    UpdateDisplay(CommMessage.DisplayID.RSG27, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(CommMessage.DisplayID.Consent_OperationInformations, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
                 }
                 else
                 {
-                    UpdateDisplay(CommMessage.DisplayID.RSG15, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(CommMessage.DisplayID.Consent_Operation, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
                 }
-                startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                 mTransactionData.operationDispFlg = false;
                 mTransactionData.consentConfirmationFlg = true;
                 return;
@@ -100,17 +100,17 @@ namespace FaceAuthReader
             {
                 if (mCISUsageFlg)
                 {
-                    UpdateDisplay(CommMessage.DisplayID.RSG28, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(CommMessage.DisplayID.Consent_DiagnosisInformations, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
                 }
                 else
                 {
-                    UpdateDisplay(CommMessage.DisplayID.RSG04, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(CommMessage.DisplayID.Consent_Diagnosis, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
                 }
-                startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                 mTransactionData.diagnosisDispFlg = false;
                 // The diagnosis answer also sets pharmacy consent (see F0537), so the pharmacy
                 // flag is cleared with it and no separate pharmacy screen follows. Example: with
-                // diagnosis and pharm both set, one RSG28 or RSG04 screen is shown, not two.
+                // diagnosis and pharm both set, one Consent_DiagnosisInformations or Consent_Diagnosis screen is shown, not two.
                 mTransactionData.pharmDispFlg = false;  // チェックボックスを押下して片方の表示を要求して、表示されない原因になるためOFFにしている
                 mTransactionData.consentConfirmationFlg = true;
                 return;
@@ -118,8 +118,8 @@ namespace FaceAuthReader
             // 薬剤情報
             if (mTransactionData.pharmDispFlg)
             {
-                UpdateDisplay(CommMessage.DisplayID.RSG02, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-                startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                UpdateDisplay(CommMessage.DisplayID.Consent_Pharm, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                 mTransactionData.pharmDispFlg = false;
                 mTransactionData.consentConfirmationFlg = true;
                 return;
@@ -127,8 +127,8 @@ namespace FaceAuthReader
             // 特定健診情報
             if (mTransactionData.healthDispFlg)
             {
-                UpdateDisplay(CommMessage.DisplayID.RSG03, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-                startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                UpdateDisplay(CommMessage.DisplayID.Consent_Health, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                 mTransactionData.healthDispFlg = false;
                 mTransactionData.consentConfirmationFlg = true;
                 return;
@@ -136,7 +136,7 @@ namespace FaceAuthReader
             ReaderLog.Info(String.Format("PINAuthResultResFlag:{0}", mTransactionData.PINAuthResultResFlag));
             // Reached only after every topic flag is cleared. The result handlers clear
             // consentConfirmationFlg before calling here, so the referral or prescription step
-            // runs. If the flag is still set, RSG09 is shown instead.
+            // runs. If the flag is still set, ConsentInformation_Confirmation is shown instead.
             if (!mTransactionData.consentConfirmationFlg)
             {
                 // 院内情報回答コードが設定されている場合
@@ -144,14 +144,14 @@ namespace FaceAuthReader
                 {
                     CommMessage msg = new CommMessage();
                     msgDisplayUpdateMsgReq msgBody = new msgDisplayUpdateMsgReq();
-                    msgBody.displayID = CommMessage.DisplayID.RSG20;
+                    msgBody.displayID = CommMessage.DisplayID.SelectionReferral;
                     msgBody.referralList = mTransactionData.referral;
                     msgBody.spAuthTypeFlg = mTransactionData.isAuthtypeSP;
                     msgBody.name = mTransactionData.userName;
                     msg.setMsgBody(msgBody);
                     sendDisplayThread(msg);
                     ReaderLog.Info("UpdateDisplay to DisplayID:{0}", msgBody.displayID);
-                    startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                     mTransactionData.consentConfirmationFlg = true;
                 }
                 else
@@ -161,7 +161,7 @@ namespace FaceAuthReader
             }
             else
             {
-                UpdateDisplay(CommMessage.DisplayID.RSG09);
+                UpdateDisplay(CommMessage.DisplayID.ConsentInformation_Confirmation);
             }
 
         }
@@ -366,12 +366,12 @@ namespace FaceAuthReader
 
             //入力内容の確認
             msgConsentPharmMsgReq msgBody = new msgConsentPharmMsgReq();
-            msg.getMsgBody(out msgBody);
+            msg.getMsgBody(ref msgBody);
             int consentResult = msgBody.consentResult;
             ReaderLog.Info(String.Format("同意確認(薬剤情報)結果：{0}", consentResult));
 
             // Any result other than COMPLETION counts as refusal.
-            if (consentResult == (int)EvdeLio.CommConst.DEF_NOTIFICATION_TYPE_CODE.COMPLETION)
+            if (consentResult == 0)
             {
                 mTransactionData.pharmConsFlg = true;
             }
@@ -403,12 +403,12 @@ namespace FaceAuthReader
 
             //入力内容の確認
             msgConsentHealthMsgReq msgBody = new msgConsentHealthMsgReq();
-            msg.getMsgBody(out msgBody);
+            msg.getMsgBody(ref msgBody);
             int consentResult = msgBody.consentResult;
             ReaderLog.Info(String.Format("同意確認(特定検診情報)結果：{0}", consentResult));
 
             // Any result other than COMPLETION counts as refusal.
-            if (consentResult == (int)EvdeLio.CommConst.DEF_NOTIFICATION_TYPE_CODE.COMPLETION)
+            if (consentResult == 0)
             {
                 mTransactionData.healthConsFlg = true;
             }
@@ -438,11 +438,11 @@ namespace FaceAuthReader
 
             //入力内容の確認
             msgConsentDiagnosisMsgReq msgBody = new msgConsentDiagnosisMsgReq();
-            msg.getMsgBody(out msgBody);
+            msg.getMsgBody(ref msgBody);
             int consentResult = msgBody.consentResult;
             ReaderLog.Info(String.Format("同意確認(診療情報)結果：{0}", consentResult));
 
-            if (consentResult == (int)EvdeLio.CommConst.DEF_NOTIFICATION_TYPE_CODE.COMPLETION)
+            if (consentResult == 0)
             {
                 mTransactionData.diagnosisConsFlg = true;
                 //診療情報を取得する場合は、薬剤情報を取得する必要があるため、 薬剤同意情報をONにします。
@@ -476,10 +476,10 @@ namespace FaceAuthReader
             ReaderLog.Info("BuzzerRingingTimer Stop.");
 
             msgPrescriptionExpiredMsg msgBody = new msgPrescriptionExpiredMsg();
-            msg.getMsgBody(out msgBody);
+            msg.getMsgBody(ref msgBody);
 
             // Only an unexpired result continues the consent screens. The expired branch shows
-            // RSG05 and does not call DisplayConsent.
+            // ConfirmComplete and does not call DisplayConsent.
             if (!msgBody.expiredFlg)
             {
                 DisplayConsent();
@@ -491,14 +491,14 @@ namespace FaceAuthReader
                 //「画面表示更新要求」（表示ID=50）を表示スレッドに送信する。
                 CommMessage message = new CommMessage();
                 msgDisplayUpdateMsgReq body = new msgDisplayUpdateMsgReq();
-                body.displayID = CommMessage.DisplayID.RSG05;
+                body.displayID = CommMessage.DisplayID.ConfirmComplete;
                 body.name = mTransactionData.userName;
                 body.spAuthTypeFlg = mTransactionData.isAuthtypeSP;
                 
                 message.setMsgBody(body);
                 sendDisplayThread(message);
 
-                startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+                startBuzzerOnTimer(CommConst.BuzzTime.CARE);
             }
 
             return 0;
@@ -518,10 +518,10 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.");
 
-            // Only RSG06 is shown; no transaction flag changes here.
-            UpdateDisplay(CommMessage.DisplayID.RSG06);
+            // Only FirstRegistration is shown; no transaction flag changes here.
+            UpdateDisplay(CommMessage.DisplayID.FirstRegistration);
 
-            startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+            startBuzzerOnTimer(CommConst.BuzzTime.CARE);
 
             return 0;
         }
@@ -539,24 +539,24 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.");
 
-            // RSG07 needs the EXIST code together with mDiseasesDispFlg; otherwise ERG22 is shown
+            // SelectProvision needs the EXIST code together with mDiseasesDispFlg; otherwise SelectPublicExpenseInfo is shown
             // if public-expense info is to be displayed. With neither, the display stays as it is
             // but the buzzer still sounds.
             ReaderLog.Info("existSpecifiedDeseases:{0},diseasesDispFlg:{1}", mTransactionData.existSpecifiedDeseases, mDiseasesDispFlg);
             //特定労災結果が存在し、傷病表示情報が過去に表示されていない場合に、電子処方箋情報(入力内容の確認)を表示する
-            if (((int)EvdeLio.CommConst.DEF_SPECIFIC_WORKERS_COMPENSATION_RESUALT_CODE.EXIST == mTransactionData.existSpecifiedDeseases) && (mDiseasesDispFlg))
+            if ((1 == mTransactionData.existSpecifiedDeseases) && (mDiseasesDispFlg))
             {
                 //入力内容の確認表示
-                UpdateDisplay(CommMessage.DisplayID.RSG07);
+                UpdateDisplay(CommMessage.DisplayID.SelectProvision);
                 // 公費(入院時医療等)情報あり(入力内容の確認) SHR101を想定
             }
             else if (mTransactionData.publicExpenseInfoDispFlg)
             {
-                UpdateDisplay(CommMessage.DisplayID.ERG22);
+                UpdateDisplay(CommMessage.DisplayID.SelectPublicExpenseInfo);
             }
 
             //ブザー再生
-            startBuzzerOnTimer(CommConst.BuzzTime.buzz750ms);
+            startBuzzerOnTimer(CommConst.BuzzTime.CARE);
 
             return 0;
         }
@@ -605,7 +605,7 @@ namespace FaceAuthReader
                 msgStopMonitoringMsgReq msgBody = new msgStopMonitoringMsgReq();
                 // msgBody starts from the incoming message, so any field not assigned below keeps
                 // the value that message carried.
-                msg.getMsgBody(out msgBody);
+                msg.getMsgBody(ref msgBody);
 
                 msgBody.identifier = mTransactionData.identifier;
                 // 特定健診情報取得同意フラグ
@@ -685,14 +685,14 @@ namespace FaceAuthReader
 
             //InitialsDBの初期化処理を実施
             CommMessage ReqMessage = new CommMessage();
-            ReqMessage.setMsgHead(CommConst.FUNCTION_INITIALIZATION);
+            ReqMessage.setMsgHead(CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ);
             sendFaceVerifyThread(ReqMessage);
             //顔検出NGだった場合、本人確認顔認証画面が表示されたま、QRコードを抜くと、失敗回数が記録しないように
             //失敗回数をクリアとする
-            mTransactionData.mCountVerifyFail = 0;
+            mTransactionData.FARetryCount = 0;
             // 初期化画面遷移を要求する
             CommMessage msgInitial = new CommMessage();
-            msgInitial.setMsgHead(CommConst.FUNCTION_DISP_INITIAL);
+            msgInitial.setMsgHead(CommMessage.DEF_MSGID_BUZZER_STOP_REQ);
             sendDisplayThread(msgInitial);
 
             mTransactionData.Clear();
@@ -707,8 +707,8 @@ namespace FaceAuthReader
             // A lamp-off failure is reported as E2103 but does not stop the move to S_06_EJECT.
             if (!fAHardwareThread.LightSwitch(0))
             {
-                Error2Main(CommConst.DEF_ERROR_CODE.E2103, (int)ReaderLog.LOG_LEVEL.ERROR, 
-                    CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.E2103));
+                Error2Main(CommConst.DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR, (int)ReaderLog.LOG_LEVEL.Error, 
+                    CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR));
             }
 
             State = DEF_STATE.S_06_EJECT;
@@ -732,37 +732,37 @@ namespace FaceAuthReader
 
             CommMessage message = new CommMessage();
             msgStopMonitoringMsgRes msgBody = new msgStopMonitoringMsgRes();
-            msg.getMsgBody(out msgBody);
+            msg.getMsgBody(ref msgBody);
 
             switch (msgBody.errorCode)
             {
-                // SP_COMPLETED_LIBRARY_ERROR is handled like a normal completion: the error stop
-                // is forwarded and the state returns to S_00_WAITING_FORINIT.
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE)EvdeLio.CommConst.DEF_NOTIFICATION_TYPE_CODE.COMPLETION:
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SP_COMPLETED_LIBRARY_ERROR:
+                // SP_EJECT is handled like a normal completion: the mode check is sent and the
+                // state returns to S_00_WAITING_FORINIT.
+                case EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:
+                case EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SP_EJECT:
                     //ОKならメッセージを生成して送る
                     //停止検知メッセージ
-                    message.setMsgHead(EvdeLio.CommConst.FUNCTION_ERROR_STOP);
+                    message.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
                     sendConnectionProcess(message, true);
                     State = DEF_STATE.S_00_WAITING_FORINIT;
                     break;
 
                 // Card check failures and offline or PIN failures keep the current state. They
                 // show an error screen and start CardCheckNgTimer.
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.CARD_CHECK_NG1):
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.CARD_CHECK_NG2):
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.WARN, CommConst.getOnshiAuthSPResCode2MessageCode(msgBody.errorCode),
+                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_CARD_NOT_EJECT):
+                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SP_NOT_EJECT):
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthSPResCode2MessageCode(msgBody.errorCode),
                         msgBody.errorCode, 0, "");
-                    UpdateDisplay(CommMessage.DisplayID.ERG20);
+                    UpdateDisplay(CommMessage.DisplayID.Forget);
                     CardCheckNgTimer.Start();
                     break;
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.OFFLINE2):
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.PIN_TIMEOUT):
-                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.PIN_JAMMED):
+                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.READER_NOT_FOUND):
+                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SP_READER_NOT_FOUND):
+                case (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.LEADER_WRITER_NOT_OPEN):
                     // ブランク表示からにする
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.WARN, CommConst.getOnshiAuthSPResCode2MessageCode(msgBody.errorCode),
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthSPResCode2MessageCode(msgBody.errorCode),
                         msgBody.errorCode, 0, "");
-                    UpdateDisplay(CommMessage.DisplayID.ERG35);
+                    UpdateDisplay(CommMessage.DisplayID.ReadingCardError);
                     CardCheckNgTimer.Start();
                     break;
                 // Every other code is passed to sendErrorMessageFromOnshiLibNoPin.

@@ -20,15 +20,16 @@ namespace FaceAuthReader
 {
     public partial class MainThread : IDisposable
     {
-        /// <summary>
-        /// Chosen action after the hardware thread ends in F9999.
-        /// </summary>
-        enum AppCloseOption
-        {
-            NONE,       //なにもしない
-            SHUTDOWN,   //シャットダウン
-            REBOOT,     //リブート
-        }
+        // AppCloseOption: the fuller copy in MainThread.18.cs is built; this one stays out of the build.
+        ///// <summary>
+        ///// Chosen action after the hardware thread ends in F9999.
+        ///// </summary>
+        //enum AppCloseOption
+        //{
+        //    NONE,       //なにもしない
+        //    SHUTDOWN,   //シャットダウン
+        //    REBOOT,     //リブート
+        //}
 
         /// <summary>
         /// Patient cancel. The pending buzzer is stopped before the cancel message and its long
@@ -40,9 +41,9 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.");
 
-            UpdateDisplay(CommMessage.DisplayID.SELECT_PRESCRIPTION,
+            UpdateDisplay(CommMessage.DisplayID.Cancellation,
                 displayMessage : DEF_CANCEL_MESSAGE);
-            startBuzzerOnTimer(CommConst.BuzzTime.Long);
+            startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
 
             State = DEF_STATE.S_06_EJECT;
             
@@ -65,7 +66,7 @@ namespace FaceAuthReader
                 ReaderLog.Info("取消処理実行");
                 // Cleared first so the cancel runs once even if further responses arrive later.
                 mTransactionData.selectSuspendFlg = false;
-                UpdateDisplay(CommMessage.DisplayID.MENU);
+                UpdateDisplay(CommMessage.DisplayID.SelectAuth);
                 mTransactionData.ClearOcrInfo();
                 mTransactionData.authResult = TransactionData.AuthResultList.NONE;
                 ReaderLog.Info("readiness4FAFlag:{0}", mTransactionData.readiness4FAFlag);
@@ -81,24 +82,24 @@ namespace FaceAuthReader
                 {
                     CommMessage startMNCMsg = new CommMessage();
             
-                    startMNCMsg.setMsgHead(MessageID.MessageID_40000);
+                    startMNCMsg.setMsgHead(CommMessage.DEF_MSGID_START_OCR_CAMERA_REQ);
                     sendMNCCameraThread(startMNCMsg);
                     ReaderLog.Info("[OCR] OcrLedOn. Execute");
                     if (!this.fAHardwareThread.LightSwitch(Configure.DEF_OCR_LIGHT_BRIGHTNESS))
                     {
-                        Error2Main(DEF_ERROR_CODE.ADD_OCR_LED_CONTROL_OFF_ERR, 2, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.ADD_OCR_LED_CONTROL_OFF_ERR));
+                        Error2Main(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR, 2, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR));
                     }
         
                     ReaderLog.Info("OcrGetCapture Execute");
                     CommMessage ocrGetCaptureMsg = new CommMessage();
             
-                    ocrGetCaptureMsg.setMsgHead(MessageID.MessageID_40001);
+                    ocrGetCaptureMsg.setMsgHead(CommMessage.DEF_MSGID_START_OCR_REQ);
                     sendMNCCameraThread(ocrGetCaptureMsg);
             
                     mTransactionData.sendGetOcrFlg = true;
                 }
 
-                startBuzzerOnTimer(CommConst.BuzzTime.Short);
+                startBuzzerOnTimer(CommConst.BuzzTime.DO);
                 State = DEF_STATE.S_02_OCR_UNATTENDEDOPERATION;
             }
         }
@@ -150,7 +151,7 @@ namespace FaceAuthReader
             }
 
             CommMessage faceVerifyReqMsg = new CommMessage();
-            faceVerifyReqMsg.setMsgHead(MessageID.MessageID_60004);
+            faceVerifyReqMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ);
             sendFaceVerifyThread(faceVerifyReqMsg);
 
             mTransactionData.sendGetFaceVerificationFlg = false;
@@ -176,7 +177,7 @@ namespace FaceAuthReader
             }
 
             CommMessage faceVerifyReqMsg = new CommMessage();
-            faceVerifyReqMsg.setMsgHead(MessageID.MessageID_60004);
+            faceVerifyReqMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ);
             sendFaceVerifyThread(faceVerifyReqMsg);
             return 0;
         }
@@ -191,17 +192,17 @@ namespace FaceAuthReader
 
             CommMessage displayStatusErrorMsg = new CommMessage();
             msgErrorMsgReq errorReq = new msgErrorMsgReq();
-            errorReq.errorType = CommConst.DEF_ERROR_TYPE.ERR_SUBSEQUENT;
+            errorReq.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
             errorReq.errorCode = DEF_ERROR_CODE.NONE;
-            errorReq.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.DISPLAY_ERROR;
-            errorReq.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.INTENTIONAL_CANCEL;
+            errorReq.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE103;
+            errorReq.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
             errorReq.errorBranchNo = "002";
             displayStatusErrorMsg.setMsgBody(errorReq);
             sendMessage(displayStatusErrorMsg);
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", displayStatusErrorMsg.head.messageID);
 
             CommMessage startAppExitMsg = new CommMessage();
-            startAppExitMsg.setMsgHead(MessageID.MessageID_90012);
+            startAppExitMsg.setMsgHead(CommMessage.DEF_MSGID_PIPE_DISCONNECTED_NOTIFY);
             sendMessage(startAppExitMsg);
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", startAppExitMsg.head.messageID);
             
@@ -218,16 +219,16 @@ namespace FaceAuthReader
             // passcode flag is reset and the state is left unchanged.
             if (State == DEF_STATE.S_15_STAFF_MODE_BEFORE_DETECT)
             {
-                UpdateDisplay(CommMessage.DisplayID.NOT_TARGET);
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.DISPLAY_ERROR, DEF_CONNECTION_RESULT_CODE.NONE, DEF_ERROR_SUBTYPE.NONE, "");
-                startBuzzerOnTimer(CommConst.BuzzTime.Long);
+                UpdateDisplay(CommMessage.DisplayID.ConfirmError);
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE103, DEF_CONNECTION_RESULT_CODE.SUCCESS, DEF_ERROR_SUBTYPE.NONE, "");
+                startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
                 mTransactionData.mPasscodeVerifyingFlag = false;
                 return 0;
             }
             
-            if (AuthType.FACE == mTransactionData.authType)
+            if (TransactionData.AuthType.icCard == mTransactionData.authType)
             {
-                UpdateDisplay(CommMessage.DisplayID.KAKUNIN_REQUEST_MANUAL);
+                UpdateDisplay(CommMessage.DisplayID.CallStaff);
             }
             else
             {
@@ -237,10 +238,10 @@ namespace FaceAuthReader
                 {
                     CommMessage displayStatusErrorMsg = new CommMessage();
                     msgErrorMsgReq errorReq = new msgErrorMsgReq();
-                    errorReq.errorType = CommConst.DEF_ERROR_TYPE.ERR_SUBSEQUENT;
+                    errorReq.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
                     errorReq.errorCode = DEF_ERROR_CODE.NONE;
-                    errorReq.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.DISPLAY_ERROR;
-                    errorReq.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.END_CHECK_INTENTIONAL_CANCEL;
+                    errorReq.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE103;
+                    errorReq.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     errorReq.errorBranchNo = "011";
                     displayStatusErrorMsg.setMsgBody(errorReq);
                     sendMessage(displayStatusErrorMsg);
@@ -249,21 +250,21 @@ namespace FaceAuthReader
                     return 0;
                 }
 
-                UpdateDisplay(CommMessage.DisplayID.KAKUNIN_REQUEST_SP);
+                UpdateDisplay(CommMessage.DisplayID.CallStaff);
             }
             
             CommMessage setDisplayStatusMsg = new CommMessage();
-            setDisplayStatusMsg.setMsgHead(MessageID.MessageID_30008);
+            setDisplayStatusMsg.setMsgHead(CommMessage.DEF_MSGID_EJECT_REQ);
             sendMessage(setDisplayStatusMsg);
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", setDisplayStatusMsg.head.messageID);
 
             CommMessage startAppExitMsg = new CommMessage();
-            startAppExitMsg.setMsgHead(MessageID.MessageID_90012);
+            startAppExitMsg.setMsgHead(CommMessage.DEF_MSGID_PIPE_DISCONNECTED_NOTIFY);
             sendMessage(startAppExitMsg);
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", startAppExitMsg.head.messageID);
 
-            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.DISPLAY_ERROR, DEF_CONNECTION_RESULT_CODE.NONE, DEF_ERROR_SUBTYPE.NONE, "");
-            startBuzzerOnTimer(CommConst.BuzzTime.Long);
+            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE103, DEF_CONNECTION_RESULT_CODE.SUCCESS, DEF_ERROR_SUBTYPE.NONE, "");
+            startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
             State = DEF_STATE.S_06_EJECT;
 
             return 0;
@@ -279,7 +280,7 @@ namespace FaceAuthReader
 
             msgRecordInsuranceAsyncRes resMsg;
             resMsg = new msgRecordInsuranceAsyncRes();
-            msg.getMsgBody(out resMsg);
+            msg.getMsgBody(ref resMsg);
             switch (resMsg.errorCode)
             {
                 case DEF_CONNECTION_RESULT_CODE.SUCCESS:
@@ -292,15 +293,15 @@ namespace FaceAuthReader
                     BranchOfPinTrialChance(mTransactionData.operationMode, mTransactionData.trialChance);
                     break;
                 }
-                case DEF_CONNECTION_RESULT_CODE.ID_PD_DEACTIVE:
-                case DEF_CONNECTION_RESULT_CODE.PASSCODE_INVALID:
+                case DEF_CONNECTION_RESULT_CODE.CERTIFICATE_FAILED:
+                case DEF_CONNECTION_RESULT_CODE.SUCCESS_NOT_PASSCODE_VERIFY:
                 {
                     mTransactionData.identifier = "";
                     ReaderLog.Info("Identifier Reset.");
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR,
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error,
                         CommConst.getOnshiAuthPinResCode2MessageCode(resMsg.errorCode), resMsg.errorCode, DEF_ERROR_SUBTYPE.NONE, "");
-                    UpdateDisplay(CommMessage.DisplayID.KAKUNIN_REQUEST_MANUAL);
-                    startBuzzerOnTimer(CommConst.BuzzTime.Long);
+                    UpdateDisplay(CommMessage.DisplayID.CallStaff);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
                     State = DEF_STATE.S_06_EJECT;
                     break;
                 }
@@ -326,7 +327,7 @@ namespace FaceAuthReader
 
             msgRecordInsuranceAsyncRes resMsg;
             resMsg = new msgRecordInsuranceAsyncRes();
-            msg.getMsgBody(out resMsg);
+            msg.getMsgBody(ref resMsg);
 
             switch (resMsg.errorCode)
             {
@@ -335,30 +336,30 @@ namespace FaceAuthReader
                     // On success, connection processing is restarted and the reader returns to
                     // waiting for initialisation.
                     CommMessage startMssageMsg = new CommMessage();
-                    startMssageMsg.setMsgHead(MessageID.MessageID_30018);
+                    startMssageMsg.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
                     sendConnectionProcess(startMssageMsg, true);
 
                     State = DEF_STATE.S_00_WAITING_FORINIT;
                     break;
                 }
-                case DEF_CONNECTION_RESULT_CODE.ID_PD_DEACTIVE:
-                case DEF_CONNECTION_RESULT_CODE.PASSCODE_INVALID:
+                case DEF_CONNECTION_RESULT_CODE.CERTIFICATE_FAILED:
+                case DEF_CONNECTION_RESULT_CODE.SUCCESS_NOT_PASSCODE_VERIFY:
                 {
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR,
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error,
                         CommConst.getOnshiAuthSPResCode2MessageCode(resMsg.errorCode), resMsg.errorCode, DEF_ERROR_SUBTYPE.NONE, "");
-                    UpdateDisplay(CommMessage.DisplayID.KAKUNIN_REQUEST_SP);
+                    UpdateDisplay(CommMessage.DisplayID.CallStaff);
                     // After these card-check failures, CardCheckNgTimer drives what happens next;
                     // the state is not changed here.
                     CardCheckNgTimer.Start();
                     break;
                 }
 
-                case DEF_CONNECTION_RESULT_CODE.CARD_STATUS_CHECK_ERROR_NOT_SEND:
-                case DEF_CONNECTION_RESULT_CODE.CARD_STATUS_CHECK_ERROR_SEND:
+                case DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
                 {
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR,
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error,
                         CommConst.getOnshiAuthSPResCode2MessageCode(resMsg.errorCode), resMsg.errorCode, DEF_ERROR_SUBTYPE.NONE, "");
-                    UpdateDisplay(CommMessage.DisplayID.NOT_TARGET);
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmError);
                     CardCheckNgTimer.Start();
                     break;
                 }
@@ -381,12 +382,12 @@ namespace FaceAuthReader
         private void changeErrorStatus()
         {
             CommMessage faceCamerastopMsg = new CommMessage();
-            faceCamerastopMsg.setMsgHead(MessageID.MessageID_60004);
+            faceCamerastopMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ);
             sendFaceVerifyThread(faceCamerastopMsg);
 
             ReaderLog.Info("[OCR] OcrCamera Stop Execute");
             CommMessage ocrCameraStopMsg = new CommMessage();
-            ocrCameraStopMsg.setMsgHead(MessageID.MessageID_40003);
+            ocrCameraStopMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_OCR_CAMERA_REQ);
             sendMNCCameraThread(ocrCameraStopMsg);
             
             ReaderLog.Info("[OCR] AddOcrLedOff Execute.");
@@ -397,19 +398,19 @@ namespace FaceAuthReader
             }
 
             CommMessage DisplayErrorMsg = new CommMessage();
-            DisplayErrorMsg.setMsgHead(MessageID.MessageID_20003);
+            DisplayErrorMsg.setMsgHead(CommMessage.DEF_MSGID_BUZZER_STOP_REQ);
             sendDisplayThread(DisplayErrorMsg);
 
             EndButtonToActiv(true);
 
             CommMessage responseClearMsg = new CommMessage();
-            if (AuthType.FACE == mTransactionData.authType)
+            if (TransactionData.AuthType.icCard == mTransactionData.authType)
             {
-                responseClearMsg.setMsgHead(MessageID.MessageID_30008);
+                responseClearMsg.setMsgHead(CommMessage.DEF_MSGID_EJECT_REQ);
             }
             else
             {
-                responseClearMsg.setMsgHead(MessageID.MessageID_30034);
+                responseClearMsg.setMsgHead(CommMessage.DEF_MSGID_SP_EJECT);
             }
             sendMessage(responseClearMsg);
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", responseClearMsg.head.messageID);
@@ -423,17 +424,17 @@ namespace FaceAuthReader
 
             msgErrorMsgReq errorMsg;
             errorMsg = new msgErrorMsgReq();
-            msg.getMsgBody(out errorMsg);
+            msg.getMsgBody(ref errorMsg);
             
             ReaderLog.Error("Error Message From {0}", errorMsg.threadID);
             ReaderLog.Error("errorType:{0} errorCode:{1} errorMessageCode:{2} errorBranchNo:{3}", errorMsg.errorType, errorMsg.errorCode, errorMsg.errorMessageCode, errorMsg.errorBranchNo);
 
-            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, errorMsg.errorMessageCode, errorMsg.connectionResultCode, errorMsg.errorSubtype, errorMsg.errorBranchNo);
+            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, errorMsg.errorMessageCode, errorMsg.connectionResultCode, errorMsg.errorSubtype, errorMsg.errorBranchNo);
 
             // Recovery is tried only for the recovery subtype and only while recoverableFlag is
             // set. If recovery fails, execution continues into the error-type switch below rather
             // than returning.
-            if ((errorMsg.errorSubtype == DEF_ERROR_SUBTYPE.HARDWARE_ERROR_RECOVERY) && recoverableFlag == true)
+            if ((errorMsg.errorSubtype == DEF_ERROR_SUBTYPE.HS) && recoverableFlag == true)
             {
                 if (DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT == State)
                 {
@@ -441,7 +442,7 @@ namespace FaceAuthReader
                 }
                 
                 ReaderLog.Info("Try Hardware Recovery.");
-                UpdateDisplay(CommMessage.DisplayID.ERROR_FAIL, displayMessage : CommConst.getErrorMsgCode2NoOperationMessage(
+                UpdateDisplay(CommMessage.DisplayID.ConfirmError, displayMessage : CommConst.getErrorMsgCode2NoOperationMessage(
                     errorMsg.errorMessageCode),
                     errorMessageCode: errorMsg.errorMessageCode,
                     connectinResultCode: errorMsg.connectionResultCode);
@@ -456,15 +457,15 @@ namespace FaceAuthReader
 
                 switch (errorMsg.errorType)
                 {
-                    case CommConst.DEF_ERROR_TYPE.ERR_SUBSEQUENT:
+                    case CommConst.DEF_ERROR_TYPE.GENERAL:
                         {
                             // 重故障以外は以降の診療で状態を更新しないが、回復処理に入る際はリストボタンを選択不可状態にする
-                            setMainWindow(DEF_APP_STAUTS.APP_006);
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                             break;
                         }
-                    case CommConst.DEF_ERROR_TYPE.ERR_FATAL:
+                    case CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG:
                         {
-                            setMainWindow(DEF_APP_STAUTS.APP_005);     // 固まってしまう場合もあるので、操作できない画面にしておく
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);     // 固まってしまう場合もあるので、操作できない画面にしておく
                             break;
                         }
                     default:
@@ -483,14 +484,14 @@ namespace FaceAuthReader
                 {
                     ReaderLog.Info("TryHardwareRecovery success");
                     State = DEF_STATE.S_00_WAITING_FORINIT;
-                    setMainWindow(DEF_APP_STAUTS.APP_002);     // メインウィンドウの表示上の状態を最前相当に戻す
+                    setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN);     // メインウィンドウの表示上の状態を最前相当に戻す
                     if (!this.fAHardwareThread.SetRearIndicator(Configure.DEF_BACKLIGHT_IDLE_B, Configure.DEF_BACKLIGHT_IDLE_G, Configure.DEF_BACKLIGHT_IDLE_R))
                     {
                         ReaderLog.Warn("SetRearIndicator error occurred.");
                     }
                     mTransactionData.Clear();
                     CommMessage startMssageMsg = new CommMessage();
-                    startMssageMsg.setMsgHead(MessageID.MessageID_30018);
+                    startMssageMsg.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
                     sendConnectionProcess(startMssageMsg, true);
                     return 0;
                 }
@@ -502,20 +503,20 @@ namespace FaceAuthReader
             
             switch (errorMsg.errorType)
             {
-                case CommConst.DEF_ERROR_TYPE.ERR_SUBSEQUENT:
+                case CommConst.DEF_ERROR_TYPE.GENERAL:
                 {
                     // Cleared so that a later hardware error goes straight to reboot instead of
                     // trying recovery again.
                     recoverableFlag = false;
                     ReaderLog.Info("recoverableFlag:{0}", recoverableFlag);
 
-                    UpdateDisplay(CommMessage.DisplayID.ERROR_FAIL,
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmError,
                         displayMessage : (CommConst.getErrorMsgCode2NoOperationMessage(errorMsg.errorMessageCode)),
                         errorMessageCode: errorMsg.errorMessageCode,
                         connectinResultCode: errorMsg.connectionResultCode);
 
                     changeErrorStatus();
-                    setMainWindow(DEF_APP_STAUTS.APP_006);
+                    setMainWindow(DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                     if (!this.fAHardwareThread.SetRearIndicator(Configure.DEF_BACKLIGHT_ERROR_B, Configure.DEF_BACKLIGHT_ERROR_G, Configure.DEF_BACKLIGHT_ERROR_R))
                     {
                         ReaderLog.Warn("SetRearIndicator error occurred.");
@@ -525,7 +526,7 @@ namespace FaceAuthReader
                     break;
                 }
 
-                case CommConst.DEF_ERROR_TYPE.ERR_FATAL:
+                case CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG:
                 {
                     // A fatal error disables face authentication and keeps the error code as the
                     // reason. The LED connection is also treated as lost.
@@ -536,20 +537,20 @@ namespace FaceAuthReader
                     // states only lock the window.
                     switch (State)
                     {
-                        case DEF_STATE.S_01_INSURANCE_CARd_LOADING:
+                        case DEF_STATE.S_01_STANDBY_UNATTENDEDOPERATION:
                         case DEF_STATE.S_02_OCR_UNATTENDEDOPERATION:
-                        case DEF_STATE.S_03_OCR_UNATTENDEDOPERATION_STOP:
-                        case DEF_STATE.S_13_DETECT_FACE_INSURANCENO:
+                        case DEF_STATE.S_03_FA_UNATTENDEDOPERATION:
+                        case DEF_STATE.S_13_FIRSTREGISTRATION:
                         case DEF_STATE.S_15_STAFF_MODE_BEFORE_DETECT:
                         {
-                            UpdateDisplay(CommMessage.DisplayID.ERROR_FAIL,
+                            UpdateDisplay(CommMessage.DisplayID.ConfirmError,
                                 displayMessage: (CommConst.getErrorMsgCode2NoOperationMessage(
                                     errorMsg.errorMessageCode)),
                                 errorMessageCode: errorMsg.errorMessageCode, 
                                 connectinResultCode: errorMsg.connectionResultCode);
 
                             changeErrorStatus();
-                            setMainWindow(DEF_APP_STAUTS.APP_005);     // 固まってしまう場合もあるので、操作できない画面にしておく
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);     // 固まってしまう場合もあるので、操作できない画面にしておく
                             TryRebootDevice();
                             break;
                         }
@@ -557,7 +558,7 @@ namespace FaceAuthReader
                         // スピナー回っている画面がいくつかあるので、そちらでディスパッチ
                         default:
                         {
-                            setMainWindow(DEF_APP_STAUTS.APP_005);
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                             break;
                         }
                     }
@@ -613,7 +614,7 @@ namespace FaceAuthReader
         {
             ReaderLog.Info("FEXIT Execute");
             CommMessage exitMsg = new CommMessage();
-            exitMsg.setMsgHead(MessageID.MessageID_99998);
+            exitMsg.setMsgHead(CommMessage.DEF_MSGID_EXIT_APP_REQ);
 
             sendDisplayThread(exitMsg);
             sendFaceCameraThread(exitMsg);
@@ -621,7 +622,7 @@ namespace FaceAuthReader
             sendMNCCameraThread(exitMsg);
             sendConnectionProcess(exitMsg,true);
             
-            setMainWindow(DEF_APP_STAUTS.APP_004);
+            setMainWindow(DEF_APP_STAUTS.STATUS_NO);
             if (mDisplayThread != null)
             {
                 mDisplayThread.mThisThread.Join(Configure.DEF_TIMER_FOR_WAITING_EXIT);
@@ -658,31 +659,31 @@ namespace FaceAuthReader
 
             msgExitAppMsgRes resMsg;
             resMsg = new msgExitAppMsgRes();
-            msg.getMsgBody(out resMsg);
+            msg.getMsgBody(ref resMsg);
             ReaderLog.Info("APP Exit Res. threadID={0}", resMsg.threadID.ToString());
             switch(resMsg.threadID)
             {
-                case CommConst.ThreadID.MAIN:
+                case CommConst.ThreadID.MAIN_THREAD:
                     AppExitTimer.Stop();
                     ReaderLog.Info("AppExitTimer Stop");
                     break;
-                case CommConst.ThreadID.MNCCAMERA:
+                case CommConst.ThreadID.OCRCAMERA_THREAD:
                 {
                     break;
                 }
-                case CommConst.ThreadID.FACECAMERA:
+                case CommConst.ThreadID.FACECAMERA_THREAD:
                 {
                     break;
                 }
-                case CommConst.ThreadID.FACEVERIFY:
+                case CommConst.ThreadID.FACEVERIFY_THREAD:
                 {
                     break;
                 }
-                case CommConst.ThreadID.CONNECTIONPROCESS:
+                case CommConst.ThreadID.CONNECTION_THREAD:
                 {
                     break;
                 }
-                case CommConst.ThreadID.DISPLAY:
+                case CommConst.ThreadID.DISPLAY_THREAD:
                 {
                     break;
                 }
@@ -763,7 +764,7 @@ namespace FaceAuthReader
             finalInputFlg = false;
             // While the window is in APP_006, display updates are dropped. This applies to every
             // UpdateDisplay overload.
-            if (DEF_APP_STAUTS.APP_006 == mWindowState)
+            if (DEF_APP_STAUTS.ABNORMALITY_HEAVY == mWindowState)
             {
                 ReaderLog.Info("Display Update Cancell status:{0}", mWindowState);
                 return;
@@ -781,7 +782,7 @@ namespace FaceAuthReader
         private void UpdateDisplay(CommMessage.DisplayID ID, int trialChance)
         {
 
-            if (DEF_APP_STAUTS.APP_006 == mWindowState)
+            if (DEF_APP_STAUTS.ABNORMALITY_HEAVY == mWindowState)
             {
                 ReaderLog.Info("Display Update Cancell status:{0}", mWindowState);
                 return;
@@ -805,12 +806,12 @@ namespace FaceAuthReader
             in List<MedicalExpenseSubsidy> subsidyList = null,
             in bool spUsageFlg = false, in bool spAuthTypeFlg = false,
             in bool passcodeUsageFlg = false,
-            in DEF_ERROR_MESSAGE_CODE errorMessageCode = DEF_ERROR_MESSAGE_CODE.NONE,
-            in DEF_CONNECTION_RESULT_CODE connectinResultCode = DEF_CONNECTION_RESULT_CODE.NONE
+            in DEF_ERROR_MESSAGE_CODE errorMessageCode = DEF_ERROR_MESSAGE_CODE.NON,
+            in DEF_CONNECTION_RESULT_CODE connectinResultCode = DEF_CONNECTION_RESULT_CODE.SUCCESS
         )
         {
 
-            if (DEF_APP_STAUTS.APP_006 == mWindowState)
+            if (DEF_APP_STAUTS.ABNORMALITY_HEAVY == mWindowState)
             {
                 ReaderLog.Info("Display Update Cancell status:{0}", mWindowState);
                 return;

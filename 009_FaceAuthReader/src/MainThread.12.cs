@@ -7,7 +7,6 @@ using System.Threading;
 using System.Timers;
 using System.Configuration;
 using EvdeLio;
-using FAReader;
 using FaceCamera;
 using HardwareDriver;
 using MNCCamera;
@@ -74,7 +73,7 @@ namespace FaceAuthReader
             // 障害発生時（間違ったカードを挿入した場合など）はステータス更新しない
             // 初期化に戻す必要があるため、S_13_STANDBY_FIXEDOPERATIONの場合のみ更新を行う。
             if(DEF_APP_STAUTS.ABNORMALITY_HEAVY== mWindowState && // 前回の状態＝重度の異常状態
-            DEF_APP_STAUTS.S_13_STANDBY_FIXEDOPERATION != nextState &&
+            DEF_APP_STAUTS.STANDBY_SCREEN != nextState &&
             !recoverableFlag)
             {
                 // While in heavy abnormality, the only changes let through are a return to
@@ -89,7 +88,7 @@ namespace FaceAuthReader
                 // With face authentication disabled during a light abnormality, these two states
                 // are ignored completely. mWindowState stays ABNORMALITY_LIGHT and the end button
                 // is not touched.
-                if(nextState == DEF_APP_STAUTS.S_11_STANDBY_PINFIXEDOPERATION || nextState == DEF_APP_STAUTS.S_02_OCR_UNATTENDEDOPERATION)
+                if(nextState == DEF_APP_STAUTS.STANDBY_SCREEN || nextState == DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE)
                 {
                     ReaderLog.Info("異常(顔認証不可)のためステータスを更新しない");
                     return;
@@ -110,7 +109,7 @@ namespace FaceAuthReader
             }
             // The end button is disabled only for unattended OCR. Every other accepted state
             // enables it again.
-            if (DEF_APP_STAUTS.S_02_OCR_UNATTENDEDOPERATION == nextState)
+            if (DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE == nextState)
             {
                 EndButtonToActiv(false);
             }
@@ -179,7 +178,7 @@ namespace FaceAuthReader
             ReaderLog.Info("OnWaitingConnectionTimer Stop");
             CommMessage msg = new CommMessage();
 
-            msg.setMsgHead(CommMessage.MessageID.msgConnectionTimeout);
+            msg.setMsgHead(CommMessage.DEF_MSGID_WAITING_CONNECTION_TIMEOUT_REQ);
             sendMessage(msg);
 
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", msg.head.messageID);
@@ -188,10 +187,9 @@ namespace FaceAuthReader
         private void OnWaitingInitResponse_Timer(object sender, ElapsedEventArgs e)
         {
             ReaderLog.Info("OnWaitingInitResponse_Timer TimerOut");
-            // This assumes InitResTimers is indexed by the ThreadID integer value and has at least
-            // max+1 entries. The expired timer is found by comparing the sender. If nothing
-            // matches, no message is sent.
-            for (int i = 0; i <= Enum.GetValues(typeof(ThreadID)).Cast<int>().Max(); i++)
+            // InitResTimers is indexed by the ThreadID integer value and has max entries. The
+            // expired timer is found by comparing the sender. If nothing matches, no message is sent.
+            for (int i = 0; i < Enum.GetValues(typeof(ThreadID)).Cast<int>().Max(); i++)
             {
                 if (sender.Equals(InitResTimers[i]))
                 {
@@ -201,13 +199,13 @@ namespace FaceAuthReader
                     CommMessage msg = new CommMessage();
                     msgErrorMsgReq obj = new msgErrorMsgReq();
                     obj.threadID = tID;
-                    obj.errorCode = DEF_ERROR_CODE.DEF_ERR_NONE;
-                    obj.errorType = DEF_ERROR_TYPE.INFO_RECOVERABLE;
-                    obj.errorSubtype = DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_1;
+                    obj.errorCode = DEF_ERROR_CODE.NONE;
+                    obj.errorType = DEF_ERROR_TYPE.GENERAL;
+                    obj.errorSubtype = DEF_ERROR_SUBTYPE.AP;
                     // Branch "011" is the init-response timeout. "012" is used for the
                     // feature-extraction timeout, so each timeout can be told apart on screen.
                     obj.errorBranchNo = "011";
-                    obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_25;
+                    obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
                     msg.setMsgBody(obj);
 
                     sendMessage(msg);
@@ -235,7 +233,7 @@ namespace FaceAuthReader
             }
             CommMessage msg = new CommMessage();
 
-            msg.setMsgHead(CommMessage.MessageID.msgBtConnectionTimeout);
+            msg.setMsgHead(CommMessage.DEF_MSGID_CONNECTIONPROCESS_TIMEOUT_REQ);
             sendMessage(msg);
 
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", msg.head.messageID);
@@ -283,7 +281,7 @@ namespace FaceAuthReader
 
             CommMessage msg = new CommMessage();
 
-            msg.setMsgHead(CommMessage.MessageID.msgFaceAuthenticationTimeout);
+            msg.setMsgHead(CommMessage.DEF_MSGID_FA_TIMEOUT_REQ);
             sendMessage(msg);
 
             ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", msg.head.messageID);
@@ -298,12 +296,12 @@ namespace FaceAuthReader
 
             msgErrorMsgReq obj = new msgErrorMsgReq();                                          // エラーメッセージ送信
             obj.threadID = ThreadID.FACEVERIFY_THREAD;
-            obj.errorCode = DEF_ERROR_CODE.DEF_ERR_COMMUNICATION_TO_CLOUD_FACE_RECOGNITION_TIMEOUT;
+            obj.errorCode = DEF_ERROR_CODE.FACE_VERIFY_1VS1_LIB_ERROR;
             // Unlike the init timeout, this one is reported as ERROR_RECOVERABLE with a specific
             // cloud-timeout error code.
-            obj.errorType = DEF_ERROR_TYPE.ERROR_RECOVERABLE;
-            obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_25;
-            obj.errorSubtype = DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_1;
+            obj.errorType = DEF_ERROR_TYPE.GENERAL;
+            obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
+            obj.errorSubtype = DEF_ERROR_SUBTYPE.AP;
             obj.errorBranchNo = "012";
             msg.setMsgBody(obj);
 
@@ -322,7 +320,7 @@ namespace FaceAuthReader
 
             CommMessage msg = new CommMessage();
 
-            msg.setMsgHead(CommMessage.MessageID.msgBuzzRingingTimeout);
+            msg.setMsgHead(CommMessage.DEF_MSGID_BUZZER_TIMEOUT_REQ);
             sendMessage(msg);
 
             ReaderLog.Info("sendMessage to MainThread. MessageID:{0}", msg.head.messageID);
@@ -361,16 +359,16 @@ namespace FaceAuthReader
             // A pattern not listed here keeps the previous Interval.
             switch (buzzTimePattern)
             {
-                case BuzzTime.BUZZ_NONE:
+                case BuzzTime.NONE:
                     BuzzerRingingTimer.Interval = mBuzzPattternNone;       // なし
                     break;
-                case BuzzTime.BUZZ_DO:
+                case BuzzTime.DO:
                     BuzzerRingingTimer.Interval = mBuzzPatternDo;       // ブザ音
                     break;
-                case BuzzTime.BUZZ_CAUTON:
+                case BuzzTime.CARE:
                     BuzzerRingingTimer.Interval = mBuzzPatternCare;     // 音程注意
                     break;
-                case BuzzTime.BUZZ_CANCEL:
+                case BuzzTime.CANCEL:
                     BuzzerRingingTimer.Interval = mBuzzPatternCancel;   // 操作無効
                     break;
             }
@@ -390,7 +388,7 @@ namespace FaceAuthReader
 
             CommMessage msg = new CommMessage();
 
-            msg.setMsgHead(CommMessage.MessageID.msgDisplayRenewal);
+            msg.setMsgHead(CommMessage.DEF_MSGID_ROTATION_TIMEOUT_REQ);
             sendMessage(msg);
             ReaderLog.Debug("sendMessage to Mainthread. MessageID:{0}", msg.head.messageID);
         }
@@ -417,43 +415,43 @@ namespace FaceAuthReader
 				case TransactionData.NgReasonList.CARD_LOCATION:
 				case TransactionData.NgReasonList.OCR:
 					// エラーメッセージを画面に表示
-					UpdateDisplay(CommMessage.DisplayID.OCR_NG, mDisplayMessageOCRNG);
-					startBuzzerOnTimer(BuzzTime.BUZZ_CAUTON);
+					UpdateDisplay(CommMessage.DisplayID.OCRError, mDisplayMessageOCRNG);
+					startBuzzerOnTimer(BuzzTime.CARE);
 
 					break;
 				// 顔特徴量抽出NG
 				case TransactionData.NgReasonList.CARD_CANT_READ:
 				case TransactionData.NgReasonList.FACE_FEATUREVALUE:
 					// エラーメッセージを画面に表示
-					UpdateDisplay(CommMessage.DisplayID.ERROR_FA, Configure.DEF_FACE_AUTH_NG_MESSAGE2, null, null, false, null, null, false, false, mPasscodeSetFlg);
-					startBuzzerOnTimer(BuzzTime.BUZZ_DO);
+					UpdateDisplay(CommMessage.DisplayID.FaceAuthNgRetry, Configure.DEF_FACE_AUTH_NG_MESSAGE2, null, null, false, null, null, false, false, mPasscodeSetFlg);
+					startBuzzerOnTimer(BuzzTime.DO);
 
 					break;
 				// 照合結果NG（暗証番号へ遷移する）
 				case TransactionData.NgReasonList.ONSHIKAKUB:
 					// エラーメッセージを画面に表示
-					UpdateDisplay(CommMessage.DisplayID.ERROR_FA, Configure.DEF_FACE_AUTH_PIN_CLOSE_MESSAGE, null, null, false, null, null, false, false, mPasscodeSetFlg);
-					startBuzzerOnTimer(BuzzTime.BUZZ_DO);
+					UpdateDisplay(CommMessage.DisplayID.FaceAuthNgRetry, Configure.DEF_FACE_AUTH_PIN_CLOSE_MESSAGE, null, null, false, null, null, false, false, mPasscodeSetFlg);
+					startBuzzerOnTimer(BuzzTime.DO);
 
 					break;
 				// カード取出し要求（挿入《異常》の処理へ遷移する）
 				case TransactionData.NgReasonList.CARD_ERROR:
 					// エラーメッセージを画面に表示
-					UpdateDisplay(DisplayID.NOTICE_OCR_FAILED, Configure.DEF_NAVIGATION_ERRMSG_006, null, null, false, null, null, false, false, false);
+					UpdateDisplay(DisplayID.ReadingCardError, Configure.DEF_NAVIGATION_ERRMSG_006, null, null, false, null, null, false, false, false);
                     BuzzAndStateForEject();
 
                     break;
 				// OCR解析エラー_01
 				case TransactionData.NgReasonList.CARD_READING_ERROR:
 					// エラーメッセージを画面に表示
-					UpdateDisplay(DisplayID.NOTICE_OCR_FAILED, Configure.DEF_NAVIGATION_ERRMSG_001, null, null, false, null, null, false, false, false);
+					UpdateDisplay(DisplayID.ReadingCardError, Configure.DEF_NAVIGATION_ERRMSG_001, null, null, false, null, null, false, false, false);
                     BuzzAndStateForEject();
 
                     break;
 				// OCR解析エラー_02
 				case TransactionData.NgReasonList.CARD_CANT_READING_ERROR:
 					// エラーメッセージを画面に表示
-					UpdateDisplay(DisplayID.NOTICE_OCR_FAILED, mDisplayMessageNavigationCode002, null, null, false, null, null, false, false, false);
+					UpdateDisplay(DisplayID.ReadingCardError, mDisplayMessageNavigationCode002, null, null, false, null, null, false, false, false);
                     BuzzAndStateForEject();
 
                     break;
@@ -465,7 +463,7 @@ namespace FaceAuthReader
                 // PIN照合結果NG
                 case TransactionData.NgReasonList.ONSHIKAKUB_NG:
                     // エラーメッセージを画面に表示
-                    UpdateDisplay(DisplayID.NOTICE_PIN_MAX, Configure.DEF_NAVIGATION_ERRMSG_014, null, null, false, null, null, false, false, false);
+                    UpdateDisplay(DisplayID.OnShikakuBError, Configure.DEF_NAVIGATION_ERRMSG_014, null, null, false, null, null, false, false, false);
                     BuzzAndStateForEject();
 
                     break;
@@ -475,9 +473,9 @@ namespace FaceAuthReader
 					// An unlisted reason is reported as a recoverable general error, then handled
 					// like a PIN failure with eject.
 					ReaderLog.Debug("Unexpected Error. NgReason : {0}", mTransactionData.ngReason);
-					sendGeneralError(DEF_ERROR_TYPE.ERROR_RECOVERABLE);  //クラウド顔認証システム内エラー/タイムアウト
+					sendGeneralError(DEF_ERROR_TYPE.GENERAL);  //クラウド顔認証システム内エラー/タイムアウト
 
-					UpdateDisplay(DisplayID.NOTICE_PIN_MAX, Configure.DEF_NAVIGATION_ERRMSG_014, null, null, false, null, null, false, false, false);
+					UpdateDisplay(DisplayID.OnShikakuBError, Configure.DEF_NAVIGATION_ERRMSG_014, null, null, false, null, null, false, false, false);
                     BuzzAndStateForEject();
                     break;
             }
@@ -493,7 +491,7 @@ namespace FaceAuthReader
 			// chance count.
 			if (chance == -1)
 			{
-				UpdateDisplay(DisplayID.ERROR_PIN_LOCK);
+				UpdateDisplay(DisplayID.PINLocked);
 				BuzzAndStateForEject();
                 // The state moves only from the listed states. In any other state, only the
                 // display and buzzer change.
@@ -504,8 +502,8 @@ namespace FaceAuthReader
 			}
 			else
 			{
-				UpdateDisplay(DisplayID.ERROR_PIN, chance);
-				startBuzzerOnTimer(BuzzTime.BUZZ_DO);
+				UpdateDisplay(DisplayID.PINUnmatchInput, chance);
+				startBuzzerOnTimer(BuzzTime.DO);
 
 				// A failed PIN with chances left moves the fixed-operation flow to PIN entry, and
 				// the unattended OCR flow to unattended PIN entry.
@@ -519,22 +517,22 @@ namespace FaceAuthReader
 				}
 			}
 		}
-		private void ErrorToMainWindow(ReaderLog.LOG_LEVEL loglevel, DEF_ERROR_MESSAGE_CODE messageCode, DEF_CONNECTION_RESULT_CODE retCode = DEF_CONNECTION_RESULT_CODE.DEF_RESULT_NORMAL, DEF_ERROR_SUBTYPE subType = DEF_ERROR_SUBTYPE.DEF_NO_SUBTYPE, string branchNo = "")
+		private void ErrorToMainWindow(ReaderLog.LOG_LEVEL loglevel, DEF_ERROR_MESSAGE_CODE messageCode, DEF_CONNECTION_RESULT_CODE retCode = DEF_CONNECTION_RESULT_CODE.SUCCESS, DEF_ERROR_SUBTYPE subType = DEF_ERROR_SUBTYPE.NONE, string branchNo = "")
         {
             DEF_CONNECTION_RESULT_CODE newRetCode = retCode;
 
 			// 改ざん検知
-			if (messageCode == DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_21)
+			if (messageCode == DEF_ERROR_MESSAGE_CODE.CODE904)
 			{
 				// メッセージコード21は自端末接続処理エラーとするが、カード読み取り操作のため改ざん検知に変更する。
-				newRetCode = DEF_CONNECTION_RESULT_CODE.DEF_HASH_REGISTERED;
+				newRetCode = DEF_CONNECTION_RESULT_CODE.VER_MISMATCH_ERROR;
 				ReaderLog.Debug(string.Format("{0}->{1}", retCode, newRetCode));
 			}
 			// 無人端末使用不可
-			if (messageCode == DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_18)
+			if (messageCode == DEF_ERROR_MESSAGE_CODE.CODE901)
 			{
 				// メッセージコード18はFAサーバ接続処理エラーとするが、無人端末使用不可に変更する。
-				newRetCode = DEF_CONNECTION_RESULT_CODE.DEF_RESULT_UNAVAIL_UNATTENDED_TERMINALS;
+				newRetCode = DEF_CONNECTION_RESULT_CODE.MODE_ERROR;
 				ReaderLog.Debug(string.Format("{0}->{1}", retCode, newRetCode));
 			}
 			ReaderLog.Info("loglevel={0}, messageCode={1}, retCode={2}", loglevel, messageCode, newRetCode);	// 失敗論理番号のログが変わっているか
@@ -548,10 +546,10 @@ namespace FaceAuthReader
 				CommMessage msg = new CommMessage();
 				msgErrorMsgReq obj = new msgErrorMsgReq();                  // エラーメッセージ送信
 				obj.threadID = ThreadID.MAIN_THREAD;
-				obj.errorCode = DEF_ERROR_CODE.DEF_ERR_NONE;
-				obj.errorType = DEF_ERROR_TYPE.INFO_RECOVERABLE;
-				obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_25;
-				obj.errorSubtype = DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_1;
+				obj.errorCode = DEF_ERROR_CODE.NONE;
+				obj.errorType = DEF_ERROR_TYPE.GENERAL;
+				obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
+				obj.errorSubtype = DEF_ERROR_SUBTYPE.AP;
 				obj.errorBranchNo = "001";
 				msg.setMsgBody(obj);
 				sendMessage(msg);
@@ -564,11 +562,11 @@ namespace FaceAuthReader
 			switch ( retCode)
 			{
 				// 無人端末使用可否エラー
-				case DEF_CONNECTION_RESULT_CODE.DEF_RESULT_UNATTENDED_TERMINALS_ERROR:
+				case DEF_CONNECTION_RESULT_CODE.MODE_ERROR:
 					message = string.Format(message, "1");
 					break;
 				// マスタファイル情報エラー
-				case DEF_CONNECTION_RESULT_CODE.DEF_RESULT_MASTER_FILE_ERRORFILE:
+				case DEF_CONNECTION_RESULT_CODE.SETTING_VALUE_ERROR:
 					message = string.Format(message, "2");
 					break;
 				default:
@@ -579,25 +577,25 @@ namespace FaceAuthReader
 			// ログのレベル設定
 			switch (loglevel)
 			{
-				case ReaderLog.LOG_LEVEL.INFO:
+				case ReaderLog.LOG_LEVEL.Info:
 					ReaderLog.Info(message);
 					break;
 				// DEBUG and any unlisted level share the default label. ERROR and FATAL are still
 				// matched by their own labels, because case order does not matter.
-				case ReaderLog.LOG_LEVEL.DEBUG:
+				case ReaderLog.LOG_LEVEL.Debug:
 				default:
 					ReaderLog.Debug(message);
 					break;
-				case ReaderLog.LOG_LEVEL.ERROR:
+				case ReaderLog.LOG_LEVEL.Error:
 					ReaderLog.Error(message);
 					break;
-				case ReaderLog.LOG_LEVEL.FATAL:
+				case ReaderLog.LOG_LEVEL.Fatal:
 					ReaderLog.Fatal(message);
 					break;
 			}
 
 			//アプリ状態(ABNORMALITY_HEAVY)
-			if ( mWindowState == DEF_APP_STAUTS.ABNORMALITY_HEAVY || (mWindowState == DEF_APP_STAUTS.ABNORMALITY_LIGHT && mode == DEF_PROCESS_MODE.DEF_RUNNING_UNATTENDED))
+			if ( mWindowState == DEF_APP_STAUTS.ABNORMALITY_HEAVY || (mWindowState == DEF_APP_STAUTS.ABNORMALITY_LIGHT && mode == DEF_PROCESS_MODE.MODE_UNMANNED))
 			{
 				// 起動中の異常であれば、上書きをしない
 				ReaderLog.Info("error massage update cancell status:{0}",mWindowState);
@@ -609,7 +607,7 @@ namespace FaceAuthReader
 				_mSubWindow.setErrorMessage(message);
 			}
 			// 本体では、errorDetailMessage、errorBranchNoはnullが入ることがある。
-			if (retCode != DEF_CONNECTION_RESULT_CODE.DEF_RESULT_NORMAL)
+			if (retCode != DEF_CONNECTION_RESULT_CODE.SUCCESS)
 			{
 				// The value is shown as 8 lowercase hex digits. For example, 0x1A gives
 				// "0x0000001a". A negative code is reinterpreted as uint, so -1 gives
@@ -620,7 +618,7 @@ namespace FaceAuthReader
 
 			// A branch number is shown for subtype DEF_MARKER_SUBTYPE_3 even when the result is
 			// normal.
-			if ( subType == DEF_ERROR_SUBTYPE.DEF_MARKER_SUBTYPE_3 || retCode != DEF_CONNECTION_RESULT_CODE.DEF_RESULT_NORMAL)
+			if ( subType == DEF_ERROR_SUBTYPE.HS || retCode != DEF_CONNECTION_RESULT_CODE.SUCCESS)
 			{
 				// A caller-supplied branch number wins. Only a blank one is looked up from
 				// retCode.
@@ -637,10 +635,10 @@ namespace FaceAuthReader
                 errorCode = errorCode.Replace("XXX", Configure.DEF_REGISTRATION_VENDER_ID);
 
                 // サブタイプ設定(No error の場合「DEF_NO_SUBTYPE」を渡す
-                branchNo = subType != DEF_ERROR_SUBTYPE.DEF_NO_SUBTYPE ? Enum.GetName(typeof(DEF_ERROR_SUBTYPE), subType) + branchNo : branchNo;
+                branchNo = subType != DEF_ERROR_SUBTYPE.NONE ? Enum.GetName(typeof(DEF_ERROR_SUBTYPE), subType) + branchNo : branchNo;
 
 				// 低レイヤエラーメッセージ無しの場合
-				if (string.IsNullOrEmpty(branchNo) && messageCode == DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_25)
+				if (string.IsNullOrEmpty(branchNo) && messageCode == DEF_ERROR_MESSAGE_CODE.CODExxx907)
 				{
 					branchNo = "ON001";
 				}
@@ -661,10 +659,10 @@ namespace FaceAuthReader
 				CommMessage msg = new CommMessage();
 				msgErrorMsgReq obj = new msgErrorMsgReq();                  // エラーメッセージ送信
 				obj.threadID = ThreadID.MAIN_THREAD;
-				obj.errorCode = DEF_ERROR_CODE.DEF_ERR_NONE;
-				obj.errorType = DEF_ERROR_TYPE.INFO_RECOVERABLE;
-				obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.DEF_MSG_ERROR_CODE_25;
-				obj.errorSubtype = DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_1;
+				obj.errorCode = DEF_ERROR_CODE.NONE;
+				obj.errorType = DEF_ERROR_TYPE.GENERAL;
+				obj.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
+				obj.errorSubtype = DEF_ERROR_SUBTYPE.AP;
 				obj.errorBranchNo = "001";
 				msg.setMsgBody(obj);
 				sendMessage(msg);
@@ -722,8 +720,8 @@ namespace FaceAuthReader
         {
             CommMessage msg = new CommMessage();
             msgErrorMsgReq errMsg = new msgErrorMsgReq();                  // エラーメッセージ送信
-            errMsg.errorType = DEF_ERROR_TYPE.INFO_RECOVERABLE;
-            errMsg.errorCode = DEF_ERROR_CODE.DEF_ERR_NONE;
+            errMsg.errorType = DEF_ERROR_TYPE.GENERAL;
+            errMsg.errorCode = DEF_ERROR_CODE.NONE;
             errMsg.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(errMsg.errorCode);
             errMsg.threadID = ThreadID.MAIN_THREAD;
             msg.setMsgBody(errMsg);
@@ -735,7 +733,7 @@ namespace FaceAuthReader
             CommMessage msg = new CommMessage();
             msgErrorMsgReq errMsg = new msgErrorMsgReq();                  // エラーメッセージ送信
             errMsg.errorType = type;
-            errMsg.errorCode = DEF_ERROR_CODE.DEF_ERR_NONE;
+            errMsg.errorCode = DEF_ERROR_CODE.NONE;
             errMsg.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(errMsg.errorCode);
             errMsg.threadID = ThreadID.MAIN_THREAD;
             msg.setMsgBody(errMsg);

@@ -2,6 +2,7 @@ using System;
 using System.Timers;
 using System.Threading.Tasks;
 using System.Threading;
+using EvdeLio;
 
 namespace FaceAuthReader
 {
@@ -18,12 +19,12 @@ namespace FaceAuthReader
             EvdeLio.ReaderLog.Error("Face Auth Threshold Value Error. index = {0}", index);
 
             msgErrorMsgReq tMsgReqBuff = default(msgErrorMsgReq);
-            tMsgReqBuff.errorType = EvdeLio.CommConst.DEF_ERROR_TYPE.ERRTYPE_ERROR;
-            tMsgReqBuff.errorCode = EvdeLio.CommConst.DEF_ERROR_CODE.DEF_COM_099_CD;
+            tMsgReqBuff.errorType = EvdeLio.CommConst.DEF_ERROR_TYPE.GENERAL;
+            tMsgReqBuff.errorCode = EvdeLio.CommConst.DEF_ERROR_CODE.SETTING_FILE_ERROR;
             // The message code is derived from errorCode, so errorCode must be assigned first.
             tMsgReqBuff.errorMessageCode = EvdeLio.CommConst.getErrorCode2ErrorMsgCode(tMsgReqBuff.errorCode);
-            tMsgReqBuff.threadID = EvdeLio.CommConst.ThreadID.Main;
-            tMsgReqBuff.errorSubtype = EvdeLio.CommConst.DEF_ERROR_SUBTYPE.ERRSUBTYPE_APP_ERROR;
+            tMsgReqBuff.threadID = EvdeLio.CommConst.ThreadID.MAIN_THREAD;
+            tMsgReqBuff.errorSubtype = EvdeLio.CommConst.DEF_ERROR_SUBTYPE.AP;
             tMsgReqBuff.errorBranchNo = "010";
 
             EvdeLio.CommMessage tMessageBuff = new EvdeLio.CommMessage();
@@ -530,7 +531,7 @@ namespace FaceAuthReader
             }
 
             // 状態が作成直後、起動待機状態（無人運営）、異常状態、起動待機状態（目視運営）、起動待機状態（PIN読取固定モード運用）、初回登録の場合は終了処理可能
-            if (State == DEF_STATE.S_00_CREATE
+            if (State == DEF_STATE.S_00_WAITING_FORINIT
                 || State == DEF_STATE.S_01_STANDBY_UNATTENDEDOPERATION
                 || State == DEF_STATE.S_07_ERROR
                 || State == DEF_STATE.S_08_STANDBY_VISUALLYOPERATION
@@ -542,11 +543,11 @@ namespace FaceAuthReader
                 if (this.endFlag == true)
                 {
                     // Fi is shown before MainEnd is queued to this thread's own queue.
-                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.Fi);
+                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.EndProcessing);
                     
                     // 終了処理を実行
                     EvdeLio.CommMessage tMessageBuff = new EvdeLio.CommMessage();
-                    tMessageBuff.setMsgHead((uint)EvdeLio.CommMessage.MessageId.MainEnd);
+                    tMessageBuff.setMsgHead(EvdeLio.CommMessage.DEF_MSGID_EXIT_APP_RES);
                     this.sendMessage(tMessageBuff);
 
                     EvdeLio.ReaderLog.Info("sendMessage to MainThread messageID = {0}", tMessageBuff.head.messageID);
@@ -563,7 +564,7 @@ namespace FaceAuthReader
         {
             // The buzzer starts before the state becomes S_06_EJECT. That state is not one in
             // which CheckEndFlag acts on endFlag.
-            this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingContinuously);
+            this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.DO);
 
             State = DEF_STATE.S_06_EJECT;   // カード排出
         }
@@ -660,7 +661,7 @@ namespace FaceAuthReader
         {
             EvdeLio.ReaderLog.Info("startCamera Execute");
             EvdeLio.CommMessage msg = new EvdeLio.CommMessage();
-            msg.setMsgHead((int)EvdeLio.CommMessage.MessageId.FaceStartReq);
+            msg.setMsgHead(EvdeLio.CommMessage.DEF_MSGID_START_TAKE_FACE_REQ);
             this.sendFaceCameraThread(msg);
         }
 
@@ -697,7 +698,7 @@ namespace FaceAuthReader
 
             // 顔カメラ停止要求
             EvdeLio.CommMessage msg = new EvdeLio.CommMessage();
-            msg.setMsgHead((int)EvdeLio.CommMessage.MessageId.FaceStopReq);
+            msg.setMsgHead(EvdeLio.CommMessage.DEF_MSGID_STOP_TAKE_FACE_REQ);
             this.sendFaceCameraThread(msg);
             EvdeLio.ReaderLog.Info("Request to stop taking face pict");
         }
@@ -711,7 +712,7 @@ namespace FaceAuthReader
 
             // MNCカメラ停止要求
             EvdeLio.CommMessage msg = new EvdeLio.CommMessage();
-            msg.setMsgHead((int)EvdeLio.CommMessage.MessageId.ProcessCloseReq);
+            msg.setMsgHead(EvdeLio.CommMessage.DEF_MSGID_STOP_OCR_CAMERA_REQ);
             this.sendMNCCameraThread(msg);
             EvdeLio.ReaderLog.Info("Request to stop taking mnc pict");
         }
@@ -741,13 +742,13 @@ namespace FaceAuthReader
             // Electronic maps to 2, paper maps to 1, and anything else,
             // DEF_ISSUANCE_FORM_ELECTRONIC_P included, maps to 0. Outside the pharmacy case the
             // value is always 0.
-            if(mPrescriptionExecutionFlg == EvdeLio.CommConst.DEF_INSTITUTION_CODE.DEF_INSTITUTION_CODE_PHARMACY)   //生体情報のみでは発行を行わない
+            if(mPrescriptionExecutionFlg == EvdeLio.CommConst.DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP)   //生体情報のみでは発行を行わない
             {
-                if(receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.DEF_ISSUANCE_FORM_ELECTRONIC)
+                if(receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.ELECTRONIC)
                 {
                     mTransactionData.prescriptionIssuanceForm = 2;
                 }
-                else if (receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.DEF_ISSUANCE_FORM_PAPER)
+                else if (receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.PAPER)
                 {
                     mTransactionData.prescriptionIssuanceForm = 1;
                 }
@@ -763,7 +764,7 @@ namespace FaceAuthReader
 
             // In the pharmacy case this branch always returns, so the issuance-form screens below
             // are reached only for other institution codes.
-            if(mPrescriptionExecutionFlg == EvdeLio.CommConst.DEF_INSTITUTION_CODE.DEF_INSTITUTION_CODE_PHARMACY) //生体情報のみでは発行を行わない
+            if(mPrescriptionExecutionFlg == EvdeLio.CommConst.DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP) //生体情報のみでは発行を行わない
             {
                 // 認証結果を生体認証(顔/指)成功に指定
                 mTransactionData.bioAuthResultFlg = true;
@@ -774,12 +775,12 @@ namespace FaceAuthReader
                 if (mTransactionData.authResult == TransactionData.AuthResultList.INVALID_CREDENTIALS)
                 {
                     // 有効なクレデンシャル情報無し です！
-                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.FailureUseFingerprintAuthenticationInstead);
+                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.CertificateInvalidation_CredenialsValid);
                 }
                 else if(mTransactionData.userName != null)
                 {
                     //　上記以外は本人確認：なし
-                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.JudgmentFailure,
+                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.ConfirmComplete,
                               null,
                               mTransactionData.userName,
                               null,
@@ -794,7 +795,7 @@ namespace FaceAuthReader
                 {
                     // With no user name, the failure screen is shown without a name and a warning
                     // is logged.
-                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.JudgmentFailure,
+                    this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.ConfirmComplete,
                               null,
                                null,
                               null,
@@ -808,15 +809,15 @@ namespace FaceAuthReader
                 }
 
                 //アラート表示
-                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingContinuously);
+                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.DO);
                 // Every path of this handler returns 0; the outcome is shown only on screen and
                 // through the buzzer.
                 return 0;
             }
 
             // 判定で受け取った処方箋発行種別によって画面遷移先が変わる
-            if (receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.DEF_ISSUANCE_FORM_ELECTRONIC
-                || receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.DEF_ISSUANCE_FORM_ELECTRONIC_P)
+            if (receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.ELECTRONIC
+                || receMsg.issuanceForm == EvdeLio.CommConst.DEF_ISSUANCE_FORM.UNKNOWN)
             {
                 // 電子のみか電子優先ペーパー併用の場合の認証成功
                 // 認証結果を生体認証(顔/指)成功に指定
@@ -824,7 +825,7 @@ namespace FaceAuthReader
 
                 // 顔認証IF#1 認証結果全角文字変換
                 // バイオログイン青と赤に表示する文言は　バイオ認証OK!!（本人確認：あり）
-                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.SuccessOfBiometricAuthSelectPrescription,
+                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected,
                               null,
                               mTransactionData.userName,
                               null,
@@ -839,13 +840,13 @@ namespace FaceAuthReader
                 // other form gets a single buzz below.
                 EvdeLio.ReaderLog.Info($"Choose a paper prescription");
                 //アラート表示
-                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingContinuously);
+                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.DO);
                 EvdeLio.ReaderLog.Info("BuzzerRingingTimer Reset.");
             }
             else
             {
                 // 上記以外の状態で対面薬剤師様処方情報選択画面に遷移指令表示表示する
-                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.SelectPrescriptionForPharmacistInPerson,
+                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.SelectKindOfPrescription,
                               null,
                               mTransactionData.userName,
                               null,
@@ -856,7 +857,7 @@ namespace FaceAuthReader
                               mTransactionData.isAuthtypeSP);
                 
                 //アラート表示
-                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingOnce);
+                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.CARE);
                 EvdeLio.ReaderLog.Debug("BuzzerRingingTimer Reset.");
             }
 
@@ -906,7 +907,7 @@ namespace FaceAuthReader
                     if (oneofprescription.expireKbn == 1)
                     {
                         // 期限切れ 指令開示
-                        this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.ExpirationIncludedSelectPrescription,
+                        this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.PrescriptionExpired,
                                         null,
                                         mTransactionData.userName,
                                         null,
@@ -916,7 +917,7 @@ namespace FaceAuthReader
                                         false,
                                         mTransactionData.isAuthtypeSP);
                         //アラート表示
-                        this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingOnce);
+                        this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.CARE);
                         return 0;
                     }
                 }
@@ -925,7 +926,7 @@ namespace FaceAuthReader
 
                 // Reached only when no item is expired. This success screen ends with a continuous
                 // buzz.
-                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.SuccessPharmacistSelectionPrescription,
+                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected,
                                        null,
                                        mTransactionData.userName,
                                        null,
@@ -935,12 +936,12 @@ namespace FaceAuthReader
                                        false,
                                        mTransactionData.isAuthtypeSP);
                 //アラート表示
-                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingContinuously);
+                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.DO);
             }
             else
             {
                 // 本人確認：なし
-                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.FunctionsAvailableWhenSelectedRemaining,
+                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.SelectPrescription,
                                    null,
                                    mTransactionData.userName,
                                    mTransactionData.prescription,
@@ -950,7 +951,7 @@ namespace FaceAuthReader
                                    false,
                                    mTransactionData.isAuthtypeSP);
                 //アラート表示
-                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.TimeOfBuzzingOnce);
+                this.startBuzzerOnTimer(EvdeLio.CommConst.BuzzTime.CARE);
             };
             return 0;
         }

@@ -1,11 +1,8 @@
 using EvdeLio;
-using FaceAuthReader.DisplayControl;
-using FaceAuthReader.Logic;
 using System;
 using System.Linq;
 using System.Timers;
 using static EvdeLio.CommConst;
-using static FaceAuthReader.DisplayControl.MessageData;
 using static FaceAuthReader.MainThread;
 using static FaceAuthReader.TransactionData;
 
@@ -34,7 +31,7 @@ namespace FaceAuthReader
             // nothing was selected.
             mTransactionData.mSelectPrescriptionFormFlg = true;
 
-            CommMessage.msgPrescriptionSelectMsg msgObj = new CommMessage.msgPrescriptionSelectMsg();
+            msgPrescriptionSelectMsg msgObj = new msgPrescriptionSelectMsg();
             msg.getMsgBody(ref msgObj);
             int x = 0;
             bool flg = false;
@@ -67,14 +64,14 @@ namespace FaceAuthReader
                 mTransactionData.mSelectPrescriptionFormFlg = false;
                 mTransactionData.bioAuthResultFlg = true;
                 var text = "";
-                UpdateDisplay(CommMessage.DisplayID.SUBMISSION_SELECTION_TITLE_RECEIVED, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                buzzTime = BuzzTime.ERR;
+                UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionNoExist, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                buzzTime = BuzzTime.DO;
             }
             else if (expiredFlg == true)
             {
                 var text = "";
-                UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_EXPIRED_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                buzzTime = BuzzTime.NG;
+                UpdateDisplay(CommMessage.DisplayID.PrescriptionExpired, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                buzzTime = BuzzTime.CARE;
             }
             else
             {
@@ -84,15 +81,15 @@ namespace FaceAuthReader
                 if (mTransactionData.userName != null)
                 {
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_AUTHENTICATION_SUCCESS_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                    buzzTime = BuzzTime.ERR;
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    buzzTime = BuzzTime.DO;
                 }
             }
             ReaderLog.Info($"bioAuthResultFlg:{mTransactionData.bioAuthResultFlg}");
 
             startBuzzerOnTimer(buzzTime);
             ReaderLog.Info($"BuzzerRingingTimer Reset.");
-            return (int)EVT_PROC_STATUS.EVT_RETOK;
+            return 0;
         }
         /// <summary>
         /// 電子処方箋関係画面表示処理
@@ -101,14 +98,14 @@ namespace FaceAuthReader
         {
             ReaderLog.Info($"電子処方箋関係画面表示処理 mPrescriptionExecutionFlg:{mPrescriptionExecutionFlg}, mSelectPrescriptionFormFlg:{mTransactionData.mSelectPrescriptionFormFlg}");
             // 電子処方箋の場合
-            if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.NOT_REGISTERED)
+            if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.NO_E_PRESCRIPTION_EP)
             {
                 mTransactionData.bioAuthResultFlg = false;
                 var text = "";
-                UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_NOT_REGISTERED_NOTES_MESSAGE, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                startBuzzerOnTimer(BuzzTime.NG);
+                UpdateDisplay(CommMessage.DisplayID.SelectIssuanceForm, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                startBuzzerOnTimer(BuzzTime.CARE);
             }
-            else if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.NO_DISPENSING)
+            else if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP)
             {
                 // A null prescription list counts as 0, which leads to the "received" screen
                 // below.
@@ -119,24 +116,24 @@ namespace FaceAuthReader
                 {
 
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_REFILL_DONT_SUPPORT_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.RefillNoSupported, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                     mTransactionData.bioAuthResultFlg = false;
                     mTransactionData.refillSupportedDispFlg = false;
-                    startBuzzerOnTimer(BuzzTime.NG);
+                    startBuzzerOnTimer(BuzzTime.CARE);
                 }
                 else if (count <= 0)
                 {
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.SUBMISSION_SELECTION_TITLE_RECEIVED, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionNoExist, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                     mTransactionData.bioAuthResultFlg = true;
-                    startBuzzerOnTimer(BuzzTime.ERR);
+                    startBuzzerOnTimer(BuzzTime.DO);
                 }
                 else
                 {
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_NORECEIPT_NOTES_MESSAGE, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.SubmissionSelection, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                     mTransactionData.bioAuthResultFlg = false;
-                    startBuzzerOnTimer(BuzzTime.NG);
+                    startBuzzerOnTimer(BuzzTime.CARE);
                 };
             }
             else
@@ -146,22 +143,22 @@ namespace FaceAuthReader
                 mTransactionData.bioAuthResultFlg = true;
                 ReaderLog.Info($"bioAuthResultFlg:{mTransactionData.bioAuthResultFlg}");
 
-                if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.NEEDS_UPDATE)
+                if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                 {
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_AUTHENTICATION_SUCCESS_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                 }
                 else if (mTransactionData.authResult == TransactionData.AuthResultList.INVALID_CREDENTIALS)
                 {
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.INVALID_CREDENTIALS, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.CertificateInvalidation_CredenialsValid, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                 }
                 else
                 {
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_NORMALLY_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmComplete, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                 }
-                startBuzzerOnTimer(BuzzTime.ERR);
+                startBuzzerOnTimer(BuzzTime.DO);
             }
         }
 
@@ -176,7 +173,7 @@ namespace FaceAuthReader
             ReaderLog.Info("F0542 Execute");
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.");
-            CommMessage.msgConsentOperationMsgReq msgObj = new CommMessage.msgConsentOperationMsgReq();
+            msgConsentOperationMsgReq msgObj = new msgConsentOperationMsgReq();
             msg.getMsgBody(ref msgObj);
 
             int consentResult = msgObj.consentResult;
@@ -193,7 +190,7 @@ namespace FaceAuthReader
             // The pending-consent flag is cleared before the consent screen is redrawn.
             mTransactionData.consentConfirmationFlg = false;
             DisplayConsent();
-            return (int)EVT_PROC_STATUS.EVT_RETOK;
+            return 0;
         }
 
         /// <summary>
@@ -209,7 +206,7 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();
 
             // 受信データ取得
-            CommMessage.msgSubmissionSelectionMsg msgObj = new CommMessage.msgSubmissionSelectionMsg();
+            msgSubmissionSelectionMsg msgObj = new msgSubmissionSelectionMsg();
             msg.getMsgBody(ref msgObj);
             BuzzTime buzzerTime = BuzzTime.NONE;
 
@@ -218,14 +215,14 @@ namespace FaceAuthReader
             try
             {
                 // 初期表示時：「受付済み」
-                if (msgObj.SubmissionSelection == DEF_SUBMISSION_SELECTION.Prescription)
+                if (msgObj.SubmissionSelection == DEF_SUBMISSION_SELECTION.CONTACTED)
                 {
                     ReaderLog.Info("Choose a contacted prescription");
                     mTransactionData.bioAuthResultFlg = true;
                     var text = "";
-                    UpdateDisplay(CommMessage.DisplayID.SUBMISSION_SELECTION_TITLE_RECEIVED, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionNoExist, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
 
-                    buzzerTime = BuzzTime.ERR;
+                    buzzerTime = BuzzTime.DO;
                 }
                 else
                 {
@@ -239,15 +236,15 @@ namespace FaceAuthReader
                             if (item.expireKbn == 1)
                             {
                                 var text = "";
-                                UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_EXPIRED_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                                UpdateDisplay(CommMessage.DisplayID.PrescriptionExpired, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                                 // A single expired prescription is still marked selected before
                                 // the expired notice is shown.
                                 mTransactionData.prescription[0].selected = true;
-                                buzzerTime = BuzzTime.NG;
+                                buzzerTime = BuzzTime.CARE;
                                 // This early return still runs the finally block, so the NG buzzer
                                 // is started even though the method leaves here; bioAuthResultFlg
                                 // is left as it was.
-                                return (int)EVT_PROC_STATUS.EVT_RETOK;
+                                return 0;
                             }
                         }
 
@@ -257,17 +254,17 @@ namespace FaceAuthReader
 
                         mTransactionData.bioAuthResultFlg = true;
                         var text1 = "";
-                        UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_AUTHENTICATION_SUCCESS_TEXT, in text1, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                        UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected, in text1, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
 
-                        buzzerTime = BuzzTime.ERR;
+                        buzzerTime = BuzzTime.DO;
                     }
                     else
                     {
                         // The number of prescriptions is passed as the screen text, e.g. three
                         // prescriptions give "3".
                         var text = mTransactionData.prescription?.Count().ToString();
-                        UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_MANY_TAKE_TEXT, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                        buzzerTime = BuzzTime.NG;
+                        UpdateDisplay(CommMessage.DisplayID.SelectKindOfPrescription, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                        buzzerTime = BuzzTime.CARE;
                     }
                 }
             }
@@ -276,7 +273,7 @@ namespace FaceAuthReader
                 startBuzzerOnTimer(buzzerTime);
                 ReaderLog.Info("BuzzerRingingTimer Reset. bioAuthResultFlg:{0}", mTransactionData.bioAuthResultFlg);
             }
-            return (int)EVT_PROC_STATUS.EVT_RETOK;
+            return 0;
         }
 
         /// <summary>
@@ -303,18 +300,18 @@ namespace FaceAuthReader
                 ReaderLog.Info($"bioAuthResultFlg:{mTransactionData.bioAuthResultFlg}");
 
                 var text = "";
-                UpdateDisplay(CommMessage.DisplayID.SUBMISSION_SELECTION_TITLE_RECEIVED, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                buzzerTime = BuzzTime.ERR;
+                UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_PrescriptionNoExist, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                buzzerTime = BuzzTime.DO;
             }
             else
             {
                 var text = "";
-                UpdateDisplay(CommMessage.DisplayID.PRESCRIPTION_NORECEIPT_NOTES_MESSAGE, in text, in mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
-                buzzerTime = BuzzTime.NG;
+                UpdateDisplay(CommMessage.DisplayID.SubmissionSelection, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                buzzerTime = BuzzTime.CARE;
             }
             startBuzzerOnTimer(buzzerTime);
             ReaderLog.Info("BuzzerRingingTimer Reset.");
-            return (int)EVT_PROC_STATUS.EVT_RETOK;
+            return 0;
         }
 
         /// <summary>
@@ -328,7 +325,7 @@ namespace FaceAuthReader
             ReaderLog.Info("F0544 Execute");
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.");
-            CommMessage.msgChoicePublicInformationReq msgObj = new CommMessage.msgChoicePublicInformationReq();
+            msgChoicePublicInformationReq msgObj = new msgChoicePublicInformationReq();
             msg.getMsgBody(ref msgObj);
 
             int result = msgObj.deliverableResult;
@@ -346,7 +343,7 @@ namespace FaceAuthReader
             // The pending-consent flag is cleared before the usage-confirmation screen is redrawn.
             mTransactionData.consentConfirmationFlg = false;
             DisplayUsageConfirmation();
-            return (int)EVT_PROC_STATUS.EVT_RETOK;
+            return 0;
         }
     }
 }

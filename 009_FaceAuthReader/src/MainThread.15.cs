@@ -63,63 +63,63 @@ namespace FaceAuthReader
 
                 //FA認証情報をトランザクションデータ（認証結果）にコピー。
                 switch (retCode) {
-                    case DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_0:
+                    case DEF_CONNECTION_RESULT_CODE.SUCCESS:
                         //成功
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS, NoPinAuthResult);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_1:
+                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                         //成功（認証日から3か月経過）
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, NoPinAuthResult);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.REVOCATION:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION:
                         //失効した被保険者証（回収済み、資格喪失済み）
                         mTransactionData.authResult = TransactionData.AuthResultList.REVOCATION;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_05, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE005, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_5:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID:
                         //認証した被保険者証（資格無効）。
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID, NoPinAuthResult);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.NOT_EXISTS_SEARCH_INFO:
+                    case DEF_CONNECTION_RESULT_CODE.NO_LINKING_INFO:
                         //ユーザ情報なし
                         mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO;
                         // NOT_EXISTS_SEARCH_INFO is the only listed failure that sets authResult
                         // without calling ErrorToMainWindow.
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.EXPIRED:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED:
                         //認証期限切れ
                         mTransactionData.authResult = TransactionData.AuthResultList.EXPIRED;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_05, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE005, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.CARD_INFO_FAILURE:
+                    case DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR:
                         //WEBAPIより得た資格情報にエラーが検出されました
                         mTransactionData.authResult = TransactionData.AuthResultList.CARD_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult); 
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_06, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE006, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.CARD_READ_FAILURE:
-                    case DEF_CONNECTION_RESULT_CODE.CERTIFICATE_INVALIDATION_CREDENTIALS_INVALID:
+                    case DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                    case DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
                         //カード読み取りエラー
                         mTransactionData.authResult = TransactionData.AuthResultList.CARD_READING_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
                         // CARD_READ_FAILURE and CERTIFICATE_INVALIDATION_CREDENTIALS_INVALID both
-                        // map to CARD_READING_ERROR with MessageCode_01.
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_01, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        // map to CARD_READING_ERROR with CODE001.
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE001, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.CARD_RECOG_FAILURE:
+                    case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND:
                         //カード認識異常
                         mTransactionData.authResult = TransactionData.AuthResultList.CARD_CANNOT_USE_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_02, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE002, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
                     case CommConst.DEF_CONNECTION_RESULT_CODE.LINK_NOT_EXIST:
                         //枝番-支払・公費情報取得エラー発生
                         mTransactionData.authResult = TransactionData.AuthResultList.LINK_NOT_EXIST;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_28, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE016, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
                     case DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS:
                         //無効資格
@@ -129,28 +129,28 @@ namespace FaceAuthReader
                         //公費-助成情報取得エラー発生
                         mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_32, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE951, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.ONSHIKAKU_AUTH_PIN_RESULT_CONNECT_ERROR:
+                    case DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR:
                         //接続エラー
                         mTransactionData.authResult = TransactionData.AuthResultList.CONNECT_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
                         // These two codes take their message code from
                         // getOnshiAuthPinResCode2MessageCode instead of a fixed code. The branch
                         // after the switch then replaces the screen with display 59.
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, CommConst.getOnshiAuthPinResCode2MessageCode(retCode), retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, CommConst.getOnshiAuthPinResCode2MessageCode(retCode), retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.ONSHIKAKU_AUTH_PIN_RESULT_USER_CANCEL:
+                    case DEF_CONNECTION_RESULT_CODE.CANCEL:
                         //ユーザキャンセル
                         mTransactionData.authResult = TransactionData.AuthResultList.CANCEL;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, CommConst.getOnshiAuthPinResCode2MessageCode(retCode), retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, CommConst.getOnshiAuthPinResCode2MessageCode(retCode), retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
                     case CommConst.DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE:
                         //紹介状情報取得エラー発生
                         mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.LEVEL_3, DEF_ERROR_MESSAGE_CODE.MessageCode_33, retCode, DEF_ERROR_SUBTYPE.SubType_0, "");
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Info, DEF_ERROR_MESSAGE_CODE.CODE952, retCode, DEF_ERROR_SUBTYPE.NONE, "");
                         break;
                     default:
                         //その他のエラー
@@ -160,26 +160,26 @@ namespace FaceAuthReader
 
                 //接続エラー、ユーザキャンセルの場合、
                 //ディスプレイ更新（注意メッセージnum=59を表示）をする
-                if (retCode == DEF_CONNECTION_RESULT_CODE.ONSHIKAKU_AUTH_PIN_RESULT_CONNECT_ERROR 
-                    || retCode == DEF_CONNECTION_RESULT_CODE.ONSHIKAKU_AUTH_PIN_RESULT_USER_CANCEL)
+                if (retCode == DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR 
+                    || retCode == DEF_CONNECTION_RESULT_CODE.CANCEL)
                 {
                     // Only these two codes stop here. The switch has already reported the error;
                     // display 59 then replaces that screen, the buzzer runs for BuzzTime_3, the
                     // state moves to S_06_EJECT and no OCR capture is requested. Every other
                     // failure code falls through to the final else and still asks the camera
                     // thread for a capture.
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_59);
+                    UpdateDisplay(CommMessage.DisplayID.ConnectError);
 
                     //ブザー制御
-                    startBuzzerOnTimer(CommConst.BuzzTime.BuzzTime_3);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
 
                     //カードを取り出して下さい
                     State = DEF_STATE.S_06_EJECT;
                     return 0;
                 }
-                else if (retCode == DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_0 
-                    || retCode == DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_1
-                    || retCode == DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_5
+                else if (retCode == DEF_CONNECTION_RESULT_CODE.SUCCESS 
+                    || retCode == DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS
+                    || retCode == DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID
                     || retCode == DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS 
                    )
                 {
@@ -195,7 +195,7 @@ namespace FaceAuthReader
                         mTransactionData.sendGetOcrFlg = true;
                         // 生体画像取得用の送信データをバッファリング                        
                         CommMessage cmMnc = new CommMessage();
-                        cmMnc.setMsgHead((int)DEF_MESSAGE_ID.MessageID_40001);     // 顔・マイナンバーカメラReader ←→ OCR　OCRキャプチャ指示
+                        cmMnc.setMsgHead(CommMessage.DEF_MSGID_START_OCR_REQ);     // 顔・マイナンバーカメラReader ←→ OCR　OCRキャプチャ指示
                         sendMNCCameraThread(cmMnc);
                     }
                     else 
@@ -237,7 +237,7 @@ namespace FaceAuthReader
                     // failures, and any code passed to sendErrorMessageFromOnshiLibNoPin. For all
                     // of them the OCR capture request is sent after the error handling in the
                     // switch.
-                    cmMnc.setMsgHead((int)DEF_MESSAGE_ID.MessageID_40001);     // 顔・マイナンバーカメラReader ←→ OCR　OCRキャプチャ指示
+                    cmMnc.setMsgHead(CommMessage.DEF_MSGID_START_OCR_REQ);     // 顔・マイナンバーカメラReader ←→ OCR　OCRキャプチャ指示
                     sendMNCCameraThread(cmMnc);
                 }
 
@@ -438,7 +438,7 @@ namespace FaceAuthReader
             // BuzzTime_1.
             string consentStatus = ConsentStatusMessage();
 
-            CommMessage.DisplayID displayID = CommMessage.DisplayID.DisplayID_62; // 顔照合情報、OCR取得中画面表示（62）
+            CommMessage.DisplayID displayID = CommMessage.DisplayID.ConsentInformation_Confirmation; // 顔照合情報、OCR取得中画面表示（62）
 
             bool isAuthtypeSP = mTransactionData.isAuthtypeSP; //患者用アプリ利用中かどうかに利用
 
@@ -460,15 +460,15 @@ namespace FaceAuthReader
 
             bool showInterrupt = false;
 
-            DEF_ERROR_MESSAGE_CODE errMessageCode = DEF_ERROR_MESSAGE_CODE.NO_MESSAGE;
-            DEF_CONNECTION_RESULT_CODE errorCode = DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_0;
+            DEF_ERROR_MESSAGE_CODE errMessageCode = DEF_ERROR_MESSAGE_CODE.NON;
+            DEF_CONNECTION_RESULT_CODE errorCode = DEF_CONNECTION_RESULT_CODE.SUCCESS;
             UpdateDisplay(displayID, consentStatus, userName,
                             prescription, err, recuperationalinfo, subsidy,
                             certificateverification, isAuthtypeSP, showInterrupt,
                             errMessageCode, errorCode);
 
             //進捗インジケータ表示
-            startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+            startBuzzerOnTimer(BuzzTime.DO);
 
             return 0;
         }
@@ -489,7 +489,7 @@ namespace FaceAuthReader
 
 
             // Same as F0547, except that it shows screen 61 and passes an empty consent status.
-            CommMessage.DisplayID displayID = CommMessage.DisplayID.DisplayID_61; // マイナ保険証情報検索中表示（61）
+            CommMessage.DisplayID displayID = CommMessage.DisplayID.Consent_Inheritance; // マイナ保険証情報検索中表示（61）
 
             string consentStatus = "";
             bool isAuthtypeSP = mTransactionData.isAuthtypeSP; //患者用アプリ利用中かどうかに利用
@@ -512,15 +512,15 @@ namespace FaceAuthReader
 
             bool showInterrupt = false;
 
-            DEF_ERROR_MESSAGE_CODE errMessageCode = DEF_ERROR_MESSAGE_CODE.NO_MESSAGE;
-            DEF_CONNECTION_RESULT_CODE errorCode = DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_0;
+            DEF_ERROR_MESSAGE_CODE errMessageCode = DEF_ERROR_MESSAGE_CODE.NON;
+            DEF_CONNECTION_RESULT_CODE errorCode = DEF_CONNECTION_RESULT_CODE.SUCCESS;
             UpdateDisplay(displayID, consentStatus, userName,
             prescription, err, recuperationalinfo, subsidy,
             certificateverification, isAuthtypeSP, showInterrupt,
             errMessageCode, errorCode);
 
             //進捗インジケータ表示
-            startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+            startBuzzerOnTimer(BuzzTime.DO);
 
             return 0;
         }
@@ -584,7 +584,7 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();//ブザー停止
             ReaderLog.Info("BuzzerRingingTimer Stop.");//ブザータイマー停止
 
-            CommMessage.DisplayID displayID = CommMessage.DisplayID.DisplayID_64; // 継承書類取得中
+            CommMessage.DisplayID displayID = CommMessage.DisplayID.SelectionReferral; // 継承書類取得中
 
             //updatedisplay
             string consentStatus = "";
@@ -601,8 +601,8 @@ namespace FaceAuthReader
 
             List<MedicalExpenseSubsidy> subsidy = null;
             bool showInterrupt = false;
-            DEF_ERROR_MESSAGE_CODE errMessageCode = DEF_ERROR_MESSAGE_CODE.NO_MESSAGE;
-            DEF_CONNECTION_RESULT_CODE errorCode = DEF_CONNECTION_RESULT_CODE.CONNECTION_RESULT_0;
+            DEF_ERROR_MESSAGE_CODE errMessageCode = DEF_ERROR_MESSAGE_CODE.NON;
+            DEF_CONNECTION_RESULT_CODE errorCode = DEF_CONNECTION_RESULT_CODE.SUCCESS;
 
             // The argument order differs from F0547 and F0548. Here the eighth argument is
             // showInterrupt, the ninth is certificateVerification (which holds isAuthtypeSP) and
@@ -614,7 +614,7 @@ namespace FaceAuthReader
 
 
             //進捗インジケータ表示
-            startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+            startBuzzerOnTimer(BuzzTime.DO);
 
 
             return 0;
@@ -660,7 +660,7 @@ namespace FaceAuthReader
 
             // 端末起動ログを送信
             CommMessage cm = new CommMessage();
-            cm.setMsgHead((int)CommConst.DEF_MESSAGE_ID.MessageID_30039); // 端末起動ログトランザクション管理者  ←→ サーバ
+            cm.setMsgHead(CommMessage.DEF_MSGID_CARDREADER_CONNECTION_REQ); // 端末起動ログトランザクション管理者  ←→ サーバ
             sendConnectionProcess(cm, true);
 
             // #### SPログのため、SPとの通信開始とする ####
@@ -670,7 +670,7 @@ namespace FaceAuthReader
 
             // app_ステータスさくせい
             // 画面表示
-            setMainWindow(DEF_APP_STAUTS.AUTHENTICATION_DENIED_NFC);    // 「専用アプリにログインしてください」
+            setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE);    // 「専用アプリにログインしてください」
 
             State = DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT;
             return 0;
@@ -695,18 +695,18 @@ namespace FaceAuthReader
 
             // 端末起動ログを送信
             CommMessage cm = new CommMessage();
-            cm.setMsgHead((int)CommConst.DEF_MESSAGE_ID.MessageID_30041); // 端末起動ログトランザクション管理者  ←→ サーバ
+            cm.setMsgHead(CommMessage.DEF_MSGID_ABORT_ICCARD_CHECK_REQ); // 端末起動ログトランザクション管理者  ←→ サーバ
             sendConnectionProcess(cm, true);
 
             //##### DisplayID_96 #######
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_96);
+            UpdateDisplay(CommMessage.DisplayID.CertificationNumberAuth);
 
             //app_ステータスさくせい
             //画面表示
-            setMainWindow(DEF_APP_STAUTS.AUTHENTICATION_DENIED_NFC);
+            setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE);
 
             // ブザー制御
-            startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+            startBuzzerOnTimer(BuzzTime.DO);
 
 
             State = DEF_STATE.S_15_STAFF_MODE_BEFORE_DETECT;
@@ -726,10 +726,10 @@ namespace FaceAuthReader
             ReaderLog.Info("F0273 Execute");
 
             //状態モニタ(DisplayID_95) 画面を表示
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_95);
+            UpdateDisplay(CommMessage.DisplayID.StaffVisualGuide);
             
             // ブザー制御
-            startBuzzerOnTimer(BuzzTime.BuzzTime_2);
+            startBuzzerOnTimer(BuzzTime.CARE);
 
             return 0;
         }
@@ -749,10 +749,10 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();//ブザー停止
             ReaderLog.Info("BuzzerRingingTimer Stop.");//ブザータイマー停止
 
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_68);
+            UpdateDisplay(CommMessage.DisplayID.PhoneCancel_SP);
 
             // ブザー制御
-            startBuzzerOnTimer(BuzzTime.BuzzTime_3);
+            startBuzzerOnTimer(BuzzTime.CANCEL);
 
             return 0;
         }
@@ -781,15 +781,15 @@ namespace FaceAuthReader
             {
                 case 1:
                     // PIN番号認証の場合
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_90);  //資格情報確認中表示
+                    UpdateDisplay(CommMessage.DisplayID.PasswordAuth_SP);  //資格情報確認中表示
                     mTransactionData.authType = TransactionData.AuthType.spPIN;
-                    startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+                    startBuzzerOnTimer(BuzzTime.DO);
 
                     break;
 
                 case 2:
                     // 生体認証の場合
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_89);  //資格情報確認処理中
+                    UpdateDisplay(CommMessage.DisplayID.iPhoneGuide_SP);  //資格情報確認処理中
 
                     //認証するユーザの存在有無をUDSに確認する。
                     CommMessage cm = new CommMessage();
@@ -809,21 +809,21 @@ namespace FaceAuthReader
                         ReaderLog.Warn("SetNFCIndicator Failed.");
                         CommMessage msg2 = new CommMessage();
                         msgErrorMsgReq msg3 = new msgErrorMsgReq();
-                        msg3.threadID = CommConst.ThreadID.ThreadID_0;  // スレッドID。メインは0。
-                        msg3.errorCode = DEF_ERROR_CODE.ErrorCode_0;  // ユーザ定義で0固定。
-                        msg3.errorType = DEF_ERROR_TYPE.ErrorType_1;    // エラー種別同期
-                        msg3.errorSubtype = DEF_ERROR_SUBTYPE.SubType_3;    // サブタイプ。
+                        msg3.threadID = CommConst.ThreadID.MAIN_THREAD;  // スレッドID。メインは0。
+                        msg3.errorCode = DEF_ERROR_CODE.NONE;  // ユーザ定義で0固定。
+                        msg3.errorType = DEF_ERROR_TYPE.GENERAL;    // エラー種別同期
+                        msg3.errorSubtype = DEF_ERROR_SUBTYPE.HS;    // サブタイプ。
                         // The same branch number is used in F1456, F1457 and F1458, so the Execute
                         // log line is needed to tell which handler failed.
                         msg3.errorBranchNo = "013"; //// エラー発生個所分岐番号
-                        msg3.errorMessageCode = DEF_ERROR_MESSAGE_CODE.MessageCode_25;  // エラーメッセージコード。
+                        msg3.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;  // エラーメッセージコード。
                         msg2.setMsgBody(msg3);
                         sendMessage(msg2);
                         ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", msg2.head.messageID);
                     }
 
                     // ブザー制御
-                    startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+                    startBuzzerOnTimer(BuzzTime.DO);
 
                     // authType becomes spBio only after the existence request has been sent and
                     // the buzzer started.
@@ -858,14 +858,14 @@ namespace FaceAuthReader
             {
                 case TransactionData.AuthType.spPIN:
                     // PIN認証の場合
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_90);
+                    UpdateDisplay(CommMessage.DisplayID.PasswordAuth_SP);
                     
                     // ブザー制御
-                    startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+                    startBuzzerOnTimer(BuzzTime.DO);
                     break;
                 case TransactionData.AuthType.spBio:
                     //生体認証の場合
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_89);
+                    UpdateDisplay(CommMessage.DisplayID.iPhoneGuide_SP);
                     // 認証ユーザ存在確認
                     CommMessage cm = new CommMessage();
                     msgSPExistsMsgReq msg1 = new msgSPExistsMsgReq();
@@ -882,19 +882,19 @@ namespace FaceAuthReader
                         ReaderLog.Warn("SetNFCIndicator Failed.");
                         CommMessage msg2 = new CommMessage();
                         msgErrorMsgReq msg3 = new msgErrorMsgReq();
-                        msg3.threadID = CommConst.ThreadID.ThreadID_0;  // スレッドID。メインは0。
-                        msg3.errorCode = DEF_ERROR_CODE.ErrorCode_0;  // ユーザ定義で0固定。
-                        msg3.errorType = DEF_ERROR_TYPE.ErrorType_1;    // エラー種別同期
-                        msg3.errorSubtype = DEF_ERROR_SUBTYPE.SubType_3;    // サブタイプ。
+                        msg3.threadID = CommConst.ThreadID.MAIN_THREAD;  // スレッドID。メインは0。
+                        msg3.errorCode = DEF_ERROR_CODE.NONE;  // ユーザ定義で0固定。
+                        msg3.errorType = DEF_ERROR_TYPE.GENERAL;    // エラー種別同期
+                        msg3.errorSubtype = DEF_ERROR_SUBTYPE.HS;    // サブタイプ。
                         msg3.errorBranchNo = "013"; //// エラー発生個所分岐番号
-                        msg3.errorMessageCode = DEF_ERROR_MESSAGE_CODE.MessageCode_25;  // エラーメッセージコード。
+                        msg3.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;  // エラーメッセージコード。
                         msg2.setMsgBody(msg3);
                         sendMessage(msg2);
                         ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", cm.head.messageID);
                     }
 
                     // ブザー制御
-                    startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+                    startBuzzerOnTimer(BuzzTime.DO);
                     break;
                 default:
                     ReaderLog.Info(String.Format("Undefined SP Type."));
@@ -935,7 +935,7 @@ namespace FaceAuthReader
                 mTransactionData.inputPin = udsMsg.inputPin;
 
                 // ディスプレイ情報 → 保険証読込中
-                UpdateDisplay(CommMessage.DisplayID.DisplayID_91);
+                UpdateDisplay(CommMessage.DisplayID.AndroidGuide_SP);
 
                 // 認証ユーザの存在確認
                 msgSPExistsMsgReq msg1 = new msgSPExistsMsgReq();
@@ -951,25 +951,25 @@ namespace FaceAuthReader
                     ReaderLog.Warn("SetNFCIndicator Failed.");
                     CommMessage msg2 = new CommMessage();
                     msgErrorMsgReq msg3 = new msgErrorMsgReq();
-                    msg3.threadID = CommConst.ThreadID.ThreadID_0;  // スレッドID。メインは0。
-                    msg3.errorCode = DEF_ERROR_CODE.ErrorCode_0;  // ユーザ定義で0固定。
-                    msg3.errorType = DEF_ERROR_TYPE.ErrorType_1;    // エラー種別同期
-                    msg3.errorSubtype = DEF_ERROR_SUBTYPE.SubType_3;    // サブタイプ。
+                    msg3.threadID = CommConst.ThreadID.MAIN_THREAD;  // スレッドID。メインは0。
+                    msg3.errorCode = DEF_ERROR_CODE.NONE;  // ユーザ定義で0固定。
+                    msg3.errorType = DEF_ERROR_TYPE.GENERAL;    // エラー種別同期
+                    msg3.errorSubtype = DEF_ERROR_SUBTYPE.HS;    // サブタイプ。
                     msg3.errorBranchNo = "013"; //// エラー発生個所分岐番号
-                    msg3.errorMessageCode = DEF_ERROR_MESSAGE_CODE.MessageCode_25;  // エラーメッセージコード。
+                    msg3.errorMessageCode = DEF_ERROR_MESSAGE_CODE.CODExxx907;  // エラーメッセージコード。
                     msg2.setMsgBody(msg3);
                     sendMessage(msg2);
                     ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", cm.head.messageID);
                 }
 
                 // ブザー制御
-                startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+                startBuzzerOnTimer(BuzzTime.DO);
             }
                 else
                 {
                     // 入力結果 == キャンセル入力 またはタイムアウト
                     ReaderLog.Info("Cancell Choiced  On PIN Authentication Process");
-                    cm.setMsgHead((int)DEF_MESSAGE_ID.MessageID_20050);
+                    cm.setMsgHead(CommMessage.DEF_MSGID_OPERATION_END);
                     sendMessage(cm);
                 }
             
@@ -992,10 +992,10 @@ namespace FaceAuthReader
             ReaderLog.Info("BuzzerRingingTimer Stop.");//ブザータイマー停止
 
             // 資格情報確認中
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_90);
+            UpdateDisplay(CommMessage.DisplayID.PasswordAuth_SP);
 
             // ブザー制御
-            startBuzzerOnTimer(BuzzTime.BuzzTime_1);
+            startBuzzerOnTimer(BuzzTime.DO);
 
             return 0;
         }

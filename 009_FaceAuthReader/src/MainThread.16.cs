@@ -39,12 +39,12 @@ namespace FaceAuthReader
                 ReaderLog.Warn("SetNFCIndicator Failed.");
                 CommMessage sendmsg = new CommMessage();
                 msgErrorMsgReq body = new msgErrorMsgReq();
-                body.threadID = CommConst.ThreadID.ID_MAIN;
-                body.errorCode = CommConst.DEF_ERROR_CODE.CompletionIndSetFailed;
-                body.errorType = CommConst.DEF_ERROR_TYPE.FatalError;
-                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.CompletionIndSetFailed; // ERR_INDCA申込対応
+                body.threadID = CommConst.ThreadID.MAIN_THREAD;
+                body.errorCode = CommConst.DEF_ERROR_CODE.NFC_CARD_ERROR;
+                body.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS; // ERR_INDCA申込対応
                 body.errorBranchNo = "013";  //完了インジケータ有効化（NFC）失敗
-                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ErrorMessageSetIndicatorFail; // JCC-7282対応 メッセージ一覧20260311_有効化-完了インジケータ
+                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907; // JCC-7282対応 メッセージ一覧20260311_有効化-完了インジケータ
                 sendmsg.setMsgBody(body);
                 this.sendMessage(sendmsg);
                 ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", sendmsg.head.messageID);
@@ -80,12 +80,12 @@ namespace FaceAuthReader
                 //完了インジケータ有効化（NFC）の結果がダメだった時は、モード画面に移るように変更
                 CommMessage sendmsg = new CommMessage();
                 msgErrorMsgReq body = new msgErrorMsgReq();
-                body.threadID = CommConst.ThreadID.ID_MAIN;
-                body.errorCode = CommConst.DEF_ERROR_CODE.CompletionIndSetFailed;
-                body.errorType = CommConst.DEF_ERROR_TYPE.FatalError;
-                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.CompletionIndSetFailed; // ERR_INDCA申込対応
+                body.threadID = CommConst.ThreadID.MAIN_THREAD;
+                body.errorCode = CommConst.DEF_ERROR_CODE.NFC_CARD_ERROR;
+                body.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS; // ERR_INDCA申込対応
                 body.errorBranchNo = "013";
-                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ErrorMessageSetIndicatorFail; // JCC-7282対応 メッセージ一覧20260311_有効化-完了インジケータ
+                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907; // JCC-7282対応 メッセージ一覧20260311_有効化-完了インジケータ
                 sendmsg.setMsgBody(body);
                 this.sendMessage(sendmsg);
                 ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", sendmsg.head.messageID);
@@ -106,13 +106,13 @@ namespace FaceAuthReader
                     mTransactionData.diagnosisDispFlg = mDiagnosisDispFlg;
                     mTransactionData.operationDispFlg = mOperationDispFlg;
                     // 処方実施フラグの設定
-                    if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.ALL)
+                    if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                     {
                         prescriptionExecutionFlg = true;
                     }
-                    else if ((mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.ONLY_DISPENSING) ||
-                             (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.ONLY_INPATIENT_DIET_GUIDE) ||
-                             (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.ONLY_DISEHS_USER_ADMISSION))
+                    else if ((mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP) ||
+                             (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.NO_E_PRESCRIPTION_PH) ||
+                             (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.NO_E_PRESCRIPTION_EP))
                     {
                         prescriptionExecutionFlg = false;
                     }
@@ -137,7 +137,7 @@ namespace FaceAuthReader
                         this.sendConnectionProcess(sendMsg, true);
                     }
                     {
-                        var rt = this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_COMPLETE_CONFIRMING); // スマホ認証完了確認中
+                        this.UpdateDisplay(CommMessage.DisplayID.CheckingQualifications); // スマホ認証完了確認中
                     }
                     // マイナンバーカード読取から始まった認証の状態遷移に変更
                     State = DEF_STATE.S_16_SMARTPHONE_AUTHENTICATION_AFTER_DETECT;
@@ -145,20 +145,20 @@ namespace FaceAuthReader
 
                 // These three codes show the read error, report it and buzz, but State stays
                 // unchanged.
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CONNECTION_SUCCESS_DATA_FAILURE: // 51380225
-                case CommConst.DEF_CONNECTION_RESULT_CODE.LIST_USE_TIMEOUT: // 51380227
-                case CommConst.DEF_CONNECTION_RESULT_CODE.LIST_USE_INTERRUPT: // 51380228
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SP_ERROR: // 51380225
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SP_UNSUPPORTED: // 51380227
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SP_UNSUPPORTED_VERSION: // 51380228
                     {
-	                    this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_READ_NG);
-                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.getOnshiAuthSPResCode2MessageCode(retCode), resMsg.retCode);
-                        this.startBuzzerOnTimer(CommConst.BuzzTime.TIME_A); // 資格確認端末_音情報出力に関する仕様変更対応_第1.1版
+	                    this.UpdateDisplay(CommMessage.DisplayID.ReadFailure_SP);
+                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthSPResCode2MessageCode(retCode), resMsg.retCode);
+                        this.startBuzzerOnTimer(CommConst.BuzzTime.DO); // 資格確認端末_音情報出力に関する仕様変更対応_第1.1版
                     }
                     break;
 
-                case CommConst.DEF_CONNECTION_RESULT_CODE.AUTH_COUNT_MAX_LIMIT: // 2164260917
-                    this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_AUTH_COUNT_MAX_LIMIT);
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.getOnshiAuthSPResCode2MessageCode(retCode), resMsg.retCode);
-                    this.startBuzzerOnTimer(CommConst.BuzzTime.TIME_E); // 資格確認端末_音情報出力に関する仕様変更対応_第1.1版
+                case CommConst.DEF_CONNECTION_RESULT_CODE.GENERIC_CARD_READER_NOT_CONNECTED: // 2164260917
+                    this.UpdateDisplay(CommMessage.DisplayID.ReaderNotConnectError_SP);
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthSPResCode2MessageCode(retCode), resMsg.retCode);
+                    this.startBuzzerOnTimer(CommConst.BuzzTime.CANCEL); // 資格確認端末_音情報出力に関する仕様変更対応_第1.1版
                     //ここで、マイナ読み取りからリトライをして、失敗時は、モード選択に遷移
                     this.State = DEF_STATE.S_06_EJECT;
                     break;
@@ -203,7 +203,7 @@ namespace FaceAuthReader
 						}
 						break;
 
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_3MONTHS: // 1
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS: // 1
                         this.CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, resMsg);
 						//正常応答を受けたとき
 						if (PlaySuccessSound() == -1)
@@ -211,34 +211,34 @@ namespace FaceAuthReader
 							ReaderLog.Info("スマホ認証成功音鳴動に失敗");
 						}
 						break;
-					case CommConst.DEF_CONNECTION_RESULT_CODE.RETRY_COUNT_MAXIMUM_REACHED: // 68157441 試行回数上限
+					case CommConst.DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_BLOCKED: // 68157441 試行回数上限
                         mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                         ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                         mTransactionData.SPtrialChance = TransactionData.NO_TRIAL_CHANCE;
-                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ErrorMessageSPPINNG, resMsg.retCode);
+                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODE019, resMsg.retCode);
                         break;
                     // The code named SECOND_COUNT maps to FIRST_TRIAL_CHANCE, and FIRST_COUNT maps
                     // to SECOND_TRIAL_CHANCE. F1664 treats both as retryable.
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.ERROR_INVALID_PIN_SECOND_COUNT: // 68157457 残り試行回数1回
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_1_MORE_TIME: // 68157457 残り試行回数1回
                         mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                         ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                         mTransactionData.SPtrialChance = TransactionData.FIRST_TRIAL_CHANCE;
-                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ErrorMessageSPPINFirstNG, resMsg.retCode);
+                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODE022, resMsg.retCode);
                         // Clearing the flag keeps F0664 from sending 20050 after a retryable
                         // failure. The NO_TRIAL_CHANCE case leaves the flag set, so F0664 does
                         // send it.
                         mTransactionData.PINAuthResultResFlag = false;
                         break;
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.ERROR_INVALID_PIN_FIRST_COUNT: // 68157458 試行回数2回
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_2_MORE_TIME: // 68157458 試行回数2回
                         mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                         ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                         mTransactionData.SPtrialChance = TransactionData.SECOND_TRIAL_CHANCE;
-                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ErrorMessageSPPINFirstNG, resMsg.retCode);
+                        this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODE022, resMsg.retCode);
                         mTransactionData.PINAuthResultResFlag = false;
                         break;
                     // Invalid credentials still copy the result data and play the success sound.
                     // Because authResult is not FAILURE, the flow continues with 30042.
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.ERROR_INVALID_CREDENTIALS: // 2164260876
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS: // 2164260876
 						this.CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, resMsg);
 						if (PlaySuccessSound() == -1)
 						{
@@ -385,7 +385,7 @@ namespace FaceAuthReader
 						}
 						break;
                         
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_3MONTHS: // 1
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS: // 1
                         mTransactionData.authResult = TransactionData.AuthResultList.SUCCESS_3MONTHS;
                         this.CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, resMsg);
 						//正常応答を受けたとき
@@ -394,7 +394,7 @@ namespace FaceAuthReader
 							ReaderLog.Info("スマホ認証成功音鳴動に失敗");
 						}
 						break;
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.ERROR_INVALID_CREDENTIALS:	// 2164260876 JCC-6493対応で処理を追加
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS:	// 2164260876 JCC-6493対応で処理を追加
 						mTransactionData.authResult = TransactionData.AuthResultList.INVALID_CREDENTIALS;
 						this.CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, resMsg);
 						//正常応答を受けたとき
@@ -451,8 +451,8 @@ namespace FaceAuthReader
             else
             {
                 // On this branch no request is sent and State is unchanged.
-                this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_COMPLETE_LEFT_BEHIND); // 認証端末にスマートフォンを正しく置いてください
-                this.startBuzzerOnTimer(CommConst.BuzzTime.TIME_A); // エラー返却時の処理変更対応_第1.1版
+                this.UpdateDisplay(CommMessage.DisplayID.PhoneDetect_SP); // 認証端末にスマートフォンを正しく置いてください
+                this.startBuzzerOnTimer(CommConst.BuzzTime.DO); // エラー返却時の処理変更対応_第1.1版
             }
             return 0;
         }
@@ -517,7 +517,7 @@ namespace FaceAuthReader
             {
                 if (mTransactionData.SPtrialChance == TransactionData.NO_TRIAL_CHANCE)// null スマホ認証結果を受信してリトライ不可の場合、処理を終了して最初の画面
                 {
-                    this.startBuzzerOnTimer(CommConst.BuzzTime.TIME_E); // 画面3回失敗
+                    this.startBuzzerOnTimer(CommConst.BuzzTime.CANCEL); // 画面3回失敗
 
                     // State is set before the screen request, so the eject state is already in
                     // force when the display thread acts.
@@ -526,7 +526,7 @@ namespace FaceAuthReader
                     CommMessage dispData = new CommMessage();
                     msgDisplayUpdateMsgReq body;
                     body = new msgDisplayUpdateMsgReq();
-                    body.displayID = CommMessage.DisplayID.DISPLAYID_NFC_AUTH_COUNT3_NG;
+                    body.displayID = CommMessage.DisplayID.PasswordLock_SP;
                     body.name = mTransactionData.userName;
                     // The screen receives the numeric value of SPtrialChance as text.
                     body.displayMessage = mTransactionData.SPtrialChance.ToString();
@@ -537,12 +537,12 @@ namespace FaceAuthReader
                 else if (mTransactionData.SPtrialChance == TransactionData.FIRST_TRIAL_CHANCE || mTransactionData.SPtrialChance == TransactionData.SECOND_TRIAL_CHANCE)
                 // null スマホ認証結果を受信してリトライ可能な場合、再度のスマホ認証を促す表示を行う、再スマホ認証待ちの状態に戻る
                 {
-                    this.startBuzzerOnTimer(CommConst.BuzzTime.TIME_A); // 画面認証の試行回数超過（画面認証）
+                    this.startBuzzerOnTimer(CommConst.BuzzTime.DO); // 画面認証の試行回数超過（画面認証）
                     // 資格確認端末_エラー画面共通化対応 Re3.4対応で３回目失敗してさらに画面認証ボタンを押しても続けてしまう処理があった。
                     CommMessage dispData = new CommMessage();
                     msgDisplayUpdateMsgReq body;
                     body = new msgDisplayUpdateMsgReq();
-                    body.displayID = CommMessage.DisplayID.DISPLAYID_NFC_AUTH_RETRY;
+                    body.displayID = CommMessage.DisplayID.PasswordError_SP;
                     body.name = mTransactionData.userName;
                     body.displayMessage = mTransactionData.SPtrialChance.ToString();
                     dispData.setMsgBody(body);
@@ -681,25 +681,25 @@ namespace FaceAuthReader
             switch (mTransactionData.mPasscodeVerifiedResultCode)
             {
                 case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:          //正常すべて
-                    this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_PIN_SUCCESS);
+                    this.UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_SP);
                     CommMessage body = new CommMessage();
-                    // Success sends 30002 and then buzzes with TIME_A.
+                    // Success sends 30002 and then buzzes with DO.
                     body.setMsgHead(30002);
                     sendConnectionProcess(body);
-                    startBuzzerOnTimer(CommConst.BuzzTime.TIME_A); // 処方実施認可に必要な情報取得成功
+                    startBuzzerOnTimer(CommConst.BuzzTime.DO); // 処方実施認可に必要な情報取得成功
                     break;
 
                 // Shows PIN NG with no error report, unlike the default branch, which reports the
-                // error and uses TIME_C.
-                case CommConst.DEF_CONNECTION_RESULT_CODE.RETRY_COUNT_EXCEEDED: //寝てる場合
-                    this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_PIN_NG);
-                    startBuzzerOnTimer(CommConst.BuzzTime.TIME_A);
+                // error and uses CARE.
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_BLOCKED: //寝てる場合
+                    this.UpdateDisplay(CommMessage.DisplayID.PasswordLock_SP);
+                    startBuzzerOnTimer(CommConst.BuzzTime.DO);
                     break;
 
                 default:
-                    this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_PIN_NG_ERROR);
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.getOnshiAuthSPResCode2MessageCode(mTransactionData.mPasscodeVerifiedResultCode), mTransactionData.mPasscodeVerifiedResultCode);
-                    startBuzzerOnTimer(CommConst.BuzzTime.TIME_C); // エラー返却時の処理変更対応_第1.1版
+                    this.UpdateDisplay(CommMessage.DisplayID.ReadFailure_SP);
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthSPResCode2MessageCode(mTransactionData.mPasscodeVerifiedResultCode), mTransactionData.mPasscodeVerifiedResultCode);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CARE); // エラー返却時の処理変更対応_第1.1版
                     break;
             }
             return 0;
@@ -721,8 +721,8 @@ namespace FaceAuthReader
 
             // Only the user name and isAuthtypeSP are passed. The other optional arguments are
             // empty, null or false.
-            this.UpdateDisplay(CommMessage.DisplayID.DISPLAYID_NFC_CANNOT_EXECUTE, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-            startBuzzerOnTimer(CommConst.BuzzTime.TIME_A); // エラー返却時の処理変更対応_第1.1版 公認資格確認側でガイドを発報している場合は無音
+            this.UpdateDisplay(CommMessage.DisplayID.InvalidQualified_SP, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+            startBuzzerOnTimer(CommConst.BuzzTime.DO); // エラー返却時の処理変更対応_第1.1版 公認資格確認側でガイドを発報している場合は無音
             return 0;
         }
     }

@@ -62,14 +62,14 @@ namespace FaceAuthReader
                     break;
                 case 2:
                     // 画面更新
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_072, "", mTransactionData.userName, null, false, null,mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
-                    startBuzzerOnTimer(CommConst.BuzzTime.BUZZ_LONG);
+                    UpdateDisplay(CommMessage.DisplayID.PublicExpenseInformationSelect, "", mTransactionData.userName, null, false, null,mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
                     break;
                 default:
                     break;
             }
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 
         internal int F0569(in DEF_MEVT evt, in CommMessage msg)
@@ -101,7 +101,7 @@ namespace FaceAuthReader
             }
             DisplayUsageConfirmation();
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 #endregion
         //公費助成対応 End
@@ -132,7 +132,7 @@ namespace FaceAuthReader
             ReaderLog.Info($"OnWaitingConnectionProcess_Timer Start Interval = {ConnectionProcessSendTimer.Interval}");
             State = DEF_STATE.S_06_EJECT;
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
         #endregion
 
@@ -154,7 +154,7 @@ namespace FaceAuthReader
 
             //取引記録送信を送信
             CommMessage sendMsgObj = new CommMessage();
-            sendMsgObj.setMsgHead((uint)ProtocolID.PID_MNA_TRASACTION_SEND);
+            sendMsgObj.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ);
             sendConnectionProcess(sendMsgObj,true);
 
 
@@ -166,17 +166,17 @@ namespace FaceAuthReader
 
             // A failure to switch off the three NFC LEDs is reported as fatal hardware branch
             // "013", but the flow still continues to the eject state.
-            if (!fAHardwareThread.SetNFCIndicator(CommConst.DEFNCLStatusLED.OFF, CommConst.DEFNCLStatusLED.OFF, CommConst.DEFNCLStatusLED.OFF))
+            if (!fAHardwareThread.SetNFCIndicator(0, 0, 0))
             {
                 ReaderLog.Warn("SetNFCIndicator Failed.");
                 CommMessage send_msgObj1 = new CommMessage();
                 msgErrorMsgReq msg1 = new msgErrorMsgReq();
-                msg1.threadID = CommConst.ThreadID.THREAD_HARDWARE;
-                msg1.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_NONE;
-                msg1.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg1.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERROR_SUBTYPE_SYSTEM;
+                msg1.threadID = CommConst.ThreadID.MAIN_THREAD;
+                msg1.errorCode = CommConst.DEF_ERROR_CODE.NONE;
+                msg1.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg1.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
                 msg1.errorBranchNo = "013";
-                msg1.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ERROR_MESSAGE_HARDWARE_FATAL_SYSTEM;
+                msg1.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
                 send_msgObj1.setMsgBody(msg1);
                 sendMessage(send_msgObj1);
                 ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", send_msgObj1.head.messageID);
@@ -187,7 +187,7 @@ namespace FaceAuthReader
             ConnectionProcessSendTimer.Start();
             ReaderLog.Info($"OnWaitingConnectionProcess_Timer Start Interval = {ConnectionProcessSendTimer.Interval}");
             State = DEF_STATE.S_06_EJECT;
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 
         #endregion
@@ -212,7 +212,7 @@ namespace FaceAuthReader
             msgCardReaderListMsgRes wk;
             wk = new msgCardReaderListMsgRes();
             msg.getMsgBody(ref wk);
-            if (wk.retCode == CommConst.DEF_CONNECTION_RESULT_CODE.RS_OK)
+            if (wk.retCode == CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
             {
                 // Connected shows screen 087 with a long buzzer and leaves the state as it is. Not
                 // connected shows screen 088 with a short buzzer and moves to S_06.
@@ -220,17 +220,17 @@ namespace FaceAuthReader
                 {
                     // 在席状態の場合
                     // 画面更新
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_087);
+                    UpdateDisplay(CommMessage.DisplayID.PhoneSelect_SP);
                     // ブザー鳴動
-                    startBuzzerOnTimer(CommConst.BuzzTime.BUZZ_LONG);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
                 }
                 else
                 {
                     // 離席状態の場合
                     // 画面更新
-                    UpdateDisplay(CommMessage.DisplayID.DisplayID_088);
+                    UpdateDisplay(CommMessage.DisplayID.ReaderNotConnectError_SP);
                     // ブザー鳴動
-                    startBuzzerOnTimer(CommConst.BuzzTime.BUZZ_SHORT);
+                    startBuzzerOnTimer(CommConst.BuzzTime.DO);
                     // 状態遷移
                     State = DEF_STATE.S_06_EJECT;
                 }
@@ -239,7 +239,7 @@ namespace FaceAuthReader
             {
                 sendErrorMessageFromOnshiLibNoPin(wk.retCode);
             }
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 
         #endregion
@@ -259,7 +259,7 @@ namespace FaceAuthReader
             if (isEndProcessExecuted)
             {
                 ReaderLog.Info("再起動処理実施中のため通信プロセスの再起動を中止");
-                return (int)CommConst.DEF_RESULT.OK;
+                return 0;
             }
 
             // 通信プロセスを再起動
@@ -270,7 +270,7 @@ namespace FaceAuthReader
             if (ret == 0)
             {
                 CommMessage send_msgObj = new CommMessage();
-                send_msgObj.setMsgHead((uint)ProtocolID.PID_SYSTEM_OPENSESSION_REQ);
+                send_msgObj.setMsgHead(CommMessage.DEF_MSGID_INIT_REQ);
                 sendConnectionProcess(send_msgObj, false);
 
                 State = DEF_STATE.S_00_WAITING_FORINIT;
@@ -289,17 +289,17 @@ namespace FaceAuthReader
             {
                 CommMessage send_msgObj = new CommMessage();
                 msgErrorMsgReq msg1 = new msgErrorMsgReq();
-                msg1.threadID = CommConst.ThreadID.THREAD_HARDWARE;
-                msg1.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_NONE;
-                msg1.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg1.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERROR_SUBTYPE_LOGIC;
+                msg1.threadID = CommConst.ThreadID.MAIN_THREAD;
+                msg1.errorCode = CommConst.DEF_ERROR_CODE.NONE;
+                msg1.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg1.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                 msg1.errorBranchNo = "001";
-                msg1.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ERROR_MESSAGE_FATAL;
+                msg1.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
                 send_msgObj.setMsgBody(msg1);
                 sendMessage(send_msgObj);
                 ReaderLog.Info("sendMessage to Mainthread. MessageID:{0}", send_msgObj.head.messageID);
             }
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
         /// <summary>
         /// 保守管理者モード起動要求
@@ -320,9 +320,9 @@ namespace FaceAuthReader
             sendConnectionProcess(send_msgObj, false);
 
             //メンテナンス画面(管理者メニュー画面)へ画面遷移
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_102, "", this.mTransactionData.userName, null, false, null, this.mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
+            UpdateDisplay(CommMessage.DisplayID.ControlPanel, "", this.mTransactionData.userName, null, false, null, this.mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
         /// <summary>
         /// 共用モード終了通知
@@ -336,13 +336,13 @@ namespace FaceAuthReader
             State = DEF_STATE.S_00_WAITING_FORINIT;
             //業務終了通知
             CommMessage send_msgObj = new CommMessage();
-            send_msgObj.setMsgHead((uint)ProtocolID.PID_OPERATION_END_NOTIFY);
+            send_msgObj.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
             sendConnectionProcess(send_msgObj, true);
 
             //疑似ブザー設定を戻す
             BuzzerRingingTimer.Interval = mBuzzPatternDo;
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 
         /// <summary>
@@ -356,16 +356,16 @@ namespace FaceAuthReader
             ReaderLog.Info("F1877 Execute");
             ReaderLog.Info("端末をシャットダウンします。");
             //update display reboot画面
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_032);
+            UpdateDisplay(CommMessage.DisplayID.EndProcessing);
             // closeOption must be set before the close message is posted, because the shutdown or
             // reboot choice is acted on only when that message is handled.
             closeOption = AppCloseOption.SHUTDOWN;
             CommMessage send_msgObj = new CommMessage();
-            send_msgObj.setMsgHead((uint)ProtocolID.PID_MAIN_TO_MAIN_CLOSE_); // MainThreadに投げて終了処理。
+            send_msgObj.setMsgHead(CommMessage.DEF_MSGID_EXIT_APP_RES); // MainThreadに投げて終了処理。
             sendMessage(send_msgObj);
             ReaderLog.Info("sendMessage to MainThread messageID = {0}", send_msgObj.head.messageID);
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
         /// <summary>
         /// 再起動指示通知
@@ -378,14 +378,14 @@ namespace FaceAuthReader
             ReaderLog.Info("F1878 Execute");
             ReaderLog.Info("再起動を実行します。");
             //update display reboot画面
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_032);
+            UpdateDisplay(CommMessage.DisplayID.EndProcessing);
             // This matches F1877 except for REBOOT. The close message itself carries no option.
             closeOption = AppCloseOption.REBOOT;
             CommMessage send_msgObj = new CommMessage();
-            send_msgObj.setMsgHead((uint)ProtocolID.PID_MAIN_TO_MAIN_CLOSE_);
+            send_msgObj.setMsgHead(CommMessage.DEF_MSGID_EXIT_APP_RES);
             sendMessage(send_msgObj);
             ReaderLog.Info("sendMessage to MainThread messageID = {0}", send_msgObj.head.messageID);
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 
         /// <summary>
@@ -402,11 +402,11 @@ namespace FaceAuthReader
             ReaderLog.Info("BuzzerRingingTimer stop");
 
             // 画面更新
-            UpdateDisplay(CommMessage.DisplayID.DisplayID_072, "", this.mTransactionData.userName, null, false, null, this.mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
+            UpdateDisplay(CommMessage.DisplayID.PublicExpenseInformationSelect, "", this.mTransactionData.userName, null, false, null, this.mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
             // ブザー鳴動
-            startBuzzerOnTimer(CommConst.BuzzTime.BUZZ_LONG);
+            startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
         /// <summary>
         /// ブザー鳴動延長時間設定要求・取消要求
@@ -432,7 +432,7 @@ namespace FaceAuthReader
                 ReaderLog.Info("BuzzerRingingTimer Stop");
 
                 // 画面ID020以外の場合は、ブザー鳴動を再開する
-                if (dispId != CommMessage.DisplayID.DisplayID_020)
+                if (dispId != CommMessage.DisplayID.Forget)
                 {
                     // ブザー鳴動を延長
                     BuzzerRingingTimer.Start();
@@ -457,7 +457,7 @@ namespace FaceAuthReader
                 ReaderLog.Info("ブザー鳴動タイマが停止しているため延長通知を無視。");
             }
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
         /// <summary>
         /// ブザー鳴動指示
@@ -474,7 +474,7 @@ namespace FaceAuthReader
             CommConst.BuzzTime setBuzzTime = msgObj.buzzTime;
             startBuzzerOnTimer(setBuzzTime);  // 指示時間のブザーを鳴動
 
-            return (int)CommConst.DEF_RESULT.OK;
+            return 0;
         }
 
         /// <summary>
@@ -683,7 +683,7 @@ namespace FaceAuthReader
             // Smartphone use counts only when both the usage and pairing flags are set and the
             // mode is not confirm-close. This decides whether a smartphone NFC failure is
             // reported.
-            return this.mSPUsageFlg && this.mPairingSetFlg && (this.mode != CommConst.DEF_PROCESS_MODE.DEF_PROCESS_MODE_CONFIRM_CLOSE);
+            return this.mSPUsageFlg && this.mPairingSetFlg && (this.mode != CommConst.DEF_PROCESS_MODE.MODE_PIN);
         }
 
         /// <summary>
@@ -740,12 +740,12 @@ namespace FaceAuthReader
                 ReaderLog.Warn("WDTReset Failed.");
                 CommMessage send_msgObj = new CommMessage();
                 msgErrorMsgReq msg = new msgErrorMsgReq();
-                msg.threadID = CommConst.ThreadID.THREAD_HARDWARE;
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_NONE;
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERROR_SUBTYPE_SYSTEM;
+                msg.threadID = CommConst.ThreadID.MAIN_THREAD;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.NONE;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
                 msg.errorBranchNo = "015";
-                msg.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ERROR_MESSAGE_HARDWARE_FATAL_SYSTEM;
+                msg.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
                 send_msgObj.setMsgBody(msg);
 
                 sendMessage(send_msgObj);
@@ -793,12 +793,12 @@ namespace FaceAuthReader
             // 0x7F means all seven bits are set, and nothing is sent either.
             if (hsValid < 0)
             {
-                return (int)CommConst.DEF_RESULT.NG;
+                return -1;
             }
             else if (hsValid == 0x7F)
             {
                 // 全デバイスのビットが立っている場合は正常
-                return (int)CommConst.DEF_RESULT.OK;
+                return 0;
             }
 
             // Each set bit in hsValid marks a working device and each cleared bit a failed one:
@@ -845,30 +845,30 @@ namespace FaceAuthReader
             // "010".
             CommMessage msgObj = new CommMessage();
             msgErrorMsgReq msg = new msgErrorMsgReq();
-            msg.threadID = CommConst.ThreadID.THREAD_HARDWARE;
-            msg.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ERROR_MESSAGE_HARDWARE_FATAL_SYSTEM;
-            msg.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERROR_SUBTYPE_SYSTEM;
+            msg.threadID = CommConst.ThreadID.MAIN_THREAD;
+            msg.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+            msg.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
             // "999" remains only when no check below sets a branch, for example when the keypad
             // bit alone is clear (0x3F). The message is then not sent and OK is returned.
             msg.errorBranchNo = "999";
 
             if (displayResult)
             {
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_DISPLAY_DEVICE_ERROR;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.DISPLAY_ERROR;
                 msg.errorBranchNo = "005";
             }
 
             if (faceCameraResult)
             {
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_FACE_CAMERA_DEVICE_ERROR;
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_SYSTEM;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.FACE_CAMERA_ERROR;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
                 msg.errorBranchNo = "004";
 
                 // In staff and confirm-close modes a face camera failure returns the mask without
                 // sending anything, even if the display failed too or later checks would have
                 // reported other devices.
-                if (mode == CommConst.DEF_PROCESS_MODE.DEF_PROCESS_MODE_STAFF || mode == CommConst.DEF_PROCESS_MODE.DEF_PROCESS_MODE_CONFIRM_CLOSE)
+                if (mode == CommConst.DEF_PROCESS_MODE.MODE_VISUALLY || mode == CommConst.DEF_PROCESS_MODE.MODE_PIN)
                 {
                     return hsValid;
                 }
@@ -876,13 +876,13 @@ namespace FaceAuthReader
 
             if (cardCameraResult)
             {
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_CARD_CAMERA_DEVICE_ERROR;
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_SYSTEM;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.MY_NUMBER_CAMERA_ERROR;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
                 msg.errorBranchNo = "003";
 
                 // The card camera follows the same rule, so in these modes the NFC and audio
                 // checks below are skipped.
-                if (mode == CommConst.DEF_PROCESS_MODE.DEF_PROCESS_MODE_STAFF || mode == CommConst.DEF_PROCESS_MODE.DEF_PROCESS_MODE_CONFIRM_CLOSE)
+                if (mode == CommConst.DEF_PROCESS_MODE.MODE_VISUALLY || mode == CommConst.DEF_PROCESS_MODE.MODE_PIN)
                 {
                     return hsValid;
                 }
@@ -890,32 +890,32 @@ namespace FaceAuthReader
 
             if (nfcCardResult)
             {
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_NFC_ANTENNA_DEVICE_ERROR;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.NFC_CARD_ERROR;
                 msg.errorBranchNo = "007";
             }
 
             if (nfcSmartphoneResult && IsSPUsage())
             {
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_NFC_SMARTPHONE_DEVICE_ERROR;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.NFC_SP_ERROR;
                 msg.errorBranchNo = "008";
             }
 
             if (nfcCardResult && nfcSmartphoneResult && IsSPUsage())
             {
                 // カード用とスマートフォン用のNFCがともに異常の場合
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
                 // When both readers failed, this replaces the single smartphone-NFC report above
                 // with branch "022". An audio failure below still overrides it.
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_NFC_ANTENNA_DEVICE_ERROR;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.NFC_CARD_ERROR;
                 msg.errorBranchNo = "022";
             }
 
             if (audioResult)
             {
-                msg.errorType = CommConst.DEF_ERROR_TYPE.ERROR_TYPE_FATAL_HARDWARE;
-                msg.errorCode = CommConst.DEF_ERROR_CODE.ERROR_CODE_AUDIO_DEVICE_ERROR;
+                msg.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                msg.errorCode = CommConst.DEF_ERROR_CODE.SPEAKER_ERROR;
                 msg.errorBranchNo = "010";
             }
 
@@ -923,7 +923,7 @@ namespace FaceAuthReader
             if (msg.errorBranchNo == "999")
             {
                 // 通知対象のエラーがない場合は送信しない。
-                return (int)CommConst.DEF_RESULT.OK;
+                return 0;
             }
             else
             {
@@ -1026,7 +1026,7 @@ namespace FaceAuthReader
 
                         ReaderLog.Info("再起動を実行します。");
                         //update display reboot画面
-                        UpdateDisplay(CommMessage.DisplayID.DisplayID_032);
+                        UpdateDisplay(CommMessage.DisplayID.EndProcessing);
                         // 再起動可能な残り回数をデクリメントする。
                         Configure.DEF_SELF_REBOOT_REMAIN_TIMES--;
                         // shutdown /g restarts the machine along with the registered applications,
@@ -1065,7 +1065,7 @@ namespace FaceAuthReader
             ResetWatchdogTimer();
             int ret = this.mSoundController.PlaySound("successSound", false);
 
-            if (ret == (int)CommConst.DEF_RESULT.NG)
+            if (ret == -1)
             {
                 ReaderLog.Info("音声再生に失敗");
             }

@@ -42,34 +42,34 @@ namespace FaceAuthReader
                     case DEF_CONNECTION_RESULT_CODE.SUCCESS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_RENEWED:
+                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_EXPIRED_BIOMETRIC_VALID:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID, in body); //証明書無効化（有効期限切れ）生体情報有効
                         break;
                     // READERWRITER_NOT_EXIST is mapped only in this state. It gets its own result
                     // and message.
-                    case DEF_CONNECTION_RESULT_CODE.READERWRITER_NOT_EXIST:
+                    case DEF_CONNECTION_RESULT_CODE.READER_NOT_FOUND:
                         mTransactionData.authResult = TransactionData.AuthResultList.READERWRITER_NOT_EXIST;
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_39, body.retCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE007, body.retCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.NOEXISTUSERINFO: //証明書（利用者情報）存在しない
+                    case DEF_CONNECTION_RESULT_CODE.CREDENTIALS_NOT_EXIST: //証明書（利用者情報）存在しない
                         mTransactionData.PINAuthResultResFlag = true;
                         mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO;
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_INVALID_CERT://無効な証明書エラー
+                    case DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS://無効な証明書エラー
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_PUBLIC_NOT_CHECKED://公費情報確認結果エラー
+                    case DEF_CONNECTION_RESULT_CODE.PUBLIC_EXPENSE_INFO_FAILURE://公費情報確認結果エラー
                         mTransactionData.PINAuthResultResFlag = true;
                         mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_32, body.retCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE951, body.retCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_REFERRAL_CUSTODY_NOT_CHECKED://紹介状確認結果エラー
+                    case DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE://紹介状確認結果エラー
                         mTransactionData.PINAuthResultResFlag = true;
                         mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_33, body.retCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE952, body.retCode);
                         break;
                     // Unlisted codes go to the handler for replies without a PIN, as in F1210.
                     default:

@@ -7,7 +7,6 @@ using EvdeLio;
 using static EvdeLio.ReaderLog;
 using DisplayControl;
 using FaceVerify;
-using FaceAuthReader.FAHardwareThread;
 using FaceCamera;
 using System.Security.Policy;
 using System.Diagnostics.Eventing.Reader;
@@ -577,8 +576,8 @@ namespace FaceAuthReader
                 // Any exception from a handler, the table lookup or the counter ends the loop for
                 // good, with no retry. The main window is told first, at WARN level with the
                 // logic-error subtype, then the fatal log entry is written.
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.WARN, CommConst.DEF_ERROR_MESSAGE_CODE.FETALERROR
-                    , CommConst.DEF_CONNECTION_RESULT_CODE.NORMAL, CommConst.DEF_ERROR_SUBTYPE.FETALERROR_LOGIC, string.Empty);
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.DEF_ERROR_MESSAGE_CODE.CODE906
+                    , CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, CommConst.DEF_ERROR_SUBTYPE.AP, string.Empty);
                 Fatal("MainThread error. msg={0} stacktrace={1}", ex.Message, ex.StackTrace);
             }
             finally

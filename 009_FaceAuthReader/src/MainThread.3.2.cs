@@ -20,7 +20,7 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();
             // Stopping and then restarting resets the countdown while the PIN is requested, so
             // each such event pushes the expiry back by a full small-size period.
-            startBuzzerOnTimer(CommConst.BuzzTime.SmallSize);
+            startBuzzerOnTimer(CommConst.BuzzTime.DO);
             ReaderLog.Info("BuzzerRingingTimer Reset.");
 
             return 0;

@@ -10,12 +10,8 @@ using FaceVerify;
 using EvdeLio;
 using CameraDAO.MFController;
 using FaceCamera;
-using CameraDAO.MFController.Entity;
 using System.Linq.Expressions;
-using FaceAuthReader.Controls;
 using System.Windows.Automation;
-using FaceAuthReader.Controls.CommonControl;
-using FaceAuthReader.DAO;
 using System.Windows.Ink;
 using HardwareDriver;
 using DeviceManager = HardwareDriver.DeviceManager;
@@ -68,8 +64,8 @@ namespace FaceAuthReader
             _mSubWindow.setAppVer(MainUtil.getAppVer(false));
             _mWindow.setDeviceName("XC-STFR3J-MN");
             _mSubWindow.setDeviceName("XC-STFR3J-MN");
-            _mWindow.setMainStatus(CommConst.DEF_APP_STAUTS.No_1);
-            _mSubWindow.setMainStatus(CommConst.DEF_APP_STAUTS.No_1);
+            _mWindow.setMainStatus(CommConst.DEF_APP_STAUTS.STATUS_OK);
+            _mSubWindow.setMainStatus(CommConst.DEF_APP_STAUTS.STATUS_OK);
 
             // ハードウェアデバイスパワーオン
             int sts = fAHardwareThread.DevicePowerOn();
@@ -89,9 +85,10 @@ namespace FaceAuthReader
 
             //結果取得
             bool displayResult = (sts & 1) == 0;
-            // Each set bit in sts marks a failed component, so every flag here is true on failure.
-            // For example, sts = 40 (8 + 32) makes nfcSmartphoneResult and audioResult true. Bit 8
-            // is smartphone NFC and bit 16 is card NFC.
+            // Each set bit in sts marks a device that powered on (DevicePowerOn returns 0 when the
+            // request itself fails), so every flag here is true on failure. For example, sts = 215
+            // (all but 8 and 32) makes nfcSmartphoneResult and audioResult true. Bit 8 is
+            // smartphone NFC and bit 16 is card NFC.
             bool faceCameraResult = (sts & 2) == 0;
             bool cardCameraResult = (sts & 4) == 0;
             bool nfcCardResult = (sts & 16) == 0;
@@ -107,9 +104,9 @@ namespace FaceAuthReader
             // failures are only logged.
             if (nfcCardResult)
             {
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.DEF_ERROR_MESSAGE_CODE.No_025, 0, CommConst.DEF_ERROR_SUBTYPE.No_003, branchno: "007");
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, 0, CommConst.DEF_ERROR_SUBTYPE.HS, branchNo: "007");
                 // システムエラー中のトップ画面を表示する
-                setMainWindow(CommConst.DEF_APP_STAUTS.No_006);
+                setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                 EndButtonToActiv(true);
                 State = DEF_STATE.S_07_ERROR;
             }
@@ -117,19 +114,19 @@ namespace FaceAuthReader
             {
                 // Unlike the card NFC branch, this one also sends an error request with branch
                 // "008" to the main thread, after marking the error unrecoverable.
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.DEF_ERROR_MESSAGE_CODE.No_025, 0, CommConst.DEF_ERROR_SUBTYPE.No_003, branchno: "008");
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, 0, CommConst.DEF_ERROR_SUBTYPE.HS, branchNo: "008");
                 // システムエラー中のトップ画面を表示する
-                setMainWindow(CommConst.DEF_APP_STAUTS.No_006);
+                setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                 EndButtonToActiv(true);
                 State = DEF_STATE.S_07_ERROR;
                 // ハードウェアの重大な異常を検知
                 CommMessage commMsgToMain = new CommMessage();
                 msgErrorMsgReq msgBody = new msgErrorMsgReq();
-                msgBody.threadID = CommConst.ThreadID.MainThread;
-                msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.No_025;
-                msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.No_003;
-                msgBody.errorType = CommConst.DEF_ERROR_TYPE.No_1;
-                msgBody.errorCode = CommConst.DEF_ERROR_CODE.No_H_13;
+                msgBody.threadID = CommConst.ThreadID.MAIN_THREAD;
+                msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
+                msgBody.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                msgBody.errorCode = CommConst.DEF_ERROR_CODE.NFC_SP_ERROR;
                 msgBody.errorBranchNo = "008";
                 commMsgToMain.setMsgBody(msgBody);
 
@@ -141,8 +138,8 @@ namespace FaceAuthReader
             {
                 recoverableFlag = false;
                 ReaderLog.Info($"recoverableFlag:{recoverableFlag}");
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.DEF_ERROR_MESSAGE_CODE.No_013, 0, subtype: 0, branchno: "");
-                setMainWindow(CommConst.DEF_APP_STAUTS.No_006);
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.DEF_ERROR_MESSAGE_CODE.CODE102, 0, subType: 0, branchNo: "");
+                setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                 EndButtonToActiv(true);
                 State = DEF_STATE.S_07_ERROR;
             }
@@ -150,8 +147,8 @@ namespace FaceAuthReader
             {
                 recoverableFlag = false;
                 ReaderLog.Info($"recoverableFlag:{recoverableFlag}");
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.DEF_ERROR_MESSAGE_CODE.No_025, 0, CommConst.DEF_ERROR_SUBTYPE.No_003, branchno: "010");
-                setMainWindow(CommConst.DEF_APP_STAUTS.No_006);
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, 0, CommConst.DEF_ERROR_SUBTYPE.HS, branchNo: "010");
+                setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                 EndButtonToActiv(true);
                 State = DEF_STATE.S_07_ERROR;
             }
@@ -300,12 +297,12 @@ namespace FaceAuthReader
                     //サブスレッドへ処理中断「システムエラー」送信
                     CommMessage commMsgToMain = new CommMessage();
                     msgErrorMsgReq msgBody = new msgErrorMsgReq();
-                    msgBody.threadID = CommConst.ThreadID.MainThread;
-                    msgBody.errorCode = CommConst.DEF_ERROR_CODE.No_H_01;
-                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.No_1;
-                    msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.No_003;
+                    msgBody.threadID = CommConst.ThreadID.MAIN_THREAD;
+                    msgBody.errorCode = CommConst.DEF_ERROR_CODE.DISPLAY_ERROR;
+                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                    msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
                     msgBody.errorBranchNo = "010";
-                    msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.No_025;
+                    msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
 
                     commMsgToMain.setMsgBody(msgBody);
                     sendMessage(commMsgToMain);
@@ -465,8 +462,8 @@ namespace FaceAuthReader
                     // screen is shown and a device reboot is attempted before returning -1.
                     recoverableFlag = false;
                     ReaderLog.Info($"recoverableFlag:{recoverableFlag}");
-                    setMainWindow(CommConst.DEF_APP_STAUTS.No_006);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.DEF_ERROR_MESSAGE_CODE.No_025, 0, subtype: 0, branchno: "");
+                    setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, 0, subType: 0, branchNo: "");
 
                     EndButtonToActiv(true);
                     State = DEF_STATE.S_07_ERROR;
@@ -477,7 +474,6 @@ namespace FaceAuthReader
 
                 //--- ConnectionProcess.exeを起動する。起動に失敗時は、終了処理を行う。
                 System.Diagnostics.Process gProcess = System.Diagnostics.Process.Start(connectionProcessPath);
-                gProcess.PriorityClass = System.Diagnostics.ProcessPriorityClass.RealTime;
                 ReaderLog.Info("start ConnectionProcess. path:{0}", connectionProcessPath);
 
                 //起動に失敗
@@ -486,8 +482,8 @@ namespace FaceAuthReader
                     ReaderLog.Error("Failed to start ConnectionProcess.");
                     recoverableFlag = false;
                     ReaderLog.Info($"recoverableFlag:{recoverableFlag}");
-                    setMainWindow(CommConst.DEF_APP_STAUTS.No_006);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.DEF_ERROR_MESSAGE_CODE.No_025, 0, subtype: 0, branchno: "");
+                    setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, 0, subType: 0, branchNo: "");
 
                     EndButtonToActiv(true);
                     State = DEF_STATE.S_07_ERROR;
@@ -497,6 +493,7 @@ namespace FaceAuthReader
                 }
                 else
                 {
+                    gProcess.PriorityClass = System.Diagnostics.ProcessPriorityClass.RealTime;
                     int iRet = -1;
                     ReaderLog.Info("Wait for ConnectionProcess. ");
 

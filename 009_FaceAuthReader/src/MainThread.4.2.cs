@@ -46,7 +46,7 @@ namespace FaceAuthReader
                 mTransactionData.inputPin = body.inputPin;
                 sendbody.inputPin = mTransactionData.inputPin;
 
-                if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.DEF_PHARMACY)
+                if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP)
                 {
                     sendbody.prescriptionExecutionFlg = true;
                 }
@@ -98,7 +98,7 @@ namespace FaceAuthReader
                             // reply stays queued for its own handler.
                             foreach (CommMessage tmpMsg in thisThreadRcvQueue.ToArray())   //キューからロックしない方法で取り出す。キューの中身はクリアしない。
                             {
-                                if (tmpMsg.head.messageID == (uint)CommConst.DEF_COMMAND_LIST.MSGID_ONSHI_AUTH_PIN_RES)
+                                if (tmpMsg.head.messageID == CommMessage.DEF_MSGID_PIN_AUTH_RES)
                                 {
                                     //PIN認証応答があったら
 
@@ -136,9 +136,9 @@ namespace FaceAuthReader
 
                 // On cancel the card-wait screen and buzzer timer return, and State is set
                 // directly rather than through the return value.
-                UpdateDisplay(CommMessage.DisplayID.ReadyForCardRead);
+                UpdateDisplay(CommMessage.DisplayID.StandBy);
 
-                startBuzzerOnTimer(CommConst.BuzzTime.SmallSize);
+                startBuzzerOnTimer(CommConst.BuzzTime.DO);
 
                 //カード待ち状態に戻る
                 State = DEF_STATE.S_02_OCR_UNATTENDEDOPERATION;

@@ -59,10 +59,10 @@ namespace FaceAuthReader
                 this.recoverableFlag = false;
                 ReaderLog.Info("recoverableFlag:{0}",this.recoverableFlag);
 
-                ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ERR_FAGET_PHOTOREAD_RESULT));
+                ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.FACE_CAMERA_ERROR));
 
                 // ステータス設定：故障：封止
-                setMainWindow(CommConst.DEF_APP_STAUTS.ERROR0007);
+                setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                 // Sealed-fault sequence used on every fatal path: sealed status, end button
                 // enabled, error state, reboot attempt, then return before any worker thread is
                 // created.
@@ -87,10 +87,10 @@ namespace FaceAuthReader
                     this.recoverableFlag = false;
                     ReaderLog.Info("recoverableFlag:{0}",this.recoverableFlag);
 
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.WARN, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
 
                     // ステータス設定：故障：封止
-                    setMainWindow(CommConst.DEF_APP_STAUTS.ERROR0007);
+                    setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                     EndButtonToActiv(true);
                     State = DEF_STATE.S_07_ERROR;
                     TryRebootDevice();
@@ -103,15 +103,15 @@ namespace FaceAuthReader
                 if (cardReaderResult == 0 && nfcReaderResult == 0)
                 {
                     //表裏が検出されない場合
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
 
                     if (!HardwareDriver.HardwareDriver.Instance.NFCSetting((byte)0x00, (byte)0x00))  //ここでカードと携帯が交互に使えるように切り替えています。
                     {
                         ReaderLog.Error("NFC Swap Detected.");
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.WARN, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_HARDWARE_ERROR);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
 
                         // ステータス設定：故障：封止
-                        setMainWindow(CommConst.DEF_APP_STAUTS.ERROR0007);
+                        setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                         EndButtonToActiv(true);
                         State = DEF_STATE.S_07_ERROR;
                         TryRebootDevice();
@@ -121,15 +121,15 @@ namespace FaceAuthReader
                 else if (cardReaderResult == 0)
                 {
                     //表裏が検出されない場合
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
 
                     if (!fAHardwareThread.DevicePowerInit(5))
                     {
                         ReaderLog.Error("CardNFC PowerOn ERROR");
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.WARN, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_HARDWARE_ERROR);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
 
                         // ステータス設定：故障：封止
-                        setMainWindow(CommConst.DEF_APP_STAUTS.ERROR0007);
+                        setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
                         EndButtonToActiv(true);
                         State = DEF_STATE.S_07_ERROR;
                         TryRebootDevice();
@@ -144,8 +144,8 @@ namespace FaceAuthReader
 
                 // On this path the status stays at ERROR0007 and no worker thread is started; only
                 // WaitingConnectionTimer is started.
-                _mWindow.setMainStatus(CommConst.DEF_APP_STAUTS.ERROR0007);
-                _mSubWindow.setMainStatus(CommConst.DEF_APP_STAUTS.ERROR0007);
+                _mWindow.setMainStatus(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
+                _mSubWindow.setMainStatus(CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY);
 
                 ReaderLog.Debug("Power On");
                 WaitingConnectionTimer.Start();
@@ -154,19 +154,19 @@ namespace FaceAuthReader
             else if (faceCameraResult == 0 || cardCameraResult == 0)
             {
                 // デバイス接続異常は機能を使用不可とする
-                setMainWindow(CommConst.DEF_APP_STAUTS.ERROR0005);
+                setMainWindow(CommConst.DEF_APP_STAUTS.ABNORMALITY_LIGHT);
 
                 // The face camera is tested first, so with both cameras missing FADisableReaseon
                 // records only the face camera fault.
                 if (faceCameraResult == 0)
                 {
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR);
-                    FADisableReaseon = CommConst.DEF_ERROR_CODE.ERR_FACE_CONN_ERROR;
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
+                    FADisableReaseon = CommConst.DEF_ERROR_CODE.FACE_CAMERA_ERROR;
                 }
                 else if (cardCameraResult == 0)
                 {
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR);
-                    FADisableReaseon = CommConst.DEF_ERROR_CODE.ERR_CARD_CONN_ERROR;
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907);
+                    FADisableReaseon = CommConst.DEF_ERROR_CODE.MY_NUMBER_CAMERA_ERROR;
                 }
                 else
                 {
@@ -198,8 +198,8 @@ namespace FaceAuthReader
                 mFaceVerifyThread = new FaceVerifyThread(thisThreadRcvQueue, thisThreadEvent);
                 sendFaceVerifyThread(sendMsg);
                 ReaderLog.Info("FaceVerifyThread Init Req");
-                InitResTimers[(int)CommConst.ThreadID.FaceVerifyThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FaceVerifyThread)));
+                InitResTimers[(int)CommConst.ThreadID.FACEVERIFY_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FACEVERIFY_THREAD)));
 
                 // Here ConnectionProcess is asked to initialise right after FaceVerifyThread; in
                 // the all-present branch it is asked last, after the pause. No InitResTimers entry
@@ -214,8 +214,8 @@ namespace FaceAuthReader
                 // FaceCameraThread takes it as its preview target.
                 sendDisplayThread(sendMsg);
                 ReaderLog.Info("DisplayThread Init Req");
-                InitResTimers[(int)CommConst.ThreadID.DisplayThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.DisplayThread)));
+                InitResTimers[(int)CommConst.ThreadID.DISPLAY_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.DISPLAY_THREAD)));
 
                 //FaceCameraThread
                 mFaceCameraThread = new FaceCameraThread(thisThreadRcvQueue, thisThreadEvent, (DisplayFacePreview)mDisplayThread);
@@ -223,15 +223,15 @@ namespace FaceAuthReader
                 // throws InvalidCastException here.
                 sendFaceCameraThread(sendMsg);
                 ReaderLog.Info("FaceCameraThread Init Req");
-                InitResTimers[(int)CommConst.ThreadID.FaceCameraThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FaceCameraThread)));
+                InitResTimers[(int)CommConst.ThreadID.FACECAMERA_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FACECAMERA_THREAD)));
 
                 //MNCCameraThread
                 mMNCCameraThread = new MNCCameraThread(thisThreadRcvQueue, thisThreadEvent, null);
                 sendMNCCameraThread(sendMsg);
                 ReaderLog.Info("OcrInit.Start");
-                InitResTimers[(int)CommConst.ThreadID.MNCCameraThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.MNCCameraThread)));
+                InitResTimers[(int)CommConst.ThreadID.OCRCAMERA_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.OCRCAMERA_THREAD)));
 
                 //OCR照合スコア閾値設定
                 //新世代DB/CIS版取得する
@@ -274,22 +274,22 @@ namespace FaceAuthReader
                 mFaceVerifyThread = new FaceVerifyThread(thisThreadRcvQueue, thisThreadEvent);
                 sendFaceVerifyThread(sendMsg);
                 ReaderLog.Info("FaceVerifyThread Init Req");
-                InitResTimers[(int)CommConst.ThreadID.FaceVerifyThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FaceVerifyThread)));
+                InitResTimers[(int)CommConst.ThreadID.FACEVERIFY_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FACEVERIFY_THREAD)));
 
                 //DisplayThread
                 mDisplayThread = new DisplayControl.DisplayThread(thisThreadRcvQueue, thisThreadEvent, _mSubWindow);
                 sendDisplayThread(sendMsg);
                 ReaderLog.Info("DisplayThread Init Req");
-                InitResTimers[(int)CommConst.ThreadID.DisplayThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.DisplayThread)));
+                InitResTimers[(int)CommConst.ThreadID.DISPLAY_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.DISPLAY_THREAD)));
 
                 //FaceCameraThread
                 mFaceCameraThread = new FaceCameraThread(thisThreadRcvQueue, thisThreadEvent, (DisplayFacePreview)mDisplayThread);
                 sendFaceCameraThread(sendMsg);
                 ReaderLog.Info("FaceCameraThread Init Req");
-                InitResTimers[(int)CommConst.ThreadID.FaceCameraThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FaceCameraThread)));
+                InitResTimers[(int)CommConst.ThreadID.FACECAMERA_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.FACECAMERA_THREAD)));
 
 
                 // Blocks this thread for 5 seconds. The response timers already started keep
@@ -301,8 +301,8 @@ namespace FaceAuthReader
                 mMNCCameraThread = new MNCCameraThread(thisThreadRcvQueue, thisThreadEvent, null);
                 sendMNCCameraThread(sendMsg);
                 ReaderLog.Info("OcrInit.Start");
-                InitResTimers[(int)CommConst.ThreadID.MNCCameraThread].Start();
-                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.MNCCameraThread)));
+                InitResTimers[(int)CommConst.ThreadID.OCRCAMERA_THREAD].Start();
+                ReaderLog.Info(string.Format(string.Format("InitResTimers Start for Thread ID = {0}", CommConst.ThreadID.OCRCAMERA_THREAD)));
 
                 sendConnectionProcess(sendMsg, true);
                 ReaderLog.Info("ConnectionProcess Init Req");
@@ -330,12 +330,12 @@ namespace FaceAuthReader
                     CommMessage ngMsg = new CommMessage();
                     msgErrorMsgReq dataSetNFCIndicatorFail;
                     dataSetNFCIndicatorFail = new msgErrorMsgReq();
-                    dataSetNFCIndicatorFail.threadID = CommConst.ThreadID.MainThread;
-                    dataSetNFCIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.ERR_NON_ERROR;
-                    dataSetNFCIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.WARN;
-                    dataSetNFCIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.Nomal;
+                    dataSetNFCIndicatorFail.threadID = CommConst.ThreadID.MAIN_THREAD;
+                    dataSetNFCIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.NONE;
+                    dataSetNFCIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.NONE;
+                    dataSetNFCIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.NONE;
                     dataSetNFCIndicatorFail.errorBranchNo = "013";
-                    dataSetNFCIndicatorFail.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR;
+                    dataSetNFCIndicatorFail.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
 
                     ngMsg.setMsgBody(dataSetNFCIndicatorFail);
                     sendMessage(ngMsg);
@@ -380,7 +380,7 @@ namespace FaceAuthReader
 
             switch (data.threadID)
             {
-                case CommConst.ThreadID.DisplayThread:
+                case CommConst.ThreadID.DISPLAY_THREAD:
                     // InitFlg records that a response arrived, whether or not it succeeded;
                     // InitResSuccessFlgs records success. Stopping the timer keeps
                     // OnWaitingInitResponse_Timer from firing for this thread.
@@ -389,26 +389,26 @@ namespace FaceAuthReader
                     InitResTimers[(int)data.threadID].Stop();
                     ReaderLog.Info(string.Format(string.Format("InitResTimers Stop for Thread ID = {0}", data.threadID)));
                     break;
-                case CommConst.ThreadID.FaceCameraThread:
+                case CommConst.ThreadID.FACECAMERA_THREAD:
                     InitFlg[(int)data.threadID] = true;
                     ReaderLog.Info(string.Format(string.Format("Init Res From Thread ID = {0}", data.threadID)));
                     InitResTimers[(int)data.threadID].Stop();
                     ReaderLog.Info(string.Format(string.Format("InitResTimers Stop for Thread ID = {0}", data.threadID)));
                     break;
-                case CommConst.ThreadID.FaceVerifyThread:
+                case CommConst.ThreadID.FACEVERIFY_THREAD:
                     InitFlg[(int)data.threadID] = true;
                     ReaderLog.Info(string.Format(string.Format("Init Res From Thread ID = {0}", data.threadID)));
                     InitResTimers[(int)data.threadID].Stop();
                     ReaderLog.Info(string.Format(string.Format("InitResTimers Stop for Thread ID = {0}", data.threadID)));
                     break;
-                case CommConst.ThreadID.MNCCameraThread:
+                case CommConst.ThreadID.OCRCAMERA_THREAD:
                     InitFlg[(int)data.threadID] = true;
                     ReaderLog.Info(string.Format(string.Format("Init Res From Thread ID = {0}", data.threadID)));
                     InitResTimers[(int)data.threadID].Stop();
                     ReaderLog.Info(string.Format(string.Format("InitResTimers Stop for Thread ID = {0}", data.threadID)));
                     break;
-                case CommConst.ThreadID.ConnectionProcess:
-                    InitFlg[(int)CommConst.ThreadID.ConnectionProcess] = true;
+                case CommConst.ThreadID.CONNECTION_THREAD:
+                    InitFlg[(int)CommConst.ThreadID.CONNECTION_THREAD] = true;
                     ReaderLog.Info(string.Format(string.Format("Init Res From Thread ID = {0}", data.threadID)));
 
                     // 閲覧禁止フラグ、HP指定フラグ、傷病名告知フラグ、診断書記載医薬品閲覧フラグをそれぞれプロパティにセット
@@ -438,9 +438,9 @@ namespace FaceAuthReader
                     // 閲覧禁止フラグと電子処方箋対応可否情報（発行フラグ、受付フラグ、保険医療機関コード）の系統チェックを行う
                     CheckDispFlg(data);
 
-                    // Interpolating an enum yields its member name. This matches only when
-                    // errorDetail holds that name, not the numeric code parsed further down.
-                    if (data.errorDetail == $"{CommConst.DEF_CONNECTION_RESULT_CODE.AUTHECATE_CERT_EXPIRATION_DATE_APPROACHING}")
+                    // errorDetail holds the library's return code in decimal (013), so the code is
+                    // compared as a number, as it is parsed further down.
+                    if (data.errorDetail == $"{(uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCES_ABOUT_TO_EXPIRE}")
                     {
                         _mWindow.setErrorMessage(Configure.DEF_EXPIRATION_DATE_APPROACHING_MESSAGE);
                         _mSubWindow.setErrorMessage(Configure.DEF_EXPIRATION_DATE_APPROACHING_MESSAGE);
@@ -464,7 +464,7 @@ namespace FaceAuthReader
             {
                 ReaderLog.Info(string.Format("Init Failure. ThreadID = {0}", data.threadID));
 
-                if (data.threadID == CommConst.ThreadID.ConnectionProcess)
+                if (data.threadID == CommConst.ThreadID.CONNECTION_THREAD)
                 {
                     CommMessage sendMsg = new CommMessage();
                     msgErrorMsgReq dataErrorReq;
@@ -507,20 +507,20 @@ namespace FaceAuthReader
                     dataErrorReq.errorCode = data.errorCode;
                     dataErrorReq.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(data.errorCode);
                     dataErrorReq.errorType = CommConst.getErrorCode2ErrorType(data.errorCode);
-                    dataErrorReq.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERR_INIT_FAILURE;
+                    dataErrorReq.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     // Each thread has its own branch number; an unlisted thread gets "999".
                     switch (data.threadID)
                     {
-                        case CommConst.ThreadID.DisplayThread:
+                        case CommConst.ThreadID.DISPLAY_THREAD:
                             dataErrorReq.errorBranchNo = "002";
                             break;
-                        case CommConst.ThreadID.FaceCameraThread:
+                        case CommConst.ThreadID.FACECAMERA_THREAD:
                             dataErrorReq.errorBranchNo = "003";
                             break;
-                        case CommConst.ThreadID.FaceVerifyThread:
+                        case CommConst.ThreadID.FACEVERIFY_THREAD:
                             dataErrorReq.errorBranchNo = "004";
                             break;
-                        case CommConst.ThreadID.MNCCameraThread:
+                        case CommConst.ThreadID.OCRCAMERA_THREAD:
                             dataErrorReq.errorBranchNo = "005";
                             break;
                         default:
@@ -542,7 +542,7 @@ namespace FaceAuthReader
                 // above.
                 InitResSuccessFlgs[(int)data.threadID - 1] = true;
 
-                if (data.threadID == CommConst.ThreadID.DisplayThread) {
+                if (data.threadID == CommConst.ThreadID.DISPLAY_THREAD) {
                     // Controls of a WPF window may only be changed on its Dispatcher thread.
                     // Invoke runs the change there and waits until it is done.
                     _mWindow.AdminWindowControlMain.Dispatcher.Invoke(() => _mWindow.AdminWindowControlMain.settingBrightnessBtn.IsEnabled = true);
@@ -603,12 +603,12 @@ namespace FaceAuthReader
                     CommMessage ngMsg = new CommMessage();
                     msgErrorMsgReq dataSetRearIndicatorFail;
                     dataSetRearIndicatorFail = new msgErrorMsgReq();
-                    dataSetRearIndicatorFail.threadID = CommConst.ThreadID.MainThread;
-                    dataSetRearIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.ERR_NON_ERROR;
-                    dataSetRearIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.WARN;
-                    dataSetRearIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.Nomal;
+                    dataSetRearIndicatorFail.threadID = CommConst.ThreadID.MAIN_THREAD;
+                    dataSetRearIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.NONE;
+                    dataSetRearIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.NONE;
+                    dataSetRearIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.NONE;
                     dataSetRearIndicatorFail.errorBranchNo = "012";
-                    dataSetRearIndicatorFail.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.ERR_LED_POWER_ERROR;
+                    dataSetRearIndicatorFail.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
 
                     ngMsg.setMsgBody(dataSetRearIndicatorFail);
                     sendMessage(ngMsg);
@@ -635,11 +635,11 @@ namespace FaceAuthReader
                 CommMessage ngMsg = new CommMessage();
                 msgErrorMsgReq dataSetRearIndicatorFail;
                 dataSetRearIndicatorFail = new msgErrorMsgReq();
-                dataSetRearIndicatorFail.threadID = CommConst.ThreadID.ConnectionProcess;
-                dataSetRearIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.ERR_NG_RESULT;
-                dataSetRearIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.WARN;
-                dataSetRearIndicatorFail.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ERR_NG_RESULT);
-                dataSetRearIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERR_UNAUTHORIZED;
+                dataSetRearIndicatorFail.threadID = CommConst.ThreadID.CONNECTION_THREAD;
+                dataSetRearIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+                dataSetRearIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.NONE;
+                dataSetRearIndicatorFail.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR);
+                dataSetRearIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ON;
                 dataSetRearIndicatorFail.errorBranchNo = "001";
 
                 ngMsg.setMsgBody(dataSetRearIndicatorFail);
@@ -649,27 +649,27 @@ namespace FaceAuthReader
             }
 
             // 発行フラグ１（可）、受付フラグ０（否）、医療機関等系統コードが麻薬使用以外の場合
-            if (mIssuanceFormDispFlg && !mReceptionDispFlg && mMedicalCode != CommConst.DEF_LIST_OF_MEDICAL_CODES.NARCOTICSUSE)
+            if (mIssuanceFormDispFlg && !mReceptionDispFlg && mMedicalCode != CommConst.DEF_LIST_OF_MEDICAL_CODES.DISPENSING)
             {
                 // Decision table: issuance 1, reception 0 and a code other than NARCOTICSUSE gives
                 // RECIEPTHOSPITAL. Issuance 0 and reception 1 gives ISSUEPHARMACY whatever the
                 // code. Both 0 depends on the code. Both 1, or issuance 1 and reception 0 with
                 // NARCOTICSUSE, fall to the error branch.
-                this.mPrescriptionExecutionFlg = CommConst.DEF_INSTITUTION_CODE.RECIEPTHOSPITAL;
+                this.mPrescriptionExecutionFlg = CommConst.DEF_INSTITUTION_CODE.NO_E_PRESCRIPTION_EP;
             }
             // 発行フラグ０（否）、受付フラグ１（可）の場合
             else if (!mIssuanceFormDispFlg && mReceptionDispFlg)
             {
-                this.mPrescriptionExecutionFlg = CommConst.DEF_INSTITUTION_CODE.ISSUEPHARMACY;
+                this.mPrescriptionExecutionFlg = CommConst.DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP;
             }
             // 発行フラグ０（否）、受付フラグ０（否）の場合
             else if (!mIssuanceFormDispFlg && !mReceptionDispFlg)
             {
                 this.mPrescriptionExecutionFlg =
                     // 医療機関等系統コードが麻薬使用か否かで切り替える
-                    (mMedicalCode == CommConst.DEF_LIST_OF_MEDICAL_CODES.NARCOTICSUSE) ?
-                    CommConst.DEF_INSTITUTION_CODE.NONELECTRONICPRESCRIPTIONSUPPORTEDNARCOTIC :
-                    CommConst.DEF_INSTITUTION_CODE.ISSUEINSTITUTION;
+                    (mMedicalCode == CommConst.DEF_LIST_OF_MEDICAL_CODES.DISPENSING) ?
+                    CommConst.DEF_INSTITUTION_CODE.NO_E_PRESCRIPTION_PH :
+                    CommConst.DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP;
             }
             else // 規定しない組み合わせ
             {
@@ -681,11 +681,11 @@ namespace FaceAuthReader
                 CommMessage ngMsg = new CommMessage();
                 msgErrorMsgReq dataSetRearIndicatorFail;
                 dataSetRearIndicatorFail = new msgErrorMsgReq();
-                dataSetRearIndicatorFail.threadID = CommConst.ThreadID.ConnectionProcess;
-                dataSetRearIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.ERR_NG_RESULT;
-                dataSetRearIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.WARN;
-                dataSetRearIndicatorFail.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ERR_NG_RESULT);
-                dataSetRearIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ERR_UNAUTHORIZED;
+                dataSetRearIndicatorFail.threadID = CommConst.ThreadID.CONNECTION_THREAD;
+                dataSetRearIndicatorFail.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+                dataSetRearIndicatorFail.errorType = CommConst.DEF_ERROR_TYPE.NONE;
+                dataSetRearIndicatorFail.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR);
+                dataSetRearIndicatorFail.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.ON;
                 dataSetRearIndicatorFail.errorBranchNo = "001";
 
                 ngMsg.setMsgBody(dataSetRearIndicatorFail);

@@ -56,56 +56,56 @@ namespace FaceAuthReader
                     case DEF_CONNECTION_RESULT_CODE.SUCCESS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_RENEWED:
+                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_EXPIRED_BIOMETRIC_VALID:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID, in body); //証明書無効化（有効期限切れ）生体情報有効
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_INVALID_CERT://無効な証明書エラー
+                    case DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS://無効な証明書エラー
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.NOEXISTUSERINFO: //証明書（利用者情報）存在しない
+                    case DEF_CONNECTION_RESULT_CODE.CREDENTIALS_NOT_EXIST: //証明書（利用者情報）存在しない
                         mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO;
                         ReaderLog.Info("PinAuthResult = {0}", mTransactionData.authResult);
                         // pinAuthResult is set only for NOEXISTUSERINFO.
                         mTransactionData.pinAuthResult = 1;
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.AUTH_PIN_RESULT_NG://PIN認証不成立
+                    case DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBERB_BLOCKED://PIN認証不成立
                     // A PIN failure with no tries left sets trialChance to -1 and shows an error.
                     // The flag stays set, so later replies for this request are dropped.
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_ZANSU0:
+                    case DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED:
                         mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                         ReaderLog.Info("PinAuthResult = {0}", mTransactionData.authResult);
                         mTransactionData.trialChance = -1;
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), resultCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), resultCode);
                         break;
 
                     // With tries left, the flag is cleared so the reply to the next PIN entry is
                     // handled. The count is shown as information, not as an error.
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_ZANSU1: //PIN残試行回数1回
+                    case DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_1_MORE_TIME: //PIN残試行回数1回
                         mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                         ReaderLog.Info("PinAuthResult = {0}", mTransactionData.authResult);
                         mTransactionData.trialChance = 1;
                         InfoToMainWindow(resultCode, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), mTransactionData.trialChance);
                         mTransactionData.PINAuthResultResFlag = false; //1回目を受信したことによるフラグ抹消
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_ZANSU2: //PIN残試行回数2回
+                    case DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_2_MORE_TIME: //PIN残試行回数2回
                         mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                         ReaderLog.Info("PinAuthResult = {0}", mTransactionData.authResult);
                         mTransactionData.trialChance = 2;
                         InfoToMainWindow(resultCode, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), mTransactionData.trialChance);
                         mTransactionData.PINAuthResultResFlag = false; //1回目を受信したことによるフラグ抹消
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_PUBLIC_NOT_CHECKED://公費情報確認結果エラー
+                    case DEF_CONNECTION_RESULT_CODE.PUBLIC_EXPENSE_INFO_FAILURE://公費情報確認結果エラー
                         mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
                         ReaderLog.Info("PinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_32, resultCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE951, resultCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_REFERRAL_CUSTODY_NOT_CHECKED://紹介状確認結果エラー
+                    case DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE://紹介状確認結果エラー
                         mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
                         ReaderLog.Info("PinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_33, resultCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE952, resultCode);
                         break;
                     // Unlisted codes go to the error handler for PIN replies.
                     default:
@@ -157,53 +157,53 @@ namespace FaceAuthReader
             switch (resCode)
             {
                 case DEF_CONNECTION_RESULT_CODE.SUCCESS:
-                case DEF_CONNECTION_RESULT_CODE.SUCCESS_RENEWED:
+                case DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                     // Success returns false so that the caller copies the reply details into the
                     // transaction data.
                     ret = false;
                     break;
-                case DEF_CONNECTION_RESULT_CODE.DEF_CARD_READ_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.DEF_READ_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
                     mTransactionData.authResult = TransactionData.AuthResultList.CARD_READING_ERROR;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_17, resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE001, resCode);
                     break;
-                case DEF_CONNECTION_RESULT_CODE.DEF_CARD_USE_ERROR: //カード利用不可エラー
+                case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND: //カード利用不可エラー
                     mTransactionData.authResult = TransactionData.AuthResultList.CARD_CANNOT_USE_ERROR;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_16, resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE002, resCode);
                     break;
-                case DEF_CONNECTION_RESULT_CODE.DEF_OLDER_THAN_3_MONTHS:
+                case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION:
                     mTransactionData.authResult = TransactionData.AuthResultList.REVOCATION;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
                     break;
                
-                case DEF_CONNECTION_RESULT_CODE.DEF_CERT_INVALIDATED:
+                case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED:
                     mTransactionData.authResult = TransactionData.AuthResultList.EXPIRED;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
                     break;
-                case DEF_CONNECTION_RESULT_CODE.DEF_CARD_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR:
                     mTransactionData.authResult = TransactionData.AuthResultList.CARD_ERROR;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_18, resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE006, resCode);
                     break;
                 case DEF_CONNECTION_RESULT_CODE.LINK_NOT_EXIST:
                     mTransactionData.authResult = TransactionData.AuthResultList.LINK_NOT_EXIST;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_28, resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE016, resCode);
                     break;
-                case DEF_CONNECTION_RESULT_CODE.SOFT_CONNECT_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR:
                     mTransactionData.authResult = TransactionData.AuthResultList.CONNECT_ERROR;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
                     break;
                 // A cancel is reported with a message, like the error codes.
-                case DEF_CONNECTION_RESULT_CODE.DEF_CANCEL:
+                case DEF_CONNECTION_RESULT_CODE.CANCEL:
                     mTransactionData.authResult = TransactionData.AuthResultList.CANCEL;
                     ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(resCode), resCode);
                     break;
                 default:
                     // Codes not listed here are left to the caller's switch and its default

@@ -26,11 +26,11 @@ namespace FaceAuthReader
             if (!int.TryParse(Configure.DEF_FACE_VERIFY_THRESHOLD_MAX, out fFAVerifyThresholdMax)) {
                 ReaderLog.Error("Face Auth Threshold Value Error. FaceVerifyThresholdMax");
                 msgErrorMsgReq msgData = new msgErrorMsgReq();
-                msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
-                msgData.errorCode = DEF_ERROR_CODE.GENERAL;
+                msgData.errorType = DEF_ERROR_TYPE.GENERAL;
+                msgData.errorCode = DEF_ERROR_CODE.SETTING_FILE_ERROR;
                 msgData.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(msgData.errorCode);
-                msgData.threadID = ThreadID.MAIN;
-                msgData.errorSubtype = DEF_ERROR_SUBTYPE.CONFIGURATION;
+                msgData.threadID = ThreadID.MAIN_THREAD;
+                msgData.errorSubtype = DEF_ERROR_SUBTYPE.AP;
                 msgData.errorBranchNo = "010";
                 CommMessage cmsg = new CommMessage();
                 cmsg.setMsgBody(msgData);
@@ -45,10 +45,10 @@ namespace FaceAuthReader
             if (!int.TryParse(Configure.DEF_FACE_VERIFY_THRESHOLD_MIN, out fFAVerifyThresholdMin)) {
                 ReaderLog.Error("Face Auth Threshold Value Error. FaceVerifyThresholdMin");
                 msgErrorMsgReq msgData = new msgErrorMsgReq();
-                msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
-                msgData.errorCode = DEF_ERROR_CODE.GENERAL;
+                msgData.errorType = DEF_ERROR_TYPE.GENERAL;
+                msgData.errorCode = DEF_ERROR_CODE.SETTING_FILE_ERROR;
                 msgData.errorMessageCode = CommConst.getErrorCode2ErrorMsgCode(msgData.errorCode);
-                msgData.threadID = ThreadID.MAIN;
+                msgData.threadID = ThreadID.MAIN_THREAD;
                 CommMessage cmsg = new CommMessage();
                 cmsg.setMsgBody(msgData);
                 sendMessage(cmsg);
@@ -77,9 +77,9 @@ namespace FaceAuthReader
             //メインスレッドに音声再生要求、メッセージ表示要求
             CommMessage msg = new CommMessage();
             msgErrorMsgReq msgData = new msgErrorMsgReq();
-            msgData.threadID = ThreadID.CONNECTIONPROCESS;
-            msgData.errorCode = DEF_ERROR_CODE.EXTERNALERROR;
-            msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
+            msgData.threadID = ThreadID.CONNECTION_THREAD;
+            msgData.errorCode = DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+            msgData.errorType = DEF_ERROR_TYPE.GENERAL;
             msgData.errorMessageCode = CommConst.getOnshiAuthNoPINResCode2MessageCode(ResultCode);
             msgData.connectionResultCode = ResultCode;
             msg.setMsgBody(msgData);
@@ -92,9 +92,9 @@ namespace FaceAuthReader
             //メインスレッドに音声再生要求、メッセージ表示要求
             CommMessage msg = new CommMessage();
             msgErrorMsgReq msgData = new msgErrorMsgReq();
-            msgData.threadID = ThreadID.CONNECTIONPROCESS;
-            msgData.errorCode = DEF_ERROR_CODE.EXTERNALERROR;
-            msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
+            msgData.threadID = ThreadID.CONNECTION_THREAD;
+            msgData.errorCode = DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+            msgData.errorType = DEF_ERROR_TYPE.GENERAL;
             msgData.errorMessageCode = CommConst.getOnshiAuthSPResCode2MessageCode(ResultCode);
             msgData.connectionResultCode = ResultCode;
             msg.setMsgBody(msgData);
@@ -107,9 +107,9 @@ namespace FaceAuthReader
             //メインスレッドに音声再生要求、メッセージ表示要求
             CommMessage msg = new CommMessage();
             msgErrorMsgReq msgData = new msgErrorMsgReq();
-            msgData.threadID = ThreadID.CONNECTIONPROCESS;
-            msgData.errorCode = DEF_ERROR_CODE.EXTERNALERROR;
-            msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
+            msgData.threadID = ThreadID.CONNECTION_THREAD;
+            msgData.errorCode = DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+            msgData.errorType = DEF_ERROR_TYPE.GENERAL;
             msgData.errorMessageCode = CommConst.getOnshiAuthPinResCode2MessageCode(ResultCode);
             msgData.connectionResultCode = ResultCode;
             msg.setMsgBody(msgData);
@@ -122,9 +122,9 @@ namespace FaceAuthReader
             //メインスレッドに音声再生要求、メッセージ表示要求
             CommMessage msg = new CommMessage();
             msgErrorMsgReq msgData = new msgErrorMsgReq();
-            msgData.threadID = ThreadID.CONNECTIONPROCESS;
-            msgData.errorCode = DEF_ERROR_CODE.EXTERNALERROR;
-            msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
+            msgData.threadID = ThreadID.CONNECTION_THREAD;
+            msgData.errorCode = DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+            msgData.errorType = DEF_ERROR_TYPE.GENERAL;
             msgData.errorMessageCode = CommConst.getGetImageResCode2MessageCode(ResultCode);
             msgData.connectionResultCode = ResultCode;
             msg.setMsgBody(msgData);
@@ -145,20 +145,20 @@ namespace FaceAuthReader
             msgData.errorCode = ErrorCode;
             switch (msgData.threadID)
             {
-                case ThreadID.MAIN:
-                    msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
+                case ThreadID.MAIN_THREAD:
+                    msgData.errorType = DEF_ERROR_TYPE.GENERAL;
                     break;
-                case ThreadID.CONNECTIONPROCESS:
-                    msgData.errorType = DEF_ERROR_TYPE.SYSTEM;
+                case ThreadID.CONNECTION_THREAD:
+                    msgData.errorType = DEF_ERROR_TYPE.GENERAL;
                     break;
-                case ThreadID.DISPLAY:
-                    msgData.errorType = DEF_ERROR_TYPE.DEVICE;
+                case ThreadID.DISPLAY_THREAD:
+                    msgData.errorType = DEF_ERROR_TYPE.FACE_AUTH_NG;
                     break;
-                case ThreadID.HARDWARE:
-                    msgData.errorType = DEF_ERROR_TYPE.DEVICE;
+                case ThreadID.OCRCAMERA_THREAD:
+                    msgData.errorType = DEF_ERROR_TYPE.FACE_AUTH_NG;
                     break;
-                case ThreadID.CAMERA:
-                    msgData.errorType = DEF_ERROR_TYPE.DEVICE;
+                case ThreadID.FACECAMERA_THREAD:
+                    msgData.errorType = DEF_ERROR_TYPE.FACE_AUTH_NG;
                     break;
                 // For any other thread, errorType is not set, so it keeps the value msgErrorMsgReq
                 // starts with. The message is still sent.
@@ -216,14 +216,14 @@ namespace FaceAuthReader
             // A failed light or NFC switch is only reported. The mode response is still processed.
             if (!fAHardwareThread.LightSwitch(0)) // ライト消灯状態
             {
-                Error2Main(DEF_ERROR_CODE.DEVICE_LIGHTSWITCH, (int)DEF_ERROR_TYPE.DEVICE, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.DEVICE_LIGHTSWITCH));
+                Error2Main(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR, (int)DEF_ERROR_TYPE.FACE_AUTH_NG, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR));
             }
 
             // NFCステータス表示OFF
             byte paramN = 0;
             if (!fAHardwareThread.SetNFCIndicator(paramN, paramN, paramN))
             {
-                Error2Main(DEF_ERROR_CODE.DEVICE_NFC, (int)DEF_ERROR_TYPE.DEVICE, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.DEVICE_NFC));
+                Error2Main(DEF_ERROR_CODE.NFC_CARD_ERROR, (int)DEF_ERROR_TYPE.FACE_AUTH_NG, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.NFC_CARD_ERROR));
             }
             
             CommMessage _msg = new CommMessage() ;
@@ -235,7 +235,7 @@ namespace FaceAuthReader
             _mWindow.setFaceVerify("");
             _mSubWindow.setFaceVerify("");
 
-            if (DEF_CONNECTION_RESULT_CODE.NORMAL == errCode)
+            if (DEF_CONNECTION_RESULT_CODE.SUCCESS == errCode)
             {
                 // operationMode is written first and mode is then copied from it, so the two
                 // always match after a normal response.
@@ -248,8 +248,8 @@ namespace FaceAuthReader
 
                 switch (msgCheckModeMsgRes.mode)
                 {
-                    case DEF_PROCESS_MODE.UNATTENDEDOPERATION_MODE:
-                        ModeToMainWindow(DEF_PROCESS_MODE.UNATTENDEDOPERATION_MODE);
+                    case DEF_PROCESS_MODE.MODE_UNMANNED:
+                        ModeToMainWindow(DEF_PROCESS_MODE.MODE_UNMANNED);
 
                         ReaderLog.Info("顔照合可能フラグ(FAEnabledFlag):{0}", FAEnabledFlag);
                         // In unattended mode, a reader that cannot verify faces goes to the error
@@ -258,25 +258,25 @@ namespace FaceAuthReader
                         if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                         {
                             DEF_ERROR_MESSAGE_CODE msgcode;
-                            if (DEF_ERROR_CODE.UNPAIRED_BASE64_IMG_PVT == FADisableReaseon)
+                            if (DEF_ERROR_CODE.FACE_VERIFY_1VS1_LIB_ERROR == FADisableReaseon)
                             {
-                                msgcode = DEF_ERROR_MESSAGE_CODE.ERR_MSG_CODE_00025_UNPAIRED_BASE64_IMG_PVT;
+                                msgcode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
                             }
-                            else if (DEF_ERROR_CODE.BASE64_IMG_CHANGED == FADisableReaseon)
+                            else if (DEF_ERROR_CODE.FACE_VERIFY_1VS1_LIB_ERROR == FADisableReaseon)
                             {
-                                msgcode = DEF_ERROR_MESSAGE_CODE.ERR_MSG_CODE_00025_UNPAIRED_BASE64_IMG_PVT;
+                                msgcode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
                             }
-                            else if (DEF_ERROR_CODE.FACE_AUTH_INFO2FILE_CHANGED == FADisableReaseon)
+                            else if (DEF_ERROR_CODE.FACE_VERIFY_1VS1_LIB_ERROR == FADisableReaseon)
                             {
-                                msgcode = DEF_ERROR_MESSAGE_CODE.ERR_MSG_CODE_00025_UNPAIRED_BASE64_IMG_PVT;
+                                msgcode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
                             }
                             else
                             {
-                                msgcode = DEF_ERROR_MESSAGE_CODE.ERR_MSG_CODE_00025_UNPAIRED_BASE64_IMG_PVT;
+                                msgcode = DEF_ERROR_MESSAGE_CODE.CODExxx907;
                             }
                             ReaderLog.Error("エラー理由(FADisableReaseon):{0},code = {1}", FADisableReaseon, msgcode);
 
-                            CommMessage.DisplayID dsp = CommMessage.DisplayID.DISABLE_FA;
+                            CommMessage.DisplayID dsp = CommMessage.DisplayID.NoOperation;
                             string no_opemessage = EvdeLio.CommConst.getErrorMsgCode2NoOperationMessage(msgcode);
                             string face_Verify = null;
                             List<Prescription> prescriptions = null;
@@ -291,18 +291,18 @@ namespace FaceAuthReader
                                 referralDatas, medicalExpenseSubsidyDatas, isSPUsage, isStaffModeChange, isPasscodeMode,
                                 msgcode, errCode);
 
-                            setMainWindow(DEF_APP_STAUTS.NOT_READ_NATIONAL_ID);
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                             State = DEF_STATE.S_07_ERROR;
 
                             // TryRebootDevice is called after State is set to S_07_ERROR and the
-                            // app status is set to NOT_READ_NATIONAL_ID.
+                            // app status is set to ABNORMALITY_LIGHT.
                             TryRebootDevice();
                             return 0;
                         }
 
                         //シーケンス定義書（FT ver7.4.1）2.5.2.10　画面更新処理 引数：表示内容：1 待ち受け中表示
                         State = DEF_STATE.S_01_STANDBY_UNATTENDEDOPERATION;
-                        CommMessage.DisplayID dsp0 = CommMessage.DisplayID.STBY;
+                        CommMessage.DisplayID dsp0 = CommMessage.DisplayID.StandBy;
                         string no_opemessage0 = "";
                         string face_Verify0 = null;
                         List<Prescription> prescriptions0 = null;
@@ -314,8 +314,8 @@ namespace FaceAuthReader
                         bool isSPUsage0 = IsSPUsage();
                         bool isStaffModeChange0 = false;
                         bool isPasscodeMode0 = mPasscodeSetFlg;
-                        DEF_ERROR_MESSAGE_CODE msgcode0 = DEF_ERROR_MESSAGE_CODE.MESSAGE_CODE_NON;
-                        DEF_CONNECTION_RESULT_CODE errCode0 = DEF_CONNECTION_RESULT_CODE.NORMAL;
+                        DEF_ERROR_MESSAGE_CODE msgcode0 = DEF_ERROR_MESSAGE_CODE.NON;
+                        DEF_CONNECTION_RESULT_CODE errCode0 = DEF_CONNECTION_RESULT_CODE.SUCCESS;
                         UpdateDisplay(dsp0, no_opemessage0, face_Verify0, prescriptions0, isNoPrescriptionDispFlg0,
                             referralDatas0, medicalExpenseSubsidyDatas0, isSPUsage0, isStaffModeChange0, isPasscodeMode0,
                             msgcode0, errCode0);
@@ -324,21 +324,21 @@ namespace FaceAuthReader
                         BuzzerRingingTimer.Interval = mBuzzPatternDo;
 
                         //シーケンス定義書（FT ver7.4.1）2.5.2.13　アプリ状態変更処理 引数：アプリ状態種別：待ち受け中
-                        setMainWindow(DEF_APP_STAUTS.READ_NATIONAL_ID);
+                        setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN);
                         break;
 
-                    case DEF_PROCESS_MODE.VISUALLYOPERATION_MODE:
+                    case DEF_PROCESS_MODE.MODE_VISUALLY:
                         //運用モードの処理要求時に認証不可なら処理を軌道に乗せない
                         if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                         {
-                            setMainWindow(DEF_APP_STAUTS.NOT_READ_NATIONAL_ID);
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                         }
 
-                        ModeToMainWindow(DEF_PROCESS_MODE.VISUALLYOPERATION_MODE);
+                        ModeToMainWindow(DEF_PROCESS_MODE.MODE_VISUALLY);
                         State = DEF_STATE.S_08_STANDBY_VISUALLYOPERATION;
 
                         //シーケンス定義書（FT ver7.4.1）2.5.2.10　画面更新処理 引数：表示内容：1 待ち受け中表示
-                        CommMessage.DisplayID dsp1 = CommMessage.DisplayID.STBY;
+                        CommMessage.DisplayID dsp1 = CommMessage.DisplayID.StandBy;
                         string no_opemessage1 = "";
                         string face_Verify1 = null;
                         List<Prescription> prescriptions1 = null;
@@ -348,8 +348,8 @@ namespace FaceAuthReader
                         bool isSPUsage1 = IsSPUsage();
                         bool isStaffModeChange1 = false;
                         bool isPasscodeMode1 = false;
-                        DEF_ERROR_MESSAGE_CODE msgcode1 = DEF_ERROR_MESSAGE_CODE.MESSAGE_CODE_NON;
-                        DEF_CONNECTION_RESULT_CODE errCode1 = DEF_CONNECTION_RESULT_CODE.NORMAL;
+                        DEF_ERROR_MESSAGE_CODE msgcode1 = DEF_ERROR_MESSAGE_CODE.NON;
+                        DEF_CONNECTION_RESULT_CODE errCode1 = DEF_CONNECTION_RESULT_CODE.SUCCESS;
                         UpdateDisplay(dsp1, no_opemessage1, face_Verify1, prescriptions1, isNoPrescriptionDispFlg1,
                             referralDatas1, medicalExpenseSubsidyDatas1, isSPUsage1, isStaffModeChange1, isPasscodeMode1,
                             msgcode1, errCode1);
@@ -358,20 +358,20 @@ namespace FaceAuthReader
                         BuzzerRingingTimer.Interval = mBuzzPatternDo;
 
                         //シーケンス定義書（FT ver7.4.1）2.5.2.13　アプリ状態変更処理 引数：アプリ状態種別：待ち受け中
-                        setMainWindow(DEF_APP_STAUTS.READ_NATIONAL_ID);
+                        setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN);
                         break;
-                    case DEF_PROCESS_MODE.FIXEDPINOPERATION_MODE:
+                    case DEF_PROCESS_MODE.MODE_PIN:
                         //運用モードの処理要求時に認証不可なら処理を軌道に乗せない
                         if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                         {
-                            setMainWindow(DEF_APP_STAUTS.NOT_READ_NATIONAL_ID);
+                            setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                         }
 
-                        ModeToMainWindow(DEF_PROCESS_MODE.FIXEDPINOPERATION_MODE);
+                        ModeToMainWindow(DEF_PROCESS_MODE.MODE_PIN);
                         State = DEF_STATE.S_11_STANDBY_PINFIXEDOPERATION;
 
                         //シーケンス定義書（FT ver7.4.1）2.5.2.10　画面更新処理 引数：表示内容：1 待ち受け中表示
-                        CommMessage.DisplayID dsp2 = CommMessage.DisplayID.STBY;
+                        CommMessage.DisplayID dsp2 = CommMessage.DisplayID.StandBy;
                         string no_opemessage2 = "";
                         string face_Verify2 = null;
                         List<Prescription> prescriptions2 = null;
@@ -381,8 +381,8 @@ namespace FaceAuthReader
                         bool isSPUsage2 = IsSPUsage();
                         bool isStaffModeChange2 = false;
                         bool isPasscodeMode2 = mPasscodeSetFlg;
-                        DEF_ERROR_MESSAGE_CODE msgcode2 = DEF_ERROR_MESSAGE_CODE.MESSAGE_CODE_NON;
-                        DEF_CONNECTION_RESULT_CODE errCode2 = DEF_CONNECTION_RESULT_CODE.NORMAL;
+                        DEF_ERROR_MESSAGE_CODE msgcode2 = DEF_ERROR_MESSAGE_CODE.NON;
+                        DEF_CONNECTION_RESULT_CODE errCode2 = DEF_CONNECTION_RESULT_CODE.SUCCESS;
                         UpdateDisplay(dsp2, no_opemessage2, face_Verify2, prescriptions2, isNoPrescriptionDispFlg2,
                             referralDatas2, medicalExpenseSubsidyDatas2, isSPUsage2, isStaffModeChange2, isPasscodeMode2,
                             msgcode2, errCode2);
@@ -391,7 +391,7 @@ namespace FaceAuthReader
                         BuzzerRingingTimer.Interval = mBuzzPatternDo;
 
                         //シーケンス定義書（FT ver7.4.1）2.5.2.13　アプリ状態変更処理 引数：アプリ状態種別：待ち受け中
-                        setMainWindow(DEF_APP_STAUTS.READ_NATIONAL_ID);                        
+                        setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN);                        
                         break;
 
                     default:
@@ -441,7 +441,7 @@ namespace FaceAuthReader
 
             DEF_CONNECTION_RESULT_CODE errCode = msgCheckModeMsgRes.errorCode;
 
-            if (DEF_CONNECTION_RESULT_CODE.NORMAL == errCode)
+            if (DEF_CONNECTION_RESULT_CODE.SUCCESS == errCode)
             {
                 mTransactionData.operationMode = msgCheckModeMsgRes.mode;
                 ReaderLog.Debug("OperationMode:{0}", mode);
@@ -452,11 +452,11 @@ namespace FaceAuthReader
                     mode = mTransactionData.operationMode;
 
                     //スタッフモードか否か
-                    bool isStaffMode = msgCheckModeMsgRes.mode != DEF_PROCESS_MODE.VISUALLYOPERATION_MODE && mPasscodeSetFlg;
+                    bool isStaffMode = msgCheckModeMsgRes.mode != DEF_PROCESS_MODE.MODE_VISUALLY && mPasscodeSetFlg;
 
                     //画面表示可能な状態まで遷移させる
                     //シーケンス定義書（FT ver7.4.1）2.5.2.10　画面更新処理 引数：表示内容：1 待ち受け中表示
-                    CommMessage.DisplayID dsp = CommMessage.DisplayID.STBY;
+                    CommMessage.DisplayID dsp = CommMessage.DisplayID.StandBy;
                     string no_opemessage = "";
                     string face_Verify = null;
                     List<Prescription> prescriptions = null;
@@ -465,8 +465,8 @@ namespace FaceAuthReader
                     List<MedicalExpenseSubsidy> medicalExpenseSubsidyDatas = null;
                     bool isSPUsage = IsSPUsage();
                     bool isStaffModeChange = false;
-                    DEF_ERROR_MESSAGE_CODE msgcode = DEF_ERROR_MESSAGE_CODE.MESSAGE_CODE_NON;
-                    DEF_CONNECTION_RESULT_CODE errCode1 = DEF_CONNECTION_RESULT_CODE.NORMAL;
+                    DEF_ERROR_MESSAGE_CODE msgcode = DEF_ERROR_MESSAGE_CODE.NON;
+                    DEF_CONNECTION_RESULT_CODE errCode1 = DEF_CONNECTION_RESULT_CODE.SUCCESS;
 
                     // The standby screen and READ_NATIONAL_ID status are applied before the mode
                     // switch. The unattended branch below can then replace them with the error
@@ -478,15 +478,15 @@ namespace FaceAuthReader
                     //ブザー起動
                     BuzzerRingingTimer.Interval = mBuzzPatternDo;
 
-                    setMainWindow(DEF_APP_STAUTS.READ_NATIONAL_ID);
+                    setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN);
 
                     _mWindow.setFaceVerify("");
                     _mSubWindow.setFaceVerify("");
 
                     switch (msgCheckModeMsgRes.mode)
                     {
-                        case DEF_PROCESS_MODE.UNATTENDEDOPERATION_MODE:
-                            ModeToMainWindow(DEF_PROCESS_MODE.UNATTENDEDOPERATION_MODE);
+                        case DEF_PROCESS_MODE.MODE_UNMANNED:
+                            ModeToMainWindow(DEF_PROCESS_MODE.MODE_UNMANNED);
 
                             if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                             {
@@ -494,7 +494,7 @@ namespace FaceAuthReader
                                 // this path.
                                 DEF_ERROR_MESSAGE_CODE msgcode2 = CommConst.getOnshiAuthNoPINResCode2MessageCode(errCode);
                                 //シーケンス定義書（FT ver7.4.1）2.5.2.10　画面更新処理 引数：表示内容：31 エラー表示
-                                CommMessage.DisplayID dsp2 = CommMessage.DisplayID.DISABLE_FA;
+                                CommMessage.DisplayID dsp2 = CommMessage.DisplayID.NoOperation;
                                 no_opemessage = EvdeLio.CommConst.getErrorMsgCode2NoOperationMessage(msgcode2);
                                 face_Verify = null;
                                 prescriptions = null;
@@ -507,7 +507,7 @@ namespace FaceAuthReader
                                 UpdateDisplay(dsp2, no_opemessage, face_Verify, prescriptions, isNoPrescriptionDispFlg,
                                     referralDatas, medicalExpenseSubsidyDatas, isSPUsage, isStaffModeChange, isPasscodeMode,
                                     msgcode2, errCode);
-                                setMainWindow(DEF_APP_STAUTS.NOT_READ_NATIONAL_ID);
+                                setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                                 State = DEF_STATE.S_07_ERROR;
                                 // This leaves the switch with State S_07_ERROR. No reboot is
                                 // requested here.
@@ -518,25 +518,25 @@ namespace FaceAuthReader
 
                             break;
 
-                        case DEF_PROCESS_MODE.VISUALLYOPERATION_MODE:
+                        case DEF_PROCESS_MODE.MODE_VISUALLY:
                             //運用モードの処理要求時に認証不可なら処理を軌道に乗せない
                             if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                             {
-                                setMainWindow(DEF_APP_STAUTS.NOT_READ_NATIONAL_ID);
+                                setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                             }
 
-                            ModeToMainWindow(DEF_PROCESS_MODE.VISUALLYOPERATION_MODE);
+                            ModeToMainWindow(DEF_PROCESS_MODE.MODE_VISUALLY);
                             State = DEF_STATE.S_08_STANDBY_VISUALLYOPERATION;
                             break;
 
-                        case DEF_PROCESS_MODE.FIXEDPINOPERATION_MODE:
+                        case DEF_PROCESS_MODE.MODE_PIN:
                             //運用モードの処理要求時に認証不可なら処理を軌道に乗せない
                             if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                             {
-                                setMainWindow(DEF_APP_STAUTS.NOT_READ_NATIONAL_ID);
+                                setMainWindow(DEF_APP_STAUTS.ABNORMALITY_LIGHT);
                             }
 
-                            ModeToMainWindow(DEF_PROCESS_MODE.FIXEDPINOPERATION_MODE);
+                            ModeToMainWindow(DEF_PROCESS_MODE.MODE_PIN);
                             State = DEF_STATE.S_11_STANDBY_PINFIXEDOPERATION;
                             break;
 
@@ -579,9 +579,9 @@ namespace FaceAuthReader
                 // In staff mode a no-PIN authentication request is always sent, whatever mode is,
                 // and State becomes S_17.
                 msgNoPINAuthMsgReq msgData = new msgNoPINAuthMsgReq();
-                // prescriptionExecutionFlg is true only for DEF_INSTITUTION_CODE.EXIST. Every
+                // prescriptionExecutionFlg is true only for DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP. Every
                 // other value gives false.
-                if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.EXIST)
+                if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                 {
                     msgData.prescriptionExecutionFlg = true;
                 }
@@ -603,10 +603,10 @@ namespace FaceAuthReader
 
             switch (mode)
             {
-                case DEF_PROCESS_MODE.UNATTENDEDOPERATION_MODE:
+                case DEF_PROCESS_MODE.MODE_UNMANNED:
                     mTransactionData.trialChance = cardPINTrialCount;
                     ReaderLog.Debug("Last Pin Trial Chance:{0}", cardPINTrialCount);
-                    setMainWindow(DEF_APP_STAUTS.NOT_READ_CARD);
+                    setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE);
                     
                     //ステータスLED ON処理
                     //OCR用LED ON処理
@@ -616,10 +616,10 @@ namespace FaceAuthReader
                     // is started.
                     if (!fAHardwareThread.LightSwitch(Configure.DEF_OCR_LIGHT_BRIGHTNESS)) // ライト点灯状態
                     {
-                        Error2Main(DEF_ERROR_CODE.DEVICE_LIGHTSWITCH, (int)DEF_ERROR_TYPE.DEVICE, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.DEVICE_LIGHTSWITCH));
+                        Error2Main(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR, (int)DEF_ERROR_TYPE.FACE_AUTH_NG, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR));
                     }
 
-                    UpdateDisplay(CommMessage.DisplayID.OCR);
+                    UpdateDisplay(CommMessage.DisplayID.SelectAuth);
 
                     startCamera();
 
@@ -644,16 +644,16 @@ namespace FaceAuthReader
                     mTransactionData.sendGetOcrFlg = true;
 
                     //ブザー音再生
-                    startBuzzerOnTimer(BuzzTime.VERIFICATION);
+                    startBuzzerOnTimer(BuzzTime.DO);
 
                     State = DEF_STATE.S_02_OCR_UNATTENDEDOPERATION;
                     break;
 
-                case DEF_PROCESS_MODE.FIXEDPINOPERATION_MODE:
+                case DEF_PROCESS_MODE.MODE_PIN:
                     mTransactionData.trialChance = cardPINTrialCount;
                     ReaderLog.Debug("Last Pin Trial Chance:{0}", cardPINTrialCount);
 
-                    setMainWindow(DEF_APP_STAUTS.NOT_READ_CARD);
+                    setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE);
                     // In fixed-PIN mode, authentication is by PIN. The face camera is stopped, and
                     // the remaining trial count decides the next step.
                     mTransactionData.authMethod = TransactionData.SelectedAuthMethod.PinAuth;
@@ -664,11 +664,11 @@ namespace FaceAuthReader
                     BranchOfPinTrialChance(mTransactionData.operationMode, mTransactionData.trialChance);
                     break;
 
-                case DEF_PROCESS_MODE.VISUALLYOPERATION_MODE:
+                case DEF_PROCESS_MODE.MODE_VISUALLY:
                     mTransactionData.trialChance = cardPINTrialCount;
                     ReaderLog.Debug("Last Pin Trial Chance:{0}", cardPINTrialCount);
 
-                    setMainWindow(DEF_APP_STAUTS.NOT_READ_CARD);
+                    setMainWindow(DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE);
                     mTransactionData.authMethod = TransactionData.SelectedAuthMethod.Visually;
 
                     msgVisuallyCheckMsgReq msgData1 = new msgVisuallyCheckMsgReq();
@@ -678,7 +678,7 @@ namespace FaceAuthReader
 
                     // FeliCa/Pin認証の場合はCamera停止
                     stopMncCamera();
-                    if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.EXIST)
+                    if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                     {
                         msgData1.prescriptionExecutionFlg = true;
                     }
@@ -700,7 +700,7 @@ namespace FaceAuthReader
                 default:
                     // An unknown mode is reported as a general system error, and State is left
                     // unchanged.
-                    Error2Main(DEF_ERROR_CODE.GENERAL, (int)DEF_ERROR_TYPE.SYSTEM, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.GENERAL));
+                    Error2Main(DEF_ERROR_CODE.SETTING_FILE_ERROR, (int)DEF_ERROR_TYPE.GENERAL, CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.SETTING_FILE_ERROR));
                     ReaderLog.Error("UnExpected Operation mode = {0}", mode);
                     break;
             }

@@ -21,11 +21,11 @@ namespace FaceAuthReader
             this.mTransactionData.logTransactionData();
             switch (resultCode)
             {
-                case CommConst.DEF_CONNECTION_RESULT_CODE.GEN000_NORMAL:
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:
                     this.checkICcardResultSuccess(mode, cardPINTrialCount, msg, isStaffmode);
                     return;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_DEVICE_ERROR:
-                    if ((HardwareDriver.HardwareDriver.Instance.DeviceValidCheck() & 8) != 1)
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_READER_NOT_CONNECTED:
+                    if ((HardwareDriver.HardwareDriver.Instance.DeviceValidCheck() & 8) != 8)
                     {
                         return;
                     }
@@ -33,38 +33,38 @@ namespace FaceAuthReader
                     return;
                 // A warning is logged and shown to support, but the card check still continues as
                 // a success.
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_CHECK_WARNING:
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CARD_CHECK_WARNING, resultCode, CommConst.DEF_ERROR_SUBTYPE.TO_SENDSUPPORT);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCES_ABOUT_TO_EXPIRE:
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODE003, resultCode, CommConst.DEF_ERROR_SUBTYPE.ON);
                     this.checkICcardResultSuccess(mode, cardPINTrialCount, msg, isStaffmode);
                     return;
                 // Read and communication errors share one screen and one error message code.
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_READ_ERROR:
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_COMM_ERROR:
-                    this.UpdateDisplay(CommMessage.DisplayID.NAVIGATION_ERROR, Configure.DEF_NAVIGATION_ERRMSG_001);
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CARD_READ_ERROR, resultCode, CommConst.DEF_ERROR_SUBTYPE.TO_SENDSUPPORT);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
+                    this.UpdateDisplay(CommMessage.DisplayID.ReadingCardError, Configure.DEF_NAVIGATION_ERRMSG_001);
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.DEF_ERROR_MESSAGE_CODE.CODE001, resultCode, CommConst.DEF_ERROR_SUBTYPE.ON);
                     ReaderLog.Info("CardCheckNg_Timer Start", Array.Empty<object>());
                     this.CardCheckNgTimer.Start();
                     this.BuzzAndStateForEject();
                     return;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_PIN_LOCKED:
-                    this.UpdateDisplay(CommMessage.DisplayID.NAVIGATION_ERROR, this.mDisplayMessageNavigationCode002);
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), resultCode, CommConst.DEF_ERROR_SUBTYPE.TO_SENDSUPPORT);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED:
+                    this.UpdateDisplay(CommMessage.DisplayID.ReadingCardError, this.mDisplayMessageNavigationCode002);
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), resultCode, CommConst.DEF_ERROR_SUBTYPE.ON);
                     ReaderLog.Info("CardCheckNg_Timer Start", Array.Empty<object>());
                     this.CardCheckNgTimer.Start();
                     this.BuzzAndStateForEject();
                     return;
                 // The invalid-card message code comes from the image result mapping, unlike the
                 // PIN-lock and expiry cases.
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_INVALID:
-                    this.UpdateDisplay(CommMessage.DisplayID.NAVIGATION_ERROR, Configure.DEF_NAVIGATION_ERRMSG_006);
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getGetImageResCode2MessageCode(resultCode), resultCode, CommConst.DEF_ERROR_SUBTYPE.TO_SENDSUPPORT);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR:
+                    this.UpdateDisplay(CommMessage.DisplayID.ReadingCardError, Configure.DEF_NAVIGATION_ERRMSG_006);
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getGetImageResCode2MessageCode(resultCode), resultCode, CommConst.DEF_ERROR_SUBTYPE.ON);
                     ReaderLog.Info("CardCheckNg_Timer Start", Array.Empty<object>());
                     this.CardCheckNgTimer.Start();
                     this.BuzzAndStateForEject();
                     return;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_EXPIRED:
-                    this.UpdateDisplay(CommMessage.DisplayID.EXPIRATION_OF_TERM, Configure.DEF_EXPORATION_OF_TERM_MESSAGE_1);
-                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), resultCode, CommConst.DEF_ERROR_SUBTYPE.TO_SENDSUPPORT);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED:
+                    this.UpdateDisplay(CommMessage.DisplayID.Expired, Configure.DEF_EXPORATION_OF_TERM_MESSAGE_1);
+                    this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthPinResCode2MessageCode(resultCode), resultCode, CommConst.DEF_ERROR_SUBTYPE.ON);
                     ReaderLog.Info("CardCheckNg_Timer Start", Array.Empty<object>());
                     this.CardCheckNgTimer.Start();
                     this.BuzzAndStateForEject();
@@ -85,9 +85,9 @@ namespace FaceAuthReader
             ReaderLog.Info("OnWaitingConnectionProcess_Timer Stop", Array.Empty<object>());
             CommMessage commMessage = new CommMessage();
             msgICCardCheckMsgRes msgICCardCheckMsgRes = default(msgICCardCheckMsgRes);
-            msg.getMsgBody<msgICCardCheckMsgRes>(ref msgICCardCheckMsgRes);
+            msg.getMsgBody(ref msgICCardCheckMsgRes);
             CommConst.DEF_CONNECTION_RESULT_CODE retCode = msgICCardCheckMsgRes.retCode;
-            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.TO_CARD_CHECK, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, false);
+            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.MODE_UNMANNED, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, false);
             return 0;
         }
 
@@ -99,7 +99,7 @@ namespace FaceAuthReader
             ReaderLog.Info("F0602 Execute", Array.Empty<object>());
             CommMessage commMessage = new CommMessage();
             msgStopMonitoringMsgReq body = default(msgStopMonitoringMsgReq);
-            commMessage.setMsgBody<msgStopMonitoringMsgReq>(in body);
+            commMessage.setMsgBody(body);
             this.sendConnectionProcess(commMessage, false);
             return 0;
         }
@@ -111,10 +111,10 @@ namespace FaceAuthReader
             this.ConnectionProcessSendTimer.Stop();
             ReaderLog.Info("OnWaitingConnectionProcess_Timer Stop", Array.Empty<object>());
             msgICCardCheckMsgRes msgICCardCheckMsgRes = default(msgICCardCheckMsgRes);
-            msg.getMsgBody<msgICCardCheckMsgRes>(ref msgICCardCheckMsgRes);
+            msg.getMsgBody(ref msgICCardCheckMsgRes);
             CommConst.DEF_CONNECTION_RESULT_CODE retCode = msgICCardCheckMsgRes.retCode;
             // The same card check handling is used in receipt check mode.
-            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.RECEIPT_CHECK, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, false);
+            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.MODE_VISUALLY, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, false);
             return 0;
         }
 
@@ -126,11 +126,11 @@ namespace FaceAuthReader
             this.BuzzerRingingTimer.Stop();
             CommMessage commMessage = new CommMessage();
             msgICCardCheckMsgRes msgICCardCheckMsgRes = default(msgICCardCheckMsgRes);
-            msg.getMsgBody<msgICCardCheckMsgRes>(ref msgICCardCheckMsgRes);
+            msg.getMsgBody(ref msgICCardCheckMsgRes);
             ReaderLog.Info(string.Format("ErrorCode : {0}", msgICCardCheckMsgRes.retCode), Array.Empty<object>());
             CommConst.DEF_CONNECTION_RESULT_CODE retCode = msgICCardCheckMsgRes.retCode;
             // A PIN unattended response selects the S_12 branch when attempts remain.
-            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.PINUNATTENDEDOPERATION, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, false);
+            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.MODE_PIN, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, false);
             return 0;
         }
 
@@ -139,7 +139,7 @@ namespace FaceAuthReader
             ReaderLog.Info("F1502 Execute", Array.Empty<object>());
             // The card check result is handled only after the passcode was verified as normal.
             // Otherwise the response is dropped.
-            if (this.mTransactionData.mPasscodeVerifiedResultCode != CommConst.DEF_CONNECTION_RESULT_CODE.GEN000_NORMAL)
+            if (this.mTransactionData.mPasscodeVerifiedResultCode != CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
             {
                 return 0;
             }
@@ -147,11 +147,11 @@ namespace FaceAuthReader
             ReaderLog.Info("BuzzerRinging_Timer Stop", Array.Empty<object>());
             CommMessage commMessage = new CommMessage();
             msgICCardCheckMsgRes msgICCardCheckMsgRes = default(msgICCardCheckMsgRes);
-            msg.getMsgBody<msgICCardCheckMsgRes>(ref msgICCardCheckMsgRes);
+            msg.getMsgBody(ref msgICCardCheckMsgRes);
             ReaderLog.Info(string.Format("ErrorCode : {0}", msgICCardCheckMsgRes.retCode), Array.Empty<object>());
             CommConst.DEF_CONNECTION_RESULT_CODE retCode = msgICCardCheckMsgRes.retCode;
             // The staff-mode flag is passed as true here, unlike the other card check handlers.
-            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.TO_CARD_CHECK, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, true);
+            this.checkICCardResultCode(CommConst.DEF_PROCESS_MODE.MODE_UNMANNED, retCode, msgICCardCheckMsgRes.cardPINTrialCount, msg, true);
             return 0;
         }
 
@@ -161,7 +161,7 @@ namespace FaceAuthReader
             this.BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.", Array.Empty<object>());
             msgChoiceAuthMsgRes msgChoiceAuthMsgRes = default(msgChoiceAuthMsgRes);
-            msg.getMsgBody<msgChoiceAuthMsgRes>(ref msgChoiceAuthMsgRes);
+            msg.getMsgBody(ref msgChoiceAuthMsgRes);
             int authenticMethod = msgChoiceAuthMsgRes.authenticMethod;
             CommMessage commMessage = new CommMessage();
             ReaderLog.Info("Auth method select = {0}", new object[] { authenticMethod });
@@ -177,7 +177,7 @@ namespace FaceAuthReader
                 else
                 {
                     this.startCameraFrame();
-                    this.UpdateDisplay(CommMessage.DisplayID.FACE_UNATTENDEDOPERATION);
+                    this.UpdateDisplay(CommMessage.DisplayID.FacePreview);
                     this.mTransactionData.authMethod = TransactionData.SelectedAuthMethod.FaceAuth;
                     ReaderLog.Info("Method Of Authentication:{0}, readiness4FAFlag={1}", new object[]
                     {
@@ -187,7 +187,7 @@ namespace FaceAuthReader
                     // The face image request has not been sent in this transaction, and the stored
                     // result is one of the no-hit or not-a-card codes. The NoPIN request then
                     // carries that result code.
-                    if (!this.mTransactionData.sendGetFaceImageFlg && (this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN100_FACE_NO_HIT || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN101_OCR1_NO_HIT || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN102_OCR2_NO_HIT || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN106_NO_ONSHIKAKU_B || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN107_NO_CONFIRM_ONSHIKAKU || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN108_PASSPORT_ONLY || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN109_OTHERS_NOT_CARD || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN110_NOT_INSURANCE_CARD || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN111_NOT_VALID_INSURANCE_CARD || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.GEN112_NOT_MEDICAL_INSURANCE_CARD || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.S004_OCR_MANYCARDS))
+                    if (!this.mTransactionData.sendGetFaceImageFlg && (this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_FACE_DETECTION_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_DETECTION_COUNTER_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_FACE_POSITION_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_SPOOFING_ERROR_NG || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_SPOOFING_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_FACE_POSE_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_NO_FACE_AUTH_CARD || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_FACE_SIZE_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_BRIGHTNESS_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_FACE_QUALITY_ERROR || this.mTransactionData.mGetFaceImageResultCode == CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_FACE_QUALITY_ERROR))
                     {
                         ReaderLog.Info("PINAuthResultResFlag = {0}", new object[]
                         {
@@ -198,13 +198,13 @@ namespace FaceAuthReader
                         {
                             msgNoPINAuthMsgReq body = new msgNoPINAuthMsgReq
                             {
-                                prescriptionExecutionFlg = ((this.mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.BEDS) ? true : false),
+                                prescriptionExecutionFlg = ((this.mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP) ? true : false),
                                 cisUsageFlg = this.mCISUsageFlg,
                                 resultCode = this.mTransactionData.mGetFaceImageResultCode
                             };
                             ReaderLog.LogNoPin(body);
 
-                            commMessage.setMsgBody<msgNoPINAuthMsgReq>(body);
+                            commMessage.setMsgBody(body);
                             this.sendConnectionProcess(commMessage, true);
                         }
                         else
@@ -224,10 +224,10 @@ namespace FaceAuthReader
                         {
                             msgNoPINAuthMsgReq body2 = new msgNoPINAuthMsgReq
                             {
-                                prescriptionExecutionFlg = ((this.mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.BEDS) ? true : false),
+                                prescriptionExecutionFlg = ((this.mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP) ? true : false),
                                 cisUsageFlg = this.mCISUsageFlg
                             };
-                            commMessage.setMsgBody<msgNoPINAuthMsgReq>(body2);
+                            commMessage.setMsgBody(body2);
                             this.sendConnectionProcess(commMessage, true);
                         }
                         else
@@ -296,23 +296,23 @@ namespace FaceAuthReader
         {
             if (-1 == trialChance)
             {
-                this.UpdateDisplay(CommMessage.DisplayID.PIN_NO_REMAIN_TRIAL_FAILED);
+                this.UpdateDisplay(CommMessage.DisplayID.PINLocked);
                 this.BuzzAndStateForEject();
                 if (MainThread.DEF_STATE.S_04_PIN_UNATTENDEDOPERATION != this.State)
                 {
                     // Only card check and PIN unattended modes have an eject path. Any other mode
                     // is reported as unknown, and the state is left as it was.
-                    if (mode == CommConst.DEF_PROCESS_MODE.TO_CARD_CHECK)
+                    if (mode == CommConst.DEF_PROCESS_MODE.MODE_UNMANNED)
                     {
                         this.State = MainThread.DEF_STATE.S_06_EJECT;
                         return;
                     }
-                    if (CommConst.DEF_PROCESS_MODE.PINUNATTENDEDOPERATION == mode)
+                    if (CommConst.DEF_PROCESS_MODE.MODE_PIN == mode)
                     {
                         this.State = MainThread.DEF_STATE.S_06_EJECT;
                         return;
                     }
-                    this.Error2Main(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_MODE, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_MODE));
+                    this.Error2Main(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR));
                     ReaderLog.Error("UnExpected mode = {0}", new object[] { mode });
                     return;
                 }
@@ -320,53 +320,53 @@ namespace FaceAuthReader
             else if (1 == trialChance && !this.finalInputFlg)
             {
                 this.finalInputFlg = true;
-                this.UpdateDisplay(CommMessage.DisplayID.PIN_REMAIN_FINAL, this.mTransactionData.trialChance);
-                this.startBuzzerOnTimer(CommConst.BuzzTime.SHORT);
+                this.UpdateDisplay(CommMessage.DisplayID.PINFinalInput, this.mTransactionData.trialChance);
+                this.startBuzzerOnTimer(CommConst.BuzzTime.DO);
 
                 if (MainThread.DEF_STATE.S_04_PIN_UNATTENDEDOPERATION != this.State)
                 {
                     // Card check goes to S_04, and PIN unattended mode goes to the PIN-fixed state
                     // S_12.
-                    if (mode == CommConst.DEF_PROCESS_MODE.TO_CARD_CHECK)
+                    if (mode == CommConst.DEF_PROCESS_MODE.MODE_UNMANNED)
                     {
                         this.State = MainThread.DEF_STATE.S_04_PIN_UNATTENDEDOPERATION;
                         return;
                     }
-                    if (CommConst.DEF_PROCESS_MODE.PINUNATTENDEDOPERATION == mode)
+                    if (CommConst.DEF_PROCESS_MODE.MODE_PIN == mode)
                     {
                         this.State = MainThread.DEF_STATE.S_12_PINAUTH_PINFIXEDOPERATION;
                         return;
                     }
-                    this.Error2Main(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_MODE, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_MODE));
+                    this.Error2Main(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR));
                     ReaderLog.Error("UnExpected mode = {0}", new object[] { mode });
                     return;
                 }
             }
             else if (trialChance == 0 || 1 <= trialChance)
             {
-                this.UpdateDisplay(CommMessage.DisplayID.PIN_REMAIN_TRIAL, trialChance);
-                this.startBuzzerOnTimer(CommConst.BuzzTime.SHORT);
+                this.UpdateDisplay(CommMessage.DisplayID.PINUnmatchInput, trialChance);
+                this.startBuzzerOnTimer(CommConst.BuzzTime.DO);
 
                 if (MainThread.DEF_STATE.S_04_PIN_UNATTENDEDOPERATION != this.State)
                 {
-                    if (mode == CommConst.DEF_PROCESS_MODE.TO_CARD_CHECK)
+                    if (mode == CommConst.DEF_PROCESS_MODE.MODE_UNMANNED)
                     {
                         this.State = MainThread.DEF_STATE.S_04_PIN_UNATTENDEDOPERATION;
                         return;
                     }
-                    if (CommConst.DEF_PROCESS_MODE.PINUNATTENDEDOPERATION == mode)
+                    if (CommConst.DEF_PROCESS_MODE.MODE_PIN == mode)
                     {
                         this.State = MainThread.DEF_STATE.S_12_PINAUTH_PINFIXEDOPERATION;
                         return;
                     }
-                    this.Error2Main(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_MODE, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_MODE));
+                    this.Error2Main(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR));
                     ReaderLog.Error("UnExpected mode = {0}", new object[] { mode });
                     return;
                 }
             }
             else
             {
-                this.Error2Main(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_CODE, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.EXTERNAL_I_DONT_KNOW_CODE));
+                this.Error2Main(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, 1, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR));
                 ReaderLog.Error("UnExpected PinTrialChance = {0}", new object[] { trialChance });
             }
         }
@@ -378,12 +378,12 @@ namespace FaceAuthReader
             this.mTransactionData.sendGetOcrFlg = false;
             CommMessage commMessage = new CommMessage();
             msgOcrResultMsgRes msgOcrResultMsgRes = default(msgOcrResultMsgRes);
-            msg.getMsgBody<msgOcrResultMsgRes>(ref msgOcrResultMsgRes);
+            msg.getMsgBody(ref msgOcrResultMsgRes);
             ReaderLog.Info("body.resultDetail = {0}", new object[] { msgOcrResultMsgRes.resultDetail });
             CommConst.DEF_OCRPROCESS_RES resultDetail = msgOcrResultMsgRes.resultDetail;
             switch (resultDetail)
             {
-                case CommConst.DEF_OCRPROCESS_RES.RESULTDETAIL_NORMAL:
+                case CommConst.DEF_OCRPROCESS_RES.SUCCESS:
                     // The first good read only sets the candidate number. Later reads are compared
                     // against it and counted.
                     if (this.mTransactionData.ocrResult == null)
@@ -424,9 +424,9 @@ namespace FaceAuthReader
                         ReaderLog.Debug("mTransactionData.ocrResult = {0}", new object[] { this.mTransactionData.ocrResult });
                     }
                     break;
-                case CommConst.DEF_OCRPROCESS_RES.RESULTDETAIL_RESULTDETAIL_OCR_TIMEOUT:
+                case CommConst.DEF_OCRPROCESS_RES.ERROR:
                     ReaderLog.Error("OCR実行に失敗", Array.Empty<object>());
-                    this.Error2Main(CommConst.DEF_ERROR_CODE.EXTERNAL_OCR_FAILED, 2, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.EXTERNAL_OCR_FAILED));
+                    this.Error2Main(CommConst.DEF_ERROR_CODE.OCR_LIB_ERROR, 2, CommConst.getErrorCode2ErrorMsgCode(CommConst.DEF_ERROR_CODE.OCR_LIB_ERROR));
                     break;
                 default:
                     this.mTransactionData.ocrNgCount++;
@@ -442,11 +442,11 @@ namespace FaceAuthReader
                     {
                         switch (msgOcrResultMsgRes.resultDetail)
                         {
-                            case CommConst.DEF_OCRPROCESS_RES.RESULTDETAIL_RESULTDETAIL_OCR_LINE_EXISTENCE:
+                            case CommConst.DEF_OCRPROCESS_RES.ERROR_LOCATION:
                                 ReaderLog.Debug("RESULTDETAIL_RESULTDETAIL_OCR_LINE_EXISTENCE", Array.Empty<object>());
                                 this.mTransactionData.ngReason = TransactionData.NgReasonList.CARD_LOCATION;
                                 break;
-                            case CommConst.DEF_OCRPROCESS_RES.RESULTDETAIL_RESULTDETAIL_OCR_CANTID:
+                            case CommConst.DEF_OCRPROCESS_RES.FAILURE_OTHERS:
                                 ReaderLog.Debug("RESULTDETAIL_RESULTDETAIL_OCR_CANTID", Array.Empty<object>());
                                 this.mTransactionData.ngReason = TransactionData.NgReasonList.CARD_CANT_READ;
                                 break;
@@ -487,7 +487,7 @@ namespace FaceAuthReader
                         if (this.mTransactionData.onShikakuBRetryCount >= this.mOnShikakuBretryThreshold)
                         {
                             this.mTransactionData.ngReason = TransactionData.NgReasonList.ONSHIKAKUB_NG;
-                            this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getGetImageResCode2MessageCode(this.mTransactionData.mGetFaceImageResultCode), this.mTransactionData.mGetFaceImageResultCode, CommConst.DEF_ERROR_SUBTYPE.TO_SENDSUPPORT);
+                            this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getGetImageResCode2MessageCode(this.mTransactionData.mGetFaceImageResultCode), this.mTransactionData.mGetFaceImageResultCode, CommConst.DEF_ERROR_SUBTYPE.ON);
                         }
                         else
                         {
@@ -508,7 +508,7 @@ namespace FaceAuthReader
                         msgGetFacePictMsgReq body = default(msgGetFacePictMsgReq);
                         body.collationNumber = msgOcrResultMsgRes.collationNumber;
 
-                        commMessage.setMsgBody<msgGetFacePictMsgReq>(body);
+                        commMessage.setMsgBody(body);
                         // Set before sending. F0203 checks this flag to decide whether the earlier
                         // face image result still needs a NoPIN request.
                         this.mTransactionData.sendGetFaceImageFlg = true;

@@ -6,8 +6,6 @@ using System.Linq;
 using EvdeLio;
 using static EvdeLio.CommConst;
 using DisplayControl;
-using FaceAuthReader.DisplayWindows;
-using static FAProc.Callback.Common;
 using HardwareDriver;
 using System.Windows;
 
@@ -38,7 +36,7 @@ namespace FaceAuthReader
 
             switch (resultcode)
             {
-                case DEF_CONNECTION_RESULT_CODE.RES_NO_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.SUCCESS:
                     var face = body.facePict ?? null;
                     ReaderLog.Info("Get FacePict SUCCESS");
 
@@ -90,9 +88,9 @@ namespace FaceAuthReader
                     if (fAHardwareThread.LightSwitch(0) == false)
                     {
                         Error2Main(
-                            DEF_ERROR_CODE.LIGHT_SWITCH_ERROR
-                            , (int)DEF_ERROR_MESSAGE_CODE.ERROR_2
-                            , CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.LIGHT_SWITCH_ERROR));
+                            DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR
+                            , (int)DEF_ERROR_MESSAGE_CODE.CODExxx907
+                            , CommConst.getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR));
                     }
                     cmsg = new CommMessage();
                     // F0206 compares this transactionID with ocrResult and ignores any mismatch,
@@ -114,14 +112,14 @@ namespace FaceAuthReader
                     startCameraFrame();
 
                     break;
-                case DEF_CONNECTION_RESULT_CODE.RES_PICT_TIMEOUT_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_PICT_INSIDE_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.INTERNAL_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.Q_INTERNAL_ERROR:
                     mTransactionData.ngReason = TransactionData.NgReasonList.ONSHIKAKUB;
                     ErrorToMainWindow(
-                         ReaderLog.LOG_LEVEL.ERROR
+                         ReaderLog.LOG_LEVEL.Error
                          , CommConst.getGetImageResCode2MessageCode(resultcode)
                          , resultcode
-                         , DEF_ERROR_SUBTYPE.ERROR_NONE);
+                         , DEF_ERROR_SUBTYPE.NONE);
 
                     // On every path except success, the card photo is disposed here. On success it
                     // is handed on in the extraction request instead.
@@ -148,10 +146,10 @@ namespace FaceAuthReader
                     if(mOnShikakuBretryThreshold <= mTransactionData.onShikakuBRetryCount)
                     {
                         ErrorToMainWindow(
-                            ReaderLog.LOG_LEVEL.ERROR
+                            ReaderLog.LOG_LEVEL.Error
                             , CommConst.getGetImageResCode2MessageCode(resultcode)
                             , resultcode
-                            , DEF_ERROR_SUBTYPE.ERROR_NONE);
+                            , DEF_ERROR_SUBTYPE.NONE);
                         mTransactionData.ngReason = TransactionData.NgReasonList.ONSHIKAKUB_NG;
                     }
                     else
@@ -171,24 +169,24 @@ namespace FaceAuthReader
                             mTransactionData.sendGetOcrFlg = true;
 
                             cmsg = new CommMessage();
-                            cmsg.setMsgHead(MessageID.REQ_OCR_ALLREADING);
+                            cmsg.setMsgHead(CommMessage.DEF_MSGID_START_OCR_REQ);
                             sendMNCCameraThread(cmsg);
                         }
                         else if (mTransactionData.authMethod == TransactionData.SelectedAuthMethod.FaceAuth)
                         {
-                            msgNoPINAuthMsgReq msg2 = new msgNoPINAuthMsgReq();
-                            if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.HIS)
+                            msgNoPINAuthMsgReq noPinReq = new msgNoPINAuthMsgReq();
+                            if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                             {
-                                msg2.prescriptionExecutionFlg = true;
+                                noPinReq.prescriptionExecutionFlg = true;
                             }
                             else
                             {
-                                msg2.prescriptionExecutionFlg = false;
+                                noPinReq.prescriptionExecutionFlg = false;
                             }
-                            msg2.cisUsageFlg = mCISUsageFlg;
-                            msg2.resultCode = resultcode;
+                            noPinReq.cisUsageFlg = mCISUsageFlg;
+                            noPinReq.resultCode = resultcode;
                             cmsg = new CommMessage();
-                            cmsg.setMsgBody(msg2);
+                            cmsg.setMsgBody(noPinReq);
 
                             sendConnectionProcess(cmsg, true);
 
@@ -201,17 +199,17 @@ namespace FaceAuthReader
                     }
                     break;
                 // マイナンバーカードからのデータ取得に失敗
-                case DEF_CONNECTION_RESULT_CODE.RES_HISTORY_READ_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_CMD_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_SSW1_SSW2_READ_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_IC_ALLREADING_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_CARD_STATUS_NG:
+                case DEF_CONNECTION_RESULT_CODE.SW_FILE_NOT_FOUND:
+                case DEF_CONNECTION_RESULT_CODE.CRYPTOGRAPHIC_PROCESSING_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.SW_FILE_IS_INCORRECT:
+                case DEF_CONNECTION_RESULT_CODE.SW_FILE_NO_KEY:
+                case DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR:
                     mTransactionData.ngReason = TransactionData.NgReasonList.CARD_ERROR;
                     ErrorToMainWindow(
-                         ReaderLog.LOG_LEVEL.ERROR
+                         ReaderLog.LOG_LEVEL.Error
                          , CommConst.getGetImageResCode2MessageCode(resultcode)
                          , resultcode
-                         , DEF_ERROR_SUBTYPE.ERROR_NONE);
+                         , DEF_ERROR_SUBTYPE.NONE);
 
                     if (body.facePict != null)
                     {
@@ -219,15 +217,15 @@ namespace FaceAuthReader
                     }
                     break;
                 // カードが読み取れないエラー
-                case DEF_CONNECTION_RESULT_CODE.RES_JUDGEMENT_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_TIMEOUT_ERROR:
-                case DEF_CONNECTION_RESULT_CODE.RES_OUTSIDE_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
+                case DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.EXCLUSIVE_VIOLATION:
                     mTransactionData.ngReason = TransactionData.NgReasonList.CARD_READING_ERROR;
                     ErrorToMainWindow(
-                         ReaderLog.LOG_LEVEL.ERROR
+                         ReaderLog.LOG_LEVEL.Error
                          , CommConst.getGetImageResCode2MessageCode(resultcode)
                          , resultcode
-                         , DEF_ERROR_SUBTYPE.ERROR_NONE);
+                         , DEF_ERROR_SUBTYPE.NONE);
 
                     if (body.facePict != null)
                     {
@@ -235,13 +233,13 @@ namespace FaceAuthReader
                     }
                     break;
                 // カードが正常に読み取りできない場合
-                case DEF_CONNECTION_RESULT_CODE.RES_STARTUP_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.LEADER_WRITER_NOT_OPEN:
                     mTransactionData.ngReason = TransactionData.NgReasonList.CARD_CANT_READING_ERROR;
                     ErrorToMainWindow(
-                         ReaderLog.LOG_LEVEL.ERROR
+                         ReaderLog.LOG_LEVEL.Error
                          , CommConst.getGetImageResCode2MessageCode(resultcode)
                          , resultcode
-                         , DEF_ERROR_SUBTYPE.ERROR_NONE);
+                         , DEF_ERROR_SUBTYPE.NONE);
 
                     if (body.facePict != null)
                     {
@@ -263,7 +261,7 @@ namespace FaceAuthReader
             ReaderLog.Info("NgReason = {0}, resultCode = 0x{1:x}", mTransactionData.ngReason, resultcode);
             // BranchNgReason runs only when some case above set ngReason and the method is
             // FaceAuth. A retry below the threshold and the default case leave ngReason untouched.
-            if (TransactionData.NgReasonList.NO_ERROR != mTransactionData.ngReason && TransactionData.SelectedAuthMethod.FaceAuth == mTransactionData.authMethod)
+            if (TransactionData.NgReasonList.NONE != mTransactionData.ngReason && TransactionData.SelectedAuthMethod.FaceAuth == mTransactionData.authMethod)
             {
                 BranchNgReason(mTransactionData.ngReason);
             }
@@ -324,7 +322,7 @@ namespace FaceAuthReader
                     // is not repeated.
                     if (mTransactionData.PINAuthResultResFlag is false)
                     {
-                        if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.HIS)
+                        if (mPrescriptionExecutionFlg == DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                         {
                             msg2.prescriptionExecutionFlg = true;
                         }
@@ -343,7 +341,7 @@ namespace FaceAuthReader
 
 
                     CommMessage msg3 = new CommMessage();
-                    msg3.setMsgHead(MessageID.REQ_TAKE_FACE);
+                    msg3.setMsgHead(CommMessage.DEF_MSGID_TAKE_FACE_REQ);
                     sendFaceCameraThread(msg3);
                     ReaderLog.Info("Request to take face pict request");
                     // The authentication time limit runs from the first capture request. F0308
@@ -362,7 +360,7 @@ namespace FaceAuthReader
                 mTransactionData.ngReason = TransactionData.NgReasonList.FACE_FEATUREVALUE;
             }
 
-            if (TransactionData.NgReasonList.NO_ERROR != mTransactionData.ngReason && TransactionData.SelectedAuthMethod.FaceAuth == mTransactionData.authMethod)
+            if (TransactionData.NgReasonList.NONE != mTransactionData.ngReason && TransactionData.SelectedAuthMethod.FaceAuth == mTransactionData.authMethod)
             {
                 BranchNgReason(mTransactionData.ngReason);
             }
@@ -401,7 +399,7 @@ namespace FaceAuthReader
                 if ((mTransactionData.authMethod == TransactionData.SelectedAuthMethod.FaceAuth) && (mTransactionData.readiness4FAFlag == true))
                 {
                     CommMessage msg3 = new CommMessage();
-                    msg3.setMsgHead(MessageID.REQ_TAKE_FACE);
+                    msg3.setMsgHead(CommMessage.DEF_MSGID_TAKE_FACE_REQ);
                     sendFaceCameraThread(msg3);
                     ReaderLog.Info("retry Request to take face pict request");
                 }
@@ -435,7 +433,7 @@ namespace FaceAuthReader
                     {
                         ReaderLog.Info("Spoofing Check : NG");
                         CommMessage msg3 = new CommMessage();
-                        msg3.setMsgHead(MessageID.REQ_TAKE_FACE);
+                        msg3.setMsgHead(CommMessage.DEF_MSGID_TAKE_FACE_REQ);
                         sendFaceCameraThread(msg3);
                         ReaderLog.Info(" Request to take face pict");
                         return 0;
@@ -461,7 +459,7 @@ namespace FaceAuthReader
 
 					// FA照合画像破棄(メッセージ制御)
                     CommMessage msg3 = new CommMessage();
-                    msg3.setMsgHead(MessageID.REQ_DELETE_FACEPICTURE);
+                    msg3.setMsgHead(CommMessage.DEF_MSGID_STOP_FACE_AUTH_REQ);
                     sendFaceVerifyThread(msg3);
 
                     if (PlaySuccessSound() == -1)
@@ -505,7 +503,7 @@ namespace FaceAuthReader
 
 
                     CommMessage msg3 = new CommMessage();
-                    msg3.setMsgHead(MessageID.REQ_TAKE_FACE);
+                    msg3.setMsgHead(CommMessage.DEF_MSGID_TAKE_FACE_REQ);
                     sendFaceCameraThread(msg3);
                     ReaderLog.Info(" Request to take face pict");
                 }
@@ -550,12 +548,12 @@ namespace FaceAuthReader
                 _mWindow.setFaceVerify($"顔認証NG{mTransactionData.FARetryCount}回目");
                 _mSubWindow.setFaceVerify($"顔認証NG{mTransactionData.FARetryCount}回目");
 
-                startBuzzerOnTimer(BuzzTime.TIME_500ms);
+                startBuzzerOnTimer(BuzzTime.CARE);
                 
                 // 顔認証NG表示後に再度OCR画面へ遷移する
-                if(DEF_CONNECTION_RESULT_CODE.RES_CANCEL == resultcode)
+                if(DEF_CONNECTION_RESULT_CODE.CANCEL == resultcode)
                 {
-                    UpdateDisplay(CommMessage.DisplayID.OcrUserCancelFa
+                    UpdateDisplay(CommMessage.DisplayID.Cancellation
                         , Configure.DEF_FACE_AUTH_PIN_CLOSE_MESSAGE
                     , null
                     , null
@@ -565,12 +563,12 @@ namespace FaceAuthReader
                     , false
                     , false
                     , mPasscodeSetFlg
-                    , DEF_ERROR_MESSAGE_CODE.NO_ERROR
-                    , DEF_CONNECTION_RESULT_CODE.RES_NO_ERROR);
+                    , DEF_ERROR_MESSAGE_CODE.NON
+                    , DEF_CONNECTION_RESULT_CODE.SUCCESS);
                 }
                 else
                 {
-                    UpdateDisplay(CommMessage.DisplayID.OcrUserCancelFa
+                    UpdateDisplay(CommMessage.DisplayID.Cancellation
                         , Configure.DEF_FACE_AUTH_NG_MESSAGE
                     , null
                     , null
@@ -580,8 +578,8 @@ namespace FaceAuthReader
                     , false
                     , false
                     , mPasscodeSetFlg
-                    , DEF_ERROR_MESSAGE_CODE.NO_ERROR
-                    , DEF_CONNECTION_RESULT_CODE.RES_NO_ERROR);
+                    , DEF_ERROR_MESSAGE_CODE.NON
+                    , DEF_CONNECTION_RESULT_CODE.SUCCESS);
 
                 }
                 State = DEF_STATE.S_02_OCR_UNATTENDEDOPERATION;
@@ -641,79 +639,79 @@ namespace FaceAuthReader
                     switch (resultCode)
                     {
                         // 成功
-                        case DEF_CONNECTION_RESULT_CODE.RES_NO_ERROR:
+                        case DEF_CONNECTION_RESULT_CODE.SUCCESS:
                             CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS, body);
                             break;
 
                         // 成功
-                        case DEF_CONNECTION_RESULT_CODE.RES_NO_TNOTIFY_INFO:
+                        case DEF_CONNECTION_RESULT_CODE.PRESCRIPTION_INFO_NOT_EXISTS:
                             CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, body);
                             break;
 
                         // 失敗 (被保険者が無効)
-                        case DEF_CONNECTION_RESULT_CODE.RES_INVALID:
+                        case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION:
                             mTransactionData.authResult = TransactionData.AuthResultList.REVOCATION;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.ERROR_5, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE005, resultCode);
                             break;
 
                         // 成功 (マイナンバーカードの電子証明書が無効　資格確認書と併用）
-                        case DEF_CONNECTION_RESULT_CODE.RES_SELFACTION_CERTFICATE_INVALID:
+                        case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID:
                             CopyAuthResultToTransactionData(TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID, body);
                             break;
 
                         // 失敗 (ユーザー情報なし)
-                        case DEF_CONNECTION_RESULT_CODE.RES_NO_USER_INFO:
+                        case DEF_CONNECTION_RESULT_CODE.CREDENTIALS_NOT_EXIST:
                             mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
                             break;
 
                         // 失敗（資格確認有効期限NG応答)
-                        case DEF_CONNECTION_RESULT_CODE.RES_INVALID_EXPIRED:
+                        case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED:
                             mTransactionData.authResult = TransactionData.AuthResultList.EXPIRED;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.ERROR_5, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE005, resultCode);
                             break;
 
                         // 失敗　（マイナンバーカードの情報取得失敗）
-                        case DEF_CONNECTION_RESULT_CODE.RES_CARD_ERROR:
+                        case DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR:
                             mTransactionData.authResult = TransactionData.AuthResultList.CARD_ERROR;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.ERROR_6, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE006, resultCode);
                             break;
 
                         // 失敗　（マイナンバーカードの読み取り失敗）
-                        case DEF_CONNECTION_RESULT_CODE.RES_CARD_READING_ERROR:
-                        case DEF_CONNECTION_RESULT_CODE.RES_INVALID_CARD_RECTIFY:
+                        case DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                        case DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
                             mTransactionData.authResult = TransactionData.AuthResultList.CARD_READING_ERROR;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.ERROR_1, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE001, resultCode);
                             break;
 
                         // 失敗　（カードの有効期限切れ）
-                        case DEF_CONNECTION_RESULT_CODE.RES_INVALID_REISSUE:
+                        case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND:
                             mTransactionData.authResult = TransactionData.AuthResultList.CARD_CANNOT_USE_ERROR;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.ERROR_2, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODExxx907, resultCode);
                             break;
 
                         // 失敗　（電子証明書無効　券面記載の氏名のみ有効な場合）
-                        case DEF_CONNECTION_RESULT_CODE.RES_INVALID_REISSUE_WITHOUT_KENMEN:
+                        case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_CARD_VERSION:
                             CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, body);
                             break;
 
                         // 失敗 (公費情報の取得に失敗)
-                        case DEF_CONNECTION_RESULT_CODE.RES_PUBLIC_EXPENSE_FAIL:
+                        case DEF_CONNECTION_RESULT_CODE.PUBLIC_EXPENSE_INFO_FAILURE:
                             mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.PUBLIC_EXPENSE_INFO_FAILURE, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE951, resultCode);
                             break;
 
                         // 失敗(紹介状情報の取得に失敗)
-                        case DEF_CONNECTION_RESULT_CODE.RES_REFERRAL_INFO_FAILURE:
+                        case DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE:
                             mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.REFERRAL_INFO_FAILURE, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE952, resultCode);
                             break;
                         default:
                             sendErrorMessageFromOnshiLibNoPin(resultCode);

@@ -60,60 +60,60 @@ namespace FaceAuthReader
                         //存在する
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_RENEWED:
+                    case DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                         //存在する (新規利用者登録)
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_OLDER_THAN_3_MONTHS:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION:
                         mTransactionData.authResult = TransactionData.AuthResultList.REVOCATION;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(ResCode), ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(ResCode), ResCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_EXPIRED_BIOMETRIC_VALID:
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID:
                         //証明書無効化（有効期限切れ）生体情報有効
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID, in body);
                         break;
                     // No error is shown for this code. checkOnshiAuthResult below decides what
                     // follows from NOEXISTUSERINFO.
-                    case DEF_CONNECTION_RESULT_CODE.NOEXISTUSERINFO: //証明書（利用者情報）存在しない
+                    case DEF_CONNECTION_RESULT_CODE.CREDENTIALS_NOT_EXIST: //証明書（利用者情報）存在しない
                         mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_INVALIDATED: //証明書無効化（有効期限切れ）
+                    case DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED: //証明書無効化（有効期限切れ）
                         mTransactionData.authResult = TransactionData.AuthResultList.EXPIRED;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, CommConst.getOnshiAuthPinResCode2MessageCode(ResCode), ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, CommConst.getOnshiAuthPinResCode2MessageCode(ResCode), ResCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CARD_ERROR: //カードエラー
+                    case DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR: //カードエラー
                         mTransactionData.authResult = TransactionData.AuthResultList.CARD_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_18, ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE006, ResCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CARD_READ_ERROR:
-                    case DEF_CONNECTION_RESULT_CODE.DEF_READ_ERROR: //カードリードエラー
+                    case DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                    case DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND: //カードリードエラー
                         mTransactionData.authResult = TransactionData.AuthResultList.CARD_READING_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_17, ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE001, ResCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CARD_USE_ERROR: //カード利用不可エラー
+                    case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND: //カード利用不可エラー
                         mTransactionData.authResult = TransactionData.AuthResultList.CARD_CANNOT_USE_ERROR;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_16, ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE002, ResCode);
                         break;
                     // An invalid certificate still copies the reply, like the success cases, so
                     // its details stay available.
-                    case DEF_CONNECTION_RESULT_CODE.DEF_INVALID_CERT://無効な証明書エラー
+                    case DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS://無効な証明書エラー
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, in body);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_PUBLIC_NOT_CHECKED://公費情報確認結果エラー
+                    case DEF_CONNECTION_RESULT_CODE.PUBLIC_EXPENSE_INFO_FAILURE://公費情報確認結果エラー
                         mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_32, ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE951, ResCode);
                         break;
-                    case DEF_CONNECTION_RESULT_CODE.DEF_CERT_ERROR_REFERRAL_CUSTODY_NOT_CHECKED://紹介状確認結果エラー
+                    case DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE://紹介状確認結果エラー
                         mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
                         ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.DEBUG, DEF_ERROR_MESSAGE_CODE.MSG_ID_33, ResCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Debug, DEF_ERROR_MESSAGE_CODE.CODE952, ResCode);
                         break;
                     // Codes that neither CheckResCode nor this switch lists go to the shared error
                     // handler for replies without a PIN.

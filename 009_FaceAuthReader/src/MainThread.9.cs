@@ -30,115 +30,115 @@ namespace FaceAuthReader
 
             switch (resCode)
             {
-                case DEF_CONNECTION_RESULT_CODE.SP_OK:
+                case DEF_CONNECTION_RESULT_CODE.SP_READER_NOT_FOUND:
                     // SP_OK is recorded here as READERWRITER_NOT_EXIST with the
                     // spReaderUnCompatible message. checkOnshiAuthResult then shows NG_166 and
                     // ejects for spPIN and spBio.
                     mTransactionData.authResult = TransactionData.AuthResultList.READERWRITER_NOT_EXIST;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.spReaderUnCompatible, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE024, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_ERR:
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_ERR_2:     // スマホ認証失敗(原因不明)
+                case DEF_CONNECTION_RESULT_CODE.SP_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.SP_NOT_FOUND:     // スマホ認証失敗(原因不明)
                     mTransactionData.authResult = TransactionData.AuthResultList.SP_FAIL_AUTH_ERROR;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.PINAuthenticationFailed, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE019, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_ERR_3:     // スマホ認証失敗(スマートフォン固有)
+                case DEF_CONNECTION_RESULT_CODE.SP_UNSUPPORTED:     // スマホ認証失敗(スマートフォン固有)
                     mTransactionData.authResult = TransactionData.AuthResultList.SP_FAIL_EXCEPT_SMARTPHONE;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.SPAuthenticationFailed, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE019, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_ERR_4:     // スマホバージョン差異
+                case DEF_CONNECTION_RESULT_CODE.SP_UNSUPPORTED_VERSION:     // スマホバージョン差異
                     mTransactionData.authResult = TransactionData.AuthResultList.SP_VERSION_DIFFERENT;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.SPAuthenticationFailed, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE019, resCode);
                     break;
 
                 // SP_PIN_UPDATE_LEFT_TIME0 keeps PINAuthResultResFlag, so checkOnshiAuthResult
                 // goes on past the mid096 exit with authResult FAILURE.
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_UPDATE_LEFT_TIME0:
+                case DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_BLOCKED:
                     mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                     // Stored as -1, while the one- and two-remaining codes store 1 and 2.
                     mTransactionData.SPtrialChance = -1;
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.PINAuthenticationFailedRemainNumber0, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE020, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_UPDATE_LEFT_TIME1:
+                case DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_1_MORE_TIME:
                     mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                     mTransactionData.SPtrialChance = 1;
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.PINAuthenticationFailedRemainNumber1, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE022, resCode);
                     // Clearing this flag makes checkOnshiAuthResult stop at mid096. LEFT_TIME0
                     // above leaves the flag as it is.
                     mTransactionData.PINAuthResultResFlag = false;
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_PIN_UPDATE_LEFT_TIME2:
+                case DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_2_MORE_TIME:
                     mTransactionData.authResult = TransactionData.AuthResultList.FAILURE;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                     mTransactionData.SPtrialChance = 2;
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.PINAuthenticationFailedRemainNumber1, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE022, resCode);
                     mTransactionData.PINAuthResultResFlag = false;
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_MYNUMBER_CANCEL:
+                case DEF_CONNECTION_RESULT_CODE.SP_EXCLUSIVE_VIOLATION:
                     mTransactionData.authResult = TransactionData.AuthResultList.SP_REVOCATION;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                     // Shows message code5, while SP_AUTH_NOT_OSHIRASE below records the same
                     // authResult with code38.
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.code5, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE005, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_API_CONNECT_ERROR:
+                case DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR:
                     mTransactionData.authResult = TransactionData.AuthResultList.CONNECT_ERROR;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.SPAPIErr, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE010, resCode);
                     break;
 
                 // This is the only listed code that sends no error message, yet it still returns
                 // true. For smartphone auth types, checkOnshiAuthResult later shows NG_177 for it.
-                case DEF_CONNECTION_RESULT_CODE.SP_API_NO_USERINFO:
+                case DEF_CONNECTION_RESULT_CODE.CREDENTIALS_NOT_EXIST:
                     mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_API_CANCEL:
+                case DEF_CONNECTION_RESULT_CODE.CANCEL:
                     mTransactionData.authResult = TransactionData.AuthResultList.CANCEL;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
                     // Shares the SPAPIErr message with SP_API_CONNECT_ERROR. Downstream, both show
                     // NG_172 with a 3-second buzzer.
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.SPAPIErr, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE010, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_API_LINK_NOT_EXIST:
+                case DEF_CONNECTION_RESULT_CODE.LINK_NOT_EXIST:
                     mTransactionData.authResult = TransactionData.AuthResultList.LINK_NOT_EXIST;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.codeE9_0003, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE016, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_API_PUBLIC_EXPENSE_INFO_FAILURE:
+                case DEF_CONNECTION_RESULT_CODE.PUBLIC_EXPENSE_INFO_FAILURE:
                     mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.codeE9_0004, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE951, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_API_REFERRAL_INFO_FAILURE:
+                case DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE:
                     mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.codeE9_0005, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE952, resCode);
                     break;
 
-                case DEF_CONNECTION_RESULT_CODE.SP_AUTH_NOT_OSHIRASE:
+                case DEF_CONNECTION_RESULT_CODE.SP_USER_CERTIFICATE_INVALIDATION:
                     // Maps to the same SP_REVOCATION as SP_MYNUMBER_CANCEL but with message
                     // code38. Both end on NG_173 with eject.
                     mTransactionData.authResult = TransactionData.AuthResultList.SP_REVOCATION;
                     ReaderLog.Info("SP_PinAuthResult = {0}", mTransactionData.authResult);
-                    ErrorToMainWindow(LOG_LEVEL.ERROR, DEF_ERROR_MESSAGE_CODE.code38, resCode);
+                    ErrorToMainWindow(LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE023, resCode);
                     break;
 
                 default:
@@ -159,7 +159,7 @@ namespace FaceAuthReader
             // hardware stays as it was.
             if (!mTransactionData.PINAuthResultResFlag)
             {
-                UpdateDisplay(DisplayID.mid096);
+                UpdateDisplay(DisplayID.CertificationNumberAuth);
                 return;
             }
 
@@ -174,7 +174,7 @@ namespace FaceAuthReader
                 (mTransactionData.authResult == TransactionData.AuthResultList.NOEXISTUSERINFO_VISUALLY))
             {
                 // In visual-check mode only State changes. The cameras and the light stay on.
-                if (DEF_PROCESS_MODE.VISUALLY_CHECK == mode)
+                if (DEF_PROCESS_MODE.MODE_VISUALLY == mode)
                 {
                     State = DEF_STATE.S_10_SUCCESS_VISUALLYOPERATION;
                 }
@@ -191,7 +191,7 @@ namespace FaceAuthReader
                     // to the result screens.
                     if (!fAHardwareThread.LightSwitch(0))
                     {
-                        Error2Main(DEF_ERROR_CODE.LightHardware_OffOn, 2, DEF_ERROR_CODE.LightHardware_OffOn.getErrorCode2ErrorMsgCode());
+                        Error2Main(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR, 2, getErrorCode2ErrorMsgCode(DEF_ERROR_CODE.OCR_LED_CONNECTION_ERROR));
                     }
                 }
             }
@@ -215,43 +215,43 @@ namespace FaceAuthReader
                 default:
                     // Card results take this branch and smartphone results take the next. Any
                     // other authType shows no screen and leaves State as it is.
-                    if (TransactionData.AuthType.NOT_USED == mTransactionData.authType)
+                    if (TransactionData.AuthType.icCard == mTransactionData.authType)
                     {
                         switch (mTransactionData.authResult)
                         {
                             case TransactionData.AuthResultList.REVOCATION:
-                                UpdateDisplay(DisplayID.NG_039);
+                                UpdateDisplay(DisplayID.Expired);
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.EXPIRED:
-                                DisplayID dsp = DisplayID.NG_036;
+                                DisplayID dsp = DisplayID.InvalidQualified;
                                 string disp=Config.DEF_EXPORATION_OF_TERM_MESSAGE_1;
                                 UpdateDisplay(dsp, in disp);
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.NOEXISTUSERINFO:
                             case TransactionData.AuthResultList.NOEXISTUSERINFO_VISUALLY:
-                                UpdateDisplay(DisplayID.NG_071);
+                                UpdateDisplay(DisplayID.ConfirmError);
                                 // Unlike the other card errors, there is no eject here and only a
                                 // 1-second buzzer. State stays at the success state set above.
-                                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                                startBuzzerOnTimer(BuzzTime.DO);
                                 break;
                             case TransactionData.AuthResultList.CARD_ERROR:
-                                UpdateDisplay(DisplayID.NextNavi, Config.DEF_NAVIGATION_ERRMSG_006);
+                                UpdateDisplay(DisplayID.ReadingCardError, Config.DEF_NAVIGATION_ERRMSG_006);
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.CARD_READING_ERROR:
-                                UpdateDisplay(DisplayID.NextNavi, Config.DEF_NAVIGATION_ERRMSG_001);
+                                UpdateDisplay(DisplayID.ReadingCardError, Config.DEF_NAVIGATION_ERRMSG_001);
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.CARD_CANNOT_USE_ERROR:
-                                DisplayID dsp_00013 = DisplayID.NextNavi;
+                                DisplayID dsp_00013 = DisplayID.ReadingCardError;
                                 string disp_00013 = mDisplayMessageNavigationCode002;
                                 UpdateDisplay(dsp_00013, in disp_00013);
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.MODE_ERROR:
-                                DisplayID dsp_00012 = DisplayID.NextNaviMode;
+                                DisplayID dsp_00012 = DisplayID.ModeError;
                                 string disp_00012 = mDisplayMessageNavigationCode008;
                                 UpdateDisplay(dsp_00012, in disp_00012);
                                 BuzzAndStateForEject();
@@ -261,24 +261,24 @@ namespace FaceAuthReader
                                 // requested.
                                 mTransactionData.bioAuthResultFlg = true;
                                 ReaderLog.Info("bioAuthResultFlg:{0}", mTransactionData.bioAuthResultFlg);
-                                UpdateDisplay(DisplayID.NG_093);    // PINコードの有無を確認するためのダイアログ表示(リンク未発行)
+                                UpdateDisplay(DisplayID.Forget);    // PINコードの有無を確認するためのダイアログ表示(リンク未発行)
 
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE:
-                                UpdateDisplay(DisplayID.NG_144);    // 公費情報取得失敗
+                                UpdateDisplay(DisplayID.SelectPublicExpenseInfoFailure);    // 公費情報取得失敗
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.REFERRAL_INFO_FAILURE:
-                                UpdateDisplay(DisplayID.NG_162);    // 紹介状情報取得失敗
+                                UpdateDisplay(DisplayID.ReferralInformationFailure);    // 紹介状情報取得失敗
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.CONNECT_ERROR:
                             case TransactionData.AuthResultList.CANCEL:
-                                UpdateDisplay(DisplayID.NG_143);
+                                UpdateDisplay(DisplayID.ConnectError);
                                 // These set S_06_EJECT directly with a 3-second buzzer instead of
                                 // calling BuzzAndStateForEject.
-                                startBuzzerOnTimer(BuzzTime.BuzzOn3sec);
+                                startBuzzerOnTimer(BuzzTime.CANCEL);
                                 State = DEF_STATE.S_06_EJECT;
                                 break;
                             default:
@@ -293,7 +293,7 @@ namespace FaceAuthReader
                         {
                             case TransactionData.AuthResultList.READERWRITER_NOT_EXIST:
                             {
-                                UpdateDisplay(DisplayID.NG_166);
+                                UpdateDisplay(DisplayID.ReaderNotConnectError_SP);
                                 BuzzAndStateForEject();
                             }
                                 break;
@@ -304,16 +304,16 @@ namespace FaceAuthReader
                                 {
                                     case TransactionData.AuthType.spBio:
                                     {
-                                        UpdateDisplay(DisplayID.NG_171);    // スマートフォン認証画面への誘導(生体)
+                                        UpdateDisplay(DisplayID.ReadFailure_SP);    // スマートフォン認証画面への誘導(生体)
                                     }
                                         break;
                                     default:
                                     {
-                                        UpdateDisplay(DisplayID.NG_171);    // スマートフォン認証画面への誘導(PIN)
+                                        UpdateDisplay(DisplayID.ReadFailure_SP);    // スマートフォン認証画面への誘導(PIN)
                                     }
                                         break;
                                 }
-                                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                                startBuzzerOnTimer(BuzzTime.DO);
                                 // Instead of ejecting, this returns to S_14 so the smartphone can
                                 // be presented again. SP_FAIL_EXCEPT_SMARTPHONE and
                                 // SP_VERSION_DIFFERENT do the same.
@@ -327,31 +327,31 @@ namespace FaceAuthReader
                                 {
                                     case TransactionData.AuthType.spBio:
                                     {
-                                        UpdateDisplay(DisplayID.NG_171);    // スマートフォン認証画面への誘導(生体)
+                                        UpdateDisplay(DisplayID.ReadFailure_SP);    // スマートフォン認証画面への誘導(生体)
                                     }
                                         break;
                                     default:
                                     {
-                                        UpdateDisplay(DisplayID.NG_171);    // スマートフォン認証画面への誘導(PIN)
+                                        UpdateDisplay(DisplayID.ReadFailure_SP);    // スマートフォン認証画面への誘導(PIN)
                                     }
                                         break;
                                 }
-                                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                                startBuzzerOnTimer(BuzzTime.DO);
                                 State = DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT;
                             }
                                 break;
 
                             case TransactionData.AuthResultList.SP_VERSION_DIFFERENT:
                             {
-                                UpdateDisplay(DisplayID.NG_171);    // スマートフォン固有認証画面への誘導
-                                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                                UpdateDisplay(DisplayID.ReadFailure_SP);    // スマートフォン固有認証画面への誘導
+                                startBuzzerOnTimer(BuzzTime.DO);
                                 State = DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT;
                             }
                                 break;
 
                             case TransactionData.AuthResultList.SP_REVOCATION:
                             {
-                                UpdateDisplay(DisplayID.NG_173);
+                                UpdateDisplay(DisplayID.PhoneCancel_SP);
                                 BuzzAndStateForEject();
                             }
                                 break;
@@ -360,8 +360,8 @@ namespace FaceAuthReader
                             {
                                 // CONNECT_ERROR and CANCEL share NG_172, a 3-second buzzer and a
                                 // direct move to S_06_EJECT.
-                                UpdateDisplay(DisplayID.NG_172);
-                                startBuzzerOnTimer(BuzzTime.BuzzOn3sec);
+                                UpdateDisplay(DisplayID.ConnectError_SP);
+                                startBuzzerOnTimer(BuzzTime.CANCEL);
                                 State = DEF_STATE.S_06_EJECT;
                             }
                                 break;
@@ -370,36 +370,36 @@ namespace FaceAuthReader
                             {
                                 // NOEXISTUSERINFO passed the success group above, so cameras and
                                 // light are already off before this error screen.
-                                UpdateDisplay(DisplayID.NG_177);
+                                UpdateDisplay(DisplayID.HealthInsuranceCardUnregistered_SP);
                                 BuzzAndStateForEject();
                             }
                                 break;
 
                             case TransactionData.AuthResultList.CANCEL:
                             {
-                                UpdateDisplay(DisplayID.NG_172);
-                                startBuzzerOnTimer(BuzzTime.BuzzOn3sec);
+                                UpdateDisplay(DisplayID.ConnectError_SP);
+                                startBuzzerOnTimer(BuzzTime.CANCEL);
                                 State = DEF_STATE.S_06_EJECT;
                             }
                                 break;
 
                             case TransactionData.AuthResultList.LINK_NOT_EXIST:
                             {
-                                UpdateDisplay(DisplayID.NG_174);
+                                UpdateDisplay(DisplayID.InvalidQualified_SP);
                                 BuzzAndStateForEject();
                             }
                                 break;
 
                             case TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE:
                             {
-                                UpdateDisplay(DisplayID.NG_175);
+                                UpdateDisplay(DisplayID.PublicExpenseInformationFalure_SP);
                                 BuzzAndStateForEject();
                             }
                                 break;
 
                             case TransactionData.AuthResultList.REFERRAL_INFO_FAILURE:
                             {
-                                UpdateDisplay(DisplayID.NG_176);
+                                UpdateDisplay(DisplayID.ReferralInformationFailure_SP);
                                 BuzzAndStateForEject();
                             }
                                 break;
@@ -427,11 +427,11 @@ namespace FaceAuthReader
             // shown, so the next call moves on to the next screen.
             if (mTransactionData.diseasesDispFlg)
             {
-                UpdateDisplay(DisplayID.mid012, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                UpdateDisplay(DisplayID.SelectProvision, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
                 // Clearing the flag here is what lets the next call fall through to public expense
                 // info or consent.
                 mTransactionData.diseasesDispFlg = false;
-                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                startBuzzerOnTimer(BuzzTime.DO);
 
                 // Set by both flag screens. The mid063 and mid009 branches leave it unchanged.
                 mTransactionData.consentConfirmationFlg = true;
@@ -445,17 +445,17 @@ namespace FaceAuthReader
                 int i = mTransactionData.MedicalExpenseSubsidyListInfo.Count;
                 if (i == 0)
                 {
-                    UpdateDisplay(DisplayID.mid057, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(DisplayID.SelectPublicExpenseInfo, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
                 }
                 else if (i == 1)
                 {
-                    UpdateDisplay(DisplayID.mid069, "", mTransactionData.userName, null, false, null, mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(DisplayID.PublicExpenseInformationList1, "", mTransactionData.userName, null, false, null, mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
                 }
                 else if (i >= 2)
                 {
-                    UpdateDisplay(DisplayID.mid070, "", mTransactionData.userName, null, false, null, mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
+                    UpdateDisplay(DisplayID.PublicExpenseInformationList2, "", mTransactionData.userName, null, false, null, mTransactionData.MedicalExpenseSubsidyListInfo, false, mTransactionData.isAuthtypeSP);
                 }
-                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                startBuzzerOnTimer(BuzzTime.DO);
                 // The flag is cleared after the screen and buzzer, so the next call goes on to the
                 // result-specific screen or to consent.
                 mTransactionData.publicExpenseInfoDispFlg = false;
@@ -465,13 +465,13 @@ namespace FaceAuthReader
             {
                 // No flag is cleared here, so every call with this result shows mid063 again until
                 // the flags or authResult change elsewhere.
-                UpdateDisplay(DisplayID.mid063, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                UpdateDisplay(DisplayID.CertificateInvalidation_CredenialsValid, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                startBuzzerOnTimer(BuzzTime.DO);
             }
             else if (mTransactionData.authResult == TransactionData.AuthResultList.SUCCESS_3MONTHS)
             {
-                UpdateDisplay(DisplayID.mid009, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
-                startBuzzerOnTimer(BuzzTime.BuzzOn1sec);
+                UpdateDisplay(DisplayID.Update, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+                startBuzzerOnTimer(BuzzTime.DO);
             }
             else
             {

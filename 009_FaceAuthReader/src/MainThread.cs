@@ -23,7 +23,7 @@ namespace FaceAuthReader
         // WMスレッド受信キュー
         internal ConcurrentQueue<CommMessage> thisThreadRcvQueue = new ConcurrentQueue<CommMessage>();
         // 上下半身
-        private CommConst.DEF_APP_STAUTS mWindowState = CommConst.DEF_APP_STAUTS.DEF_APP_STAUTS_HALF;
+        private CommConst.DEF_APP_STAUTS mWindowState = CommConst.DEF_APP_STAUTS.STATUS_NONE;
         private string mStrPipeName = Configure.DEF_FAREADER_PIPE_BASE_NAME;
         internal IProcessConnector mConnectionProcess = null!;
         TransactionData mTransactionData = new TransactionData();
@@ -72,8 +72,8 @@ namespace FaceAuthReader
 
 
 
-        public CommConst.DEF_ERROR_CODE FADisableReaseon = CommConst.DEF_ERROR_CODE.DEF_ERROR_CODE_SUCCESS;
-        private CommConst.DEF_PROCESS_MODE mode = CommConst.DEF_PROCESS_MODE.FACE_MAINTE_AND_SP_MODE;
+        public CommConst.DEF_ERROR_CODE FADisableReaseon = CommConst.DEF_ERROR_CODE.NONE;
+        private CommConst.DEF_PROCESS_MODE mode = CommConst.DEF_PROCESS_MODE.MODE_NONE;
         private int fSpoofingFlg = 1;
 
         private int mStartCameraWait = Configure.DEF_TIMER_FOR_START_OCR_CAMERA_WAIT;
@@ -147,7 +147,7 @@ namespace FaceAuthReader
             {
                 {
                     //電波時計部鯖接続NG リーダーリセット実行しない
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.HARDWARE_ERROR, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "001"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODE101, CommConst.DEF_ERROR_SUBTYPE.HS, "001"),
                     () =>
                     {
 						//20250617_指静脈導入対応_S
@@ -158,7 +158,7 @@ namespace FaceAuthReader
                 },
                 {
                     //電波時計部接続NG リーダーリセット実行しない
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.HARDWARE_ERROR, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "002"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODE101, CommConst.DEF_ERROR_SUBTYPE.HS, "002"),
                     () =>
                     {
 						//20250617_指静脈導入対応_S
@@ -168,7 +168,7 @@ namespace FaceAuthReader
                 },
                 {
                     //指認証リーダー接続NG リーダーリセット実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_ERROR, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "001"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "001"),
                     () =>
                     {
                         // Power-on failure leaves result false and FAEnabledFlag unchanged; the
@@ -188,7 +188,7 @@ namespace FaceAuthReader
                 },
                 {
                     //指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "003"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "003"),
                     () =>
                     {
 						// Same pattern as the entry above, but it powers device 3 rather than
@@ -206,7 +206,7 @@ namespace FaceAuthReader
                 },
                 {
                     //指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "004"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "004"),
                     () =>
                     {
 						//20250617_指静脈導入対応_S
@@ -226,7 +226,7 @@ namespace FaceAuthReader
 				},
                 {
                     //指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "005"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "005"),
                     () =>
                     {
 						//20250617_指静脈導入対応_S
@@ -236,7 +236,7 @@ namespace FaceAuthReader
                 },
                 {
                     //指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "006"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "006"),
                     () =>
                     {
 						// The "005" and "006" entries always report failure and touch no hardware.
@@ -245,7 +245,7 @@ namespace FaceAuthReader
                 },
                 {
                     //指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "007"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "007"),
                     () =>
                     {
 						//指認証リーダー電源On下処理
@@ -254,7 +254,7 @@ namespace FaceAuthReader
 				},
                 {
                     //SP指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "008"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "008"),
                     () =>
                     {
                         //指認証リーダー電源On下処理
@@ -275,7 +275,7 @@ namespace FaceAuthReader
                 },
                 {
                     //SP指認証リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "022"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "022"),
                     () =>
                     {
                         return HardwareDriver.HardwareDriver.Instance.NFCSetting(0, 0);
@@ -283,7 +283,7 @@ namespace FaceAuthReader
                 },
                 {
                     //音制御連携リーダー接続断 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "010"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "010"),
                     () =>
                     {
                         // The sound devices are reopened only after power-on succeeds; a power
@@ -303,7 +303,7 @@ namespace FaceAuthReader
                 },
                 {
                     //GPIO初期化NG リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "011"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "011"),
                     () =>
                     {
                         // The "011", "012", "013" and "015" entries all recover through the same
@@ -313,7 +313,7 @@ namespace FaceAuthReader
                 },
                 {
                     //BUZZ鳴動：X線照射中_レッド LED制御中 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "012"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "012"),
                     () =>
                     {
                         return HardwareDriver.HardwareDriver.Instance.InitGpioPwm();
@@ -321,7 +321,7 @@ namespace FaceAuthReader
                 },
                 {
                     //BUZZ鳴動：OCR電源状態下_透過光 LED制御中 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "013"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "013"),
                     () =>
                     {
                         return HardwareDriver.HardwareDriver.Instance.InitGpioPwm();
@@ -329,7 +329,7 @@ namespace FaceAuthReader
                 },
                 {
                     //BUZZ鳴動 OCR電源状態下_落射光 LED初期化中 リーダーリセットを実行しない
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "014"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "014"),
                     () =>
                     {
                         // The "014" entry reports success without resetting anything.
@@ -338,7 +338,7 @@ namespace FaceAuthReader
                 },
                 {
                     //BUZZ鳴動 透過LED照射：X線照射中 LED強度制御中 リーダーリセットを実行する
-                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "015"),
+                    Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "015"),
                     () =>
                     {
                         return HardwareDriver.HardwareDriver.Instance.InitGpioPwm();
@@ -347,7 +347,7 @@ namespace FaceAuthReader
 				//20250617_指静脈導入対応_S
                 {
 	                //本人認証リーダー接続失敗
-	                Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.FA_READER_RESET, CommConst.DEF_ERROR_SUBTYPE.DEF_ERROR_SUBTYPE_RESET, "017"),
+	                Tuple.Create(CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907, CommConst.DEF_ERROR_SUBTYPE.HS, "017"),
 	                () =>
 	                {
 		                // && short-circuits, so the ten-key COM port is opened only after power-on
@@ -387,8 +387,8 @@ namespace FaceAuthReader
 		/// <summary>
 		/// These start OFF until configuration sets them.
 		/// </summary>
-		private CommConst.DEF_INSTITUTION_CODE mPrescriptionExecutionFlg = CommConst.DEF_INSTITUTION_CODE.DEF_INSTITUTION_CODE_OFF;
-		private CommConst.DEF_LIST_OF_MEDICAL_CODES mMedicalCode = CommConst.DEF_LIST_OF_MEDICAL_CODES.DEF_LIST_OF_MEDICAL_CODES_OFF;
+		private CommConst.DEF_INSTITUTION_CODE mPrescriptionExecutionFlg = CommConst.DEF_INSTITUTION_CODE.NONE;
+		private CommConst.DEF_LIST_OF_MEDICAL_CODES mMedicalCode = CommConst.DEF_LIST_OF_MEDICAL_CODES.MEDICAL_INSTITUTION;
 
 		//SP利用設定
 		private bool mSPUsageFlg = false;
@@ -399,7 +399,7 @@ namespace FaceAuthReader
 		bool mTenkeyUseFlg = false;
 		bool mFANPowerDownFlg = false;
 		const int QUEUE_CHECK_INTERVAL_MAX = 5;
-		private AppCloseOption closeOption = AppCloseOption.NORMAL_ALL;
+		private AppCloseOption closeOption = AppCloseOption.NONE;
 		private int ocrOkThreshold;
 		private int ocrNgThreshold;
 		private string mDisplayMessageOCRNG;
@@ -428,8 +428,8 @@ namespace FaceAuthReader
         private bool mCISUsageFlg = false;
 
         /// <summary>
-        /// The state machine begins in START for each new instance.
+        /// The state machine begins in S_00_WAITING_FORINIT for each new instance.
         /// </summary>
-        private DEF_STATE _state = DEF_STATE.START;
+        private DEF_STATE _state = DEF_STATE.S_00_WAITING_FORINIT;
     }
 }

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using EvdeLio;
-using FAEye;
-using FAReaderMain;
 using Timer = System.Timers.Timer;
 namespace FaceAuthReader
 {
@@ -42,38 +40,38 @@ namespace FaceAuthReader
                     case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS, msgVisuallyCheckMsgRes);
                         break;
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_3MONTHS:
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, msgVisuallyCheckMsgRes);
                         break;
                     // Result codes are mapped by this table, not by matching names. Keep each pair
                     // as shown when adding codes.
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.NOEXISTUSERINFO_VISUALLY:
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID, msgVisuallyCheckMsgRes);
                         break;
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.VISUALLY_NO_EXISTUSERINFO:
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.NO_LINKING_INFO:
                         // Cases that set authResult directly skip CopyAuthResultToTransactionData,
                         // so no other fields from the response are copied.
                         mTransactionData.authResult = TransactionData.AuthResultList.NOEXISTUSERINFO_VISUALLY;
                         ReaderLog.Info(string.Format("authResult = {0}", mTransactionData.authResult));
                         break;
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.UNATTENDED_WRONGMODE_WINDOW:
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.MODE_ERROR:
                         mTransactionData.authResult = TransactionData.AuthResultList.MODE_ERROR;
                         ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
                         //エラー時のメインウィンドウ通知を行う
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.E, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                         break;
-                    case CommConst.DEF_CONNECTION_RESULT_CODE.NOEXISTUSERINFO_VISUALLY_SHUFFLE:
+                    case CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS:
                         CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, msgVisuallyCheckMsgRes);
                         break;
                     case CommConst.DEF_CONNECTION_RESULT_CODE.PUBLIC_EXPENSE_INFO_FAILURE:
                         mTransactionData.authResult = TransactionData.AuthResultList.PUBLIC_EXPENSE_INFO_FAILURE;
                         ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.DEF_ERROR_MESSAGE_CODE.ERRORMESSAGE_032, returnCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.DEF_ERROR_MESSAGE_CODE.CODE951, returnCode);
                         break;
                     case CommConst.DEF_CONNECTION_RESULT_CODE.REFERRAL_INFO_FAILURE:
                         mTransactionData.authResult = TransactionData.AuthResultList.REFERRAL_INFO_FAILURE;
                         ReaderLog.Info("authResult = {0}", mTransactionData.authResult);
-                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.DEF_ERROR_MESSAGE_CODE.ERRORMESSAGE_033, returnCode);
+                        ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.DEF_ERROR_MESSAGE_CODE.CODE952, returnCode);
                         break;
                     default:
                         sendErrorMessageFromOnshiLibNoPin(returnCode);
@@ -115,11 +113,11 @@ namespace FaceAuthReader
                 ReaderLog.Info("PIN4桁入力完了");
 
                 // PIN4桁入力完了
-                mMessage.setMsgHead((UInt32)CommMessage.MsgID.CTOD_INPUTSTART);
+                mMessage.setMsgHead(CommMessage.DEF_MSGID_PREVENT_TOUCH_REQ);
                 sendDisplayThread(mMessage);
 
-                // prescriptionExecutionFlg is true only for the SOUJYO institution code.
-                if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.SOUJYO)
+                // prescriptionExecutionFlg is true only for one institution code (as in the unattended requests).
+                if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP)
                 {
                     mCommPINAuthMsgReq.prescriptionExecutionFlg = true;
                 }
@@ -132,13 +130,13 @@ namespace FaceAuthReader
                 mCommPINAuthMsgReq.inputPin = mTransactionData.inputPin;
                 mMessage.setMsgBody(mCommPINAuthMsgReq);
 
-                sendConnectionProcess(mMessage, useSaveResAreaId: true);
+                sendConnectionProcess(mMessage, bSetTimer: true);
 
                 // リトライ処理の為に前回の結果フラグをクリア
                 mTransactionData.authResult = TransactionData.AuthResultList.NONE;
                 mTransactionData.PINAuthResultResFlag = false;
 
-                // isTimeout becomes true only when a CTOD_AUTHEND message is seen in the queue. In
+                // isTimeout becomes true only when a DEF_MSGID_PIN_AUTH_RES message is seen in the queue. In
                 // that case checkOnshiAuthResult is skipped. If the wait runs out, isTimeout stays
                 // false and the check runs.
                 var isTimeout = false;
@@ -160,12 +158,12 @@ namespace FaceAuthReader
                         Thread.Sleep(sleepTimes);
                         if (thisThreadRcvQueue.Count() != 0)
                         {
-                            // Looks at a snapshot of the queue without dequeuing, so CTOD_AUTHEND
+                            // Looks at a snapshot of the queue without dequeuing, so DEF_MSGID_PIN_AUTH_RES
                             // is still there for its normal handler.
                             var recvs = thisThreadRcvQueue.ToArray();
                             foreach (var recv in recvs)
                             {
-                                if (recv.head.messageID == (uint)CommMessage.MsgID.CTOD_AUTHEND)
+                                if (recv.head.messageID == CommMessage.DEF_MSGID_PIN_AUTH_RES)
                                 {
                                     isTimeout = true;
                                     isLow = false;
@@ -194,8 +192,8 @@ namespace FaceAuthReader
             {
                 ReaderLog.Info("Cancell Choiced  On PIN Authentication Process");
                 // 「4桁の暗証番号が入力されませんでした　カードを取り出してください」
-                UpdateDisplay(CommMessage.DisplayID.Reader1_22Text, Configure.DEF_CANCEL_MESSAGE);
-                startBuzzerOnTimer(CommConst.BuzzTime.Buzzer03s);
+                UpdateDisplay(CommMessage.DisplayID.Cancellation, Configure.DEF_CANCEL_MESSAGE);
+                startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
                 State = DEF_STATE.S_06_EJECT;
             }
             return 0;
@@ -221,14 +219,14 @@ namespace FaceAuthReader
             {
                 //「3桁の純正数字と4桁の暗証番号を入力」　選択1(主資格者)
                 case 0:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_24Text);
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer01s);
+                    UpdateDisplay(CommMessage.DisplayID.HealthInsuranceCardRegistration);
+                    startBuzzerOnTimer(CommConst.BuzzTime.DO);
                     State = DEF_STATE.S_13_FIRSTREGISTRATION;
                     break;
                 //「3桁の純正数字と4桁の暗証番号を入力」　取消選択
                 case 1:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_22Text, Configure.DEF_CANCEL_MESSAGE);
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer03s);
+                    UpdateDisplay(CommMessage.DisplayID.Cancellation, Configure.DEF_CANCEL_MESSAGE);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
                     State = DEF_STATE.S_06_EJECT;
                     break;
                 default:
@@ -257,12 +255,12 @@ namespace FaceAuthReader
             switch (msgFirstRegistrationMsgReq.choice)
             {
                 case 0:
-                    mCommMessage.setMsgHead((UInt32)CommMessage.MsgID.CTOD_FRREGISTEND);
-                    sendConnectionProcess(mCommMessage, useSaveResAreaId: true);
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_35Text);
+                    mCommMessage.setMsgHead(CommMessage.DEF_MSGID_NO_PIN_AUTH_FIRST_REQ);
+                    sendConnectionProcess(mCommMessage, bSetTimer: true);
+                    UpdateDisplay(CommMessage.DisplayID.CheckingQualifications);
                     break;
                 case 1:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_27Text);
+                    UpdateDisplay(CommMessage.DisplayID.RegistEnd);
                     BuzzAndStateForEject();
                     break;
             }
@@ -288,84 +286,84 @@ namespace FaceAuthReader
             switch (returnCode)
             {
                 case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_25Text);
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer01s);
+                    UpdateDisplay(CommMessage.DisplayID.HealthInsuranceCardRegistComplete);
+                    startBuzzerOnTimer(CommConst.BuzzTime.DO);
                     ReaderLog.Info("First Registration : Success");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_3MONTHS:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_9Text);
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer01s);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
+                    UpdateDisplay(CommMessage.DisplayID.Update);
+                    startBuzzerOnTimer(CommConst.BuzzTime.DO);
                     ReaderLog.Info("First Registration : Success(3 months)");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.FIRSTREGISTRATION_NGIN_QUALIFICATION_CERTIFICATE:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_21Text);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION:
+                    UpdateDisplay(CommMessage.DisplayID.ConfirmError);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     BuzzAndStateForEject();
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.NOTCASEEXCLUSION:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_15Text, Configure.DEF_EXPORATION_OF_TERM_MESSAGE_INITIAL_REGI_1);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED:
+                    UpdateDisplay(CommMessage.DisplayID.Expired, Configure.DEF_EXPORATION_OF_TERM_MESSAGE_INITIAL_REGI_1);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     BuzzAndStateForEject();
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.NO_FIRST_REGIST_AGAIN_READER:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_33Text, Configure.DEF_NAVIGATION_ERRMSG_006);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR:
+                    UpdateDisplay(CommMessage.DisplayID.ReadingCardError, Configure.DEF_NAVIGATION_ERRMSG_006);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     BuzzAndStateForEject();
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.NO_FIRST_REGIST_CERTIFICATE:
-                case CommConst.DEF_CONNECTION_RESULT_CODE.NO_FIRST_REGIST_QUALIFICATION:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_33Text, Configure.DEF_NAVIGATION_ERRMSG_001);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND:
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR:
+                    UpdateDisplay(CommMessage.DisplayID.ReadingCardError, Configure.DEF_NAVIGATION_ERRMSG_001);
                     BuzzAndStateForEject();
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.PRESCRIPTION_INFO_FAILURE:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_33Text, mDisplayMessageNavigationCode002);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND:
+                    UpdateDisplay(CommMessage.DisplayID.ReadingCardError, mDisplayMessageNavigationCode002);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     BuzzAndStateForEject();
                     ReaderLog.Info("First Registration : Failure");
                     break;
                 //処方箋認証機能失効
-                case CommConst.DEF_CONNECTION_RESULT_CODE.NOTICEBOARD_INVALID:
+                case CommConst.DEF_CONNECTION_RESULT_CODE.FIRST_LINK_FAILED:
                     //無資格者チェック登録拒否を表示
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_26Text);
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer02s);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                    UpdateDisplay(CommMessage.DisplayID.HealthInsuranceCardRegistError);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CARE);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.FIRSTREGISTRATION_NG_1:
+                case CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS:
                     // This failure ejects without reporting to the main window.
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_37Text);
+                    UpdateDisplay(CommMessage.DisplayID.HealthInsuranceCardRegistAccept);
                     BuzzAndStateForEject();
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.FIRSTREGISTRATION_NG_2:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_40Text);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.INSURER_INQUIRY:
+                    UpdateDisplay(CommMessage.DisplayID.InsurerInquiry);
                     BuzzAndStateForEject();
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.FIRSTREGISTRATION_NG_3:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_41Text);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.INSURER_INQUIRY_NWS:
+                    UpdateDisplay(CommMessage.DisplayID.InsurerInquiryNWS);
                     BuzzAndStateForEject();
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.FIRSTREGISTRATION_NG_4:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_42Text);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.MNP_MAINTENANC:
+                    UpdateDisplay(CommMessage.DisplayID.MNPMaintenance);
                     BuzzAndStateForEject();
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     ReaderLog.Info("First Registration : Failure");
                     break;
-                case CommConst.DEF_CONNECTION_RESULT_CODE.PRESCRIPTIONIMPOSSIBLE:
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_59Text);
+                case CommConst.DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR:
+                    UpdateDisplay(CommMessage.DisplayID.ConnectError);
                     // Uses a 3 s buzzer and sets the eject state directly instead of calling
                     // BuzzAndStateForEject.
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer03s);
-                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.W, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CANCEL);
+                    ErrorToMainWindow(ReaderLog.LOG_LEVEL.Warn, CommConst.getOnshiAuthNoPINResCode2MessageCode(returnCode), returnCode);
                     ReaderLog.Info("First Registration : Failure");
                     State = DEF_STATE.S_06_EJECT;
                     break;
@@ -419,8 +417,8 @@ namespace FaceAuthReader
             CommMessage CommMessage = new CommMessage();
             msgNoPINAuthMsgReq msgNoPINAuthMsgReq = new msgNoPINAuthMsgReq();
 
-            // prescriptionExecutionFlg is true only for the SOUJYO institution code.
-            if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.SOUJYO)
+            // prescriptionExecutionFlg is true only for one institution code (as in the unattended requests).
+            if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
             {
                 msgNoPINAuthMsgReq.prescriptionExecutionFlg = true;
             }
@@ -430,7 +428,7 @@ namespace FaceAuthReader
             }
             msgNoPINAuthMsgReq.cisUsageFlg = mCISUsageFlg;
             CommMessage.setMsgBody(msgNoPINAuthMsgReq);
-            sendConnectionProcess(CommMessage, useSaveResAreaId: true);
+            sendConnectionProcess(CommMessage, bSetTimer: true);
             checkOnshiAuthResult();
 
             return 0;
@@ -442,19 +440,19 @@ namespace FaceAuthReader
         internal int F0027(in DEF_MEVT evt, in CommMessage msg)
         {
             // Handles the output-processing result. The action depends on authType and the current
-            // State. Auth types other than spNone, spPIN and spBio do nothing after the timer
+            // State. Auth types other than icCard, spPIN and spBio do nothing after the timer
             // stop.
             ReaderLog.Info("F0027 Execute");
             ConnectionProcessSendTimer.Stop();
             ReaderLog.Info("OnWaitingConnectionProcess_Timer Stop");
-            if (mTransactionData.authType == TransactionData.AuthType.spNone)
+            if (mTransactionData.authType == TransactionData.AuthType.icCard)
             {
                 if (State == DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT
                         || State == DEF_STATE.S_15_STAFF_MODE_BEFORE_DETECT)
                 {
                     //SP認証？スタッフモードで検知前であれば何もしない
                     CommMessage mMessage = new CommMessage();
-                    mMessage.setMsgHead((UInt32)CommMessage.MsgID.CTOD_OUTPUT_END);
+                    mMessage.setMsgHead(CommMessage.DEF_MSGID_OPERATION_END);
                     sendMessage(mMessage);
                 }
                 else if (State == DEF_STATE.S_01_STANDBY_UNATTENDEDOPERATION
@@ -462,22 +460,22 @@ namespace FaceAuthReader
                     || State == DEF_STATE.S_11_STANDBY_PINFIXEDOPERATION)
                 {
                     // 検知待機中無人払い出し・目視確認・PIN部分応答      // DCM対応 GET_STATEを外出し
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_01Text);
+                    UpdateDisplay(CommMessage.DisplayID.StandBy);
                     // Only sets the interval. The buzzer timer is not started here.
                     BuzzerRingingTimer.Interval = mBuzzPatternDo;
                     CommMessage mMessage = new CommMessage();
-                    mMessage.setMsgHead((UInt32)CommMessage.MsgID.CTOD_OUTPUT_END);
+                    mMessage.setMsgHead(CommMessage.DEF_MSGID_OPERATION_END);
                     sendMessage(mMessage);
                 }
                 else
                 {
-                    // Any spNone state not matched above is treated as an IC card session: the
+                    // Any icCard state not matched above is treated as an IC card session: the
                     // card is sent out and the state moves to eject.
                     ReaderLog.Info("Authentication Type : ICCard");
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_20Text);
+                    UpdateDisplay(CommMessage.DisplayID.Forget);
                     // 払い出し
                     CommMessage mMessage = new CommMessage();
-                    mMessage.setMsgHead((UInt32)CommMessage.MsgID.Send_card_to_customer);
+                    mMessage.setMsgHead(CommMessage.DEF_MSGID_BUZZER_START_REQ);
                     sendDisplayThread(mMessage);
                     State = DEF_STATE.S_06_EJECT;
                 }
@@ -500,24 +498,24 @@ namespace FaceAuthReader
                     // before the usage-end request is sent.
                     State = DEF_STATE.S_06_EJECT;
                     CommMessage message = new CommMessage();
-                    message.setMsgHead((UInt32)CommMessage.MsgID.CTOD_AUTH_USAGE_END);
+                    message.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ);
                     mTransactionData.processingEndCheckSPFlg = true;
-                    sendConnectionProcess(message, useSaveResAreaId: true);
+                    sendConnectionProcess(message, bSetTimer: true);
                 }
                 else if (State == DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT
                         || mTransactionData.bioAuthResultFlg == true)
                 {
                     //スマートフォン操作待ち時または生体認証結果受け取り済みであれば出力終了を送る
                     CommMessage mMessage = new CommMessage();
-                    mMessage.setMsgHead((UInt32)CommMessage.MsgID.CTOD_OUTPUT_END);
+                    mMessage.setMsgHead(CommMessage.DEF_MSGID_OPERATION_END);
                     sendMessage(mMessage);
                 }
                 else
                 {
                     // DCM対応
-                    UpdateDisplay(CommMessage.DisplayID.Reader1_77Text);
+                    UpdateDisplay(CommMessage.DisplayID.PhoneTimeout_SP);
                     State = DEF_STATE.S_06_EJECT;
-                    startBuzzerOnTimer(CommConst.BuzzTime.Buzzer02s);
+                    startBuzzerOnTimer(CommConst.BuzzTime.CARE);
                 }
             }
             return 0;
@@ -541,8 +539,8 @@ namespace FaceAuthReader
             CommMessage mMessag = new CommMessage();
             // Requests the PIN auth result on each timer expiry, then reschedules so polling
             // continues.
-            mMessag.setMsgHead((uint)CommMessage.MsgID.CTOD_GET_PIN_AUTH_RESULT_K);
-            sendConnectionProcess(mMessag, useSaveResAreaId: true);
+            mMessag.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
+            sendConnectionProcess(mMessag, bSetTimer: true);
 
             SetRotationTimer();
             return 0;
@@ -556,7 +554,7 @@ namespace FaceAuthReader
             msgOcrResultMsgRes msgOcrResultMsgRes = new msgOcrResultMsgRes();
             // Answers the OCR flow with UNSUPPORTED_TAKE by sending this result to this same
             // thread.
-            msgOcrResultMsgRes.resultDetail = CommConst.DEF_OCRPROCESS_RES.UNSUPPORTED_TAKE;
+            msgOcrResultMsgRes.resultDetail = CommConst.DEF_OCRPROCESS_RES.ERROR_OTHERTHAN_LIB;
             mCommMessage.setMsgBody(msgOcrResultMsgRes);
 
             sendMessage(mCommMessage);

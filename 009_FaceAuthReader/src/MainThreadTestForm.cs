@@ -39,53 +39,53 @@ namespace FaceAuthReader
         /// </summary>
         private static readonly ReadOnlyCollection<KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>> DEF_MAIN_ON_SHIKAKU_LIST =
             Array.AsReadOnly(new[] {
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_OK, "正常終了/成功"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_NEAR_EXPIRATION_DATE, "成功。証明書有効期限 3 か月以内"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_EXPIRED, "利用者証明用電子証明書失効"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_EXPIRATION_DATE, "利用者証明用電子証明書有効期限切れ"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_NOT_MNJ, "対応しているカードバージョンではない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_CARD_ACCESS_ERROR, "カードアクセスでエラーが発生した"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_NOT_FOUND_CARD, "カードが見つからない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_CARD_MALFORMED, "カード書式エラー"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_NOT_MY_NUMBER, "対応しているICカードではない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PINLOCK, "暗証番号が閉塞したか、既に閉塞していた"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PIN_B_INCORRECT_PINLOCK, "照合番号Bが正しくない(閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_CANT_INSURANCE_REGIST, "資格確認情報の取得に失敗"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INVALID_QUALIFIED, "資格が無効"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_NOT_REGIST, "紐付け情報が存在しない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_REGIST_FAILURE, "登録に失敗"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_ACCEPT_FAIL, "登録する保険情報が取得できない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_ACCEPT_FAIL_NF, "登録する保険情報が取得できない(NWS)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PLANNED_S_TOPPED, "マイナポータルが計画停止中"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_CANCELED, "キャンセルにより処理を中断"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_1LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと1回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_2LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと2回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_3LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと3回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_4LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと4回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_5LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと5回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_6LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと6回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_7LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと7回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_8LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと8回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INCORRECT_AND_9LEFT, "暗証番号、外部認証、照合番号Bが正しくない(あと9回で閉塞)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_TRIAL_AVAILABLE, "暗証番号、外部認証、照合番号Bが正しくない(再試行可能)"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PIN_KEY_VERIFICATION_ERROR, "券面事項確認公開鍵証明書_Kの署名検証に失敗した"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PIN_KEY_VERIFICATION_IA_ERROR, "内部認証用公開鍵の署名検証に失敗した"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PIN_INFO_VERIFICATION_ERROR, "券面事項情報署名の署名検証に失敗した"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PIN_IA_VERIFICATION_ERROR, "内部認証結果の署名検証に失敗した"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INTERNAL_ERROR, "内部エラー"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PARAM_ERROR, "パラメータエラー"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_COMM_ERROR, "通信エラー"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_NOT_INITIALIZED, "初期化が未"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_PROCESS_CANCELED, "処理中に無人運転モードまたは暗証番号認証固定モードに変更されたため処理を終了する"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_DIRECTORY_WRITE_ERROR, "ディレクトリへの出力エラー"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_KEN_UNEXPECTED, "資格確認端末予期せぬエラー"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_MEDICAL_CERTIFICATE_REVOCATION, "機関認証用電子証明書失効"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_RESOURCS_EXHAUSTED, "メモリが不足している"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_SECURITY_ERROR, "証明書認証に失敗した"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_INST_CERT_GONE, "機関認証用電子証明書が取得できない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_LOGIN_FAIL, "ログイン失敗"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_READER_NOT_FOUND, "リーダライタが見つからない"),
-                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_SHOHOSEN_LIST_GET_FAIL, "処方箋一覧取得失敗"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, "正常終了/成功"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCES_ABOUT_TO_EXPIRE, "成功。証明書有効期限 3 か月以内"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION, "利用者証明用電子証明書失効"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_EXPIRED, "利用者証明用電子証明書有効期限切れ"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_CARD_VERSION, "対応しているカードバージョンではない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CARD_ACCESS_ERROR, "カードアクセスでエラーが発生した"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CARD_NOT_FOUND, "カードが見つからない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CARD_FORMAT_ERROR, "カード書式エラー"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND, "対応しているICカードではない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED, "暗証番号が閉塞したか、既に閉塞していた"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBERB_BLOCKED, "照合番号Bが正しくない(閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.INSURER_INQUIRY, "資格確認情報の取得に失敗"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.INSURER_INQUIRY_NWS, "資格が無効"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.NO_LINKING_INFO, "紐付け情報が存在しない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.FIRST_LINK_FAILED, "登録に失敗"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.LINK_NOT_EXIST, "登録する保険情報が取得できない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CREDENTIALS_NOT_EXIST, "登録する保険情報が取得できない(NWS)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.MNP_MAINTENANC, "マイナポータルが計画停止中"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CANCEL, "キャンセルにより処理を中断"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_1_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと1回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_2_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと2回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_3_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと3回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_4_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと4回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_5_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと5回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_6_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと6回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_7_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと7回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_8_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと8回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_9_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(あと9回で閉塞)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_MORE_TIME, "暗証番号、外部認証、照合番号Bが正しくない(再試行可能)"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.K_SIGNATURE_VERIFIVATION_FAILED, "券面事項確認公開鍵証明書_Kの署名検証に失敗した"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.PUBLIC_KEY_FAILED, "内部認証用公開鍵の署名検証に失敗した"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.VOUCHER_MATTERS_FAILED, "券面事項情報署名の署名検証に失敗した"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.AUTHENTICATION_FAILED, "内部認証結果の署名検証に失敗した"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.T_INTERNAL_ERROR, "内部エラー"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.PARAMETER_ERROR, "パラメータエラー"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR, "通信エラー"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.NOT_INIT, "初期化が未"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.MODE_CHANGE, "処理中に無人運転モードまたは暗証番号認証固定モードに変更されたため処理を終了する"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.DIRECTORY_OUTPUT_ERROR, "ディレクトリへの出力エラー"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.Q_UNKNOWN_ERROR, "資格確認端末予期せぬエラー"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.INSTITUTIONAL_CERTIFICATION_INVALIDATION, "機関認証用電子証明書失効"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.LACK_OF_MEMORY, "メモリが不足している"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.CERTIFICATE_FAILED, "証明書認証に失敗した"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.INSTITUTIONAL_CERTIFICATION_EXPIRED, "機関認証用電子証明書が取得できない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.LOGIN_FAILURE, "ログイン失敗"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.READER_NOT_FOUND, "リーダライタが見つからない"),
+                new KeyValuePair<CommConst.DEF_CONNECTION_RESULT_CODE, string>(CommConst.DEF_CONNECTION_RESULT_CODE.GET_PRESCRIPTION_LIST_FAILED, "処方箋一覧取得失敗"),
             });
 
         /// <summary>
@@ -443,7 +443,7 @@ namespace FaceAuthReader
                             switch (data.head.messageID)
                             {
                                 // 初期化要求受信
-                                case CommConst.DEF_MSGID_initMsgReq:
+                                case CommMessage.DEF_MSGID_INIT_REQ:
                                     // Answers through the label text, so this string must match
                                     // the list entry and the case string in event_execute exactly.
                                     // The response is sent from this worker thread, not the UI
@@ -451,7 +451,7 @@ namespace FaceAuthReader
                                     executeEvent("初期化応答 通信スレッド 正常");
                                     break;
                                 // モード確認要求受信
-                                case CommConst.DEF_MSGID_checkModeMsgReq:
+                                case CommMessage.DEF_MSGID_CHECK_MODE_REQ:
                                     // selectMode is the modeComboBox index. 0, 1 and 2 follow the
                                     // designer item order: unattended, PIN-fixed, visual check. A
                                     // new mode item needs a case here and a matching list label.
@@ -478,7 +478,7 @@ namespace FaceAuthReader
                                     }
                                     break;
                                 //カード監視停止要求
-                                case CommConst.DEF_MSGID_stopMonitoringMsgReq:
+                                case CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ:
                                     // Always answers with the 正常 variant.
                                     executeEvent("カード監視停止応答 正常");
                                     break;
@@ -510,47 +510,47 @@ namespace FaceAuthReader
             switch (messageID)
             {
                 // 初期化要求受信
-                case CommConst.DEF_MSGID_initMsgReq:
+                case CommMessage.DEF_MSGID_INIT_REQ:
                     strComment = "初期化要求";
                     break;
                 // ICカード検知要求受信
-                case CommConst.DEF_MSGID_FindICCardMsgReq:
+                case CommMessage.DEF_MSGID_ICCARD_CHECK_REQ:
                     strComment = "ICカード検知要求";
                     break;
                 // 顔写真取得要求受信
-                case CommConst.DEF_MSGID_getFacePictMsgReq:
+                case CommMessage.DEF_MSGID_GET_FACE_PICT_REQ:
                     strComment = "顔写真取得要求";
                     break;
                 // PIN無認証要求受信
-                case CommConst.DEF_MSGID_NoPINAuthMsgReq:
+                case CommMessage.DEF_MSGID_NOPIN_AUTH_REQ:
                     strComment = "PIN無認証要求";
                     break;
                 // PIN有認証要求受信
-                case CommConst.DEF_MSGID_PinAuthMsgReq:
+                case CommMessage.DEF_MSGID_PIN_AUTH_REQ:
                     strComment = "PIN有認証要求";
                     break;
                 // 目視確認要求受信
-                case CommConst.DEF_MSGID_visuallyCheckMsgReq:
+                case CommMessage.DEF_MSGID_VISUALLY_CHECK_REQ:
                     strComment = "目視確認要求";
                     break;
                 // カード監視停止要求受信
-                case CommConst.DEF_MSGID_stopMonitoringMsgReq:
+                case CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ:
                     strComment = "カード監視停止要求";
                     break;
                 // PIN無認証初回紐付け要求受信
-                case CommConst.DEF_MSGID_nopin1stCollationMsgReq:
+                case CommMessage.DEF_MSGID_NO_PIN_AUTH_FIRST_REQ:
                     strComment = "PIN無認証初回紐付け要求";
                     break;
                 // モード確認要求受信
-                case CommConst.DEF_MSGID_checkModeMsgReq:
+                case CommMessage.DEF_MSGID_CHECK_MODE_REQ:
                     strComment = "モード確認要求";
                     break;
                 // AP異常通知受信
-                case CommConst.DEF_MSGID_PIPE_ERROR_NOTIFY:
+                case CommMessage.DEF_MSGID_PIPE_DISCONNECTED_NOTIFY:
                     strComment = "AP異常通知";
                     break;
                 // 終了通知受信
-                case CommConst.DEF_MSGID_EXIT_MSG:
+                case CommMessage.DEF_MSGID_EXIT_APP_REQ:
                     strComment = "終了通知";
                     break;
                 default:
@@ -961,7 +961,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E01_SETUP_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_initMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_INIT_RES;
                         msgInitMsgRes initBody = new msgInitMsgRes();
                         switch (kvp.Value)
                         {
@@ -969,7 +969,7 @@ namespace FaceAuthReader
                                 // The display flags are read from the checkboxes at the moment of
                                 // sending. Changing a checkbox affects only the next init
                                 // response.
-                                initBody.threadID = CommConst.ThreadID.connectionThread;
+                                initBody.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 initBody.diseasesDispFlg = this.DiseasesDispFlg.Checked;
                                 initBody.healthDispFlg = this.HealthDispFlg.Checked;
@@ -979,65 +979,65 @@ namespace FaceAuthReader
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 顔照合スレッド 正常":
-                                initBody.threadID = CommConst.ThreadID.faceAuthThread;
+                                initBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 顔照合スレッド 異常":
-                                initBody.threadID = CommConst.ThreadID.faceAuthThread;
+                                initBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
                                 initBody.msgBodyInitRsp = 1;
-                                initBody.errorCode = CommConst.DEF_ERROR_CODE.initFa;
+                                initBody.errorCode = CommConst.DEF_ERROR_CODE.FACE_VERIFY_1VS1_LIB_ERROR;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 画面制御スレッド 正常":
-                                initBody.threadID = CommConst.ThreadID.mainThread;
+                                initBody.threadID = CommConst.ThreadID.MAIN_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 顔用カメラスレッド 正常":
-                                initBody.threadID = CommConst.ThreadID.faceCameraThread;
+                                initBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 マイナンバー用カメラスレッド 正常":
-                                initBody.threadID = CommConst.ThreadID.nfcReadThread;
+                                initBody.threadID = CommConst.ThreadID.OCRCAMERA_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 通信スレッド 異常":
-                                initBody.threadID = CommConst.ThreadID.connectionThread;
+                                initBody.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                                 initBody.msgBodyInitRsp = 1;
                                 // The selected return code goes out as decimal text of its numeric
                                 // value. For example, a code of 0x10 becomes "16", not the enum
                                 // name.
                                 initBody.errorDetail = string.Format("{0}", (uint)DEF_MAIN_ON_SHIKAKU_LIST[this.onShikakuComboBox.SelectedIndex].Key);
-                                initBody.errorCode = CommConst.DEF_ERROR_CODE.initConnection;
+                                initBody.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "初期化応答 全スレッド 正常":
-                                initBody.threadID = CommConst.ThreadID.mainThread;
+                                initBody.threadID = CommConst.ThreadID.MAIN_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
-                                initBody.threadID = CommConst.ThreadID.faceCameraThread;
+                                initBody.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
-                                initBody.threadID = CommConst.ThreadID.faceAuthThread;
+                                initBody.threadID = CommConst.ThreadID.FACEVERIFY_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
-                                initBody.threadID = CommConst.ThreadID.nfcReadThread;
+                                initBody.threadID = CommConst.ThreadID.OCRCAMERA_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 rcvMsg.setMsgBody(initBody);
                                 fOwner.sendMessage(rcvMsg);
-                                initBody.threadID = CommConst.ThreadID.connectionThread;
+                                initBody.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                                 initBody.msgBodyInitRsp = 0;
                                 initBody.diseasesDispFlg = this.DiseasesDispFlg.Checked;
                                 initBody.healthDispFlg = this.HealthDispFlg.Checked;
@@ -1051,7 +1051,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E02_FIND_ICCARD_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_FindICCardMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_ICCARD_CHECK_RES;
                         msgICCardCheckMsgRes body = new msgICCardCheckMsgRes();
 
                         switch (kvp.Value)
@@ -1094,7 +1094,7 @@ namespace FaceAuthReader
 
                 case MainThread.DEF_MEVT.E03_AUTH_SYS:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_authChoiceMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CHOICE_AUTH_RES;
                         msgChoiceAuthMsgRes body = new msgChoiceAuthMsgRes();
 
                         switch (kvp.Value)
@@ -1118,13 +1118,13 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E04_OCR_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_ocrResultMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_OCR_RESULT_RES;
                         msgOcrResultMsgRes body = new msgOcrResultMsgRes();
 
                         switch (kvp.Value)
                         {
                             case "OCR処理応答 正常":
-                                body.resultDetail = CommConst.DEF_OCRPROCESS_RES.OCR_OK;
+                                body.resultDetail = CommConst.DEF_OCRPROCESS_RES.SUCCESS;
                                 // A fixed 12-character collation number goes with the success
                                 // result.
                                 body.collationNumber = "123456789120";
@@ -1133,7 +1133,7 @@ namespace FaceAuthReader
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
                                 break;
                             case "OCR処理応答 運用不可エラー":
-                                body.resultDetail = CommConst.DEF_OCRPROCESS_RES.OCR_NG_ELSE;
+                                body.resultDetail = CommConst.DEF_OCRPROCESS_RES.FAILURE_OTHERS;
                                 body.result = 9;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
@@ -1145,7 +1145,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E05_GET_FACE_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_getFacePictMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_GET_FACE_PICT_RES;
                         msgGetFacePictMsgRes body = new msgGetFacePictMsgRes();
 
                         if (kvp.Value == "顔写真取得応答")
@@ -1163,7 +1163,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E06_FEATURE_QUANTITY_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_featureExtractionMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FEATURE_EXTRACTION_RES;
                         msgFeatureExtractionMsgRes body = new msgFeatureExtractionMsgRes();
 
                         switch (kvp.Value)
@@ -1208,7 +1208,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E07_TAKE_FACE_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_takeFaceMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_TAKE_FACE_RES;
                         msgTakeFaceMsgRes body = new msgTakeFaceMsgRes();
 
                         switch (kvp.Value)
@@ -1230,7 +1230,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E08_FA_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_faMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FACE_AUTH_RES;
                         msgFaceAuthMsgRes body = new msgFaceAuthMsgRes();
 
                         switch (kvp.Value)
@@ -1311,7 +1311,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E09_FA_NG:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_faNGMsgNotice;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FACE_AUTH_FAILURE_REQ;
 
                         if (kvp.Value == "顔照合失敗通知")
                         {
@@ -1322,7 +1322,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E10_AUTH_NOPIN_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_NoPINAuthMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_NOPIN_AUTH_RES;
                         msgNoPINAuthMsgRes body = new msgNoPINAuthMsgRes();
 
                         string selectNP = kvp.Value;
@@ -1357,7 +1357,7 @@ namespace FaceAuthReader
 
                 case MainThread.DEF_MEVT.E11_START_INPUT_PIN:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_startInputPinMessageNotice;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_INPUT_PIN_REQ;
 
                         if (kvp.Value == "PIIN入力通知")
                         {
@@ -1368,7 +1368,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E12_PIN_INPUT:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_inputPINMsgReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_INPUT_PIN_AUTH_REQ;
                         msgInputPINMsgReq body = new msgInputPINMsgReq();
 
                         switch (kvp.Value)
@@ -1390,7 +1390,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E13_AUTH_PIN_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_PinAuthMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_PIN_AUTH_RES;
                         msgPINAuthMsgRes body = new msgPINAuthMsgRes();
 
                         if (kvp.Value == "PIN有認証結果通知")
@@ -1407,7 +1407,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E14_CONF_AGREE:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_confirmationOfHealthReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CONSENT_HEALTH_REQ;
                         msgConsentHealthMsgReq body = new msgConsentHealthMsgReq();
 
                         switch (kvp.Value)
@@ -1431,7 +1431,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E15_CONF_VARIDITY:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_confirmValidityNotice;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_VALIDATED_DATE_REQ;
 
                         if (kvp.Value == "有効期限確認通知")
                         {
@@ -1442,7 +1442,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E16_GET_AGREE:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_obtainingConsentReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_GET_CONSENT_REQ;
 
                         if (kvp.Value == "同意取得通知")
                         {
@@ -1453,25 +1453,25 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E17_EXPENSIVE:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_ChoiceExpensiveReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CHOICE_EXPENSIVE_REQ;
                         msgChoiceExpensiveMsgReq body = new msgChoiceExpensiveMsgReq();
 
                         switch (kvp.Value)
                         {
                             case "高額療養費制度利用選択通知 限度額情報":
-                                body.offerInfo = msgChoiceExpensiveMsgReq.InfoType.limitInfo;
+                                body.offerInfo = msgChoiceExpensiveMsgReq.InfoType.PROVIDEMEDICAL;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
                                 break;
                             case "高額療養費制度利用選択通知 特定疾病療養受療証":
-                                body.offerInfo = msgChoiceExpensiveMsgReq.InfoType.specificCertificate;
+                                body.offerInfo = msgChoiceExpensiveMsgReq.InfoType.PROVIDEMEDICAL;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
                                 break;
                             case "高額療養費制度利用選択通知 提供しない":
-                                body.offerInfo = msgChoiceExpensiveMsgReq.InfoType.notProvided;
+                                body.offerInfo = msgChoiceExpensiveMsgReq.InfoType.NOTPROVIDE;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1483,7 +1483,7 @@ namespace FaceAuthReader
 
                 case MainThread.DEF_MEVT.E18_EJECT:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_forcedEjectNotice;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_EJECT_REQ;
 
                         if (kvp.Value == "イジェクト通知")
                         {
@@ -1494,12 +1494,12 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E19_STOP_MONITORING_CARD_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_stopMonitoringMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES;
                         var body = new msgStopMonitoringMsgRes();
                         if (kvp.Value == "カード監視停止応答 正常")
                         {
                             // Always reports ON_SHIKAKU_OK, whatever the return-code combo shows.
-                            body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_OK;
+                            body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
                             rcvMsg.setMsgBody(body);
                             fOwner.sendMessage(rcvMsg);
                             setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1508,28 +1508,28 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E20_CHECK_MODE_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_checkModeMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CHECK_MODE_RES;
                         var body = new msgCheckModeMsgRes();
 
                         switch (kvp.Value)
                         {
                             case "モード確認応答 正常 無人運転モード":
-                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_OK;
+                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
                                 // The mode value follows the label, not modeComboBox. Auto mode
                                 // reaches these cases through selectMode and executeEvent.
-                                body.mode = CommConst.DEF_PROCESS_MODE.normal;
+                                body.mode = CommConst.DEF_PROCESS_MODE.MODE_UNMANNED;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "モード確認応答 正常 PIN認証固定モード":
-                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_OK;
-                                body.mode = CommConst.DEF_PROCESS_MODE.pin;
+                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
+                                body.mode = CommConst.DEF_PROCESS_MODE.MODE_PIN;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "モード確認応答 正常 目視確認モード":
-                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_OK;
-                                body.mode = CommConst.DEF_PROCESS_MODE.visually;
+                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
+                                body.mode = CommConst.DEF_PROCESS_MODE.MODE_VISUALLY;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
@@ -1537,7 +1537,7 @@ namespace FaceAuthReader
                                 // The internal-error variant still sets the visual-check mode
                                 // alongside the error code.
                                 body.errorCode = (CommConst.DEF_CONNECTION_RESULT_CODE)0x0F000001u;
-                                body.mode = CommConst.DEF_PROCESS_MODE.visually;
+                                body.mode = CommConst.DEF_PROCESS_MODE.MODE_VISUALLY;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
@@ -1556,7 +1556,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E21_VISUALLYAUTH_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_visuallyCheckMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_VISUALLY_CHECK_RES;
                         var body = new msgVisuallyCheckMsgRes();
                         if (kvp.Value == "目視確認応答")
                         {
@@ -1572,11 +1572,11 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E22_FIRST_REGIST_RECEPTION:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_firstRegistrationReceptionMsg;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FIRST_REGISTRATION_RECEPTION;
                         var body = new msgFirstRegistrationReceptionMsg();
                         if (kvp.Value == "初回紐付け受付通知")
                         {
-                            body.choice = (uint)CommConst.DEF_FIRST_REGISTRATION_STATE.DEF_FACE_COLLASION_RESULT_OK;
+                            body.choice = 0;
                             rcvMsg.setMsgBody(body);
                             fOwner.sendMessage(rcvMsg);
                             setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1585,11 +1585,11 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E23_FIRST_REGIST_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_firstRegistrationMsgReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FIRST_REGISTRATION_REQ;
                         var body = new msgFirstRegistrationMsgReq();
                         if (kvp.Value == "初回紐付け通知")
                         {
-                            body.choice = (uint)CommConst.DEF_FIRST_REGISTRATION_STATE.DEF_FACE_COLLASION_RESULT_OK;
+                            body.choice = 0;
                             rcvMsg.setMsgBody(body);
                             fOwner.sendMessage(rcvMsg);
                             setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1598,7 +1598,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E24_FIRST_REGIST_COMPLLETE_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_firstRegistrationMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FIRST_REGISTRATION_RES;
                         var body = new msgFirstRegistrationMsgRes();
                         if (kvp.Value == "初回紐付け応答")
                         {
@@ -1612,7 +1612,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E25_FIRST_REGIST_EXIT_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_firstRegistrationExitMsg;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_FIRST_REGISTRATION_EXIT;
                         
                         if (kvp.Value == "利用登録完了通知")
                         {
@@ -1626,7 +1626,7 @@ namespace FaceAuthReader
                     {
                         if (kvp.Value == "接続待ちタイマタイムアウト")
                         {
-                            rcvMsg.head.messageID = CommConst.DEF_MSGID_waitingConnectTimeoutEvent;
+                            rcvMsg.head.messageID = CommMessage.DEF_MSGID_WAITING_CONNECTION_TIMEOUT_REQ;
                             fOwner.sendMessage(rcvMsg);
                         }
                         setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1643,21 +1643,21 @@ namespace FaceAuthReader
                                 // Type 2 and type 1 differ in error code, source thread and error
                                 // type. Both report the same message code, subtype and branch
                                 // "001".
-                                body.errorCode = CommConst.DEF_ERROR_CODE.filter;
-                                body.threadID = CommConst.ThreadID.faceCameraThread;
-                                body.errorType = CommConst.DEF_ERROR_TYPE.TYPE2_OPERATION_NEED_ERROR;
-                                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.cameraNotFoundError;
-                                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.RESET;
+                                body.errorCode = CommConst.DEF_ERROR_CODE.FACE_CAMERA_ERROR;
+                                body.threadID = CommConst.ThreadID.FACECAMERA_THREAD;
+                                body.errorType = CommConst.DEF_ERROR_TYPE.FACE_AUTH_NG;
+                                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
                                 body.errorBranchNo = "001";
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 break;
                             case "エラー通知 タイプ1":
-                                body.errorCode = CommConst.DEF_ERROR_CODE.soft;
-                                body.threadID = CommConst.ThreadID.mainThread;
-                                body.errorType = CommConst.DEF_ERROR_TYPE.TYPE1_NORMAL_ERROR;
-                                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.cameraNotFoundError;
-                                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.RESET;
+                                body.errorCode = CommConst.DEF_ERROR_CODE.SETTING_FILE_ERROR;
+                                body.threadID = CommConst.ThreadID.MAIN_THREAD;
+                                body.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                                body.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                                body.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.HS;
                                 body.errorBranchNo = "001";
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
@@ -1667,7 +1667,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E31_CANCELLATION:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_Cancel;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CANCELBUTTON_REQ;
                         if (kvp.Value == "中止ボタン選択通知")
                         {
                             fOwner.sendMessage(rcvMsg);
@@ -1687,7 +1687,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E34_CONF_AGREE_PHARM:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_confirmationOfHealthReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CONSENT_HEALTH_REQ;
                         msgConsentPharmMsgReq body = new msgConsentPharmMsgReq();
 
                         switch (kvp.Value)
@@ -1711,7 +1711,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E35_CONNECTION_PROCESS_TIMEOUT:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_connectionProcessTimeoutEvent;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CONNECTIONPROCESS_TIMEOUT_REQ;
                         if (kvp.Value == "通信プロセスタイマタイムアウト")
                         {
                             fOwner.sendMessage(rcvMsg);
@@ -1721,7 +1721,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E36_RECORD_INSURANCE_ASYNC_RES:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_recordInsuranceAsyncRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_RES;
                         msgRecordInsuranceAsyncRes body = new msgRecordInsuranceAsyncRes();
 
 
@@ -1730,13 +1730,13 @@ namespace FaceAuthReader
                             // The case string ends in a space, like its list label. Trimming
                             // either one stops this variant from being sent.
                             case "資格確認と証跡の出力応答 ":
-                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_OK;
+                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
                                 break;
                             case "資格確認と証跡の出力応答 ディレクトリへの出力エラー":
-                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.ON_SHIKAKU_DIRECTORY_WRITE_ERROR;
+                                body.errorCode = CommConst.DEF_CONNECTION_RESULT_CODE.DIRECTORY_OUTPUT_ERROR;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1748,7 +1748,7 @@ namespace FaceAuthReader
 
                 case MainThread.DEF_MEVT.E42_CONF_AGREE_OPERATION:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_confirmationOfOperatingReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CONSENT_OPERATION_BUTTON_SELECT;
                         msgConsentOperationMsgReq body = new msgConsentOperationMsgReq();
                         switch (kvp.Value)
                         {
@@ -1771,7 +1771,7 @@ namespace FaceAuthReader
 
                 case MainThread.DEF_MEVT.E37_CONF_AGREE_DIAGNOSIS:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_confirmationOfDiagnosisReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_CONSENT_DIAGNOSIS_REQ;
 
                         msgConsentDiagnosisMsgReq body = new msgConsentDiagnosisMsgReq();
                         switch (kvp.Value)
@@ -1793,7 +1793,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E38_PRESCRIPTION_ISSUANCE_FORM:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_prescriptionIssuanceFormSelectionReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_ISSUANCE_FORM;
                         msgPrescriptionIssuanceFormMsg body = new msgPrescriptionIssuanceFormMsg();
 
                         switch (kvp.Value)
@@ -1807,7 +1807,7 @@ namespace FaceAuthReader
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
                                 break;
                             case "電子処方箋発行方式選択通知　電子":
-                                body.issuanceForm = CommConst.DEF_ISSUANCE_FORM.ELECTRIC;
+                                body.issuanceForm = CommConst.DEF_ISSUANCE_FORM.ELECTRONIC;
                                 rcvMsg.setMsgBody(body);
                                 fOwner.sendMessage(rcvMsg);
                                 setComment(string.Format("{0}を通知しました。", kvp.Value) + Environment.NewLine);
@@ -1817,7 +1817,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E39_SELECT_KIND_OF_PRESCRIPTION:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_prescriptionAcquisitionMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_GET_PRESCRIPTIONINFO_ASYNC_RES;
                         msgPrescriptionSelectMsg body = new msgPrescriptionSelectMsg();
                         // The 1件 case fills this first instance. The 複数 case replaces it with a
                         // fresh object for each entry.
@@ -1871,7 +1871,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E40_SELECT_ALL_OR_NOT:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_prescriptionIndivisualSelectionReq;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_INDIVISUAL_SELECT;
                         msgPrescriptionIndivisualSelectMsg body = new msgPrescriptionIndivisualSelectMsg();
 
                         switch (kvp.Value)
@@ -1895,7 +1895,7 @@ namespace FaceAuthReader
                     }
                 case MainThread.DEF_MEVT.E41_SELECT_PRESCRIPTIONT:
                     {
-                        rcvMsg.head.messageID = CommConst.DEF_MSGID_prescriptionAcquisitionMsgRes;
+                        rcvMsg.head.messageID = CommMessage.DEF_MSGID_GET_PRESCRIPTIONINFO_ASYNC_RES;
                         msgPrescriptionSelectMsg body = new msgPrescriptionSelectMsg();
                         switch (kvp.Value)
                         {
@@ -2223,7 +2223,7 @@ namespace FaceAuthReader
         private void EjectButton_Click(object sender, EventArgs e)
         {
             CommMessage rcvMsg = new CommMessage();
-            rcvMsg.head.messageID = CommConst.DEF_MSGID_forcedEjectNotice;
+            rcvMsg.head.messageID = CommMessage.DEF_MSGID_EJECT_REQ;
 
             fOwner.sendMessage(rcvMsg);
             setComment("イジェクト通知を通知しました。" + Environment.NewLine);

@@ -50,13 +50,13 @@ namespace FaceAuthReader
                 case  0: //""
                     break;
                 case  1: //"PROCESS_MODE_UNMANNED"
-                    fOwner.setProcessMode(EvdeLio.CommConst.DEF_PROCESS_MODE.PROCESS_MODE_UNMANNED);
+                    fOwner.setProcessMode(EvdeLio.CommConst.DEF_PROCESS_MODE.MODE_UNMANNED);
                     break;
                 case  2: //"PROCESS_MODE_PIN"
-                    fOwner.setProcessMode(EvdeLio.CommConst.DEF_PROCESS_MODE.PROCESS_MODE_PIN);
+                    fOwner.setProcessMode(EvdeLio.CommConst.DEF_PROCESS_MODE.MODE_PIN);
                     break;
                 case  3: //"PROCESS_MODE_VISUALLY"
-                    fOwner.setProcessMode(EvdeLio.CommConst.DEF_PROCESS_MODE.PROCESS_MODE_VISUALLY);
+                    fOwner.setProcessMode(EvdeLio.CommConst.DEF_PROCESS_MODE.MODE_VISUALLY);
                     break;
             }
         }

@@ -10,6 +10,11 @@ namespace FaceAuthReader
     /// </summary>
     class TransactionData
     {
+        /// <summary>SP認証の残り試行回数 (SPtrialChance): なし / 1回 / 2回</summary>
+        public const int NO_TRIAL_CHANCE = -1;
+        public const int FIRST_TRIAL_CHANCE = 1;
+        public const int SECOND_TRIAL_CHANCE = 2;
+
         /// <summary>画面で選択された認証方法</summary>
         private SelectedAuthMethod _authMethod;
         /// <summary>
@@ -373,7 +378,7 @@ namespace FaceAuthReader
         /// <summary>
         /// モード情報
         /// </summary>
-        private CommConst.DEF_PROCESS_MODE _operationMode = CommConst.DEF_PROCESS_MODE.INSURANCECARD_TOKECYUU;
+        private CommConst.DEF_PROCESS_MODE _operationMode = CommConst.DEF_PROCESS_MODE.MODE_NONE;
         public CommConst.DEF_PROCESS_MODE operationMode
         {
             get { return _operationMode; }
@@ -996,7 +1001,7 @@ namespace FaceAuthReader
         }
 
         /// <summary>券面PIN照合要求フラグ</summary>
-        private EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE _passcodeVerifiedFlg = EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.COMM_RESULT_OK;
+        private EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE _passcodeVerifiedFlg = EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
         public EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE mPasscodeVerifiedResultCode
         {
             get { return _passcodeVerifiedFlg; }
@@ -1182,8 +1187,8 @@ namespace FaceAuthReader
             mSendVerificationNumberBFlg = false;
             mGetVerificationNumberB = "";
             // The literal 0 converts to the enum member whose value is 0, which is also what a new
-            // instance holds. This differs from mPasscodeVerifiedResultCode, which is reset to
-            // COMM_RESULT_OK below.
+            // instance holds, as for mPasscodeVerifiedResultCode, which is reset to SUCCESS
+            // below.
             mGetFaceImageResultCode = 0;
             diseasesDispFlg = false;
             inclusiveConsentFlg = false;
@@ -1208,9 +1213,9 @@ namespace FaceAuthReader
             SPtrialChance = -2;
             needEndCheckSPFlg = false;
             processingEndCheckSPFlg = false;
-            // Restores the initializer COMM_RESULT_OK rather than the enum's zero value, which
-            // keeps a cleared instance equal to a new one.
-            mPasscodeVerifiedResultCode = CommConst.DEF_CONNECTION_RESULT_CODE.COMM_RESULT_OK;
+            // Restores the initializer SUCCESS, which keeps a cleared instance equal to a new
+            // one.
+            mPasscodeVerifiedResultCode = CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
             mPasscodeVerifyingFlag = false;
             #endregion
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using EvdeLio;
+using DisplayControl;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using System.Windows.Media.Imaging;
@@ -450,13 +451,13 @@ namespace FaceAuthReader
         }
 
         /// <summary>
-        /// The indexes set by these buttons (11 here, and 1, 7 and 6 below) select tabs in
+        /// The indexes set by these buttons (10 here, and 1, 7 and 6 below) select tabs in
         /// AdminWindowUserControlMain and must follow its tab order.
         /// </summary>
         private void btnEnd_Click(object sender, RoutedEventArgs e)
         {
             //終了画面へ移動
-            this.adminUCMain.SelectedIndex = 11;
+            this.adminUCMain.SelectedIndex = 10;
         }
 
         /// <summary>
@@ -548,15 +549,15 @@ namespace FaceAuthReader
                 {
                     switch (modeResult)
                     {
-                        case CommConst.DEF_PROCESS_MODE.NOMAN_OPERATION:
+                        case CommConst.DEF_PROCESS_MODE.MODE_UNMANNED:
                             adminWindowUserControlMain.LblProcessMode.Content = "無人運転";
                             break;
 
-                        case CommConst.DEF_PROCESS_MODE.FIXED_PIN_MODE:
+                        case CommConst.DEF_PROCESS_MODE.MODE_PIN:
                             adminWindowUserControlMain.LblProcessMode.Content = "暗証番号認証固定";
                             break;
 
-                        case CommConst.DEF_PROCESS_MODE.VISUAL_MODE:
+                        case CommConst.DEF_PROCESS_MODE.MODE_VISUALLY:
                             adminWindowUserControlMain.LblProcessMode.Content = "目視確認";
                             break;
 
@@ -584,37 +585,37 @@ namespace FaceAuthReader
                 {
                     switch (val)
                     {
-                        case CommConst.DEF_APP_STAUTS.NONE:
+                        case CommConst.DEF_APP_STAUTS.STATUS_NONE:
                             adminUCMain.LblMainStatus.Content = "未起動";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Gray;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.White;
                             break;
-                        case CommConst.DEF_APP_STAUTS.INITIALIZING:
+                        case CommConst.DEF_APP_STAUTS.STATUS_OK:
                             adminUCMain.LblMainStatus.Content = "起動中";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Yellow;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.Black;
                             break;
-                        case CommConst.DEF_APP_STAUTS.WATING:
+                        case CommConst.DEF_APP_STAUTS.STANDBY_SCREEN:
                             adminUCMain.LblMainStatus.Content = "待機中";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Blue;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.White;
                             break;
-                        case CommConst.DEF_APP_STAUTS.USE:
+                        case CommConst.DEF_APP_STAUTS.STANDBY_SCREEN_OUTSIDE:
                             adminUCMain.LblMainStatus.Content = "使用中";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Blue;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.White;
                             break;
-                        case CommConst.DEF_APP_STAUTS.EXITING:
+                        case CommConst.DEF_APP_STAUTS.STATUS_NO:
                             adminUCMain.LblMainStatus.Content = "終了中";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Yellow;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.Black;
                             break;
-                        case CommConst.DEF_APP_STAUTS.CANNOT_FACE_VERIFY:
+                        case CommConst.DEF_APP_STAUTS.ABNORMALITY_LIGHT:
                             adminUCMain.LblMainStatus.Content = "顔認証不可";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Orange;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.White;
                             break;
-                        case CommConst.DEF_APP_STAUTS.SYSTEM_ERROR:
+                        case CommConst.DEF_APP_STAUTS.ABNORMALITY_HEAVY:
                             adminUCMain.LblMainStatus.Content = "システムエラー";
                             adminUCMain.LblMainStatus.Background = System.Windows.Media.Brushes.Red;
                             adminUCMain.LblMainStatus.Foreground = System.Windows.Media.Brushes.White;
@@ -869,7 +870,7 @@ namespace FaceAuthReader
             }
             if (allowFlag == 1)
             {
-                if (selectedTabIndex == CommConst.TAB_INDEX.MAIN)
+                if (selectedTabIndex == CommConst.TAB_INDEX.TOP)
                 {
                     this.Width = this.MaxWidth;
                     MainGrid.Width = this.MaxWidth;
