@@ -20,7 +20,7 @@ namespace HardwareDriver
         private readonly object _lock = new object();
 
         /// <summary>
-        /// SerialKeyEventを受け取り、Press/Releaseのイベントならtrueを返す。
+        /// SerialKeyEventを受け取り、OnPress/OnReleaseが通過させたPress/Releaseのイベントならtrueを返す。
         /// trueの場合のみOnKeyReceivedへ通知すること。
         /// </summary>
         /// <param name="keyEvent">デコーダーが返したSerialKeyEvent。</param>
@@ -32,9 +32,8 @@ namespace HardwareDriver
             {
                 switch (keyEvent.Action)
                 {
-                    // A Press of the 0xFF key (None) is no key at all and never passes.
                     case SerialKeyAction.Press:
-                        return keyEvent.Key != SerialKeyType.None && OnPress(keyEvent);
+                        return OnPress(keyEvent);
                     case SerialKeyAction.Release:
                         return OnRelease(keyEvent);
                     case SerialKeyAction.None:

@@ -1175,7 +1175,7 @@ namespace EvdeLio
         internal static string _DEF_SUBMISSION_SELECTION_MESSAGE = "提出する書類を選んでください。";
         internal static string _DEF_PUBLIC_EXPENSE_INFORMATION_TITLE = "医療費助成の\\n選択";
         internal static string _DEF_PUBLIC_EXPENSE_INFORMATION_MESSAGE = "利用する医療費助成を\\n選んでください。";
-        internal static string _DEF_ONSHI_AUTH_DEBUG_GETPUBLICEXPENSE_INFO = "";
+        internal static string _DEF_ONSHI_AUTH_DEBUG_GETPUBLICEXPENSE_INFO = "False";
         internal static string _DEF_PUBLIC_EXPENSE_INFORMATION_FAILURE_TITLE = "医療費助成の情報を\\n取得できませんでした";
         internal static string _DEF_CONNECT_ERROR_TITLE = "接続に\\n失敗しました";
         internal static string _DEF_EXPIRATION_OF_VALIDITY_TITLE = "有効期限が\\n切れています";
@@ -1234,7 +1234,7 @@ namespace EvdeLio
         internal static int _DEF_OCR_KEY_MATCH_THRESHOLD = 3;
         internal static int _DEF_OCR_NG_THRESHOLD = 5;
         internal static int _DEF_ONSHI_AUTH_SERVICE_POST_TIMEOUT = 60000;
-        internal static string _DEF_ONSHI_AUTH_ACCEPT_UPDATEAFTER_CALCULATE_PERIOD_SUCCESS = "";
+        internal static string _DEF_ONSHI_AUTH_ACCEPT_UPDATEAFTER_CALCULATE_PERIOD_SUCCESS = "0";
         internal static int _DEF_ONSHI_AUTH_DEBUG_UPDATETERM_RESULT = 0;
         internal static string _DEF_STANDBY_TITLE = "マイナンバーカードで\\n受付します";
         internal static string _DEF_STANDBY_MESSAGE = "マイナンバーカードを\\nカードリーダーに置いてください。";

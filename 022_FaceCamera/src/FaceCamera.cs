@@ -1321,41 +1321,24 @@ namespace FaceCamera
             }
         }
 
-        /// <summary>8bit の Mat（1/3/4ch）を 24bpp の Bitmap に複製する</summary>
+        /// <summary>8bit 3ch の Mat（ToMat の BGR）を 24bpp の Bitmap に複製する</summary>
         internal static unsafe Bitmap ToBitmap(this Mat src)
         {
-            using (Mat bgr = new Mat())
+            Bitmap dst = new Bitmap(src.Width, src.Height, PixelFormat.Format24bppRgb);
+            BitmapData data = dst.LockBits(new Rectangle(0, 0, dst.Width, dst.Height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            try
             {
-                if (src.Channels() == 1)
+                long rowBytes = (long)dst.Width * 3;
+                for (int y = 0; y < dst.Height; y++)
                 {
-                    Cv2.CvtColor(src, bgr, ColorConversionCodes.GRAY2BGR);
+                    Buffer.MemoryCopy((void*)src.Ptr(y), (byte*)data.Scan0 + (long)y * data.Stride, data.Stride, rowBytes);
                 }
-                else if (src.Channels() == 4)
-                {
-                    Cv2.CvtColor(src, bgr, ColorConversionCodes.BGRA2BGR);
-                }
-                else
-                {
-                    src.CopyTo(bgr);
-                }
-
-                Bitmap dst = new Bitmap(bgr.Width, bgr.Height, PixelFormat.Format24bppRgb);
-                BitmapData data = dst.LockBits(new Rectangle(0, 0, dst.Width, dst.Height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-                try
-                {
-                    long rowBytes = (long)dst.Width * 3;
-                    int height = dst.Height;
-                    for (int y = 0; y < height; y++)
-                    {
-                        Buffer.MemoryCopy((void*)bgr.Ptr(y), (byte*)data.Scan0 + (long)y * data.Stride, data.Stride, rowBytes);
-                    }
-                }
-                finally
-                {
-                    dst.UnlockBits(data);
-                }
-                return dst;
             }
+            finally
+            {
+                dst.UnlockBits(data);
+            }
+            return dst;
         }
     }
 }

@@ -142,12 +142,12 @@ uint32_t GetPrivateProfileStringW(const uint16_t *app, const uint16_t *key, cons
     return n;
 }
 
-/* Writes key=value into [app] (a NULL value deletes the key, a NULL key the section). */
+/* Writes key=value into [app], adding the key (and the section) where it is missing. */
 uint32_t WritePrivateProfileStringW(const uint16_t *app, const uint16_t *key, const uint16_t *value, const uint16_t *file)
 {
     char *sapp = to_utf8(app, 0), *skey = to_utf8(key, 0), *sval = to_utf8(value, 0), *path = to_utf8(file, 1);
     char *text = path ? read_all(path) : NULL, *line, *next;
-    FILE *f = (path && sapp) ? fopen(path, "wb") : NULL;
+    FILE *f = (path && sapp && skey && sval) ? fopen(path, "wb") : NULL;
     int in = 0, found = 0, ok = f != NULL;
     for (line = text; f && line && *line; line = next) {
         char copy[4096], *sec, *eq;
@@ -155,20 +155,17 @@ uint32_t WritePrivateProfileStringW(const uint16_t *app, const uint16_t *key, co
         next = next ? next + 1 : line + strlen(line);
         snprintf(copy, sizeof copy, "%.*s", (int)(next - line), line);
         if ((sec = section_of(copy))) {
-            if (in && !found && skey && sval) { fprintf(f, "%s=%s\n", skey, sval); found = 1; }
+            if (in && !found) { fprintf(f, "%s=%s\n", skey, sval); found = 1; }
             in = !strcasecmp(sec, sapp);
-            if (in && !skey) continue;
-        } else if (in && !skey) {
-            continue;
-        } else if (in && skey && (eq = strchr(copy, '=')) && (*eq = 0, !strcasecmp(trim(copy), skey))) {
-            if (sval && !found) fprintf(f, "%s=%s\n", skey, sval);
+        } else if (in && !found && (eq = strchr(copy, '=')) && (*eq = 0, !strcasecmp(trim(copy), skey))) {
+            fprintf(f, "%s=%s\n", skey, sval);
             found = 1;
             continue;
         }
         fwrite(line, 1, (size_t)(next - line), f);
         if (next[-1] != '\n') fputc('\n', f);
     }
-    if (f && !found && skey && sval) {
+    if (f && !found) {
         if (!in) fprintf(f, "[%s]\n", sapp);
         fprintf(f, "%s=%s\n", skey, sval);
     }

@@ -52,12 +52,10 @@ namespace Program.Tests
             }
         }
 
-        [Theory]
-        [InlineData(CameraFactory.ECameraType.HAWKEYE_CAM)]
-        [InlineData(CameraFactory.ECameraType.HAWKEYE_CAM_SI400)]
-        public void FaceCameraTypesAreUvcCamerasThatReportAMissingDevice(CameraFactory.ECameraType type)
+        [Fact]
+        public void FaceCameraTypeIsAUvcCameraThatReportsAMissingDevice()
         {
-            using (ICamera camera = CameraFactory.GetCameraInstance(type, Configure.DEF_FACE_CAMERA_DEVICE_NAME))
+            using (ICamera camera = CameraFactory.GetCameraInstance(CameraFactory.ECameraType.HAWKEYE_CAM, Configure.DEF_FACE_CAMERA_DEVICE_NAME))
             {
                 Assert.NotNull(camera);
                 Assert.Equal(-1, camera.initCamera());

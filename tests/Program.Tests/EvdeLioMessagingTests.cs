@@ -10,6 +10,8 @@ namespace Program.Tests
 {
     // EvdeLio's messaging as the main app (pipe server, 009 MainThread) and the connection
     // process (pipe client, 013 ConnectionThread) use it, and CommConst's error mapping.
+    // constInit reads the shared registry (vendor ID), which other test classes also write
+    [Collection("EvdeLio settings")]
     public class EvdeLioMessagingTests
     {
         // the programs start their log before anything else

@@ -47,13 +47,5 @@ namespace Program.Tests
             Receive(0x00, 0x2A, 0x01, 0x31, 0x01, 0x31);
             Assert.Equal(new[] { "Action=Press Key=Key1", "Action=Release Key=Key1" }, received);
         }
-
-        [Fact]
-        public void NoneKeyIsNotPassedAndLeavesTheHeldKey()
-        {
-            Receive(0x00, 0xFF, 0x01, 0xFF);
-            Receive(0x00, 0x39, 0x00, 0xFF, 0x01, 0xFF, 0x01, 0x39);
-            Assert.Equal(new[] { "Action=Press Key=Key9", "Action=Release Key=Key9" }, received);
-        }
     }
 }

@@ -105,8 +105,7 @@ namespace Common
             private void SetMessage(uint status)
             {
 
-                // A code missing from the table reads as an internal error too.
-                if ((status & 0x80000000) == 0 && MessageTable.ContainsKey(status))
+                if ((status & 0x80000000) == 0)
                     Message = MessageTable[status];
                 else
                     Message = MessageTable[(uint)F5frStatus.INTERNAL_ERROR];

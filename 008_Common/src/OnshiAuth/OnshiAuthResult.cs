@@ -1,12 +1,17 @@
 namespace OnshiAuth
 {
-    public partial class OnshiAuthResult
+    public class OnshiAuthResult
     {
         /// <summary>
         /// A new result starts as success. Error paths must set RetCode explicitly.
         /// </summary>
         public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
         public string InsuranceId;
+
+        /// <summary>
+        /// RecordInsurance's callers read the code under this name; it is RetCode.
+        /// </summary>
+        public uint ResultCode { get { return RetCode; } set { RetCode = value; } }
     }
 
     public class OnshiAccurResult
@@ -72,17 +77,6 @@ namespace OnshiAuth
                 Info += ",";
             }
         }
-    }
-}
-
-namespace OnshiAuth
-{
-    public partial class OnshiAuthResult
-    {
-        /// <summary>
-        /// RecordInsurance's callers read the code under this name; it is RetCode.
-        /// </summary>
-        public uint ResultCode { get { return RetCode; } set { RetCode = value; } }
     }
 
     /// <summary>
