@@ -220,11 +220,11 @@ namespace FaceAuthReader
                         switch (mTransactionData.authResult)
                         {
                             case TransactionData.AuthResultList.REVOCATION:
-                                UpdateDisplay(DisplayID.Expired);
+                                UpdateDisplay(DisplayID.InvalidQualified);
                                 BuzzAndStateForEject();
                                 break;
                             case TransactionData.AuthResultList.EXPIRED:
-                                DisplayID dsp = DisplayID.InvalidQualified;
+                                DisplayID dsp = DisplayID.Expired;
                                 string disp=Config.DEF_EXPORATION_OF_TERM_MESSAGE_1;
                                 UpdateDisplay(dsp, in disp);
                                 BuzzAndStateForEject();
