@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using NAudio.CoreAudioApi;
 
 namespace EvdeLio
@@ -13,9 +12,6 @@ namespace EvdeLio
     {
         private static readonly AudioRoutingManager instance = new AudioRoutingManager();
 
-        private readonly object m_lock = new object();
-        private string m_appPlaybackDeviceId;
-
         private AudioRoutingManager()
         {
         }
@@ -24,10 +20,7 @@ namespace EvdeLio
         public static AudioRoutingManager Instance { get { return instance; } }
 
         /// <summary>アプリの再生先デバイス ID（MMDevice.ID 形式、未選択なら null）</summary>
-        public string AppPlaybackDeviceId
-        {
-            get { lock (m_lock) { return m_appPlaybackDeviceId; } }
-        }
+        public string AppPlaybackDeviceId { get; private set; }
 
         /// <summary>
         /// 起動。現在有効な再生デバイスをログに出す。
@@ -56,25 +49,8 @@ namespace EvdeLio
         /// <param name="deviceId">MMDevice.ID（例: "{0.0.0.00000000}.{xxxxxxxx-...}"）</param>
         public void UpdateSelectedDevice(string deviceId)
         {
-            lock (m_lock)
-            {
-                m_appPlaybackDeviceId = deviceId;
-            }
+            AppPlaybackDeviceId = deviceId;
             ReaderLog.Info("AudioRoutingManager: 再生先デバイスを選択しました。ID=" + deviceId);
-            try
-            {
-                using (var enumerator = new MMDeviceEnumerator())
-                {
-                    if (!enumerator.EnumerateAudioEndPoints(DataFlow.Render, DeviceState.Active).Any(d => d.ID == deviceId))
-                    {
-                        ReaderLog.Warn("AudioRoutingManager: 選択したデバイスは現在有効な再生デバイスにありません。ID=" + deviceId);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                ReaderLog.Warn("AudioRoutingManager: 再生デバイスを確認できませんでした。msg=" + ex.Message);
-            }
         }
     }
 }

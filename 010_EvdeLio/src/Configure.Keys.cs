@@ -4,7 +4,8 @@ namespace EvdeLio
     {
         #region レジストリ値名
         // Value names of the settings. The name is the constant's words in PascalCase
-        // (DEF_REGNAME_STANDBY_TITLE -> StandbyTitle), except where another program already names
+        // (DEF_REGNAME_STANDBY_TITLE -> StandbyTitle; HW_ settings keep their HW_ prefix, as 019's
+        // do: HW_FANSPEED_HIGH -> HW_FanspeedHigh), except where another program already names
         // the value (019: HW_DeviceName*, 020: version keys, 016: deviceId / readerName, 017: the
         // screen texts its app.config lists).
         // The part before the value name is the sub key under DEF_REG_ROOT: screen texts under
@@ -277,7 +278,7 @@ namespace EvdeLio
         public const string DEF_REGNAME_HW_DEVICEID_AUDIOCODEC = REG_SETTINGS + "HW_DeviceidAudiocodec";
         public const string DEF_REGNAME_HW_RECEIVE_WAITTIME = REG_SETTINGS + "HW_ReceiveWaittime";
         public const string DEF_REGNAME_HW_PROCESS_WAITTIME = REG_SETTINGS + "HW_ProcessWaittime";
-        public const string DEF_REGNAME_HW_DEVICENAME_LCD = REG_SETTINGS + "HW_DevicenameLcd";
+        public const string DEF_REGNAME_HW_DEVICENAME_LCD = REG_SETTINGS + "HW_DeviceNameLcd";
         public const string DEF_REGNAME_HW_BEFORE_OFF_10KEY = REG_SETTINGS + "HW_BeforeOff10key";
         public const string DEF_REGNAME_HW_BEFORE_OFF_FACECAMERA = REG_SETTINGS + "HW_BeforeOffFacecamera";
         public const string DEF_REGNAME_HW_BEFORE_OFF_OCRCAMERA = REG_SETTINGS + "HW_BeforeOffOcrcamera";
@@ -820,7 +821,7 @@ namespace EvdeLio
         internal static string _DEF_PASSWORD_ERROR_SP_TITLE = "設定に\\n誤りがあります";
         internal static string _DEF_PASSWORD_LOCK_SP_MESSAGE = "終了ボタンを押し、受付窓口ま\\nでお越しください。";
         internal static string _DEF_STAFF_VISUAL_GUIDE_TITLE = "職員の方が\\n暗証番号を入力します";
-        internal static string _DEF_STAFF_VISUAL_GUIDE_MESSAGE = "受付窓口の職員の方が目視確認\\n用の暗証番号を入力します。";
+        internal static string _DEF_STAFF_VISUAL_GUIDE_MESSAGE = "マイナンバーカードを取り出\\nし、受付職員にお声がけくださ\\nい。";
         internal static string _DEF_CERTIFICATION_NUMBER_ERROR_MESSAGE = "パスコードが違います。\\nもう一度入力してください。";
         internal static string _DEF_STAFF_VISUAL_TITLE = "目視で本人確認を\\n行います";
         internal static string _DEF_STAFF_VISUAL_MESSAGE = "受付窓口の職員の方が本人確認\\nを行います。";
@@ -837,7 +838,7 @@ namespace EvdeLio
         internal static string _DEF_PUBLIC_EXPENCE_INFORMATION_LIST_2_MESSAGE = "利用する医療費助成受給者証を\\n確認してください。";
         internal static string _DEF_PUBLIC_EXPENCE_INFORMATION_CONFIRMATION_MESSAGE = "医療費助成受給者証の情報を\\n提供しますか。";
         internal static string _DEF_PHONE_PUBLIC_EXPENCE_INFORMATION_SELECT_MESSAGE = "利用する医療費助成受給者証を\\n選んでください。";
-        internal static string _DEF_CONFIRMATION_COMPLETE_SP_MESSAGE = "スマートフォンをカードリーダ\\nーからはずしてください。";
+        internal static string _DEF_CONFIRMATION_COMPLETE_SP_MESSAGE = "終了ボタンを押し、待合室でお\\n待ちください。";
         internal static string _DEF_PHONE_TIMEOUT_SP_MESSAGE = "一定時間操作がなかったため\\n中止しました。";
         internal static string _DEF_PASSCODE_VERIFICATION_ERROR_TITLE = "暗証番号を\\n確認できません";
         internal static string _DEF_PASSCODE_VERIFICATION_ERROR_MESSAGE = "終了ボタンを押し、受付窓口ま\\nでお越しください。";
@@ -1028,7 +1029,7 @@ namespace EvdeLio
         internal static string _DEF_CHECKINGQUALIFICATIONS_MESSAGE = "マイナンバーカードを読み取っ\\nています。";
         internal static string _DEF_INVALIDQUALIFIED_TITLE = "このカードは\\n使用できません";
         internal static string _DEF_HEALTHINSURANCECARDREGISTACCEPT_TITLE = "保険証利用の\\n登録ができます";
-        internal static string _DEF_HEALTHINSURANCECARDREGISTACCEPT_MESSAGE = "マイナンバーカードを健康保険\\n証として利用登録しますか。";
+        internal static string _DEF_HEALTHINSURANCECARDREGISTACCEPT_MESSAGE = "処理しておりますので、お時間\\nをおいて、再度マイナンバー\\nカードを置いてください。";
         internal static int _DEF_DISPLAY_HEIGHT = 800;
         internal static int _DEF_TIMER_FOR_INIT_RESPONSE = 30000;
         internal static int _DEF_TIMER_FOR_CONNECTION_PROCESS_VISUALLY = 180000;
@@ -1236,7 +1237,7 @@ namespace EvdeLio
         internal static int _DEF_ONSHI_AUTH_SERVICE_POST_TIMEOUT = 60000;
         internal static string _DEF_ONSHI_AUTH_ACCEPT_UPDATEAFTER_CALCULATE_PERIOD_SUCCESS = "0";
         internal static int _DEF_ONSHI_AUTH_DEBUG_UPDATETERM_RESULT = 0;
-        internal static string _DEF_STANDBY_TITLE = "マイナンバーカードで\\n受付します";
+        internal static string _DEF_STANDBY_TITLE = "〇×〇×〇×〇×〇×\\n〇×〇×〇×〇×〇×\\n〇×〇×〇×〇×病院";
         internal static string _DEF_STANDBY_MESSAGE = "マイナンバーカードを\\nカードリーダーに置いてください。";
         internal static string _DEF_SELECT_AUTH_PROCESS_TITLE = "本人確認の方法を\\n選択してください";
         internal static string _DEF_SELECT_AUTH_MESSAGE = "顔認証または暗証番号を\\n選んでください。";
@@ -1255,7 +1256,7 @@ namespace EvdeLio
         internal static string _DEF_PASSWORD_LOCK_MESSAGE_1 = "暗証番号の入力回数が\\n上限に達しました。";
         internal static string _DEF_PASSWORD_LOCK_MESSAGE_2 = "終了ボタンを押し、受付窓口ま\\nでお越しください。";
         internal static string _DEF_CONFIRMATION_COMPLETE_TITLE = "資格確認が\\n完了しました";
-        internal static string _DEF_CONFIRMATION_COMPLETE_MESSAGE = "マイナンバーカードを\\nお取りください。";
+        internal static string _DEF_CONFIRMATION_COMPLETE_MESSAGE = "終了する場合は、マイナンバー\\nカードを取り出してください。";
         internal static string _DEF_RECEPTION_COMPLETE_TITLE = "受付が\\n完了しました";
         internal static string _DEF_PROVIDING_LIMIT_INFORMATION_TITLE = "限度額情報の提供";
         #endregion

@@ -68,12 +68,7 @@ namespace EvdeLio
         /// </summary>
         internal static string getStringValue(string name)
         {
-            object value = getValue(name);
-            if (value is string[] lines)
-            {
-                return string.Join("\n", lines);
-            }
-            return value?.ToString();
+            return getValue(name)?.ToString();
         }
 
         /// <summary>
@@ -81,12 +76,7 @@ namespace EvdeLio
         /// </summary>
         internal static List<string> getStringsValue(string name)
         {
-            object value = getValue(name);
-            if (value is string[] lines)
-            {
-                return lines.ToList();
-            }
-            return value == null ? new List<string>() : new List<string> { value.ToString() };
+            return getValue(name) is string[] lines ? lines.ToList() : new List<string>();
         }
 
         internal static void setStringValue(string name, string value)
@@ -105,15 +95,7 @@ namespace EvdeLio
         internal static int getInt32Value(string name)
         {
             object value = getValue(name);
-            if (value is int i)
-            {
-                return i;
-            }
-            if (value != null && int.TryParse(value.ToString(), out int parsed))
-            {
-                return parsed;
-            }
-            return DEF_GETINTVALUE_FAIL;
+            return value is int i ? i : DEF_GETINTVALUE_FAIL;
         }
 
         internal static void setInt32Value(string name, int value)
@@ -132,15 +114,7 @@ namespace EvdeLio
         internal static uint getRegistry(string name, uint defaultValue)
         {
             object value = getValue(name);
-            if (value is int i)
-            {
-                return unchecked((uint)i);
-            }
-            if (value != null && uint.TryParse(value.ToString(), out uint parsed))
-            {
-                return parsed;
-            }
-            return defaultValue;
+            return value is int i ? unchecked((uint)i) : defaultValue;
         }
     }
 }

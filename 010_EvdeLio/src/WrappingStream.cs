@@ -13,7 +13,7 @@ namespace EvdeLio
 
         public WrappingStream(Stream streamBase)
         {
-            m_streamBase = streamBase ?? throw new ArgumentNullException(nameof(streamBase));
+            m_streamBase = streamBase;
         }
 
         private Stream Inner

@@ -6,10 +6,9 @@ using System.Threading.Tasks;
 using System.IO;
 using System.Linq;
 using OpenCvSharp;
-using OpenCvSharp.Extensions;
 using EvdeLio;
-using EvdeLio.NativeMethodsFaceCardReader;
 using OnshiAuth;
+using InstallerTool.WrapperAPI;
 
 namespace ConnectionProcess
 {
@@ -74,9 +73,9 @@ namespace ConnectionProcess
                 Thread.Sleep(responseAwait);
             }
             ReaderLog.Info("[OnshiAuth] FinalizeAsync retCode = {0}", "0x" + returnValue.RetCode.ToString("x8"));
-            if (returnValue.RetCode != (uint)EvdeLio.CommConst.AuthApiRetCode.RET_SUCCESS)
+            if (returnValue.RetCode != (uint)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
             {
-                if ((uint)EvdeLio.CommConst.AuthApiRetCode.RET_LIB_CANCEL == returnValue.RetCode)
+                if ((uint)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.CANCEL == returnValue.RetCode)
                 {
                     ReaderLog.Warn("[OnshiAuth] FinalizeAsync Cancel");
                 }
@@ -98,8 +97,8 @@ namespace ConnectionProcess
 
             // Only RET_SUCCESS reports 0. A library cancel is logged as a warning but is still
             // reported as 1.
-            body.result = (returnValue.RetCode == (uint)EvdeLio.CommConst.AuthApiRetCode.RET_SUCCESS) ? 0 : 1;
-            body.threadID = EvdeLio.CommConst.ThreadID.CONNECTION;
+            body.result = (returnValue.RetCode == (uint)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS) ? 0 : 1;
+            body.threadID = EvdeLio.CommConst.ThreadID.CONNECTION_THREAD;
 
             sendMsg.setMsgBody(body);
             sendMsg4MainThread(sendMsg);
@@ -123,7 +122,7 @@ namespace ConnectionProcess
         /// 1枚目資格確認
         /// </summary>
         /// <returns></returns>
-        internal async Task<OnshiAuthResult> firstRegistration()
+        internal async Task<OnshiAuthResult> ExecuteFirstIssuanceAsync()
         {
             CommMessage returnCommMessage = new CommMessage();
             msgFirstRegistrationMsgRes body = new msgFirstRegistrationMsgRes();
@@ -169,7 +168,7 @@ namespace ConnectionProcess
             icCardCheckFlg = false;
             // On cancel, the reply is sent only when no card ejection was detected. After an
             // ejection this method returns without replying.
-            if (returnValue.RetCode == (uint)EvdeLio.CommConst.AuthApiRetCode.RET_LIB_CANCEL)
+            if (returnValue.RetCode == (uint)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.CANCEL)
             {
                 ReaderLog.Info("[OnshiAuth] NoPinAuthFirstLinkAsync cancel");
                 ReaderLog.Info("bEjectEdetect = {0}", bEjectDetectIC);
@@ -181,7 +180,7 @@ namespace ConnectionProcess
                 }
                 return returnValue;
             }
-            else if (returnValue.RetCode != (uint)EvdeLio.CommConst.AuthApiRetCode.RET_SUCCESS)
+            else if (returnValue.RetCode != (uint)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
             {
                 ReaderLog.Info("[OnshiAuth] NoPinAuthFirstLinkAsync Not Success");
             }
@@ -236,7 +235,7 @@ namespace ConnectionProcess
             }
             string resRetCode = "0x" + resWork.RetCode.ToString("x8");
             ReaderLog.Info("[OnshiAuth] getAccuracyFileForUpdateDateRetCode retCode = {0}", resRetCode);
-            if (resWork.RetCode == (uint)CommConst.AuthApiRetCode.RET_SUCCESS)
+            if (resWork.RetCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
             {
                 // 資格確認規約制度情報取得(制度更新日時)処理 成功
                 string updateDate = System.Text.Encoding.ASCII.GetString(resWork.AccurData);
@@ -318,7 +317,7 @@ namespace ConnectionProcess
                     }
                     string res1RetCode = "0x" + res.RetCode.ToString("x8");
                     ReaderLog.Info("[OnshiAuth] getAccuracyFileForTermsRetCode retCode = {0}", res1RetCode);
-                    if (res.RetCode == (uint)CommConst.AuthApiRetCode.RET_SUCCESS)
+                    if (res.RetCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         // 資格確認規約制度情報取得(Terms.rtf)処理 成功
 
@@ -523,7 +522,7 @@ namespace ConnectionProcess
 
                     icCardCheckFlg = false;
                     body.pictResult = err;
-                    if ((uint)err == (int)EvdeLio.CommConst.AuthApiRetCode.RET_SUCCESS)
+                    if ((uint)err == (int)EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         //正常終了
                         ReaderLog.Info("顔写真取得成功");

@@ -7,7 +7,6 @@ using System.Threading.Tasks; // Provides types that simplify the work of writin
 
 using EvdeLio; // Provides functionality for communication and error handling
 using OpenCvSharp;
-using OpenCvSharp.Extensions;
 using OnshiAuth; // Provides interfaces and classes for handling authentication requests
 
 using System.Diagnostics;
@@ -228,7 +227,7 @@ namespace ConnectionProcess
                     EvdeLio.ReaderLog.Info("[OnshiAuth] EndCheckSP Not Success");
 
                     sendErrorForMain(
-                        EvdeLio.CommConst.DEF_ERROR_CODE.ERROR_CANNOT_READ,
+                        EvdeLio.CommConst.DEF_ERROR_CODE.NFC_SP_ERROR,
                         EvdeLio.CommConst.getOnshiAuthSPResCode2MessageCode((EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE)retVal.RetCode),
                         (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE)retVal.RetCode,
                         "001");

@@ -59,7 +59,7 @@ namespace ConnectionProcess
         /// Verifies reqBody.inputPin with the eligibility service, or fakes the reply in debug
         /// mode, and posts the result code to the main thread.
         /// </summary>
-        public async Task<OnshiAuthResult> PasscodeVerifyAsync()
+        public async Task<OnshiAuthResult> PasscodeVerifyAsync(msgPasscodeVerificationMsgReq reqBody)
         {
             CommMessage result = new CommMessage();
             msgPasscodeVerificationMsgRes retMsg = new msgPasscodeVerificationMsgRes();

@@ -140,7 +140,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] execute GetInsuredPersonName InsuranceId = {0}", rtn.InsuranceId);
                     if (!mOnshiAuthDebugMode)
                     {
-                        ret2 = OnshiAuthApi.GetInsuredPersonName(mReaderName, rtn.InsuranceId, ref name);
+                        ret2 = OnshiAuthApi.GetInsuredPersonName(mReaderName, rtn.InsuranceId, out name);
                     }
                     else
                     {
@@ -178,7 +178,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] execute GetSpecificDiseasesCertificateInfoExists InsuranceId = {0}", rtn.InsuranceId);
                     if (!mOnshiAuthDebugMode)
                     {
-                         ret3 = OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(mReaderName, rtn.InsuranceId, ref failureSpecificDiseases);
+                         ret3 = OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(mReaderName, rtn.InsuranceId, out failureSpecificDiseases);
                     }
                     else
                     {
@@ -206,7 +206,7 @@ namespace ConnectionProcess
                         bool refillNoSupportedDispFlg = false;
                         if (!mOnshiAuthDebugMode)
                         {
-                            ret4 = OnshiAuthApi.GetRefillPrescriptionInfo(mReaderName, rtn.InsuranceId, ref refillNoSupportedDispFlg);
+                            ret4 = OnshiAuthApi.GetRefillPrescriptionInfo(mReaderName, rtn.InsuranceId, out refillNoSupportedDispFlg);
                         }
                         else
                         {
@@ -309,7 +309,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] execute GetPublicExpenseInfoExists InsuranceId = " + rtn.InsuranceId);
                     if (!mOnshiAuthDebugMode)
                     {
-                        ret5 = OnshiAuthApi.GetPublicExpenseInfoExists(mReaderName, rtn.InsuranceId, ref publicExpenseInfo, ref publicExpenseInfoData);
+                        ret5 = OnshiAuthApi.GetPublicExpenseInfoExists(mReaderName, rtn.InsuranceId, out publicExpenseInfo, out publicExpenseInfoData);
                     }
                     else
                     {
@@ -388,7 +388,7 @@ namespace ConnectionProcess
                     {
                         if (!mOnshiAuthDebugMode)
                         {
-                            ret6 = OnshiAuthApi.GetVerificationNumberB(mReaderName, rtn.InsuranceId, ref receptionReceiptNumberB);
+                            ret6 = OnshiAuthApi.GetVerificationNumberB(mReaderName, rtn.InsuranceId, out receptionReceiptNumberB);
                         }
                         else
                         {

@@ -11,12 +11,9 @@ using Convert = System.Convert;
 
 namespace ConnectionProcess
 {
-    using usingSendMessage = SendMessage;
     using ConnectionProcess.DataModel;
     using OpenCvSharp.XImgProc;
     using OpenCvSharp;
-    using OpenCvSharp.Extensions;
-    using EvdeLio.ReaderFunction;
 
     partial class ConnectionThread : IDisposable
     {
@@ -25,7 +22,7 @@ namespace ConnectionProcess
         /// at once. Results arrive only through sendMsg4MainThread or sendGeneralErrorForMain.
         /// Returns -1 without doing anything while an IC card read is in progress.
         /// </summary>
-        internal int execute(DEF_MEVT evt, CommMessage msg)
+        internal int F0104(in DEF_MEVT evt, in CommMessage msg)
         {
             ReaderLog.Info("execute.");
 
@@ -98,7 +95,7 @@ namespace ConnectionProcess
                         string retCode_Tmp = string.Format("0x{0}", resPinAuth.RetCode.ToString("x8"));
                         ReaderLog.Info("[OnshiAuth] PinAuthAsync retCode = {0}", retCode_Tmp);
 
-                        if ((uint)AuthErrCode.AUTH_ERR_CANCELED == resPinAuth.RetCode)
+                        if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.CANCEL == resPinAuth.RetCode)
                         {
                             ReaderLog.Info("[OnshiAuth] PinAuthAsync cancel");
                             // A cancel is not treated as an error. Its code is passed through
@@ -110,7 +107,7 @@ namespace ConnectionProcess
                         }
 
                         //同意画面を表示
-                        if ((uint)AuthErrCode.AUTH_ERR_TERMS_CHANGED == resPinAuth.RetCode)
+                        if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.NO_LINKING_INFO == resPinAuth.RetCode)
                         {
                             UpdateTerms();
                         }
@@ -118,8 +115,8 @@ namespace ConnectionProcess
                         // Only these four codes let processing go on. Warnings and
                         // AUTH_ERR_TERMS_UPDATED are not failures here, and the same code is sent
                         // back as the final retCode once every later step succeeds.
-                        if (resPinAuth.RetCode != (uint)AuthErrCode.AUTH_SUCCESS && resPinAuth.RetCode != (uint)AuthErrCode.AUTH_WARN_EXPIRED &&
-                        resPinAuth.RetCode != (uint)AuthErrCode.AUTH_WARN_INSPECTION_RESULT && resPinAuth.RetCode != (uint)AuthErrCode.AUTH_ERR_TERMS_UPDATED)
+                        if (resPinAuth.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS && resPinAuth.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS &&
+                        resPinAuth.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID && resPinAuth.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS)
                         {
                             ReaderLog.Error("[OnshiAuth] PinAuthAsync Not Success");
                             body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)resPinAuth.RetCode;
@@ -174,7 +171,7 @@ namespace ConnectionProcess
 
                         // The return code is checked before the name, so a failing call is
                         // reported with its own code even when a name came back.
-                        if (getInsuredPersonNameResult != (uint)AuthErrCode.AUTH_SUCCESS)
+                        if (getInsuredPersonNameResult != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                         {
                             ReaderLog.Error("[OnshiAuth] GetInsuredPersonName Not Success");
                             body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)getInsuredPersonNameResult;
@@ -213,7 +210,7 @@ namespace ConnectionProcess
                         ReaderLog.Info("[OnshiAuth] GetSpecificDiseasesCertificateInfoExists retCode = {0}", retCode_Tmp);
                         ReaderLog.Debug("[OnshiAuth] GetSpecificDiseasesCertificateInfoExists specificDiseasesCertificateInfo = {0}", specificDiseasesCertificateInfo);
 
-                        if (getCertificateInfoResult != (uint)AuthErrCode.AUTH_SUCCESS)
+                        if (getCertificateInfoResult != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                         {
                             ReaderLog.Error("[OnshiAuth] GetSpecificDiseasesCertificateInfoExists Not Success");
                             body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)getCertificateInfoResult;
@@ -250,7 +247,7 @@ namespace ConnectionProcess
                             }
                             ReaderLog.Info("[OnshiAuth] GetRefillPrescriptionInfo retCode = " + string.Format("0x{0}", getRefillPrescriptionInfoResult.ToString("x8")), System.Array.Empty<object>());
                             ReaderLog.Debug(string.Format("[OnshiAuth] GetRefillPrescriptionInfo specificDiseasesCertificateInfo = {0}", refillPrescriptionInfo), System.Array.Empty<object>());
-                            if (getRefillPrescriptionInfoResult != (uint)AuthErrCode.AUTH_SUCCESS)
+                            if (getRefillPrescriptionInfoResult != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                             {
                                 ReaderLog.Error("[OnshiAuth] GetRefillPrescriptionInfo Not Success");
                                 mIdentifier = "";
@@ -272,7 +269,7 @@ namespace ConnectionProcess
                             if(!mOnshiAuthDebugMode)
                             {
                                 getPrescriptionInfoResult = OnshiAuthApi.GetPrescriptionList(mReaderName, resPinAuth.InsuranceId);
-                                if (getPrescriptionInfoResult.RetCode != (uint)AuthErrCode.AUTH_SUCCESS)
+                                if (getPrescriptionInfoResult.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                                 {
                                     ReaderLog.Error("[OnshiAuth] GetPrescriptionList Not Success");
                                     body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)getPrescriptionInfoResult.RetCode;
@@ -366,7 +363,7 @@ namespace ConnectionProcess
                         }
                         ReaderLog.Info("[OnshiAuth] GetPublicExpenseInfoExists retCode = {0}, publicExpenseInfo = {1}", string.Format("0x" + getPublicExpenseInfoResult.ToString("x8")), publicExpenseInfo);
                         // This step runs whether or not prescriptions were requested.
-                        if (getPublicExpenseInfoResult == (uint)AuthErrCode.AUTH_SUCCESS)
+                        if (getPublicExpenseInfoResult == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                         {
                             // The display flag is set before the JSON is parsed. A parse failure
                             // still ends with a general error, which does not send the body.
@@ -441,7 +438,7 @@ namespace ConnectionProcess
                             ReaderLog.Info("[OnshiAuth] GetReferralList retCode = {0}", retCode_Tmp);
 
                             //エラーは後続を止めて返す
-                            if ((uint)AuthErrCode.AUTH_SUCCESS != getReferralListResult.RetCode)
+                            if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS != getReferralListResult.RetCode)
                             {
                                 body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)getReferralListResult.RetCode;
                                 sendMsg.setMsgBody(body);
@@ -501,7 +498,7 @@ namespace ConnectionProcess
                             System.Threading.Thread.Sleep(delayTime);
                         }
                         ReaderLog.Info("[OnshiAuth] GetConsentRecord retCode = " + string.Format("0x{0}", getConsentRecordInfoResult.RetCode.ToString("x8")), System.Array.Empty<object>());
-                        if (getConsentRecordInfoResult.RetCode != (uint)AuthErrCode.AUTH_SUCCESS) {
+                        if (getConsentRecordInfoResult.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS) {
                             mIdentifier = "";
                             body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)getConsentRecordInfoResult.RetCode;
                             sendMsg.setMsgBody(body);
@@ -546,30 +543,7 @@ namespace ConnectionProcess
             return 0;
         }
 
-        /// <summary>
-        /// The task started by the latest accepted execute call.
-        /// </summary>
-        private Task mExecuteTask { get; set; }
-
-        internal bool icCardCheckFlg;
-        /// <summary>
-        /// When true, each query returns values from Configure instead of calling OnshiAuthApi,
-        /// with an optional delay.
-        /// </summary>
-        internal bool mOnshiAuthDebugMode;
-        public bool prescriptionExecutionFlg;
-
-        /// <summary>
-        /// Renewed at the start of each task and passed only to PinAuthAsync.
-        /// </summary>
-        private BlockingCancellationTokenSource mCancelToken;
-
-        internal string mReaderName;
-
-        /// <summary>
-        /// Holds the InsuranceId of the last successful PIN authentication. It is set to "" when
-        /// some later steps fail.
-        /// </summary>
-        private string mIdentifier;
+        // mExecuteTask, icCardCheckFlg, mOnshiAuthDebugMode, prescriptionExecutionFlg, mCancelToken,
+        // mReaderName and mIdentifier are built once, in ConnectionThread.cs.
     }
 }

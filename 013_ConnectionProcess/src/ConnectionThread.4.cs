@@ -13,10 +13,7 @@ using OnshiAuth;
 using ConnectionProcess.DataModel;
 
 using EvdeLio;
-using EvdeLio.EventProc;
-using EvdeLio.EventProc.DataModel;
 using static EvdeLio.CommConst;
-using OpenCvSharp.Extensions;
 
 using OpenCvSharp;
 
@@ -173,7 +170,7 @@ namespace ConnectionProcess
                     string name = null;
                     uint getInsuredPersonNameRetCode ;
                     if(!mOnshiAuthDebugMode){
-                    getInsuredPersonNameRetCode = OnshiAuthApi.GetInsuredPersonName(mReaderName, noPinDelegateAsyncResult.InsuranceId, ref name);
+                    getInsuredPersonNameRetCode = OnshiAuthApi.GetInsuredPersonName(mReaderName, noPinDelegateAsyncResult.InsuranceId, out name);
                     } 
                     else
                     {
@@ -223,7 +220,7 @@ namespace ConnectionProcess
                     if (!mOnshiAuthDebugMode)
                     {
                         specificDiseasesCertificateInfocode = 
-                            OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(mReaderName, noPinDelegateAsyncResult.InsuranceId, ref specificDiseasesCertificateInfoFlg);
+                            OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(mReaderName, noPinDelegateAsyncResult.InsuranceId, out specificDiseasesCertificateInfoFlg);
                     }
                     else
                     {
@@ -256,7 +253,7 @@ namespace ConnectionProcess
                         uint refillInfocode;
                         if (!mOnshiAuthDebugMode)
                         {
-                            refillInfocode = OnshiAuthApi.GetRefillPrescriptionInfo(mReaderName, noPinDelegateAsyncResult.InsuranceId, ref isRefillPrescriptionInfo);
+                            refillInfocode = OnshiAuthApi.GetRefillPrescriptionInfo(mReaderName, noPinDelegateAsyncResult.InsuranceId, out isRefillPrescriptionInfo);
                         }
                         else
                         {
@@ -366,7 +363,7 @@ namespace ConnectionProcess
                     if (!mOnshiAuthDebugMode)
                     {
                         medicalExpenseSubsidyRetCode =
-                            OnshiAuthApi.GetPublicExpenseInfoExists(mReaderName, noPinDelegateAsyncResult.InsuranceId, ref publicExpenseInfoFlg, ref publicExpenseInfo2);
+                            OnshiAuthApi.GetPublicExpenseInfoExists(mReaderName, noPinDelegateAsyncResult.InsuranceId, out publicExpenseInfoFlg, out publicExpenseInfo2);
                     }
                     else
                     {
@@ -792,12 +789,6 @@ namespace ConnectionProcess
                 // unwraps the async method. mExecuteTask is therefore the task of
                 // ExecuteFirstIssuanceAsync itself and finishes when that method does.
                 mExecuteTask = Task.Run(new Func<Task<OnshiAuthResult>>(ExecuteFirstIssuanceAsync));
-                // IC監視中のときはキューに登録
-                if (icCardCheckFlg)
-                {
-                    ReaderLog.Info("Event Wait. icCardCheckFlg = {0}", icCardCheckFlg);
-                    return -1;
-                }
             }
             catch (Exception e)
             {

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using OnshiAuth;
 using ConnectionProcess.DataModel;
 using System.Security.Cryptography;
-using EvdeLio.Onshi;
 using System.Security.Policy;
 
 
@@ -73,7 +72,7 @@ namespace ConnectionProcess
 						{
 							ReaderLog.Info("[OnshiAuth] EndCheckSP Not Success");
 							sendErrorForMain(
-								CommConst.DEF_ERROR_CODE.ONSHIAUTH_SP_SELECT,
+								CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR,
 								CommConst.getOnshiAuthSPResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)ret.RetCode),
 								(CommConst.DEF_CONNECTION_RESULT_CODE)ret.RetCode,
 								"001"
@@ -110,7 +109,7 @@ namespace ConnectionProcess
 
 					// With no identifier, only a general error goes out and no
 					// msgRecordInsuranceAsyncRes is sent.
-					if (mIdentifier == null) {
+					if (string.IsNullOrEmpty(mIdentifier)) {
 						sendGeneralErrorForMain();
 						return ret;
 					}

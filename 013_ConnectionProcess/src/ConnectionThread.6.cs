@@ -163,7 +163,7 @@ namespace ConnectionProcess
                     if (false == mOnshiAuthDebugMode)
                     {
                         // オンシ認証 被保険者の氏名取得API
-                        nameRetCode = OnshiAuth.OnshiAuthApi.GetInsuredPersonName(this.mReaderName, pinAuthResult.InsuranceId, ref name);
+                        nameRetCode = OnshiAuth.OnshiAuthApi.GetInsuredPersonName(this.mReaderName, pinAuthResult.InsuranceId, out name);
                     }
                     else
                     {
@@ -219,7 +219,7 @@ namespace ConnectionProcess
                     if (false == mOnshiAuthDebugMode)
                     {
                         // オンシ認証 特定疾病認定の区分取得API
-                        specificDiseasesRetCode = OnshiAuth.OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(this.mReaderName, pinAuthResult.InsuranceId, ref specificDiseasesCertificateInfo);
+                        specificDiseasesRetCode = OnshiAuth.OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(this.mReaderName, pinAuthResult.InsuranceId, out specificDiseasesCertificateInfo);
                     }
                     else
                     {
@@ -254,7 +254,7 @@ namespace ConnectionProcess
                         if (false == mOnshiAuthDebugMode)
                         {
                             // オンシ認証 リフィル処方箋情報取得API
-                            refillRetCode = OnshiAuth.OnshiAuthApi.GetRefillPrescriptionInfo(this.mReaderName, pinAuthResult.InsuranceId, ref refillPrescriptionInfo);
+                            refillRetCode = OnshiAuth.OnshiAuthApi.GetRefillPrescriptionInfo(this.mReaderName, pinAuthResult.InsuranceId, out refillPrescriptionInfo);
                         }
                         else
                         {
@@ -367,7 +367,7 @@ namespace ConnectionProcess
                     if (false == mOnshiAuthDebugMode)
                     {
                         // オンシ認証 公費情報の有無及び公費情報取得API
-                        publicExpenseRetCode = OnshiAuth.OnshiAuthApi.GetPublicExpenseInfoExists(this.mReaderName, pinAuthResult.InsuranceId, ref publicExpenseInfo, ref publicExpenseJsonString);
+                        publicExpenseRetCode = OnshiAuth.OnshiAuthApi.GetPublicExpenseInfoExists(this.mReaderName, pinAuthResult.InsuranceId, out publicExpenseInfo, out publicExpenseJsonString);
                     }
                     else
                     {

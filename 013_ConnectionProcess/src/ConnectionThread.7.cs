@@ -88,7 +88,7 @@ namespace ConnectionProcess
                     // The cancel code is tested before the general failure test so that it is
                     // reported on its own, without an identifier. mIdentifier is not touched on
                     // this path.
-                    if( (uint)DEF_CONNECTION_RESULT_CODE.EIID00209 == retBioAuthResult.RetCode)
+                    if( (uint)DEF_CONNECTION_RESULT_CODE.CANCEL == retBioAuthResult.RetCode)
                     {
                         ReaderLog.Info("[OnshiAuth] BioAuthAsyncSP cancel");
                         body.retCode = (DEF_CONNECTION_RESULT_CODE)retBioAuthResult.RetCode;
@@ -104,7 +104,7 @@ namespace ConnectionProcess
                     // reply carries whichever of these three codes the biometric step returned.
                     if (0 != retBioAuthResult.RetCode &&
                         1 != retBioAuthResult.RetCode &&
-                        (uint)DEF_CONNECTION_RESULT_CODE.WARN00303 != retBioAuthResult.RetCode)
+                        (uint)DEF_CONNECTION_RESULT_CODE.USER_CERTIFICATE_INVALIDATION_CREDENTIALS_VALID != retBioAuthResult.RetCode)
                     {
                         ReaderLog.Error("[OnshiAuth] BioAuthAsyncSP Not Success");
 
@@ -131,7 +131,7 @@ namespace ConnectionProcess
                     uint sRetCode;
                     if (!mOnshiAuthDebugMode)
                     {
-                        sRetCode = OnshiAuthApi.GetInsuredPersonName(mReaderName, retBioAuthResult.InsuranceId, ref name);                       
+                        sRetCode = OnshiAuthApi.GetInsuredPersonName(mReaderName, retBioAuthResult.InsuranceId, out name);                       
                     }
                     else
                     {
@@ -151,7 +151,7 @@ namespace ConnectionProcess
                         ReaderLog.Debug("[OnshiAuth] GetInsuredPersonName name is null");
                     }
 
-                    if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                    if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         ReaderLog.Error("[OnshiAuth] GetInsuredPersonName Not Success");
                         body.retCode = (DEF_CONNECTION_RESULT_CODE)sRetCode;
@@ -178,7 +178,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] execute GetSpecificDiseasesCertificateInfoExists InsuranceId = {0}", retBioAuthResult.InsuranceId);
                     if (!mOnshiAuthDebugMode)
                     {
-                        sRetCode = OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(mReaderName, retBioAuthResult.InsuranceId, ref specificDiseasesCertificateInfo);
+                        sRetCode = OnshiAuthApi.GetSpecificDiseasesCertificateInfoExists(mReaderName, retBioAuthResult.InsuranceId, out specificDiseasesCertificateInfo);
                     }
                     else
                     {
@@ -188,7 +188,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] GetSpecificDiseasesCertificateInfoExists retCode = {0}", string.Format("0x{0}", sRetCode.ToString("x8")));
                     ReaderLog.Debug("[OnshiAuth] GetSpecificDiseasesCertificateInfoExists specificDiseasesCertificateInfo = {0}", specificDiseasesCertificateInfo);
 
-                    if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                    if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         ReaderLog.Error("[OnshiAuth] GetSpecificDiseasesCertificateInfoExists Not Success");
                         body.retCode = (DEF_CONNECTION_RESULT_CODE)sRetCode;
@@ -210,7 +210,7 @@ namespace ConnectionProcess
                         bool refillRegPreInfo = false;
                         if (!mOnshiAuthDebugMode)
                         {
-                            sRetCode = OnshiAuthApi.GetRefillPrescriptionInfo(mReaderName, retBioAuthResult.InsuranceId, ref refillRegPreInfo);
+                            sRetCode = OnshiAuthApi.GetRefillPrescriptionInfo(mReaderName, retBioAuthResult.InsuranceId, out refillRegPreInfo);
                         }
                         else
                         {
@@ -225,7 +225,7 @@ namespace ConnectionProcess
                         ReaderLog.Info("[OnshiAuth] GetRefillPrescriptionInfo retCode = " + string.Format("0x" + sRetCode.ToString("x8")));
                         ReaderLog.Debug(string.Format("[OnshiAuth] GetRefillPrescriptionInfo specificDiseasesCertificateInfo = {0}", refillRegPreInfo));
 
-                        if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                        if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                         {
                             ReaderLog.Error("[OnshiAuth] GetRefillPrescriptionInfo Not Success");
                             // Clear Identifier
@@ -251,7 +251,7 @@ namespace ConnectionProcess
                         {
                             retPrescriptionList = OnshiAuthApi.GetPrescriptionList(mReaderName, retBioAuthResult.InsuranceId);
 
-                            if (retPrescriptionList.RetCode != (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                            if (retPrescriptionList.RetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                             {
                                 ReaderLog.Error("[OnshiAuth] GetPrescriptionList Not Success");
                                 body.retCode = (DEF_CONNECTION_RESULT_CODE)retPrescriptionList.RetCode;
@@ -322,7 +322,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] execute GetPublicExpenseInfoExists InsuranceId = " + retBioAuthResult.InsuranceId);
                     if (!mOnshiAuthDebugMode)
                     {
-                        sRetCode = OnshiAuthApi.GetPublicExpenseInfoExists(mReaderName, retBioAuthResult.InsuranceId, ref dispPublicExpenseInfo, ref expenseInfo);
+                        sRetCode = OnshiAuthApi.GetPublicExpenseInfoExists(mReaderName, retBioAuthResult.InsuranceId, out dispPublicExpenseInfo, out expenseInfo);
                     }
                     else
                     {
@@ -353,7 +353,7 @@ namespace ConnectionProcess
                     // Here the success branch comes first. The display flag is copied and the
                     // subsidy list is parsed whatever the flag's value; only the return code
                     // decides.
-                    if (sRetCode == (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                    if (sRetCode == (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         body.publicExpenseInfoDispFlg = dispPublicExpenseInfo;
                         var jsonData = (DataModel.OnshiAuthSubsidyResponse)CommConvert.GetObjectFromJson(expenseInfo, typeof(DataModel.OnshiAuthSubsidyResponse));
@@ -432,7 +432,7 @@ namespace ConnectionProcess
                         ReaderLog.Info("[OnshiAuth] GetReferralList retCode = {0}", stRetCode);
 
                         // A failing referral code is forwarded unchanged as body.retCode.
-                        if (retReferralList.RetCode != (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                        if (retReferralList.RetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                         {
                             body.retCode = (DEF_CONNECTION_RESULT_CODE)retReferralList.RetCode;
 
@@ -499,7 +499,7 @@ namespace ConnectionProcess
 
                     // Consent is queried on every check-in, whatever the prescription and CIS
                     // flags are.
-                    if (retConsentRecordInfo.RetCode != (uint)DEF_CONNECTION_RESULT_CODE.NORMAL)
+                    if (retConsentRecordInfo.RetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         // Clear Identifier
                         mIdentifier = "";
@@ -595,19 +595,19 @@ namespace ConnectionProcess
                     // becomes a reader error with detail "001".
                     if (0 != retBioAuthResult.RetCode &&
                         7 != retBioAuthResult.RetCode &&
-                        (uint)DEF_CONNECTION_RESULT_CODE.ER210004 != retBioAuthResult.RetCode)   // ユーザアクションの不正を追加
+                        (uint)DEF_CONNECTION_RESULT_CODE.NOT_BEING_MONITORED != retBioAuthResult.RetCode)   // ユーザアクションの不正を追加
                     {
                         ReaderLog.Info("[OnshiAuth] EndCheckSP Not Success");
 
                         // ERROR
-                        sendErrorForMain(DEF_ERROR_CODE.READER_ERROR,
+                        sendErrorForMain(DEF_ERROR_CODE.NFC_SP_ERROR,
                             CommConst.getOnshiAuthSPResCode2MessageCode((DEF_CONNECTION_RESULT_CODE)retBioAuthResult.RetCode),
                             (DEF_CONNECTION_RESULT_CODE)retBioAuthResult.RetCode,
                             "001");
                         return 0;
                     }
                     // Send Main-Process Message(Normal Action Reply)
-                    sendMsg.setMsgHead((uint)evtConnection.evtSSLReaderEjectDetectSPRes);  // evtSSLReaderEjectDetectSPRes
+                    sendMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_RES);  // evtSSLReaderEjectDetectSPRes
                     // The success reply carries only the evtSSLReaderEjectDetectSPRes header and
                     // no body.
                     sendMsg4MainThread(sendMsg); 
@@ -671,7 +671,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] PasscodeVerificationAsync retCode = " + string.Format("0x" + retInfo.RetCode.ToString("x8")));
 
                     // Healthcare Professional Identification/Qualification Certificate Verified.
-                    if (0 == retInfo.RetCode || (uint)DEF_CONNECTION_RESULT_CODE.WARN00307 == retInfo.RetCode)
+                    if (0 == retInfo.RetCode || (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS_NOT_PASSCODE_VERIFY == retInfo.RetCode)
                     {
                         // Codes 0 and WARN00307 both count as verified, and only then is mStaffID
                         // replaced. On failure the previously stored staff ID stays as it was.

@@ -44,7 +44,7 @@ namespace ConnectionProcess
                 {
                     if (state == DEF_STATE.S_01)
                     {
-                        uint retCode = (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success;
+                        uint retCode = (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
                         ConnectionThread.DEF_STATE tmpState = DEF_STATE.S_00;
                         // The state moves to S_00 before EndCheck is called. A repeated request
                         // arriving meanwhile takes the S_00 branch and gets a plain stop response
@@ -87,15 +87,15 @@ namespace ConnectionProcess
                         switch ((uint)retCode)
                         {
                             //0：認証処理成功
-                            case (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success:
+                            case (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:
                             //3：メガネ装着検知失敗
-                            case (uint)CommConst.DEF_CONNECTION_RESULT_CODE.MissingWearingGlasses:
+                            case (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_CARD_NOT_EJECT:
                                 break;
 
                             default:
                                 //0以外：handleに紐づく顔認証ライブラリから返却されたコード 
                                 CommConst.DEF_CONNECTION_RESULT_CODE rtnCode = (CommConst.DEF_CONNECTION_RESULT_CODE)retCode;
-                                sendErrorForMain(CommConst.DEF_ERROR_CODE.Error, CommConst.getOnshiAuthNoPINResCode2MessageCode(rtnCode), rtnCode, CommConst.getOnshiAuthResCode2BranchNo(rtnCode));
+                                sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthNoPINResCode2MessageCode(rtnCode), rtnCode, CommConst.getOnshiAuthResCode2BranchNo(rtnCode));
                                 break;
                         }
                     }
@@ -105,7 +105,7 @@ namespace ConnectionProcess
                         CommMessage resMsg = new CommMessage();
                         msgStopMonitoringMsgRes responseMsg = new msgStopMonitoringMsgRes();
 
-                        responseMsg.errorCode = EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.Success;
+                        responseMsg.errorCode = EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
 
                         resMsg.setMsgBody(responseMsg);
                         sendMsg4MainThread(resMsg);
@@ -159,7 +159,7 @@ namespace ConnectionProcess
 
                     ReaderLog.Info("[OnshiAuth] CheckSPEject retCode = " + string.Format("0x" + retCode.ToString("x8")));
 
-                    if ((uint)retCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success)
+                    if ((uint)retCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         responseMsg.isSPEject = false;
                         responseMsg.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)(int)retCode;
@@ -169,7 +169,7 @@ namespace ConnectionProcess
 
                         ReaderLog.Info(string.Format("isSPEject = {0}, bEjectDetectSP = {1}", responseMsg.isSPEject, bEjectDetectSP));
                     }
-                    else if((uint)CommConst.DEF_CONNECTION_RESULT_CODE.SPEject == retCode)
+                    else if((uint)CommConst.DEF_CONNECTION_RESULT_CODE.SP_EJECT == retCode)
                     {
                         responseMsg.isSPEject = true;
                         responseMsg.retCode = ((CommConst.DEF_CONNECTION_RESULT_CODE)(int)retCode);
@@ -179,7 +179,7 @@ namespace ConnectionProcess
                     {
                         ReaderLog.Error("[OnshiAuth] CheckSPEject is not Success");
                         CommConst.DEF_CONNECTION_RESULT_CODE rtnCode = (CommConst.DEF_CONNECTION_RESULT_CODE)(int)retCode;
-                        sendErrorForMain(CommConst.DEF_ERROR_CODE.Error, CommConst.getOnshiAuthSPResCode2MessageCode(rtnCode), rtnCode, CommConst.getOnshiAuthResCode2BranchNo(rtnCode));
+                        sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthSPResCode2MessageCode(rtnCode), rtnCode, CommConst.getOnshiAuthResCode2BranchNo(rtnCode));
                         // On failure only the error message goes out. No left-behind response
                         // follows it.
                         return 0;
@@ -227,9 +227,10 @@ namespace ConnectionProcess
 
                 _ = Task.Run(async () =>
                 {
-                    // The main thread does not wait on this task. Close completes or fails on its
-                    // own, and its outcome is not reported here.
+                    // The main thread does not wait on this task. After Close, discon finalizes the
+                    // library, sends the exit reply and ends this thread.
                     await CallOnshiAuthCloseAsync();
+                    await discon();
                 });
             }
             catch (Exception e)
@@ -263,7 +264,7 @@ namespace ConnectionProcess
                 msgInitMsgRes responseMsg = new msgInitMsgRes();
 
                 //0:成功   0以外:失敗
-                responseMsg.threadID = CommConst.ThreadID.ConnectionProcessThreadID;
+                responseMsg.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                 // The init response is built up front but sent only on failure, with
                 // msgBodyInitRsp set to 1.
                 responseMsg.msgBodyInitRsp = 0;
@@ -297,7 +298,7 @@ namespace ConnectionProcess
                     responseMsg.msgBodyInitRsp = 1;
                     // errorDetail carries the code in decimal, while the log line shows it in hex.
                     responseMsg.errorDetail = retCode.ToString();
-                    responseMsg.errorCode = CommConst.DEF_ERROR_CODE.Error;
+                    responseMsg.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
 
                     msg.setMsgBody(responseMsg);
                     sendMsg4MainThread(msg);
@@ -378,22 +379,22 @@ namespace ConnectionProcess
                 ReaderLog.Info("CheckCardEject retCode = {0}", msgRet);
 
                 //カード抜去検知メッセージ送信
-                if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.EjectedIC == rc)
+                if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.CARD_EJECT == rc)
                 {
                     CommMessage msg = new CommMessage();
-                    msg.setMsgHead((uint)CommConst.DEF_CONNECTION_PROCESS_MSG_TYPE_2_1.CardRemovalNotification);
+                    msg.setMsgHead(CommMessage.DEF_MSGID_EJECT_REQ);
                     sendMsg4MainThread(msg);
                     bEjectDetectIC = true;
 
                     return 0;
                 }
-                if (rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success)
+                if (rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                 {
                     //0:成功 
                     //0以外：handleに紐づく顔認証ライブラリから返却されたコード 
                     ReaderLog.Info("[OnshiAuth] CheckCardEject Not Success");
 
-                    sendErrorForMain(CommConst.DEF_ERROR_CODE.Error, CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc), (CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc, CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc));
+                    sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc), (CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc, CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc));
                     // Latching on error as well stops the same failure from being sent on every
                     // poll.
                     bEjectDetectIC = true;
@@ -447,24 +448,24 @@ namespace ConnectionProcess
                 ReaderLog.Info("CheckSPEject retCode = {0}", msgRet);
 
                 //思考・判断情報読み取り機抜去検知メッセージ送信
-                if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.SPEject == rc)
+                if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.SP_EJECT == rc)
                 {
                     CommMessage msg = new CommMessage();
-                    msg.setMsgHead((uint)CommConst.DEF_CONNECTION_PROCESS_MSG_TYPE_4_17.SPEjectNotification);
+                    msg.setMsgHead(CommMessage.DEF_MSGID_SP_EJECT);
                     sendMsg4MainThread(msg);
                     bEjectDetectSP = true;
                     return 0;
                 }
                 // "Card not yet authenticated" is treated like success, so polling continues
                 // without an error while the card step is still pending.
-                if (rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success && rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.ICCardNotAuthenticatedYet)
+                if (rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS && rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.NOT_BEING_MONITORED)
                 {
                     //0:成功
                     //0x01000004:カード未認証状態
                     //0以外：handleに紐づく顔認証ライブラリから返却されたコード 
                     ReaderLog.Info("[OnshiAuth] CheckSPEject Not Success");
 
-                    sendErrorForMain(CommConst.DEF_ERROR_CODE.Error, CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc), (CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc, CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc));
+                    sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc), (CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc, CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc));
                     bEjectDetectSP = true;
                     return 0;
                 }
@@ -501,14 +502,14 @@ namespace ConnectionProcess
                 }
 
                 ReaderLog.Info("[OnshiAuth] EndCheck retCode = {0}", string.Format("0x{0}", rc.ToString("x8")));
-                if (rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success && rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.MissingWearingGlasses)
+                if (rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS && rc != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS_CARD_NOT_EJECT)
                 {
                     //0:成功 
                     //3:メガネ装着検知失敗
                     //0以外：handleに紐づく顔認証ライブラリから返却されたコード 
                     ReaderLog.Info("[OnshiAuth] EndCheck Not Success");
 
-                    sendErrorForMain(CommConst.DEF_ERROR_CODE.Error, CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc), (CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc, CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc));
+                    sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthNoPINResCode2MessageCode((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc), (CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc, CommConst.getOnshiAuthResCode2BranchNo((CommConst.DEF_CONNECTION_RESULT_CODE)(int)rc));
                 }
             }
             catch( Exception e2)
@@ -551,7 +552,7 @@ namespace ConnectionProcess
             bool consentInheritanceFlg,
             uint authType)
         {
-            var retRecordInsCode = (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SystemError;
+            var retRecordInsCode = (uint)CommConst.DEF_CONNECTION_RESULT_CODE.INTERNAL_ERROR;
             OnshiAuthResult recordInsResult = null;
 
             ReaderLog.Info("RecordInsuranceAsync Start.");
@@ -584,9 +585,9 @@ namespace ConnectionProcess
                 }
                 else
                 {
-                    recordInsResult = Configure.ONSHIAUTH_NETTESTRESULT;
+                    recordInsResult = new OnshiAuthResult { RetCode = Configure.ONSHI_AUTH_DEBUG_RECORDINSURANCEASYNC_RESULT };
                     uint result = recordInsResult.ResultCode;
-                    int responseDelayTime = Configure.DEF_ONSHI_AUTH_DEBUG_RECORDINSURANCE_RESPONSE_DELAYTIME;
+                    int responseDelayTime = Configure.ONSHI_AUTH_DEBUG_RECORDINSURANCEASYNC_DELAYTIME;
                     if (responseDelayTime <= 0)
                     {
                         responseDelayTime = 1;
@@ -618,9 +619,9 @@ namespace ConnectionProcess
                     uint retCode = 0;
                     if (false == mOnshiAuthDebugMode)
                     {
-                        // The configured period is passed straight through to UpdateTerms. Any
+                        // The configured period is passed to UpdateTerms as a number. Any
                         // terms text comes back through strTermsMessage.
-                        retCode = OnshiAuthApi.UpdateTerms(EvdeLio.Configure.ONSHI_AUTH_ACCEPT_UPDATEAFTER_CALCULATE_PERIOD_SUCCESS, out strTermsMessage);
+                        retCode = OnshiAuthApi.UpdateTerms(Convert.ToInt32(EvdeLio.Configure.ONSHI_AUTH_ACCEPT_UPDATEAFTER_CALCULATE_PERIOD_SUCCESS), out strTermsMessage);
                     }
                     else
                     {
@@ -635,18 +636,15 @@ namespace ConnectionProcess
 
                 // A network error is the only failure reported to the main thread. Other failure
                 // codes are logged only.
-                if (retUpdateTermsCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.TermUpdateErrorNetwork)
+                if (retUpdateTermsCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.CONNECT_ERROR)
                 {
                     ReaderLog.Info("[OnshiAuth] UpdateTerms Not Success.");
-                    CommMessage msg = new CommMessage();
-                    //分泌先はメインスレッド
-                    msg.setMsgHead((uint)msgMainBase.DEF_MSG_TYPE_0_100.UpdateTermsError);
-                    // ReSharper disable once PossibleNullReferenceException
-                    msg.message.connectionProcessThreadEvent.pm.header.connectionResultCode = retUpdateTermsCode;
-                    sendMsg4MainThread(msg);
+                    //分泌先はメインスレッド(エラー通知に結果コードを載せる)
+                    CommConst.DEF_CONNECTION_RESULT_CODE rtnCode = (CommConst.DEF_CONNECTION_RESULT_CODE)retUpdateTermsCode;
+                    sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthNoPINResCode2MessageCode(rtnCode), rtnCode, CommConst.getOnshiAuthResCode2BranchNo(rtnCode));
                 }
 
-                if (retUpdateTermsCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.Success)
+                if (retUpdateTermsCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                 {
                     ReaderLog.Info("[OnshiAuth] only Send UpdateTerms Error to MainThread");
                 }
@@ -674,16 +672,16 @@ namespace ConnectionProcess
             CommMessage msg = new CommMessage();
             msgErrorMsgReq responseMsg = new msgErrorMsgReq();
             //0:共通エラー 0以外:個別エラー  他の共通エラーは 1:システムエラー 2:DBエラー 3:パラメータエラー 4:その他 5:アプリケーション未初期化エラー 6:メッセージタイムアウトエラー 7:エラー通知エラー
-            responseMsg.errorType = CommConst.DEF_ERROR_TYPE.CommonError;
-            responseMsg.errorCode = CommConst.DEF_ERROR_CODE.SystemError;
+            responseMsg.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+            responseMsg.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
 
             //認証関連エラーメッセージ設定	処理失敗しました。アプリケーション開始に失敗しました。管理者にお問い合わせください。(200)
             //2023.09.20 顔認証ライブラリから返却されたエラーではない場合のエラーメッセージを優先
             //システムエラーの場合は管理者に問い合わせメッセージを表示する
-            responseMsg.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.DBError;
+            responseMsg.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE906;
 
-            responseMsg.threadID = CommConst.ThreadID.ConnectionProcessThreadID;
-            responseMsg.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.UnknownError;  //エラー通知種別  0:致命的なエラー（以降の処理を実行できない）  0以外:それ以外
+            responseMsg.threadID = CommConst.ThreadID.CONNECTION_THREAD;
+            responseMsg.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;  //エラー通知種別  0:致命的なエラー（以降の処理を実行できない）  0以外:それ以外
 
             //xxxが表示されることを踏まえてxxxに入る値コードを設定する（共通）
             //「初期化に失敗しました。(008)」等
@@ -702,7 +700,7 @@ namespace ConnectionProcess
             CommMessage msg = new CommMessage();
             msgErrorMsgReq responseMsg = new msgErrorMsgReq();
             //0:共通エラー 0以外:個別エラー  他の共通エラーは 1:システムエラー 2:DBエラー 3:パラメータエラー 4:その他 5:アプリケーション未初期化エラー 6:メッセージタイムアウトエラー 7:エラー通知エラー
-            responseMsg.errorType = CommConst.DEF_ERROR_TYPE.CommonError;
+            responseMsg.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
             responseMsg.errorCode = errorCode;
 
             //認証関連エラーメッセージ設定	処理失敗しました。アプリケーション開始に失敗しました。管理者にお問い合わせください。(200)
@@ -710,7 +708,7 @@ namespace ConnectionProcess
             //システムエラーの場合は管理者に問い合わせメッセージを表示する
             responseMsg.errorMessageCode = errorMessageCode;    
 
-            responseMsg.threadID = CommConst.ThreadID.ConnectionProcessThreadID;
+            responseMsg.threadID = CommConst.ThreadID.CONNECTION_THREAD;
 
             responseMsg.connectionResultCode = resultCode;
 

@@ -39,7 +39,7 @@ namespace ConnectionProcess
 
             CommMessage message = new CommMessage();
             msgInitMsgRes initRes = default(msgInitMsgRes);
-            initRes.threadID = CommConst.ThreadID.ConnectionThread;
+            initRes.threadID = CommConst.ThreadID.CONNECTION_THREAD;
             // 0 marks success. Every failure path sets it to 1 before sending.
             initRes.msgBodyInitRsp = 0u;
 
@@ -128,7 +128,7 @@ namespace ConnectionProcess
                 // errorDetail holds the code in decimal, unlike the hex in the logs, so 0x0000000A
                 // is sent as "10".
                 initRes.errorDetail = string.Format("{0}", onshiAuthResult.RetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 return onshiAuthResult;
@@ -200,7 +200,7 @@ namespace ConnectionProcess
                 ReaderLog.Info("[OnshiAuth] GetAccuracyFile Not Success");
                 initRes.msgBodyInitRsp = 1u;
                 initRes.errorDetail = string.Format("{0}", accurResult.RetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 // The returned result still holds the InitializeAsync code, which is 0 here. This
@@ -267,7 +267,7 @@ namespace ConnectionProcess
                                 ReaderLog.Error(errorMessage);
                                 initRes.msgBodyInitRsp = 1u;
                                 initRes.errorDetail = errorMessage;
-                                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                             }
                         }
                     }
@@ -277,7 +277,7 @@ namespace ConnectionProcess
                         ReaderLog.Error(errorMessage);
                         initRes.msgBodyInitRsp = 1u;
                         initRes.errorDetail = errorMessage;
-                        initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                        initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                         message.setMsgBody(initRes);
                         sendMsg4MainThread(message);
                         return onshiAuthResult;
@@ -362,7 +362,7 @@ namespace ConnectionProcess
                 ReaderLog.Error("[OnshiAuth] GetDispControlInfoAsync Info is null or empty.");
                 initRes.msgBodyInitRsp = 1u;
                 initRes.errorDetail = string.Format("{0}", dispCtrlInfo.RetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 return onshiAuthResult;
@@ -373,7 +373,7 @@ namespace ConnectionProcess
                 ReaderLog.Error("[OnshiAuth] GetDispControlInfoAsync Not Success");
                 initRes.msgBodyInitRsp = 1u;
                 initRes.errorDetail = string.Format("{0}", dispCtrlInfo.RetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 return onshiAuthResult;
@@ -387,10 +387,10 @@ namespace ConnectionProcess
                 ReaderLog.Error("JSONデータ不正。");
                 CommMessage errorMessage = new CommMessage();
                 msgErrorMsgReq errorReq = default(msgErrorMsgReq);
-                errorReq.errorType = CommConst.DEF_ERROR_TYPE.ERROR;
-                errorReq.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
-                errorReq.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.JSON_DATA_ERROR;
-                errorReq.threadID = CommConst.ThreadID.ConnectionThread;
+                errorReq.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                errorReq.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+                errorReq.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE906;
+                errorReq.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                 errorMessage.setMsgBody(errorReq);
                 sendMsg4MainThread(errorMessage);
                 return onshiAuthResult;
@@ -446,7 +446,7 @@ namespace ConnectionProcess
                 ReaderLog.Error("[OnshiAuth] GetPointTableCode Not Success");
                 initRes.msgBodyInitRsp = 1u;
                 initRes.errorDetail = string.Format("{0}", pointTableRetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 return onshiAuthResult;
@@ -507,7 +507,7 @@ namespace ConnectionProcess
                 ReaderLog.Error("[OnshiAuth] GetCertificateExpiry Not Success");
                 initRes.msgBodyInitRsp = 1u;
                 initRes.errorDetail = string.Format("{0}", certRetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 return onshiAuthResult;
@@ -559,7 +559,7 @@ namespace ConnectionProcess
                 ReaderLog.Error("[OnshiAuth] CardreaderList Not Success");
                 initRes.msgBodyInitRsp = 1u;
                 initRes.errorDetail = string.Format("{0}", cardReaderList.RetCode);
-                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_AUTH_ERROR;
+                initRes.errorCode = CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
                 message.setMsgBody(initRes);
                 sendMsg4MainThread(message);
                 return onshiAuthResult;

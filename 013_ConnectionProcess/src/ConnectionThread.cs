@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvdeLio;
 using OnshiAuth;
 using OpenCvSharp;
-using OpenCvSharp.Extensions;
 
 
 namespace ConnectionProcess
@@ -53,7 +52,7 @@ namespace ConnectionProcess
         /// <summary>Mainプロセスへの名前付きパイプ名(SV)</summary>
         private string mStrPipeName = "";
         /// <summary>終了トークン(SV)</summary>
-        private EvdeLio.BlockingCancellationTokenSource mCancelToken = new BlockingCancellationTokenSource();
+        private BlockingCancellationTokenSource mCancelToken = new BlockingCancellationTokenSource();
         /// <summary>iniファイルに記載されているログインID</summary>
         internal string mLoginID = EvdeLio.Configure.DEF_LOGIN_ID;
         /// <summary>iniファイルに記載されているカードリーダ名</summary>
@@ -190,7 +189,7 @@ namespace ConnectionProcess
         private void sendMsg4MainThread(CommMessage msg)
         {
             // スレッドID書き込み
-            msg.head.threadID = (int)EvdeLio.CommConst.ThreadID.CONFIRM_PROCESS;
+            msg.head.threadID = (int)EvdeLio.CommConst.ThreadID.CONNECTION_THREAD;
 
             mProcConnector.sendProcessMsg(msg);
 
@@ -286,85 +285,85 @@ namespace ConnectionProcess
 
                             switch (portMsg.head.messageID)
                             {
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_START_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_INIT_REQ:
                                     ev = DEF_MEVT.E00_THREAD_CREATE;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_IC_READ_EXAM_START_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_ICCARD_CHECK_REQ:
                                     ev = DEF_MEVT.E01_ICCARD_MODE_CHECK_NOTICE;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_FACE_PHOTO_EXTRACT_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_GET_FACE_PICT_REQ:
                                     ev = DEF_MEVT.E02_FACE_PHOTO_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_NOT_PIN_AUTH_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_NOPIN_AUTH_REQ:
                                     ev = DEF_MEVT.E03_NOT_PIN_AUTH_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_PIN_AUTH_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_PIN_AUTH_REQ:
                                     ev = DEF_MEVT.E04_PIN_AUTH_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_VISUALLY_CHECK_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_VISUALLY_CHECK_REQ:
                                     ev = DEF_MEVT.E05_VISUALLY_CHECK_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_ICCARDEXAM_CANCEL_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ:
                                     ev = DEF_MEVT.E06_CARD_MONITOR_STOP_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_FIRST_RESULT_NONE_PIN:
+                                case EvdeLio.CommMessage.DEF_MSGID_NO_PIN_AUTH_FIRST_REQ:
                                     ev = DEF_MEVT.E07_NO_PIN_AUTH_FIRST_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_INSURANCE_RECORD_ASYNC_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_REQ:
                                     ev = DEF_MEVT.E08_RECORD_INSURANCE_ASYNC_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_MODE_CHECK_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_CHECK_MODE_REQ:
                                     ev = DEF_MEVT.E09_MODE_CHECK_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.MESSAGEID_EXIT:
+                                case EvdeLio.CommMessage.DEF_MSGID_EXIT_APP_REQ:
                                     ev = DEF_MEVT.E10_EXIT_NOTICE;
                                     break;
 
                                 // Both exit IDs share E10, so either one reaches the same table
                                 // column.
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOFREADERMAIN_EXITCNCT_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_EXIT_PEOCESS_REQ:
                                     ev = DEF_MEVT.E10_EXIT_NOTICE;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_CARDREADER_CONNECTION_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_CARDREADER_CONNECTION_REQ:
                                     ev = DEF_MEVT.E11_CARDREADER_CONNECTION_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_SP_EXISTS_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_SP_EXIST_REQ:
                                     ev = DEF_MEVT.E12_SP_EXISTS_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_SP_PIN_RESULT_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_SP_PIN_AUTH_REQ:
                                     ev = DEF_MEVT.E13_SP_PIN_AUTH_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_SP_BIO_RESULT_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_SP_BIO_AUTH_REQ:
                                     ev = DEF_MEVT.E14_SP_BIO_AUTH_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_SP_MONITORING_STOP_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ:
                                     ev = DEF_MEVT.E15_SP_MONITORING_STOP_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_PASSCODE_VERIFY_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_PASSCODE_VERIFY_REQ:
                                     ev = DEF_MEVT.E16_PASSCODE_VERIFY_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_ABORT_ICCARD_EXISTS_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_ABORT_ICCARD_CHECK_REQ:
                                     ev = DEF_MEVT.E17_ABORT_ICCARD_EXISTS_REQ;
                                     break;
 
-                                case (int)EvdeLio.CommConst.MessageID.SENDTOCONNECTIONPROCESS_SP_EXISTS_FIRST_REQ:
+                                case EvdeLio.CommMessage.DEF_MSGID_SP_LEFT_BEHIND_REQ:
                                     ev = DEF_MEVT.E18_SP_EXISTS_REQ;
                                     break;
 
@@ -457,12 +456,12 @@ namespace ConnectionProcess
                     // オンシステムが5.0.0.0未満では、顔認証リーダではスマホ未対応
                     EvdeLio.ReaderLog.Error("スマホ対応未対応バージョンです。");
                     EvdeLio.CommMessage outMsg = new EvdeLio.CommMessage();
-                    EvdeLio.CommBody.msgErrorMsgReq reqBody = new
-                        EvdeLio.CommBody.msgErrorMsgReq();
-                    reqBody.errorType = EvdeLio.CommConst.DEF_ERROR_TYPE.ONSHI_ERROR;
-                    reqBody.errorCode = EvdeLio.CommConst.DEF_ERROR_CODE.NOT_VALID_VERSION;
-                    reqBody.errorMessageCode = EvdeLio.CommConst.DEF_ERROR_MESSAGE_CODE.ONSHI_RESULT_CODE_NOT_VALID_VERSION;
-                    reqBody.threadID = CommConst.ThreadID.CONFIRM_PROCESS;
+                    EvdeLio.msgErrorMsgReq reqBody = new
+                        EvdeLio.msgErrorMsgReq();
+                    reqBody.errorType = EvdeLio.CommConst.DEF_ERROR_TYPE.GENERAL;
+                    reqBody.errorCode = EvdeLio.CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR;
+                    reqBody.errorMessageCode = EvdeLio.CommConst.DEF_ERROR_MESSAGE_CODE.CODE906;
+                    reqBody.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                     outMsg.setMsgBody(reqBody);
                     sendMsg4MainThread(outMsg);
                     //GUI起動は継続する
@@ -537,10 +536,10 @@ namespace ConnectionProcess
 
             // ICカードリーダ制御停止結果通知
             CommMessage outMsg = new CommMessage();
-            CommBody.msgStopMonitoringMsgRes outBody = new
-                CommBody.msgStopMonitoringMsgRes();
+            msgStopMonitoringMsgRes outBody = new
+                msgStopMonitoringMsgRes();
             // The reply always reports CONNECTION_OK; nothing above can change it.
-            outBody.errorCode = EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.CONNECTION_OK;
+            outBody.errorCode = EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS;
             outMsg.setMsgBody(outBody);
             // メインスレッドへデータ送信
             sendMsg4MainThread(outMsg);
@@ -562,8 +561,8 @@ namespace ConnectionProcess
                 {
                     // 動作モード確認結果通知
                     EvdeLio.CommMessage outMsg = new EvdeLio.CommMessage();
-                    EvdeLio.CommBody.msgCheckModeMsgRes outBody = new
-                        EvdeLio.CommBody.msgCheckModeMsgRes();
+                    EvdeLio.msgCheckModeMsgRes outBody = new
+                        EvdeLio.msgCheckModeMsgRes();
                     uint ret;
                     uint mode;
                     // 動作モード問合せ
@@ -603,7 +602,7 @@ namespace ConnectionProcess
                         outBody.errorCode = (EvdeLio.CommConst.DEF_CONNECTION_RESULT_CODE)ret; // 返却された値をそのまま通知
                         // On failure the mode is not taken from the inquiry, and NOT_DECISION is
                         // sent instead.
-                        outBody.mode = EvdeLio.CommConst.DEF_PROCESS_MODE.NOT_DECISION;
+                        outBody.mode = EvdeLio.CommConst.DEF_PROCESS_MODE.MODE_NONE;
                         outMsg.setMsgBody(outBody);
                         // メインスレッドへデータ送信
                         sendMsg4MainThread(outMsg);
@@ -647,8 +646,8 @@ namespace ConnectionProcess
                 // Waits for the tracked task before mExecuteTask is replaced with the new one.
                 WaitRunningTask();
 
-                EvdeLio.CommBody.msgGetFacePictMsgReq reqBody = new
-                    EvdeLio.CommBody.msgGetFacePictMsgReq();
+                EvdeLio.msgGetFacePictMsgReq reqBody = new
+                    EvdeLio.msgGetFacePictMsgReq();
                 // The body is copied into a local here, on the dispatcher thread, because a lambda
                 // cannot capture the in parameter msg. The task below reads only reqBody.
                 msg.getMsgBody(ref reqBody);
@@ -658,8 +657,8 @@ namespace ConnectionProcess
                      {
                          // 顔写真取得要求結果通知
                          EvdeLio.CommMessage outMsg = new EvdeLio.CommMessage();
-                         EvdeLio.CommBody.msgGetFacePictMsgRes outBody = new
-                             EvdeLio.CommBody.msgGetFacePictMsgRes();
+                         EvdeLio.msgGetFacePictMsgRes outBody = new
+                             EvdeLio.msgGetFacePictMsgRes();
 
                          // Byte配列に変換
                          Byte[] checkNum = System.Text.Encoding.ASCII.GetBytes(reqBody.collationNumber);
@@ -679,7 +678,7 @@ namespace ConnectionProcess
                          if (!mOnshiAuthDebugMode)
                          {
                              ReaderLog.Info("F5FRKJNH.FJKJNH_GetPortraitR() Call.");
-                             iRetCd = EvdeLio.NativeMethodsFaceCardReader.F5FRKJNH.FJKJNH_GetPortraitR(mReaderName, checkNum, (uint)checkNum.Length, facedata, ref imagesize);//顔写真取得
+                             iRetCd = InstallerTool.WrapperAPI.F5FRKJNH.FJKJNH_GetPortraitR(mReaderName, checkNum, (uint)checkNum.Length, facedata, ref imagesize);//顔写真取得
                          }
                          else
                          {
@@ -689,7 +688,7 @@ namespace ConnectionProcess
                              if (iRetCd == EvdeLio.Configure.ONSHI_AUTH_DEBUG_COMBINED_TEST)
                              {
                                  ReaderLog.Debug("<!>Combined Test Mode. F5FRKJNH.FJKJNH_GetPortraitR() Call.");
-                                 iRetCd = EvdeLio.NativeMethodsFaceCardReader.F5FRKJNH.FJKJNH_GetPortraitR(mReaderName, checkNum, (uint)checkNum.Length, facedata, ref imagesize);//顔写真取得
+                                 iRetCd = InstallerTool.WrapperAPI.F5FRKJNH.FJKJNH_GetPortraitR(mReaderName, checkNum, (uint)checkNum.Length, facedata, ref imagesize);//顔写真取得
                              }
                              else
                              {
@@ -798,5 +797,25 @@ namespace ConnectionProcess
             return 0;
         }
 
+    }
+
+    /// <summary>
+    /// Mat -> Bitmap (the part of OpenCvSharp.Extensions.BitmapConverter that F0102 uses: 8-bit, 3 channels)
+    /// </summary>
+    internal static class MatBitmapExtensions
+    {
+        internal static Bitmap ToBitmap(this Mat mat)
+        {
+            var bmp = new Bitmap(mat.Width, mat.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            var data = bmp.LockBits(new Rectangle(0, 0, mat.Width, mat.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, bmp.PixelFormat);
+            byte[] row = new byte[mat.Width * 3];
+            for (int y = 0; y < mat.Height; y++)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(mat.Ptr(y), row, 0, row.Length);
+                System.Runtime.InteropServices.Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);
+            }
+            bmp.UnlockBits(data);
+            return bmp;
+        }
     }
 }

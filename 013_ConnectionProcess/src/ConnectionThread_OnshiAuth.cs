@@ -1,19 +1,11 @@
 using EvdeLio;
-using FASCard;
-using FASRecLib;
-using FASRecLib.DataDefine;
-using FASTypeDefine;
 using OnshiAuth;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
-using FASImgClip;
 using ConnectionProcess.DataModel;
 using System.IO;
-using ConnectionProcess.Util;
-using MedicarePasscode;
-using EvdeLio.HtmlUtil;
 
 namespace ConnectionProcess
 {

@@ -70,25 +70,25 @@ namespace ConnectionProcess
         {
             // ID        名称
             new StrEventData( 0, "パイプ接続（デバック用）" ),
-            new StrEventData( MessageID.InitReq, "初期化要求"               ),
-            new StrEventData( MessageID.ICCardCheckReq, "ICカード検知通知"       ),
-            new StrEventData( MessageID.GetFacePictReq, "顔写真取得要求"         ),
-            new StrEventData( MessageID.NoPINAuthReq, "PIN無認証通知"         ),
-            new StrEventData( MessageID.PINAuthReq, "PIN有認証通知"         ),
-            new StrEventData( MessageID.StopMonitoringReq, "カード監視停止要求"     ),
-            new StrEventData( MessageID.VisuallyCheckReq, "目視確認要求"          ),
-            new StrEventData( MessageID.FirstRegistrationReq, "PIN無認証初回紐付け要求"   ),
-            new StrEventData( MessageID.CheckModeReq, "モード確認通知"        ),
-            new StrEventData( MessageID.RecordInsuranceAsyncReq, "資格確認と証跡の出力要求"   ),
-            new StrEventData( MessageID.SPExistsReq, "スマホ存在確認要求"      ),
-            new StrEventData( MessageID.SPPINAuthReq, "スマホPIN認証要求"      ),
-            new StrEventData( MessageID.SPBioAuthReq, "スマホ生体認証要求"      ),
-            new StrEventData( MessageID.SPStopMonitoringReq, "スマホ監視停止要求"     ),
-            new StrEventData( MessageID.PasscodeVerificationReq, "パスコード検証要求"   ),
-            new StrEventData( MessageID.CardRreaderListReq, "汎用カードリーダー接続確認要求" ),
-            new StrEventData( MessageID.StopCardCheckMsgReq, "カード存在確認停止要求"             ),
-            new StrEventData( MessageID.SPLeftBehind, "スマホ設置確認要求"             ),
-            new StrEventData( MessageID.ProcStopNotice, "プロセス停止通知（終了）" )
+            new StrEventData( CommMessage.DEF_MSGID_INIT_REQ, "初期化要求"               ),
+            new StrEventData( CommMessage.DEF_MSGID_ICCARD_CHECK_REQ, "ICカード検知通知"       ),
+            new StrEventData( CommMessage.DEF_MSGID_GET_FACE_PICT_REQ, "顔写真取得要求"         ),
+            new StrEventData( CommMessage.DEF_MSGID_NOPIN_AUTH_REQ, "PIN無認証通知"         ),
+            new StrEventData( CommMessage.DEF_MSGID_PIN_AUTH_REQ, "PIN有認証通知"         ),
+            new StrEventData( CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ, "カード監視停止要求"     ),
+            new StrEventData( CommMessage.DEF_MSGID_VISUALLY_CHECK_REQ, "目視確認要求"          ),
+            new StrEventData( CommMessage.DEF_MSGID_NO_PIN_AUTH_FIRST_REQ, "PIN無認証初回紐付け要求"   ),
+            new StrEventData( CommMessage.DEF_MSGID_CHECK_MODE_REQ, "モード確認通知"        ),
+            new StrEventData( CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_REQ, "資格確認と証跡の出力要求"   ),
+            new StrEventData( CommMessage.DEF_MSGID_SP_EXIST_REQ, "スマホ存在確認要求"      ),
+            new StrEventData( CommMessage.DEF_MSGID_SP_PIN_AUTH_REQ, "スマホPIN認証要求"      ),
+            new StrEventData( CommMessage.DEF_MSGID_SP_BIO_AUTH_REQ, "スマホ生体認証要求"      ),
+            new StrEventData( CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ, "スマホ監視停止要求"     ),
+            new StrEventData( CommMessage.DEF_MSGID_PASSCODE_VERIFY_REQ, "パスコード検証要求"   ),
+            new StrEventData( CommMessage.DEF_MSGID_CARDREADER_CONNECTION_REQ, "汎用カードリーダー接続確認要求" ),
+            new StrEventData( CommMessage.DEF_MSGID_ABORT_ICCARD_CHECK_REQ, "カード存在確認停止要求"             ),
+            new StrEventData( CommMessage.DEF_MSGID_SP_LEFT_BEHIND_REQ, "スマホ設置確認要求"             ),
+            new StrEventData( CommMessage.DEF_MSGID_EXIT_PEOCESS_REQ, "プロセス停止通知（終了）" )
         };
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace ConnectionProcess
                 // The stop notice is queued to fCProcess before the pipe and the event are closed.
                 // All of this sits in one try, so an exception skips the rest of the cleanup. The
                 // close itself is never cancelled, because e.Cancel is not set.
-                msg.setMsgHead(MessageID.ProcStopNotice);
+                msg.setMsgHead(CommMessage.DEF_MSGID_EXIT_PEOCESS_REQ);
                 fCProcess.putQueueMsg(msg);
 
                 // Clear
@@ -336,7 +336,7 @@ namespace ConnectionProcess
                         }
                         return;
                     }
-                case MessageID.GetFacePictReq:
+                case CommMessage.DEF_MSGID_GET_FACE_PICT_REQ:
                     {
                         //顔写真取得要求
                         msgGetFacePictMsgReq GetFacePictReq = new msgGetFacePictMsgReq();
@@ -344,7 +344,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(GetFacePictReq);
                         break;
                     }
-                case MessageID.NoPINAuthReq:
+                case CommMessage.DEF_MSGID_NOPIN_AUTH_REQ:
                     {
                         //PIN無認証通知
                         msgNoPINAuthMsgReq NoPINAuthReq = new msgNoPINAuthMsgReq();
@@ -352,7 +352,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(NoPINAuthReq);
                         break;
                     }
-                case MessageID.PINAuthReq:
+                case CommMessage.DEF_MSGID_PIN_AUTH_REQ:
                     {
                         //PIN有認証通知
                         msgPINAuthMsgReq PINAuthReq = new msgPINAuthMsgReq();
@@ -361,7 +361,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(PINAuthReq);
                         break;
                     }
-                case MessageID.StopMonitoringReq:
+                case CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ:
                     {
                         //カード監視停止要求
                         msgStopMonitoringMsgReq StopMonitoringReq = new msgStopMonitoringMsgReq();
@@ -374,7 +374,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(StopMonitoringReq);
                         break;
                     }
-                case MessageID.VisuallyCheckReq:
+                case CommMessage.DEF_MSGID_VISUALLY_CHECK_REQ:
                     {
                         //目視確認要求
                         msgVisuallyCheckMsgReq VisuallyCheckReq = new msgVisuallyCheckMsgReq();
@@ -383,7 +383,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(VisuallyCheckReq);
                         break;
                     }
-                case MessageID.RecordInsuranceAsyncReq:
+                case CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_REQ:
                     {
                         //資格確認と証跡の出力要求
                         msgRecordInsuranceAsyncReq bodyRecordInsuranceAsyncReq = new msgRecordInsuranceAsyncReq();
@@ -397,7 +397,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(bodyRecordInsuranceAsyncReq);
                         break;
                     }
-                case MessageID.SPExistsReq:
+                case CommMessage.DEF_MSGID_SP_EXIST_REQ:
                     {
                         //スマホ存在確認要求
                         msgSPExistsMsgReq bodySPExistsReq = new msgSPExistsMsgReq();
@@ -405,7 +405,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(bodySPExistsReq);
                         break;
                     }
-                case MessageID.SPPINAuthReq:
+                case CommMessage.DEF_MSGID_SP_PIN_AUTH_REQ:
                     {
                         //スマホPIN認証要求
                         msgSPPINAuthMsgReq bodySPPINAuthReq = new msgSPPINAuthMsgReq();
@@ -413,7 +413,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(bodySPPINAuthReq);
                         break;
                     }
-                case MessageID.SPBioAuthReq:
+                case CommMessage.DEF_MSGID_SP_BIO_AUTH_REQ:
                     {
                         //スマホ生体認証要求
                         msgSPBioAuthMsgReq bodySPBioAuthReq = new msgSPBioAuthMsgReq();
@@ -422,7 +422,7 @@ namespace ConnectionProcess
                         msg.setMsgBody(bodySPBioAuthReq);
                         break;
                     }
-                case MessageID.PasscodeVerificationReq:
+                case CommMessage.DEF_MSGID_PASSCODE_VERIFY_REQ:
                     {
                         //パスコード検証
                         msgPasscodeVerificationMsgReq bodyPasscodeVerificationReq = new msgPasscodeVerificationMsgReq();
@@ -441,7 +441,12 @@ namespace ConnectionProcess
                     }
             }
 
-            // メッセージ送信
+            // メッセージ送信(パイプ接続前は送信しない)
+            if (mProcConnector == null)
+            {
+                outputConsole("パイプ未接続");
+                return;
+            }
             mProcConnector.sendProcessMsg(msg);
 
             // 戻りイベント待ち
@@ -460,7 +465,7 @@ namespace ConnectionProcess
 
                         switch (outWkMsg.head.messageID)
                         {
-                            case MessageID.InitRes:
+                            case CommMessage.DEF_MSGID_INIT_RES:
                                 {
                                     msgInitMsgRes res = new msgInitMsgRes();
                                     // The body type passed by ref has to match the message ID of
@@ -472,7 +477,7 @@ namespace ConnectionProcess
                                     outputConsole(string.Format("初期化応答受信。応答メッセージ:{0} 特定疾病療養受療証情報閲覧同意の確認有無:{1} 特定健診情報閲覧同意の確認有無:{2} 薬剤情報閲覧同意の確認有無:{3} 診療情報閲覧同意の確認有無:{4}", res.msgBodyInitRsp.ToString(), res.diseasesDispFlg.ToString(), res.healthDispFlg.ToString(), res.pharmDispFlg.ToString(), res.diagnosisDispFlg.ToString()));
                                     break;
                                 }
-                            case MessageID.ICCardCheckRes:
+                            case CommMessage.DEF_MSGID_ICCARD_CHECK_RES:
                                 {
                                     msgICCardCheckMsgRes res = new msgICCardCheckMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -482,7 +487,7 @@ namespace ConnectionProcess
                                         res.cardExist.ToString(), res.retCode.ToString(), res.cardPINTrialCount.ToString()));
                                     break;
                                 }
-                            case MessageID.CheckModeRes:
+                            case CommMessage.DEF_MSGID_CHECK_MODE_RES:
                                 {
                                     msgCheckModeMsgRes res = new msgCheckModeMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -492,7 +497,7 @@ namespace ConnectionProcess
                                          res.errorCode.ToString(), res.mode.ToString()));
                                     break;
                                 }
-                            case MessageID.GetFacePictRes:
+                            case CommMessage.DEF_MSGID_GET_FACE_PICT_RES:
                                 {
                                     msgGetFacePictMsgRes res = new msgGetFacePictMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -501,7 +506,7 @@ namespace ConnectionProcess
                                     outputConsole(string.Format("顔写真取得応答受信。顔写真取得処理結果:{0}, 実行APIID:{1}", res.pictResult.ToString(), res.executionApiId.ToString()));
                                     break;
                                 }
-                            case MessageID.NoPINAuthRes:
+                            case CommMessage.DEF_MSGID_NOPIN_AUTH_RES:
                                 {
                                     msgNoPINAuthMsgRes res = new msgNoPINAuthMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -511,7 +516,7 @@ namespace ConnectionProcess
                                         res.retCode.ToString(), res.identifier, res.name, res.specialInfoFlag.ToString(), res.prescriptions));
                                     break;
                                 }
-                            case MessageID.PINAuthRes:
+                            case CommMessage.DEF_MSGID_PIN_AUTH_RES:
                                 {
                                     msgPINAuthMsgRes res = new msgPINAuthMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -521,7 +526,7 @@ namespace ConnectionProcess
                                         res.retCode.ToString(), res.identifier, res.name, res.specialInfoFlag.ToString(), res.prescriptions));
                                     break;
                                 }
-                            case MessageID.StopMonitoringRes:
+                            case CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES:
                                 {
                                     msgStopMonitoringMsgRes res = new msgStopMonitoringMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -530,7 +535,7 @@ namespace ConnectionProcess
                                     outputConsole(string.Format("カード監視停止応答。エラーコード:{0}", res.errorCode.ToString()));
                                     break;
                                 }
-                            case MessageID.VisuallyCheckRes:
+                            case CommMessage.DEF_MSGID_VISUALLY_CHECK_RES:
                                 {
                                     msgVisuallyCheckMsgRes res = new msgVisuallyCheckMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -540,7 +545,7 @@ namespace ConnectionProcess
                                         res.retCode.ToString(), res.identifier, res.name, res.specialInfoFlag.ToString(), res.prescriptions));
                                     break;
                                 }
-                            case MessageID.FirstRegistrationRes:
+                            case CommMessage.DEF_MSGID_FIRST_REGISTRATION_RES:
                                 {
                                     msgFirstRegistrationMsgRes res = new msgFirstRegistrationMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -549,7 +554,7 @@ namespace ConnectionProcess
                                     outputConsole(string.Format("初回紐付け応答。復帰値:{0}", res.errorCode.ToString()));
                                     break;
                                 }
-                            case MessageID.ExitAppRes:
+                            case CommMessage.DEF_MSGID_EXIT_PEOCESS_REQ:
                                 {
                                     msgExitAppMsgRes res = new msgExitAppMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -560,13 +565,13 @@ namespace ConnectionProcess
                                 }
                             // This notice is handled without reading a body; only its arrival is
                             // printed.
-                            case MessageID.EjectNotice:
+                            case CommMessage.DEF_MSGID_EJECT_REQ:
                                 {
                                     // コンソール出力
                                     outputConsole("イジェクト通知 受信");
                                     break;
                                 }
-                            case MessageID.ErrorNotice:
+                            case CommMessage.DEF_MSGID_ERROR_REQ:
                                 {
                                     // Error notices are decoded with the msgErrorMsgReq body type
                                     // even though they arrive among the replies.
@@ -584,7 +589,7 @@ namespace ConnectionProcess
                                         body.errorBranchNo.ToString()));
                                     break;
                                 }
-                            case MessageID.RecordInsuranceAsyncRes:
+                            case CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_RES:
                                 {
                                     msgRecordInsuranceAsyncRes res = new msgRecordInsuranceAsyncRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -593,7 +598,7 @@ namespace ConnectionProcess
                                     outputConsole(string.Format("資格情報の証跡出力応答 結果:{0}", res.errorCode.ToString()));
                                     break;
                                 }
-                            case MessageID.SPExistsRes:
+                            case CommMessage.DEF_MSGID_SP_EXIST_RES:
                                 {
                                     msgSPExistsMsgRes res = new msgSPExistsMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -602,7 +607,7 @@ namespace ConnectionProcess
                                     outputConsole(string.Format("スマホ存在確認応答。復帰値:{0}", res.retCode.ToString()));
                                     break;
                                 }
-                            case MessageID.SPPINAuthRes:
+                            case CommMessage.DEF_MSGID_SP_PIN_AUTH_RES:
                                 {
                                     msgSPPINAuthMsgRes res = new msgSPPINAuthMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -612,7 +617,7 @@ namespace ConnectionProcess
                                         res.retCode.ToString(), res.identifier, res.name, res.specialInfoFlag.ToString(), res.prescriptions));
                                     break;
                                 }
-                            case MessageID.SPBioAuthRes:
+                            case CommMessage.DEF_MSGID_SP_BIO_AUTH_RES:
                                 {
                                     msgSPBioAuthMsgRes res = new msgSPBioAuthMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -622,7 +627,7 @@ namespace ConnectionProcess
                                         res.retCode.ToString(), res.identifier, res.name, res.specialInfoFlag.ToString(), res.prescriptions));
                                     break;
                                 }
-                            case MessageID.CardRreaderListRes:
+                            case CommMessage.DEF_MSGID_CARDREADER_CONNECT_RES:
                                 {
                                     msgCardReaderListMsgRes res = new msgCardReaderListMsgRes();
                                     outWkMsg.getMsgBody(ref res);
@@ -632,7 +637,7 @@ namespace ConnectionProcess
                                         res.retCode.ToString(), res.isConnect));
                                     break;
                                 }
-                            case MessageID.SPLeftBehindRes:
+                            case CommMessage.DEF_MSGID_SP_LEFT_BEHIND_RES:
                                 {
                                     msgSPLeftBehindMsgRes res = new msgSPLeftBehindMsgRes();
                                     outWkMsg.getMsgBody(ref res);

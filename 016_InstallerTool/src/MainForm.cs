@@ -244,13 +244,13 @@ namespace InstallerTool
             this.MyInstaller.SetMessage = new Action<string, int, int>(SetMessage);
         }
         /// <summary>
-        /// 指定 title とメッセージから DataGridViewRow を生成
-        /// </summary>
-        /// <summary>
         /// The setups of the running install. MyInstaller reports a step by its index in this list.
         /// </summary>
         private SetupList installingList;
 
+        /// <summary>
+        /// 指定 title とメッセージから DataGridViewRow を生成
+        /// </summary>
         private DataGridViewRow CreateRow<T>(string title, string msg)
             where T : SetupBase
         {

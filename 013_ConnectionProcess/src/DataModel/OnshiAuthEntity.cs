@@ -165,6 +165,8 @@ namespace ConnectionProcess.DataModel
     /// <summary>
     /// 処方箋情報一覧要素
     /// </summary>
+    [Serializable()]
+    [DataContract()]
     public class OnshiAuthPrescriptionData
     {
         [DataMember(Name = "id", IsRequired = true, Order = 0)]
