@@ -34,8 +34,6 @@ namespace Setup
             return Instance;
         }
 
-        public string Message => label.Text;
-
         public void SetText(string text)
         {
             if (IsHandleCreated && InvokeRequired)
