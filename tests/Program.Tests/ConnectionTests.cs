@@ -49,6 +49,7 @@ namespace Program.Tests
             { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(Exe()) };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["F5FR_DIR"] = cardDir;
+            psi.EnvironmentVariables["F5FR_READERS"] = "Reader1;Pair1";   // the readers connected (winscard stand-in)
             psi.EnvironmentVariables["XDG_CONFIG_HOME"] = cardDir;   // %APPDATA%: the library's OQS-Auth settings
             proc = Process.Start(psi);
             server = new ProcessConnector(evt, queue);
@@ -100,6 +101,7 @@ namespace Program.Tests
                 Directory.Delete(cardDir, true);
                 Configure.DEF_FAREADER_PIPE_BASE_NAME = pipeName;
                 Configure.ONSHI_AUTH_DEBUG_MODE = 0;
+                Configure.DEF_PAIR_CARDREADER_DEVICE_NAME = "";
             }
         }
 
@@ -222,6 +224,34 @@ namespace Program.Tests
             var abort = Body<msgStopMonitoringMsgRes>(Ask(Head(CommMessage.DEF_MSGID_ABORT_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES));
             Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, abort.errorCode);
             Assert.Single(received, m => m.head.messageID == CommMessage.DEF_MSGID_FIRST_REGISTRATION_RES);
+            Exit();
+        }
+
+        // The reader list (E11) holds the pair reader named in the settings: the state is S_02, where
+        // the smartphone requests are answered: present (E12), PIN (E13), biometric (E14), left
+        // behind (E18) and end (E15), through OnshiAuthApi and the stand-ins, or Configure's values.
+        [Theory, InlineData(false), InlineData(true)]
+        public void SmartphoneRequestsAreAnsweredAfterPairing(bool debugMode)
+        {
+            if (debugMode) DebugValues(); else LibrarySettings();
+            Configure.DEF_PAIR_CARDREADER_DEVICE_NAME = "Pair1";
+            Configure.DEF_ONSHI_AUTH_DEBUG_CHECKSP_RESULT = Configure.ONSHI_AUTH_DEBUG_PINAUTHASYNCSP_RESULT = Configure.ONSHI_AUTH_DEBUG_BIOAUTHASYNCSP_RESULT = 0;
+            Configure.ONSHI_AUTH_DEBUG_PINAUTHASYNCSP_INSURANCEID = Configure.ONSHI_AUTH_DEBUG_BIOAUTHASYNCSP_INSURANCEID = "INS-SP";
+            Configure.ONSHI_AUTH_DEBUG_CHECKSPEJECT_RESULT = Configure.DEF_ONSHI_AUTH_DEBUG_ENDCHECKSP_RESULT = 0;
+            Start(debugMode);
+            Assert.True(Body<msgInitMsgRes>(Ask(Head(CommMessage.DEF_MSGID_INIT_REQ), CommMessage.DEF_MSGID_INIT_RES)).pairingSetFlg);
+            var list = Body<msgCardReaderListMsgRes>(Ask(Head(CommMessage.DEF_MSGID_CARDREADER_CONNECTION_REQ), CommMessage.DEF_MSGID_CARDREADER_CONNECT_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, true), (list.retCode, list.isConnect));
+            var sp = Body<msgSPExistsMsgRes>(Ask(new msgSPExistsMsgReq { authType = 1 }, CommMessage.DEF_MSGID_SP_EXIST_RES));
+            Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, sp.retCode);
+            var pin = Body<msgSPInputPINMsgRes>(Ask(new msgSPPINAuthMsgReq { inputPin = "1234" }, CommMessage.DEF_MSGID_SP_PIN_AUTH_RES));
+            Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, pin.retCode);
+            Assert.False(string.IsNullOrEmpty(pin.identifier));
+            var bio = Body<msgSPBioAuthMsgRes>(Ask(new msgSPBioAuthMsgReq(), CommMessage.DEF_MSGID_SP_BIO_AUTH_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, pin.identifier), (bio.retCode, bio.identifier));
+            var left = Body<msgSPLeftBehindMsgRes>(Ask(Head(CommMessage.DEF_MSGID_SP_LEFT_BEHIND_REQ), CommMessage.DEF_MSGID_SP_LEFT_BEHIND_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, false), (left.retCode, left.isSPEject));
+            Ask(Head(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ), CommMessage.DEF_MSGID_STOP_MONITORING_SP_RES);
             Exit();
         }
 

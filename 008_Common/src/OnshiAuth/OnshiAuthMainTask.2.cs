@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
@@ -197,7 +198,42 @@ namespace OnshiAuth
                 list.cardReaderList.AddRange(deviceList.Select(d => new CardReaderJson { id = d.DeviceId, name = d.ReaderName }));
                 mutex.ReleaseMutex();
             }
+            // Then the other readers connected (PC/SC), such as the smartphone's pair reader.
+            list.cardReaderList.AddRange(ConnectedReaders().Where(n => list.cardReaderList.All(r => r.name != n)).Select(n => new CardReaderJson { id = string.Empty, name = n }));
             return new OnshiAuthCardReaderList { RetCode = Utility.SUCCESS, Info = JsonBase.Serialize(list) };
+        }
+
+        [DllImport("winscard.dll")]
+        static extern uint SCardEstablishContext(uint dwScope, IntPtr pvReserved1, IntPtr pvReserved2, out IntPtr phContext);
+        [DllImport("winscard.dll", EntryPoint = "SCardListReadersW", CharSet = CharSet.Unicode)]
+        static extern uint SCardListReaders(IntPtr hContext, byte[] mszGroups, byte[] mszReaders, ref uint pcchReaders);
+        [DllImport("winscard.dll")]
+        static extern uint SCardReleaseContext(IntPtr hContext);
+
+        /// <summary>
+        /// The reader names of SCardListReaders (user scope); none when it fails or no reader is connected.
+        /// </summary>
+        private static string[] ConnectedReaders()
+        {
+            uint length = 0;
+            if (SCardEstablishContext(0, IntPtr.Zero, IntPtr.Zero, out var context) != 0)
+            {
+                return new string[0];
+            }
+            try
+            {
+                if (SCardListReaders(context, null, null, ref length) != 0)
+                {
+                    return new string[0];
+                }
+                var buffer = new byte[length * 2];
+                return SCardListReaders(context, null, buffer, ref length) != 0 ? new string[0]
+                    : Encoding.Unicode.GetString(buffer).Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+            finally
+            {
+                SCardReleaseContext(context);
+            }
         }
 
         public virtual uint GetRefillPrescriptionInfo(string readerName, string insuranceId, out bool refillNoSupportedDispFlg)
