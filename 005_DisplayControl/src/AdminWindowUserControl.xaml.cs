@@ -605,7 +605,7 @@ namespace DisplayControl
                     msgErrorMsgReq msgBody = new msgErrorMsgReq();
                     msgBody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
                     msgBody.errorCode = CommConst.DEF_ERROR_CODE.SPEAKER_ERROR;
-                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.NONE;
                     msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODExxx907;
                     msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     msgBody.errorBranchNo = "005";
@@ -699,7 +699,7 @@ namespace DisplayControl
                     msgErrorMsgReq msgBody = new msgErrorMsgReq();
                     msgBody.threadID = CommConst.ThreadID.DISPLAY_THREAD;
                     msgBody.errorCode = CommConst.DEF_ERROR_CODE.DISPLAY_ERROR;
-                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.GENERAL;
+                    msgBody.errorType = CommConst.DEF_ERROR_TYPE.NONE;
                     msgBody.errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.CODE103;
                     msgBody.errorSubtype = CommConst.DEF_ERROR_SUBTYPE.AP;
                     msgBody.errorBranchNo = "005";

@@ -682,8 +682,8 @@ namespace DisplayControl
                 CommMessage msg = new CommMessage();
                 // Cancel sends 20018 only on the PIN input and PIN auth error screens. On any
                 // other screen it sends 20050, the same id as the end button.
-                if ((tab.SelectedIndex == (int)DisplayID.PasswordAuth_SP) ||
-                    (tab.SelectedIndex == (int)DisplayID.PasswordError_SP))
+                if ((tab.SelectedIndex == (int)DisplayID.PINInput) ||
+                    (tab.SelectedIndex == (int)DisplayID.PINUnmatchInput))
                 {
                     msg.head.messageID = 20018;
                 }

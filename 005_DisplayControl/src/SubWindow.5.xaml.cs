@@ -906,7 +906,7 @@ namespace DisplayControl {
                     {
                         threadID = CommConst.ThreadID.DISPLAY_THREAD,
                         errorCode = CommConst.DEF_ERROR_CODE.SETTING_FILE_ERROR,
-                        errorType = CommConst.DEF_ERROR_TYPE.GENERAL,
+                        errorType = CommConst.DEF_ERROR_TYPE.NONE,
                         errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.NON,
                         errorSubtype = CommConst.DEF_ERROR_SUBTYPE.NONE,
                         errorBranchNo = "011"
@@ -939,7 +939,7 @@ namespace DisplayControl {
                 {
                     threadID = CommConst.ThreadID.DISPLAY_THREAD,
                     errorCode = CommConst.DEF_ERROR_CODE.SETTING_FILE_ERROR,
-                    errorType = CommConst.DEF_ERROR_TYPE.GENERAL,
+                    errorType = CommConst.DEF_ERROR_TYPE.NONE,
                     errorMessageCode = CommConst.DEF_ERROR_MESSAGE_CODE.NON,
                     errorSubtype = CommConst.DEF_ERROR_SUBTYPE.NONE,
                     errorBranchNo = "002"

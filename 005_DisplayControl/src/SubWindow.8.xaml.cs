@@ -459,7 +459,7 @@ namespace DisplayControl
                 // NumberButtonPushMsgReq with no body, so the main thread learns that a key was
                 // pressed but not which one.
                 CommMessage commMsg = new CommMessage();
-                commMsg.head.messageID = CommMessage.DEF_MSGID_NUMBER_BUTTON_PUSH_REQ;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_INPUT_PIN_REQ;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }
@@ -501,7 +501,7 @@ namespace DisplayControl
                 }
 
                 CommMessage commMsg = new CommMessage();
-                commMsg.head.messageID = CommMessage.DEF_MSGID_NUMBER_BUTTON_PUSH_REQ;
+                commMsg.head.messageID = CommMessage.DEF_MSGID_INPUT_PIN_REQ;
                 this.owner.sendMsg4MainThread(commMsg);
             }
         }

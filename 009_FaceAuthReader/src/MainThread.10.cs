@@ -479,7 +479,7 @@ namespace FaceAuthReader
             msg.getMsgBody(ref msgBody);
 
             // Only an unexpired result continues the consent screens. The expired branch shows
-            // ConfirmComplete and does not call DisplayConsent.
+            // ConfirmComplete_PrescriptionSelected and does not call DisplayConsent.
             if (!msgBody.expiredFlg)
             {
                 DisplayConsent();
@@ -491,7 +491,7 @@ namespace FaceAuthReader
                 //「画面表示更新要求」（表示ID=50）を表示スレッドに送信する。
                 CommMessage message = new CommMessage();
                 msgDisplayUpdateMsgReq body = new msgDisplayUpdateMsgReq();
-                body.displayID = CommMessage.DisplayID.ConfirmComplete;
+                body.displayID = CommMessage.DisplayID.ConfirmComplete_PrescriptionSelected;
                 body.name = mTransactionData.userName;
                 body.spAuthTypeFlg = mTransactionData.isAuthtypeSP;
                 

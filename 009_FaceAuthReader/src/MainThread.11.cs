@@ -442,7 +442,7 @@ namespace FaceAuthReader
                 }
                 
                 ReaderLog.Info("Try Hardware Recovery.");
-                UpdateDisplay(CommMessage.DisplayID.ConfirmError, displayMessage : CommConst.getErrorMsgCode2NoOperationMessage(
+                UpdateDisplay(CommMessage.DisplayID.NoOperation, displayMessage : CommConst.getErrorMsgCode2NoOperationMessage(
                     errorMsg.errorMessageCode),
                     errorMessageCode: errorMsg.errorMessageCode,
                     connectinResultCode: errorMsg.connectionResultCode);
@@ -510,7 +510,7 @@ namespace FaceAuthReader
                     recoverableFlag = false;
                     ReaderLog.Info("recoverableFlag:{0}", recoverableFlag);
 
-                    UpdateDisplay(CommMessage.DisplayID.ConfirmError,
+                    UpdateDisplay(CommMessage.DisplayID.NoOperation,
                         displayMessage : (CommConst.getErrorMsgCode2NoOperationMessage(errorMsg.errorMessageCode)),
                         errorMessageCode: errorMsg.errorMessageCode,
                         connectinResultCode: errorMsg.connectionResultCode);
@@ -543,7 +543,7 @@ namespace FaceAuthReader
                         case DEF_STATE.S_13_FIRSTREGISTRATION:
                         case DEF_STATE.S_15_STAFF_MODE_BEFORE_DETECT:
                         {
-                            UpdateDisplay(CommMessage.DisplayID.ConfirmError,
+                            UpdateDisplay(CommMessage.DisplayID.NoOperation,
                                 displayMessage: (CommConst.getErrorMsgCode2NoOperationMessage(
                                     errorMsg.errorMessageCode)),
                                 errorMessageCode: errorMsg.errorMessageCode, 

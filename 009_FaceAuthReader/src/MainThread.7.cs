@@ -553,7 +553,7 @@ namespace FaceAuthReader
                 // 顔認証NG表示後に再度OCR画面へ遷移する
                 if(DEF_CONNECTION_RESULT_CODE.CANCEL == resultcode)
                 {
-                    UpdateDisplay(CommMessage.DisplayID.Cancellation
+                    UpdateDisplay(CommMessage.DisplayID.FaceAuthNgRetry
                         , Configure.DEF_FACE_AUTH_PIN_CLOSE_MESSAGE
                     , null
                     , null
@@ -568,7 +568,7 @@ namespace FaceAuthReader
                 }
                 else
                 {
-                    UpdateDisplay(CommMessage.DisplayID.Cancellation
+                    UpdateDisplay(CommMessage.DisplayID.FaceAuthNgRetry
                         , Configure.DEF_FACE_AUTH_NG_MESSAGE
                     , null
                     , null

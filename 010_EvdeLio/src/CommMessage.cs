@@ -216,8 +216,6 @@ namespace EvdeLio
         // **********************************************************/
         // 3-31	認定証番号入力要求
         public const uint DEF_CERTIFICATE_NUMBER_INPUT = 20045;
-        // 暗証番号の1-3桁目の入力通知 (005 SubWindow; MainThread has no handler: logged and dropped)
-        public const uint DEF_MSGID_NUMBER_BUTTON_PUSH_REQ = 20046;
         //	公費確認総合化
 
         // **********************************************************/
