@@ -609,7 +609,7 @@ namespace ConnectionProcess
                                 }
                             case CommMessage.DEF_MSGID_SP_PIN_AUTH_RES:
                                 {
-                                    msgSPPINAuthMsgRes res = new msgSPPINAuthMsgRes();
+                                    msgSPInputPINMsgRes res = new msgSPInputPINMsgRes();
                                     outWkMsg.getMsgBody(ref res);
 
                                     // コンソール出力
