@@ -117,7 +117,7 @@ namespace FaceAuthReader
                 sendDisplayThread(mMessage);
 
                 // prescriptionExecutionFlg is true only for one institution code (as in the unattended requests).
-                if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.PHARMACY_COMPATIBLE_EP)
+                if (mPrescriptionExecutionFlg == CommConst.DEF_INSTITUTION_CODE.MEDICAL_COMPATIBLE_EP)
                 {
                     mCommPINAuthMsgReq.prescriptionExecutionFlg = true;
                 }

@@ -581,12 +581,12 @@ namespace ConnectionProcess
                         ref authType,
                         EvdeLio.Configure.ONSHI_AUTH_SERVICE_POST_TIMEOUT
                         );
-                    return recordInsResult.ResultCode;
+                    return recordInsResult.RetCode;
                 }
                 else
                 {
                     recordInsResult = new OnshiAuthResult { RetCode = Configure.ONSHI_AUTH_DEBUG_RECORDINSURANCEASYNC_RESULT };
-                    uint result = recordInsResult.ResultCode;
+                    uint result = recordInsResult.RetCode;
                     int responseDelayTime = Configure.ONSHI_AUTH_DEBUG_RECORDINSURANCEASYNC_DELAYTIME;
                     if (responseDelayTime <= 0)
                     {

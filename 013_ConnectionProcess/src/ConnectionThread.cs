@@ -52,7 +52,7 @@ namespace ConnectionProcess
         /// <summary>Mainプロセスへの名前付きパイプ名(SV)</summary>
         private string mStrPipeName = "";
         /// <summary>終了トークン(SV)</summary>
-        private BlockingCancellationTokenSource mCancelToken = new BlockingCancellationTokenSource();
+        private EvdeLio.BlockingCancellationTokenSource mCancelToken = new BlockingCancellationTokenSource();
         /// <summary>iniファイルに記載されているログインID</summary>
         internal string mLoginID = EvdeLio.Configure.DEF_LOGIN_ID;
         /// <summary>iniファイルに記載されているカードリーダ名</summary>

@@ -441,12 +441,7 @@ namespace ConnectionProcess
                     }
             }
 
-            // メッセージ送信(パイプ接続前は送信しない)
-            if (mProcConnector == null)
-            {
-                outputConsole("パイプ未接続");
-                return;
-            }
+            // メッセージ送信
             mProcConnector.sendProcessMsg(msg);
 
             // 戻りイベント待ち

@@ -1,9 +1,18 @@
 /*
  * Stand-in for F5FRKJNH.dll, which reads the face portrait from the card with the collation
  * number (entry point of 016 InstallerTool/WrapperAPI/F5FRKJNH.cs, called by 013). Device model:
- * f5fr_device.h; the portrait is a 32x40 8-bit grey PGM image drawn here.
+ * f5fr_device.h; the card's collation number is $F5FR_COLLATION (default 123456), and only that
+ * number reads the portrait, a 32x40 8-bit grey PGM image drawn here.
  */
 #include "f5fr_device.h"
+
+#define F5FR_E_VERIFY_ERROR 0x04000002u
+
+static const char *card_collation(void)
+{
+    const char *number = getenv("F5FR_COLLATION");
+    return number && *number ? number : "123456";
+}
 
 int32_t FJKJNH_GetPortraitR(const uint16_t *readerName, const unsigned char *pin, uint32_t pinLen,
     unsigned char *portrait, uint32_t *portraitSize)
@@ -16,6 +25,8 @@ int32_t FJKJNH_GetPortraitR(const uint16_t *readerName, const unsigned char *pin
         return (int32_t)F5FR_E_PARAM_ERROR;
     if (!f5fr_card_present(reader))
         return (int32_t)F5FR_E_CARD_NOT_FOUND;
+    if (pinLen != strlen(card_collation()) || memcmp(pin, card_collation(), pinLen) != 0)
+        return (int32_t)F5FR_E_VERIFY_ERROR;
     n = snprintf(header, sizeof header, "P5\n%d %d\n255\n", w, h);
     memcpy(image, header, (size_t)n);
     for (int y = 0; y < h; y++)

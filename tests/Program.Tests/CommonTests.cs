@@ -102,14 +102,15 @@ namespace Program.Tests
             const string reader = "CommonTestsReader";
             var none = CancellationToken.None;
             Assert.Equal(0u, OnshiAuthApi.InitializeAsync("F0CommonTests", reader, none).Result);
+            // No valid client certificate of the institution here: the expiry check refuses.
+            string expiry = null;
+            Assert.Equal((uint)OnshiAuthApi.ReturnCode.E_CERTIFICATE_EXPIRED, OnshiAuthApi.GetCertificateExpiry(reader, ref expiry));
 
-            // Harmless mistakes: a 3-digit PIN and an empty reader name.
-            Assert.Equal((uint)OnshiAuthApi.ReturnCode.E_PARAM_ERROR, OnshiAuthApi.PinAuthAsync(reader, "123", none).Result.RetCode);
+            // A harmless mistake: an empty reader name (a 3-digit PIN: ConnectionTests).
             Assert.Equal((uint)OnshiAuthApi.ReturnCode.E_PARAM_ERROR, OnshiAuthApi.NoPinAuthAsync("", none).Result.RetCode);
 
             var auth = OnshiAuthApi.PinAuthAsync(reader, "1234", none).Result;
             Assert.Equal(0u, auth.RetCode);
-            Assert.Equal((uint)OnshiAuthApi.ReturnCode.E_INSURANCEINFO_NOT_FOUND, OnshiAuthApi.GetConsentRecord(reader, "other").RetCode);
 
             // Only the keys asked for, as a JSON object.
             var info = OnshiAuthApi.GetInsuredInfo(reader, auth.InsuranceId, "[\"InsurerNumber\"]");

@@ -117,9 +117,13 @@ namespace Program.Tests
             }
         }
 
-        // The library's settings: vendor id and its accuracy data (a .reg text, imported by REG IMPORT).
+        // The library's settings: vendor id, its accuracy data (a .reg text, imported by REG IMPORT) and
+        // the institution's client certificate, valid and trusted in Mono's user stores under %APPDATA%.
         void LibrarySettings()
         {
+            Process.Start("sh", "-c \"cd '" + cardDir + "' && mkdir -p .mono/certs/My .mono/new-certs/Trust && openssl req -x509 -newkey rsa:2048 -nodes -days 30" +
+                " -subj /CN=aaon-shikaku -keyout /dev/null -out c.pem 2>/dev/null && openssl x509 -in c.pem -outform DER -out .mono/certs/My/c.cer" +
+                " && cp c.pem .mono/new-certs/Trust/$(openssl x509 -in c.pem -noout -hash).0\"").WaitForExit();
             Configure.DEF_REGISTRATION_VENDER_ID = "V1";
             Directory.CreateDirectory(Path.Combine(cardDir, "OQS-Auth"));
             string reg = "Windows Registry Editor Version 5.00\r\n\r\n[HKEY_LOCAL_MACHINE\\" + Configure.DEF_REG_ROOT + "\\Accuracy]\r\n\"Threshold\"=dword:00000046\r\n";

@@ -79,7 +79,6 @@ namespace OnshiAuth
         uint EndCheckSP(string readerName, string pairReaderName);
         Task<OnshiAuthResult> PinAuthAsyncSP(string readerName, string pairReaderName, string pin, CancellationToken token);
         Task<OnshiAuthResult> BioAuthAsyncSP(string readerName, string pairReaderName, CancellationToken token);
-        Task<OnshiAuthResult> BioAuthAsync(string readerName, string pairReaderName, string secretKey, string secretKeyVersion, CancellationToken token);
         Task<OnshiPasscodeVerificationInfo> PasscodeVerificationAsync(string readerName, string passcode, CancellationToken token);
         uint UpdateTerms(int updateAfterPeriod, out string termsMessage);
         OnshiAuthResult RecordInsurance(bool limitConsFlg, bool diseasesConsFlg, bool healthConsFlg, bool pharmConsFlg, bool bioAuthResult,

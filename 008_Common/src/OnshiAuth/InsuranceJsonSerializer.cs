@@ -60,16 +60,12 @@ namespace OnshiAuth
         [DataContract]
         public class MessageHeader
         {
-            [DataMember] public string ProcessExecutionTime { get; set; }
-            [DataMember] public string QualificationConfirmationDate { get; set; }
             [DataMember] public string MedicalInstitutionCode { get; set; }
         }
 
         [DataContract]
         public class MessageBody
         {
-            [DataMember] public string ProcessingResultStatus { get; set; }
-            [DataMember] public string QualificationValidity { get; set; }
             [DataMember] public Result[] ResultList { get; set; }
         }
 
@@ -87,9 +83,6 @@ namespace OnshiAuth
             [DataMember] public string InsuredCardSymbol { get; set; }
             [DataMember] public string InsuredIdentificationNumber { get; set; }
             [DataMember] public string InsuredBranchNumber { get; set; }
-            [DataMember] public string Name { get; set; }
-            [DataMember] public string LimitApplicationCertificateRelatedConsFlg { get; set; }
-            [DataMember] public string SpecificDiseasesCertificateRelatedConsFlg { get; set; }
             [DataMember] public string SpecificHealthCheckupsInfoConsFlg { get; set; }
             [DataMember] public string PharmacistsInfoConsFlg { get; set; }
             [DataMember] public SpecificDiseasesCertificate[] SpecificDiseasesCertificateList { get; set; }
@@ -105,7 +98,6 @@ namespace OnshiAuth
         public class SpecificDiseasesCertificateInfo
         {
             [DataMember] public string SpecificDiseasesDiseaseCategory { get; set; }
-            [DataMember] public string SpecificDiseasesValidEndDate { get; set; }
         }
     }
 }

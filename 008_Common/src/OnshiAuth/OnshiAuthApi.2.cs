@@ -145,16 +145,6 @@ namespace OnshiAuth
             return result;
         }
 
-        public static async Task<OnshiAuthResult> BioAuthAsync(string readerName, string pairReaderName, string secretKey, string secretKeyVersion, CancellationToken token)
-        {
-            OnshiAuthResult result = await MainTask.BioAuthAsync(readerName, pairReaderName, secretKey, secretKeyVersion, token);
-            if (token.IsCancellationRequested)
-            {
-                result.RetCode = (uint)ReturnCode.E_REQUEST_WAS_CANCELLED;
-            }
-            return result;
-        }
-
         /// <summary>
         /// 職員パスコード確認
         /// </summary>

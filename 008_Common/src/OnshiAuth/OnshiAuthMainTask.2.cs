@@ -175,7 +175,7 @@ namespace OnshiAuth
         }
 
         /// <summary>
-        /// The earliest NotAfter of the client certificates the web socket uses; empty when none is installed.
+        /// The earliest NotAfter of the valid client certificates the web socket uses; E_CERTIFICATE_EXPIRED when none is.
         /// </summary>
         public virtual uint GetCertificateExpiry(string readerName, ref string certificateExpiry)
         {
@@ -185,7 +185,12 @@ namespace OnshiAuth
                 return retVal;
             }
             var certificates = OnshiAuthWebSocket.CollectCertificate().Cast<System.Security.Cryptography.X509Certificates.X509Certificate2>();
-            certificateExpiry = certificates.Any() ? certificates.Min(c => c.NotAfter).ToString("yyyyMMdd") : string.Empty;
+            if (!certificates.Any())
+            {
+                Utility.ErrorLog((uint)OnshiAuthApi.ReturnCode.E_CERTIFICATE_EXPIRED, "No valid client certificate");
+                return (uint)OnshiAuthApi.ReturnCode.E_CERTIFICATE_EXPIRED;
+            }
+            certificateExpiry = certificates.Min(c => c.NotAfter).ToString("yyyyMMdd");
             return Utility.SUCCESS;
         }
 
@@ -417,16 +422,6 @@ namespace OnshiAuth
         {
             var result = CheckSPSelected(readerName, pairReaderName);
             return result.RetCode != Utility.SUCCESS ? result : await NoPinAuthAsync(readerName, false, token);
-        }
-
-        public virtual async Task<OnshiAuthResult> BioAuthAsync(string readerName, string pairReaderName, string secretKey, string secretKeyVersion, CancellationToken token)
-        {
-            if (string.IsNullOrEmpty(secretKey) || string.IsNullOrEmpty(secretKeyVersion))
-            {
-                Utility.ErrorLog(AppCode.ERR_PARAMETER, "Parameter secretKey or secretKeyVersion is null or empty");
-                return new OnshiAuthResult() { RetCode = AppCode.ERR_PARAMETER, InsuranceId = string.Empty };
-            }
-            return await BioAuthAsyncSP(readerName, pairReaderName, token);
         }
 
         /// <summary>

@@ -7,11 +7,6 @@ namespace OnshiAuth
         /// </summary>
         public uint RetCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
         public string InsuranceId;
-
-        /// <summary>
-        /// RecordInsurance's callers read the code under this name; it is RetCode.
-        /// </summary>
-        public uint ResultCode { get { return RetCode; } set { RetCode = value; } }
     }
 
     public class OnshiAccurResult

@@ -172,7 +172,8 @@ namespace OnshiAuth
             using (var store = new System.Security.Cryptography.X509Certificates.X509Store(System.Security.Cryptography.X509Certificates.StoreName.My, System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser))
             {
                 store.Open(System.Security.Cryptography.X509Certificates.OpenFlags.ReadOnly);
-                loadedCertifications = store.Certificates;
+                // A copy: Mono empties store.Certificates when the store is closed.
+                loadedCertifications = new System.Security.Cryptography.X509Certificates.X509Certificate2Collection(store.Certificates);
             }
 
             // validOnly is true, so only certificates that pass validation are kept. An empty

@@ -2,12 +2,12 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace ConnectionProcess
+namespace EvdeLio
 {
     /// <summary>
     /// 終了トークン: 実行中のライブラリ呼出しを取消し、その終了を待つ
     /// </summary>
-    internal class BlockingCancellationTokenSource : IDisposable
+    public class BlockingCancellationTokenSource : IDisposable
     {
         private CancellationTokenSource mSource = new CancellationTokenSource();
         /// <summary>RegisterTaskで登録された実行中タスク</summary>
