@@ -27,7 +27,7 @@ namespace Program.Tests
         {
             string t = NewRoot();
             var r = Run(t, true, Path.Combine(Bin, "InstallerTool.exe"));
-            Assert.Equal(0, r.Code);
+            Assert.True(r.Code == 0, r.Output);
             string log = Log(t);
             Assert.Contains("インストーラを起動します", log);
             Assert.Contains("インストーラを終了します", log);

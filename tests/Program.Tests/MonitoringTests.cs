@@ -60,7 +60,7 @@ namespace Program.Tests
 
             var r = Run(t, true, Exe);
 
-            Assert.Equal(0, r.Code);
+            Assert.True(r.Code == 0, r.Output);
             Assert.Equal(new[] { "20240102", "20240103", "20240104" }, Directory.GetDirectories(backup).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("2", Get(t, Settings, "UpdaterVersion"));
             Assert.Equal("new", File.ReadAllText(P(t, "updater", "updater.exe")));
@@ -82,7 +82,7 @@ namespace Program.Tests
 
             var r = Run(t, true, Exe);
 
-            Assert.Equal(0, r.Code);
+            Assert.True(r.Code == 0, r.Output);
             Assert.Equal("old", Started(t));
             Assert.False(File.Exists(Path.Combine(t, "evil.txt")));
             Assert.True(File.Exists(Path.Combine(t, Setup.SetupBase.UPDATE_TEMP_PATH, "updapp_failed.flag")));
@@ -102,7 +102,7 @@ namespace Program.Tests
 
             var r = Run(t, true, Exe);
 
-            Assert.Equal(0, r.Code);
+            Assert.True(r.Code == 0, r.Output);
             Assert.Equal("old", Started(t));
             Assert.True(File.Exists(Path.Combine(t, Setup.SetupBase.UPDATE_TEMP_PATH, "fanwatchingtool_stop_failed.flag")));
             Assert.Equal("1", Get(t, Settings, "UpdaterVersion"));
