@@ -44,9 +44,8 @@ namespace Program.Tests
             Configure.DEF_CARD_READER_NAME = "Reader1";
             Configure.ONSHI_AUTH_DEBUG_MODE = debugMode ? 1 : 0;
             Configure.ONSHI_AUTH_DEBUG_COMBINED_TEST = 0xFFFFFFFF;
-            // -n: a display number of its own, so Xvfb servers of tests running beside this one don't collide
-            var psi = new ProcessStartInfo("xvfb-run", "-a -n " + new Random().Next(100, 4000) + " " + Tool.Mono + " \"" + Exe() + "\"")
-            { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(Exe()) };
+            var psi = new ProcessStartInfo(Tool.Mono, "\"" + Exe() + "\"") { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(Exe()) };
+            psi.EnvironmentVariables["DISPLAY"] = Tool.Display;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["F5FR_DIR"] = cardDir;
             psi.EnvironmentVariables["F5FR_READERS"] = "Reader1;Pair1";   // the readers connected (winscard stand-in)

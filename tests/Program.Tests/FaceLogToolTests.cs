@@ -67,5 +67,26 @@ namespace Program.Tests
     {
         // Tests run under Mono here; a program is started with the same runtime.
         public static string Mono => System.Type.GetType("Mono.Runtime") != null ? "mono" : "";
+
+        // One Xvfb for the programs with a form, started at the first use unless a display is set
+        // (xvfb-run can wait forever when Xvfb is ready before the script waits for it).
+        static readonly System.Lazy<string> display = new System.Lazy<string>(() => System.Environment.GetEnvironmentVariable("DISPLAY") ?? StartXvfb());
+
+        public static string Display => display.Value;
+
+        static string StartXvfb()
+        {
+            for (int n = 100 + Process.GetCurrentProcess().Id % 3000; ; n++)
+            {
+                string socket = $"/tmp/.X11-unix/X{n}";
+                if (File.Exists($"/tmp/.X{n}-lock")) continue;
+                if (File.Exists(socket)) File.Delete(socket);   // left by an Xvfb that was killed
+                // It ends with this process.
+                Process.Start(new ProcessStartInfo("sh", $"-c \"exec </dev/null >/dev/null 2>&1; Xvfb :{n} -nolisten tcp & while kill -0 {Process.GetCurrentProcess().Id}; do sleep 1; done; kill $!\"") { UseShellExecute = false });
+                for (int i = 0; i < 100 && !File.Exists(socket); i++) System.Threading.Thread.Sleep(100);
+                if (!File.Exists(socket)) continue;
+                return ":" + n;
+            }
+        }
     }
 }

@@ -44,26 +44,23 @@ namespace Program.Tests
             Process.Start("chmod", $"+x \"{path}\"").WaitForExit();
         }
 
-        // Runs `mono exe args` (under xvfb-run for a form) in T; returns exit code and output.
+        // Runs `mono exe args` in T (a form on the tests' display, Tool.Display); returns exit code and output.
         public static (int Code, string Output) Run(string t, bool display, string exe, string args = "", int timeoutMs = 120000)
         {
-            string mono = $"mono \"{exe}\" {args}";
-            var psi = new ProcessStartInfo(display ? "xvfb-run" : "mono", display ? "-a " + mono : $"\"{exe}\" {args}")
+            var psi = new ProcessStartInfo("mono", $"\"{exe}\" {args}")
             {
                 UseShellExecute = false, WorkingDirectory = t, RedirectStandardOutput = true, RedirectStandardError = true,
             };
             psi.EnvironmentVariables.Remove("MONO_IOMAP");
             psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(t, "reg");
-            for (int attempt = 1; ; attempt++)
-                using (var p = Process.Start(psi))
-                {
-                    var err = p.StandardError.ReadToEndAsync();
-                    string output = p.StandardOutput.ReadToEnd();
-                    if (!p.WaitForExit(timeoutMs)) { p.Kill(); return (-999, output + err.Result); }
-                    // xvfb-run -a can pick a display that another run takes at the same moment.
-                    if (display && attempt < 3 && err.Result.Contains("Xvfb failed to start")) continue;
-                    return (p.ExitCode, output + err.Result);
-                }
+            if (display) psi.EnvironmentVariables["DISPLAY"] = Tool.Display;
+            using (var p = Process.Start(psi))
+            {
+                var err = p.StandardError.ReadToEndAsync();
+                string output = p.StandardOutput.ReadToEnd();
+                if (!p.WaitForExit(timeoutMs)) { p.Kill(); return (-999, output + err.Result); }
+                return (p.ExitCode, output + err.Result);
+            }
         }
 
         // Runs a test body (a static method) in its own process; fails with its output.
@@ -71,7 +68,8 @@ namespace Program.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "toolstest_" + Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
-            var r = Run(dir, false, JobHost(), $"\"{type.Assembly.Location}\" {type.FullName} {method} \"\"", 600000);
+            // The body's programs share this process's display.
+            var r = Run(dir, true, JobHost(), $"\"{type.Assembly.Location}\" {type.FullName} {method} \"\"", 600000);
             Assert.True(r.Code == 0, r.Output);
             Process.Start("rm", $"-rf \"{dir}\"").WaitForExit();
         }
