@@ -76,17 +76,11 @@ namespace Program.Tests
 
         static string StartXvfb()
         {
-            for (int n = 100 + Process.GetCurrentProcess().Id % 3000; ; n++)
-            {
-                string socket = $"/tmp/.X11-unix/X{n}";
-                if (File.Exists($"/tmp/.X{n}-lock")) continue;
-                if (File.Exists(socket)) File.Delete(socket);   // left by an Xvfb that was killed
-                // It ends with this process.
-                Process.Start(new ProcessStartInfo("sh", $"-c \"exec </dev/null >/dev/null 2>&1; Xvfb :{n} -nolisten tcp & while kill -0 {Process.GetCurrentProcess().Id}; do sleep 1; done; kill $!\"") { UseShellExecute = false });
-                for (int i = 0; i < 100 && !File.Exists(socket); i++) System.Threading.Thread.Sleep(100);
-                if (!File.Exists(socket)) continue;
-                return ":" + n;
-            }
+            // Xvfb picks a free display and writes its number once it takes connections; it ends
+            // with this process.
+            var xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"exec 2>/dev/null </dev/null; Xvfb -displayfd 3 -nolisten tcp 3>&1 >/dev/null &" +
+                $" while kill -0 {Process.GetCurrentProcess().Id}; do sleep 1; done; kill $!\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            return ":" + xvfb.StandardOutput.ReadLine();
         }
     }
 }
