@@ -76,9 +76,9 @@ namespace Program.Tests
 
         static string StartXvfb()
         {
-            // Xvfb picks a free display and writes its number once it takes connections; it ends
-            // with this process.
-            var xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"exec 2>/dev/null </dev/null; Xvfb -displayfd 3 -nolisten tcp 3>&1 >/dev/null &" +
+            // Xvfb picks a free display and writes its number once it takes connections; no reset
+            // when a program leaves, so the next one can connect; it ends with this process.
+            var xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"exec 2>/dev/null </dev/null; Xvfb -displayfd 3 -nolisten tcp -noreset 3>&1 >/dev/null &" +
                 $" while kill -0 {Process.GetCurrentProcess().Id}; do sleep 1; done; kill $!\"") { UseShellExecute = false, RedirectStandardOutput = true });
             return ":" + xvfb.StandardOutput.ReadLine();
         }
