@@ -15,6 +15,7 @@ namespace CameraDAO
     {
         public Bitmap Bitmap { get; set; }
         public byte[] CurrentFrame { get; set; }
+        public BitmapImage BitmapImage { get; set; }
 
         public event EventHandler<CameraFrameEventArgs> FrameReadyEvent;
         public event EventHandler<CameraErrorEventArgs> CameraErrorEvent;

@@ -113,6 +113,8 @@ namespace CameraDAO
 
         public byte[] CurrentFrame { get; set; }
 
+        public System.Windows.Media.Imaging.BitmapImage BitmapImage { get; set; }
+
         public int Brightness { get; set; }
 
         public VideoProcAmpFlags BrightnessAmpFlag { get; set; }

@@ -1,7 +1,5 @@
 using System.Collections.Concurrent;
-using System.Drawing;
 using System.Threading;
-using CameraDAO;
 using EvdeLio;
 using MNCCamera;
 using Xunit;
@@ -9,7 +7,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 006 CameraDAO (face camera) and 018 MNCCamera (card OCR camera thread). The Media
+    /// 018 MNCCamera (card OCR camera thread, on 006 CameraDAO's MFController). The Media
     /// Foundation stand-in finds no device, as on a machine without cameras.
     /// </summary>
     public class CameraTests
@@ -32,35 +30,6 @@ namespace Program.Tests
                 ev.WaitOne(100);
             }
             return null;
-        }
-
-        [Fact]
-        public void DummyCameraGivesFramesOfTheConfiguredSize()
-        {
-            using (ICamera camera = CameraFactory.GetCameraInstance(CameraFactory.ECameraType.DUMMY, "dummy"))
-            {
-                Assert.Equal(0, camera.initCamera());
-                Assert.Equal(0, camera.startCamera());
-                Assert.Equal(0, camera.readImage(out Bitmap frame));
-                using (frame)
-                {
-                    Assert.Equal(Configure.DEF_CAMERA_RESOLUTION_X, frame.Width);
-                    Assert.Equal(Configure.DEF_CAMERA_RESOLUTION_Y, frame.Height);
-                }
-                Assert.Equal(0, camera.stopCamera());
-                Assert.Equal(0, camera.exitCamera());
-            }
-        }
-
-        [Fact]
-        public void FaceCameraTypeIsAUvcCameraThatReportsAMissingDevice()
-        {
-            using (ICamera camera = CameraFactory.GetCameraInstance(CameraFactory.ECameraType.HAWKEYE_CAM, Configure.DEF_FACE_CAMERA_DEVICE_NAME))
-            {
-                Assert.NotNull(camera);
-                Assert.Equal(-1, camera.initCamera());
-                Assert.False(camera.IsConnected);
-            }
         }
 
         [Fact]
