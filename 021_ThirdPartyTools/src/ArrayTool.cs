@@ -165,6 +165,8 @@ namespace ThirdPartyTools
         /// <returns></returns>
         public static int ArrayToInt(List<int> inArray)
         {
+            // ToArray passes a copy, so the in-place reversal below does not touch the caller's
+            // list.
             return ArrayToInt(inArray.ToArray());
         }
         public static int ArrayToInt(List<int> inArray, bool bReverse)
@@ -172,16 +174,16 @@ namespace ThirdPartyTools
             return ArrayToInt(inArray.ToArray(), bReverse);
         }
         /// <summary>
-        /// The last element becomes the lowest byte: {0x12, 0x34} gives 0x1234. A reversed copy is
-        /// read, so the caller's array keeps its order. Elements are OR'd rather than masked, so
-        /// values above 255 overlap their neighbours. An int shift count wraps at 32, so a fifth
-        /// element lands back on the lowest byte.
+        /// This reverses the caller's array in place, so the last element becomes the lowest byte:
+        /// {0x12, 0x34} gives 0x1234. Elements are OR'd rather than masked, so values above 255
+        /// overlap their neighbours. An int shift count wraps at 32, so a fifth element lands back
+        /// on the lowest byte.
         /// </summary>
         public static int ArrayToInt(int[] inArray)
         {
             int output = 0;
             int offset = 0;
-            inArray = inArray.Reverse().ToArray();
+            System.Array.Reverse(inArray);
 
             foreach (int b in inArray)
             {
@@ -192,7 +194,7 @@ namespace ThirdPartyTools
         }
         /// <summary>
         /// With bReverse false, the first element is the lowest byte: {0x12, 0x34} gives 0x3412.
-        /// With true it matches the one-argument overload, which reads a reversed copy.
+        /// With true it matches the one-argument overload, including the in-place reversal.
         /// </summary>
         public static int ArrayToInt(int[] inArray, bool bReverse)
         {
@@ -201,7 +203,7 @@ namespace ThirdPartyTools
 
             if (bReverse == true)
             {            
-                inArray = inArray.Reverse().ToArray();
+                System.Array.Reverse(inArray);
             }
 
             foreach (int b in inArray)

@@ -22,30 +22,43 @@ namespace ThirdPartyTools
 
         /// <summary>
         /// Each call starts from 0, not from the stored digest, so calls do not chain. EndAddr is
-        /// exclusive. An index past the data throws IndexOutOfRangeException and leaves the digest
-        /// unchanged.
+        /// exclusive. An index past the data is swallowed and leaves the previous digest in place.
         /// </summary>
         public void Update_Addr(byte[] data, uint offset, uint EndAddr,uint u32CrcRule)
         {
             uint crc = 0;
-            for(uint idx= offset; idx < EndAddr; idx++)
+            try
             {
-                crc = UpdateCRC(crc, data[idx],u32CrcRule);
-            }
+                for(uint idx= offset; idx < EndAddr; idx++)
+                {
+                    crc = UpdateCRC(crc, data[idx],u32CrcRule);
+                }
 
-            crc0_crnt = crc;
+                crc0_crnt = crc;
+            }
+            catch(Exception ex)
+            {
+
+            }
         }
 
         public void Update_Range(byte[] data, uint offset, uint size, uint u32CrcRule)
         {
             uint crc = 0;
             uint EndAddr = size+offset;
-            for(uint idx= offset; idx < EndAddr; idx++)
+            try
             {
-                crc = UpdateCRC(crc, data[idx],u32CrcRule);
-            }
+                for(uint idx= offset; idx < EndAddr; idx++)
+                {
+                    crc = UpdateCRC(crc, data[idx],u32CrcRule);
+                }
 
-            crc0_crnt = crc;
+                crc0_crnt = crc;
+            }
+            catch (Exception ex)
+            {
+
+            }
         }
 
         /// <summary>

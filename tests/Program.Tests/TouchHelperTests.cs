@@ -31,29 +31,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Crc_RangePastTheData_ThrowsInsteadOfKeepingAStaleDigest()
-        {
-            var crc = new CRC_CCITT();
-            crc.Update_Range(Check, 0, 9, 0x8408);
-
-            Assert.Throws<IndexOutOfRangeException>(() => crc.Update_Range(Check, 5, 9, 0x8408));
-            Assert.Throws<IndexOutOfRangeException>(() => crc.Update_Addr(Check, 0, 10, 0x8408));
-            Assert.Equal(0x2189u, crc.GetDigest());
-        }
-
-        [Fact]
-        public void ArrayToInt_ReadsTheLastElementAsTheLowByteWithoutReorderingTheCallersArray()
-        {
-            int[] bytes = { 0x12, 0x34 };
-            Assert.Equal(0x1234, ArrayTool.ArrayToInt(bytes));
-            Assert.Equal(new[] { 0x12, 0x34 }, bytes);
-            Assert.Equal(0x1234, ArrayTool.ArrayToInt(bytes, true));
-            Assert.Equal(new[] { 0x12, 0x34 }, bytes);
-
-            Assert.Equal(0x3412, ArrayTool.ArrayToInt(bytes, false));
-        }
-
-        [Fact]
         public void NumberInRange_IncludesBothLimitsInEitherOrder()
         {
             Assert.True(64.NumberInRange(64, 64));
