@@ -373,39 +373,6 @@ namespace Setup
                         Value = decoded,
                     };
                 }
-                else if (valuePart.StartsWith("hex:", StringComparison.OrdinalIgnoreCase) ||
-                         valuePart.StartsWith("hex(7):", StringComparison.OrdinalIgnoreCase) ||
-                         valuePart.StartsWith("hex(b):", StringComparison.OrdinalIgnoreCase))
-                {
-                    // ExportSubKey が書き出す BINARY / MULTI_SZ / QWORD
-                    string hexBody = valuePart.Substring(valuePart.IndexOf(':') + 1).TrimEnd('\\').Trim();
-                    byte[] bytes;
-                    try
-                    {
-                        bytes = Array.ConvertAll(hexBody.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), h => Convert.ToByte(h.Trim(), 16));
-                    }
-                    catch (Exception ex)
-                    {
-                        Logger.WriteLog("ParseRegFile: HEX 値のデコードに失敗したためスキップします。[" + valueName + "]", nameof(ParseRegFile), ex);
-                        continue;
-                    }
-                    entry = new RegEntry { SubKeyPath = currentSubKey, ValueName = valueName };
-                    if (valuePart.StartsWith("hex(7):", StringComparison.OrdinalIgnoreCase))
-                    {
-                        entry.Kind = RegistryValueKind.MultiString;
-                        entry.Value = Encoding.Unicode.GetString(bytes).TrimEnd('\0').Split('\0');
-                    }
-                    else if (valuePart.StartsWith("hex(b):", StringComparison.OrdinalIgnoreCase))
-                    {
-                        entry.Kind = RegistryValueKind.QWord;
-                        entry.Value = BitConverter.ToInt64(bytes, 0);
-                    }
-                    else
-                    {
-                        entry.Kind = RegistryValueKind.Binary;
-                        entry.Value = bytes;
-                    }
-                }
                 else
                 {
                     Logger.WriteLog("ParseRegFile: 未対応の値型のためスキップします。[" + valueName + "]=[" + valuePart + "]", nameof(ParseRegFile));

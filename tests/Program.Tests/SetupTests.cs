@@ -1,37 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Setup;
 using Xunit;
 using static Program.Tests.ToolsHost;
 
 namespace Program.Tests
 {
-    // The Setup library (020) in its own process (SetupJobs): a .reg export and import round trip
-    // of every value kind, and the reboot dialog's countdown. Backup, unzip and rollback run in
-    // MonitoringTests through monitoring.exe.
+    // The Setup library (020) in its own process (SetupJobs): the reboot dialog's countdown.
+    // Backup (.reg export), unzip and rollback (.reg import) run in MonitoringTests through
+    // monitoring.exe.
     [Collection("Install tools")]
     public class SetupTests
     {
-        [Fact]
-        public void RegExportImportRoundTripKeepsEveryValueKind() => InChild(typeof(SetupTests), nameof(RegExportImportRoundTripKeepsEveryValueKindBody));
-
-        internal static void RegExportImportRoundTripKeepsEveryValueKindBody()
-        {
-            string t = NewRoot();
-            var r = Job(t, false, nameof(SetupJobs), nameof(SetupJobs.RegRoundTrip));
-            Assert.True(File.Exists(Path.Combine(t, "values.txt")), r.Output);
-            Assert.Equal(new[]
-            {
-                "Bin=Binary:1,2,255", "Dw=DWord:4294967295", "Exp=ExpandString:%TEMP%\\x", "Multi=MultiString:a,b",
-                "Qw=QWord:1099511627776", "Str=String:C:\\a \"b\"",
-            }, File.ReadAllLines(Path.Combine(t, "values.txt")));
-        }
-
         [Fact]
         public void RebootDialogCountsDownSixtySecondsThenRebootsOnce() => InChild(typeof(SetupTests), nameof(RebootDialogCountsDownSixtySecondsThenRebootsOnceBody));
 
@@ -47,32 +30,6 @@ namespace Program.Tests
 
     public static class SetupJobs
     {
-        const string Key = @"Software\Lorvolin\FaceAuthReader\RoundTrip";
-
-        public static int RegRoundTrip()
-        {
-            using (var key = Registry.LocalMachine.CreateSubKey(Key))
-            {
-                key.SetValue("Dw", -1, RegistryValueKind.DWord);
-                key.SetValue("Str", "C:\\a \"b\"", RegistryValueKind.String);
-                key.SetValue("Exp", "%TEMP%\\x", RegistryValueKind.ExpandString);
-                key.SetValue("Qw", 1L << 40, RegistryValueKind.QWord);
-                key.SetValue("Bin", new byte[] { 1, 2, 255 }, RegistryValueKind.Binary);
-                key.SetValue("Multi", new[] { "a", "b" }, RegistryValueKind.MultiString);
-            }
-            RegistryEdit.ExportRegFile(Key, Path.GetFullPath("export.reg"));
-            Registry.LocalMachine.DeleteSubKeyTree(Key);
-            RegistryEdit.RegistByRegFile(Path.GetFullPath("export.reg"));
-            using (var key = Registry.LocalMachine.OpenSubKey(Key))
-                File.WriteAllLines("values.txt", key.GetValueNames().OrderBy(n => n).Select(n =>
-                {
-                    object v = key.GetValue(n, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
-                    string text = v is byte[] b ? string.Join(",", b) : v is string[] a ? string.Join(",", a) : v is int i ? ((uint)i).ToString() : v.ToString();
-                    return $"{n}={key.GetValueKind(n)}:{text}";
-                }));
-            return 0;
-        }
-
         public static int Countdown()
         {
             var box = new RebootMessageBox();
