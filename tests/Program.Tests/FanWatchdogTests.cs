@@ -11,7 +11,9 @@ namespace Program.Tests
 {
     // FanWatchdogTool runs as the program itself: a copy of the built exe with its shipped
     // app.config (some settings shortened) and NLog.config, on the Susi4 stand-in whose fan speed
-    // and starting mode come from SUSI4_FAN_RPM / SUSI4_FAN_MODE. Results are read from its log.
+    // and starting mode come from SUSI4_FAN_RPM / SUSI4_FAN_MODE. Results are read from its log,
+    // in the program's default folder C:\FaceAuthReader3\..., which Mono makes under the working
+    // folder.
     public class FanWatchdogTests
     {
         static string Part()
@@ -29,7 +31,7 @@ namespace Program.Tests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Path.Combine(dir, f));
             File.Copy(Path.Combine(Part(), "NLog.config"), Path.Combine(dir, "NLog.config"));
             XDocument config = XDocument.Load(Path.Combine(Part(), "App.config"));
-            var all = new[] { "LogDirectory=" + Path.Combine(dir, "log"), "FanCheckIntervalMs=200", "FanRecoveryWaitMs=300" }.Concat(settings);
+            var all = new[] { "FanCheckIntervalMs=200", "FanRecoveryWaitMs=300" }.Concat(settings);
             foreach (string[] kv in all.Select(s => s.Split('=')))
                 config.Descendants("add").Single(e => (string)e.Attribute("key") == kv[0]).SetAttributeValue("value", kv[1]);
             config.Save(Path.Combine(dir, "FanWatchdogTool.exe.config"));
@@ -92,10 +94,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MissingLogDirectoryFallsBackToTheDefault()
+        public void ShippedSettingsLogToTheDefaultFolder()
         {
-            string log = RunUntil(Install("LogDirectory="), "2000", "AUTO", "FAN死活監視開始");
-            Assert.Contains("LogDirectory が未設定", log);
+            string log = RunUntil(Install(), "2000", "AUTO", "FAN死活監視開始");
+            Assert.Contains(@"LogDirectory が未設定のためデフォルト値 C:\FaceAuthReader3\application_log\FanWatchingTool", log);
             Assert.Contains("FAN死活監視開始", log);
         }
 
