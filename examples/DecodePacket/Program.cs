@@ -31,7 +31,9 @@ namespace DecodePacket
             string format = "0x03,0;" + string.Format(DecodeFormat.CDC_RawData.Format, 21, 22);
             if (!decoder.Decode_CDC_MutualRawData(packet.Length, packet, format))
             {
-                Console.WriteLine("The packet starts outside the 4 x 3 panel.");
+                bool startsInside = (packet[2] | packet[3] << 8) < 4 && (packet[4] | packet[5] << 8) < 3;
+                Console.WriteLine(startsInside ? "The packet runs past the last cell of the 4 x 3 panel."
+                                               : "The packet starts outside the 4 x 3 panel.");
                 return 1;
             }
 
