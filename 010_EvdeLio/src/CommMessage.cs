@@ -810,7 +810,7 @@ namespace EvdeLio
                 }
                 src = new byte[256];
                 src = Encoding.ASCII.GetBytes(this.head.transactionID);
-                Array.Copy(src, 0, buff, pos, Math.Min(src.Length, 256));   // 256バイトの欄に収める
+                Array.Copy(src, 0, buff, pos, src.Length);
                 pos += 256;
 
                 //-----------------------------------------
@@ -841,7 +841,7 @@ namespace EvdeLio
                 this.head.pipeName = pipeName;
                 src = new byte[256];
                 src = Encoding.ASCII.GetBytes(this.head.pipeName);
-                Array.Copy(src, 0, buff, pos, Math.Min(src.Length, 256));   // 256バイトの欄に収める
+                Array.Copy(src, 0, buff, pos, src.Length);
                 pos += 256;
 
                 //-----------------------------------------

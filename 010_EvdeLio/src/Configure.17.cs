@@ -610,12 +610,14 @@ namespace EvdeLio
         {
             get
             {
-                int ret = getInt32Value(DEF_REGNAME_FADEOUT_PROCESSING_TIME);
+                // This registry name is spelled DEF_REG_NAME_, unlike its neighbours'
+                // DEF_REGNAME_. A search or rename by the usual prefix will miss it.
+                int ret = getInt32Value(DEF_REG_NAME_FADEOUT_PROCESSING_TIME);
                 if (ret == DEF_GETINTVALUE_FAIL)
                 {
                     try
                     {
-                        setInt32Value(DEF_REGNAME_FADEOUT_PROCESSING_TIME, 50);
+                        setInt32Value(DEF_REG_NAME_FADEOUT_PROCESSING_TIME, 50);
                         ret = 50;
                     }
                     catch (Exception e)

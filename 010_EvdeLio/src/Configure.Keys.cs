@@ -341,7 +341,7 @@ namespace EvdeLio
         public const string DEF_REGNAME_MODE_ERROR_MESSAGE = REG_MESSAGE + "ModeErrorMessage";
         public const string DEF_REGNAME_TIMER_FOR_UPDATE_DISPLAY = REG_SETTINGS + "TimerForUpdateDisplay";
         public const string DEF_REGNAME_FORGET_RINGING_WAIT_TIMER = REG_SETTINGS + "ForgetRingingWaitTimer";
-        public const string DEF_REGNAME_FADEOUT_PROCESSING_TIME = REG_SETTINGS + "FadeoutProcessingTime";
+        public const string DEF_REG_NAME_FADEOUT_PROCESSING_TIME = REG_SETTINGS + "FadeoutProcessingTime";
         public const string DEF_REGNAME_SELF_REBOOT_WAIT_TIMER = REG_SETTINGS + "SelfRebootWaitTimer";
         public const string DEF_REGNAME_HW_COM_BAUD_RATE = REG_SETTINGS + "HW_ComBaudRate";
         public const string DEF_REGNAME_HW_10KEY_RELEASE_ALLOWTIME = REG_SETTINGS + "HW_10keyReleaseAllowtime";

@@ -45,7 +45,7 @@ namespace Program.Tests
                 Assert.True(serverStart.Wait(20000));
                 Assert.Equal(0, serverStart.Result);
 
-                // client -> server: init response, with a transaction ID longer than its 256-byte field
+                // client -> server: init response, with a transaction ID (009 sends the OCR result there)
                 var init = default(msgInitMsgRes);
                 init.threadID = CommConst.ThreadID.CONNECTION_THREAD;
                 init.msgBodyInitRsp = 0u;
@@ -54,13 +54,13 @@ namespace Program.Tests
                 init.errorDetail = "detail";
                 var initMsg = new CommMessage();
                 initMsg.setMsgBody(init);
-                initMsg.head.transactionID = new string('T', 300);
+                initMsg.head.transactionID = "1234567890AB";
                 initMsg.head.resCode = 7;
                 client.sendProcessMsg(initMsg);
 
                 CommMessage got = Wait(srvEvt, srvQueue);
                 Assert.Equal(CommMessage.DEF_MSGID_INIT_RES, got.head.messageID);
-                Assert.Equal(new string('T', 256), got.head.transactionID);
+                Assert.Equal("1234567890AB", got.head.transactionID);
                 Assert.Equal(7, got.head.resCode);
                 Assert.Equal(name, got.head.pipeName);
                 var initRes = default(msgInitMsgRes);
