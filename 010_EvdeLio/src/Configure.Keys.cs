@@ -9,7 +9,8 @@ namespace EvdeLio
         // the value (019: HW_DeviceName*, 020: version keys, 016: deviceId / readerName, 017: the
         // screen texts its app.config lists).
         // The part before the value name is the sub key under DEF_REG_ROOT: screen texts under
-        // VariableMessage\ja (017 edits them), sound files under Sound\Ja, the rest under Settings.
+        // VariableMessage\ja (017 edits them), sound files under Sound\Ja, the face verification
+        // thresholds at DEF_REG_ROOT itself (where 013 imports the accuracy data), the rest under Settings.
         public const string DEF_REGNAME_ONSHI_AUTH_DEBUG_ENDCHECKSP_RESULT = REG_SETTINGS + "OnshiAuthDebugEndcheckspResult";
         public const string DEF_REGNAME_ONSHI_AUTH_DEBUG_PASSCODEVERIFY_RESULT = REG_SETTINGS + "OnshiAuthDebugPasscodeverifyResult";
         public const string DEF_REGNAME_ONSHI_AUTH_DEBUG_PASSCODEVERIFY_STAFFID = REG_SETTINGS + "OnshiAuthDebugPasscodeverifyStaffid";
@@ -498,8 +499,8 @@ namespace EvdeLio
         public const string DEF_REGNAME_NOOPERATION_MESSAGE_906 = REG_MESSAGE + "NooperationMessage906";
         public const string DEF_REGNAME_NOOPERATION_MESSAGE_950 = REG_MESSAGE + "NooperationMessage950";
         public const string DEF_REGNAME_NOOPERATION_MESSAGE_XXX907 = REG_MESSAGE + "NooperationMessageXxx907";
-        public const string DEF_REGNAME_FACE_VERIFY_THRESHOLD_MAX = REG_SETTINGS + "FaceVerifyThresholdMax";
-        public const string DEF_REGNAME_FACE_VERIFY_THRESHOLD_MIN = REG_SETTINGS + "FaceVerifyThresholdMin";
+        public const string DEF_REGNAME_FACE_VERIFY_THRESHOLD_MAX = "FaceVerifyThresholdMax";
+        public const string DEF_REGNAME_FACE_VERIFY_THRESHOLD_MIN = "FaceVerifyThresholdMin";
         public const string DEF_REGNAME_TIMER4FACE_VERIFICATION_MAX = REG_SETTINGS + "Timer4faceVerificationMax";
         public const string DEF_REGNAME_FACE_QUALITY_CAP_MAX = REG_SETTINGS + "FaceQualityCapMax";
         public const string DEF_REGNAME_FACE_QUALITY_CAP_MIN = REG_SETTINGS + "FaceQualityCapMin";
@@ -1005,7 +1006,8 @@ namespace EvdeLio
         internal static string _DEF_STANDBY_RETURN_GUIDANCE = "StandbyReturnGuidance.wav";
         internal static string _DEF_HW_DEVICENAME_10KEY = "USB Serial Device";
         internal static string _DEF_HW_DEVICENAME_AUDIOCODEC = "USB Audio Device";
-        internal static string _DEF_HW_DEVICEID_AUDIOCODEC = "";
+        // an audio endpoint's instance path: SoundInitialize hands the part from "{" on (MMDevice.ID) to AudioRoutingManager
+        internal static string _DEF_HW_DEVICEID_AUDIOCODEC = @"SWD\MMDEVAPI\{0.0.0.00000000}.{00000000-0000-0000-0000-000000000000}";
         internal static int _DEF_HW_RECEIVE_WAITTIME = 1000;
         internal static string _DEF_HW_DEVICENAME_LCD = "Generic PnP Monitor";
         internal static int _DEF_HW_FANSPEED_HIGH = 5000;
@@ -1035,7 +1037,7 @@ namespace EvdeLio
         internal static int _DEF_TIMER_FOR_CONNECTION_PROCESS_VISUALLY = 180000;
         internal static int _DEF_TIMER_FOR_ONSHILIB_CANCEL = 10000;
         internal static int _DEF_TIMER_FOR_CARD_CHECK_NG = 3000;
-        internal static string _DEF_REGISTRATION_VENDER_ID = "";
+        internal static string _DEF_REGISTRATION_VENDER_ID = "LOR";
         internal static string _DEF_REGISTRATION_CLIENT_IPADRESS = "127.0.0.1";
         internal static int _DEF_NAME_PIPESENDSIZE = 64;
         internal static int _DEF_NAMED_PIPE_CLIENT_CONNECTION_WAIT_TIMER = 5000;
@@ -1062,40 +1064,40 @@ namespace EvdeLio
         internal static string _DEF_SPOOFING_PARAM_PLANE_DEPTH_MISSING_RATE = "0.3";
         internal static string _DEF_FACESD_PLANE_FACE_SCORE1 = "0.5";
         internal static string _DEF_FACESDR_MODEL_THRESH = "0.9";
-        internal static string _DEF_ERRMSG_001 = "システムエラーが発生しました。";
-        internal static string _DEF_ERRMSG_002 = "カードを読み取れませんでした。";
-        internal static string _DEF_ERRMSG_003 = "通信エラーが発生しました。";
-        internal static string _DEF_ERRMSG_004 = "カードリーダーに接続できません。";
-        internal static string _DEF_ERRMSG_005 = "カメラに接続できません。";
-        internal static string _DEF_ERRMSG_006 = "顔認証を開始できません。";
-        internal static string _DEF_ERRMSG_007 = "暗証番号がロックされています。";
-        internal static string _DEF_ERRMSG_008 = "有効期限が切れています。";
-        internal static string _DEF_ERRMSG_009 = "このカードは使用できません。";
-        internal static string _DEF_ERRMSG_010 = "処理がタイムアウトしました。";
-        internal static string _DEF_ERRMSG_011 = "資格情報を確認できません。";
-        internal static string _DEF_ERRMSG_012 = "資格確認サーバーに接続できません。";
-        internal static string _DEF_ERRMSG_013 = "資格確認サーバーでエラーが発生しました。";
-        internal static string _DEF_ERRMSG_014 = "カードの読み取り中にエラーが発生しました。";
+        internal static string _DEF_ERRMSG_001 = "カードにアクセスできませんでした。";
+        internal static string _DEF_ERRMSG_002 = "対応していないカードです。";
+        internal static string _DEF_ERRMSG_003 = "暗証番号が違います。再度入力してください。";
+        internal static string _DEF_ERRMSG_004 = "暗証番号認証がブロックされています。";
+        internal static string _DEF_ERRMSG_005 = "電子証明書の有効期限が切れているか、失効しています。";
+        internal static string _DEF_ERRMSG_006 = "カードの情報を確認できませんでした。";
+        internal static string _DEF_ERRMSG_007 = "カードリーダーが接続されていません。";
+        internal static string _DEF_ERRMSG_008 = "自動読取から手動読取に切り替わりました。";
+        internal static string _DEF_ERRMSG_009 = "端末IDとパスワードが存在しません。";
+        internal static string _DEF_ERRMSG_010 = "処理がキャンセルされたか、接続できませんでした。";
+        internal static string _DEF_ERRMSG_011 = "機関識別用証明書の有効期限が切れているか、失効しています。";
+        internal static string _DEF_ERRMSG_012 = "情報の出力先フォルダに書き込めませんでした。";
+        internal static string _DEF_ERRMSG_013 = "メモリ不足、またはリソースマネージャが動作していません。";
+        internal static string _DEF_ERRMSG_014 = "暗証番号が違います。";
         internal static string _DEF_ERRMSG_101 = "カードを撮影できませんでした。";
         internal static string _DEF_ERRMSG_102 = "画面の操作を受け付けられませんでした。";
-        internal static string _DEF_ERRMSG_103 = "カード券面の取り込みがタイムアウトしました。";
-        internal static string _DEF_ERRMSG_901 = "顔認証の失敗が規定回数を超えました。";
-        internal static string _DEF_ERRMSG_902 = "機器の異常を検知しました。";
-        internal static string _DEF_ERRMSG_903 = "機器の異常を検知しました。";
-        internal static string _DEF_ERRMSG_904 = "カードリーダーの異常を検知しました。";
-        internal static string _DEF_ERRMSG_905 = "カードリーダーの異常を検知しました。";
-        internal static string _DEF_ERRMSG_906 = "カメラの異常を検知しました。";
+        internal static string _DEF_ERRMSG_103 = "表示装置でエラーが発生しました。";
+        internal static string _DEF_ERRMSG_901 = "資格確認等システムから異常な応答がありました。";
+        internal static string _DEF_ERRMSG_902 = "暗証番号認証がブロックされているか、証明書の処理に失敗しました。";
+        internal static string _DEF_ERRMSG_903 = "機関識別用証明書を確認できませんでした。";
+        internal static string _DEF_ERRMSG_904 = "応答待ちがタイムアウトしました。";
+        internal static string _DEF_ERRMSG_905 = "資格確認ライブラリで内部エラーが発生しました。";
+        internal static string _DEF_ERRMSG_906 = "処理に失敗しました。管理者にお問い合わせください。";
         internal static string _DEF_ERRMSG_XXX907 = "機器の異常を検知しました。";
-        internal static string _DEF_ERRMSG_004_b = "カードリーダーに接続できません。";
-        internal static string _DEF_ERRMSG_016 = "システム異常が発生しました。";
-        internal static string _DEF_ERRMSG_951 = "ネットワークに接続できません。";
-        internal static string _DEF_ERRMSG_952 = "資格確認システムでエラーが発生しました。";
-        internal static string _DEF_ERRMSG_019 = "電子証明書を確認できません。";
-        internal static string _DEF_ERRMSG_020 = "暗証番号がロックされています。";
-        internal static string _DEF_ERRMSG_021 = "このカードの情報を確認できません。";
-        internal static string _DEF_ERRMSG_022 = "顔写真の情報を確認できません。";
-        internal static string _DEF_ERRMSG_023 = "暗証番号が違います。 ";
-        internal static string _DEF_ERRMSG_024 = "暗証番号の入力が完了していません。";
+        internal static string _DEF_ERRMSG_004_b = "暗証番号認証がブロックされています。";
+        internal static string _DEF_ERRMSG_016 = "紐づけ対象のデータが存在しません。";
+        internal static string _DEF_ERRMSG_951 = "医療費助成の情報を取得できませんでした。";
+        internal static string _DEF_ERRMSG_952 = "診療情報を取得できませんでした。";
+        internal static string _DEF_ERRMSG_019 = "暗証番号認証がブロックされています。";
+        internal static string _DEF_ERRMSG_020 = "このスマートフォンのバージョンには対応していません。";
+        internal static string _DEF_ERRMSG_021 = "スマートフォンの情報を読み取れませんでした。";
+        internal static string _DEF_ERRMSG_022 = "暗証番号が違います。";
+        internal static string _DEF_ERRMSG_023 = "電子証明書が失効しています。";
+        internal static string _DEF_ERRMSG_024 = "スマートフォン用リーダーに接続できません。";
         internal static string _DEF_NAVIGATION_ERRMSG_001 = "職員はヘルプデスクに問合せを行ってください。";
         internal static string _DEF_NAVIGATION_ERRMSG_002 = "マイナンバーカードを取り出\\nし、受付窓口までお越しくださ\\nい。";
         internal static string _DEF_NAVIGATION_MSG_004 = "マイナンバーカードを取り出\\nし、受付窓口までお越しくださ\\nい。";
@@ -1150,8 +1152,8 @@ namespace EvdeLio
         internal static string _DEF_CURRENT_DIRECTORY_PATH = "";
         internal static int _DEF_FACE_MASK_CORRECTON_VALUE = 0;
         internal static string _DEF_MNP_MAINTENANCE_TITLE = "ただいま\\nメンテナンス中です";
-        internal static string _DEF_ERRMSG_017 = "本人確認書類を撮影できません\\nでした。";
-        internal static string _DEF_ERRMSG_018 = "本人確認書類を読み取れません\\nでした。";
+        internal static string _DEF_ERRMSG_017 = "資格情報記載の保険者に問い合わせてください。";
+        internal static string _DEF_ERRMSG_018 = "顔認証付きカードリーダーの管理者にお問い合わせください。";
         internal static string _DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG = "処理に時間がかかっています。\\n終了ボタンを押し、受付窓口ま\\nでお越しください。";
         internal static string _DEF_ERRMSG_FACE_CAMERA_UNMATCH = "顔認証カメラを確認できません\\nでした。\\n終了ボタンを押し、受付窓口ま\\nでお越しください。";
         internal static string _DEF_DIAGNOSIS_CONSENT_CONFIRMATION_MESSAGE = "過去の診療・お薬の情報を\\n提供しますか。";
@@ -1165,11 +1167,11 @@ namespace EvdeLio
         internal static string _DEF_PRESCRIPTION_EXPIRED_MESSAGE = "有効期限が切れた処方箋があり\\nます。受付窓口でご相談ください。";
         internal static string _DEF_PRESCRIPTION_EXPIRED_TITLE = "処方箋等の\\n有効期限が切れています";
         internal static string _DEF_ONSHI_AUTH_DEBUG_GETPRESCRIPTIONINFOASYNC_INFO_PATH = @"C:\testdata\PrescriptionInfo.xml";
-        internal static string _DEF_ERRMSG_950 = "ネットワークに接続できません。";
+        internal static string _DEF_ERRMSG_950 = "処方情報を取得できませんでした。";
         internal static int _DEF_ONSHI_GETPRESCRIPTIONINFO_TIME = 60000;
         internal static string _DEF_OPERATION_CONSENT_CONFIRMATION_MESSAGE = "過去の資格情報・薬剤・特定健\\n診情報を提供しますか。";
         internal static string _DEF_GET_CERTIFICATE_EXPIRY = "";
-        internal static string _DEF_ERRMSG_900 = "顔認証を利用できません。";
+        internal static string _DEF_ERRMSG_900 = "ライブラリのバージョンが一致しません。";
         internal static string _DEF_REFILL_NO_SUPPORTED_TITLE = "リフィル処方箋には\\n対応していません";
         internal static string _DEF_REFILL_NO_SUPPORTED_MESSAGE = "受付窓口でご相談ください。";
         internal static string _DEF_SUBMISSION_SELECTION_TITLE = "提出する書類を\\n選んでください";
@@ -1229,9 +1231,9 @@ namespace EvdeLio
         internal static string _DEF_MEDICAL_INSTITUTION_CODE = "";
         internal static int _DEF_NAME_LENGTH = 20;
         internal static int _DEF_TIMER_FOR_ADD_BUZZER = 1000;
-        internal static int _DEF_TIMER_FOR_CARD_ALARM_DO = 1000;
-        internal static int _DEF_TIMER_FOR_CARD_ALARM_CARE = 500;
-        internal static int _DEF_TIMER_FOR_CARD_ALARM_CANCEL = 300;
+        internal static int _DEF_TIMER_FOR_CARD_ALARM_DO = 60000;
+        internal static int _DEF_TIMER_FOR_CARD_ALARM_CARE = 30000;
+        internal static int _DEF_TIMER_FOR_CARD_ALARM_CANCEL = 30000;
         internal static int _DEF_OCR_KEY_MATCH_THRESHOLD = 3;
         internal static int _DEF_OCR_NG_THRESHOLD = 5;
         internal static int _DEF_ONSHI_AUTH_SERVICE_POST_TIMEOUT = 60000;

@@ -63,15 +63,51 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void IntSettingIsSeededWithItsDefaultAndReadBack()
+        public void AFreshInstallBuildsTheMessageTablesFromTheDefaults()
         {
-            Set("Settings", "OnshiAuthDebugPasscodeverifyDelaytime", null);
-            Assert.Equal(1000, Configure.ONSHI_AUTH_DEBUG_PASSCODEVERIFY_DELAYTIME);
-            Assert.Equal(1000, Get("Settings", "OnshiAuthDebugPasscodeverifyDelaytime"));
-            Configure.ONSHI_AUTH_DEBUG_PASSCODEVERIFY_DELAYTIME = 250;
-            Assert.Equal(250, Get("Settings", "OnshiAuthDebugPasscodeverifyDelaytime"));
-            Assert.Equal(250, Configure.ONSHI_AUTH_DEBUG_PASSCODEVERIFY_DELAYTIME);
-            Set("Settings", "OnshiAuthDebugPasscodeverifyDelaytime", null);
+            // A program's first start on an empty registry: a new AppDomain reads MONO_REGISTRY_PATH
+            // afresh and starts with CommConst's tables unset, as the main app and 013 do.
+            Get("Settings", "RegistrationVenderId");   // this domain keeps the shared registry
+            string shared = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+            string empty = Path.Combine(Path.GetTempPath(), "evreg_" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", empty);
+            AppDomain domain = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(StartAsTheProgramsDo);
+                Assert.Equal(true, domain.GetData("empty"));
+                // the standby screen's error code, a screen text and 013's branch number
+                Assert.Equal("NON", domain.GetData("standbyCode"));
+                Assert.False(string.IsNullOrEmpty((string)domain.GetData("text")));
+                Assert.Equal("011", domain.GetData("branch"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", shared);
+                AppDomain.Unload(domain);
+                if (Directory.Exists(empty)) Directory.Delete(empty, true);
+            }
+        }
+
+        static void StartAsTheProgramsDo()
+        {
+            AppDomain d = AppDomain.CurrentDomain;
+            d.SetData("empty", Registry.LocalMachine.OpenSubKey(Root) == null);
+            ReaderLog.startLog();
+            CommConst.constInit();
+            d.SetData("standbyCode", CommConst.MessageCode2ErrorCode[CommConst.DEF_ERROR_MESSAGE_CODE.NON]);
+            d.SetData("text", CommConst.getErrorMessage(CommConst.DEF_ERROR_MESSAGE_CODE.CODE003));
+            d.SetData("branch", CommConst.getOnshiAuthResCode2BranchNo(CommConst.DEF_CONNECTION_RESULT_CODE.VERIFICATION_NUMBER_BLOCKED_1_MORE_TIME));
+        }
+
+        [Fact]
+        public void TheFaceThresholdIsReadWhereTheAccuracyImportWritesIt()
+        {
+            // 013 imports the accuracy data (a .reg text) at init; the first commit's data sets
+            // "FaceVerifyThresholdMax" = "1000" at the root key, and the face check reads it there.
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Root)) key.SetValue("FaceVerifyThresholdMax", "1000");
+            Assert.Equal("1000", Configure.DEF_FACE_VERIFY_THRESHOLD_MAX);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Root)) key.DeleteValue("FaceVerifyThresholdMax");
         }
 
         [Fact]
