@@ -644,7 +644,7 @@ namespace FaceAuthReader
                             break;
 
                         // 成功
-                        case DEF_CONNECTION_RESULT_CODE.PRESCRIPTION_INFO_NOT_EXISTS:
+                        case DEF_CONNECTION_RESULT_CODE.SUCCESS_WITHIN_3_MONTHS:
                             CopyAuthResultToTransactionData(TransactionData.AuthResultList.SUCCESS_3MONTHS, body);
                             break;
 
@@ -692,11 +692,11 @@ namespace FaceAuthReader
                         case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_FOUND:
                             mTransactionData.authResult = TransactionData.AuthResultList.CARD_CANNOT_USE_ERROR;
                             ReaderLog.Info("NoPinAuthResult = {0}", mTransactionData.authResult);
-                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODExxx907, resultCode);
+                            ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, DEF_ERROR_MESSAGE_CODE.CODE002, resultCode);
                             break;
 
                         // 失敗　（電子証明書無効　券面記載の氏名のみ有効な場合）
-                        case DEF_CONNECTION_RESULT_CODE.UNSURPPORTED_IC_CARD_OR_TICKET_CONFIRMATION_AP_NOT_CARD_VERSION:
+                        case DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS:
                             CopyAuthResultToTransactionData(TransactionData.AuthResultList.INVALID_CREDENTIALS, body);
                             break;
 
