@@ -344,7 +344,7 @@ namespace FaceAuthReader
             }
             else if (trialChance == 0 || 1 <= trialChance)
             {
-                this.UpdateDisplay(CommMessage.DisplayID.PINUnmatchInput, trialChance);
+                this.UpdateDisplay(CommMessage.DisplayID.PINInput, trialChance);
                 this.startBuzzerOnTimer(CommConst.BuzzTime.DO);
 
                 if (MainThread.DEF_STATE.S_04_PIN_UNATTENDEDOPERATION != this.State)
