@@ -279,17 +279,19 @@ namespace EvdeLio
             REFERRAL_INFO_OUTPUT_ERROR = 0x82000009,
             /// <summary>起動バージョンのハードを認識し、初期化自体はできた場合</summary>
             VER_ACQUISITION_NOT_SUPPORTED = 0x82000200,
-            // 顔写真の判定結果 (009 MainThread F0205: 顔写真取得のリトライ対象、F0309: 顔照合不一致)
-            RES_PICT_SPOOFING_ERROR_NG = 0x07000001,
-            RES_PICT_SPOOFING_ERROR = 0x07000002,
-            RES_PICT_FACE_QUALITY_ERROR = 0x07000003,
-            RES_PICT_FACE_DETECTION_ERROR = 0x07000004,
-            RES_PICT_DETECTION_COUNTER_ERROR = 0x07000005,
-            RES_PICT_FACE_POSE_ERROR = 0x07000006,
-            RES_PICT_FACE_SIZE_ERROR = 0x07000007,
-            RES_PICT_FACE_POSITION_ERROR = 0x07000008,
-            RES_PICT_BRIGHTNESS_ERROR = 0x07000009,
-            RES_NO_FACE_AUTH_CARD = 0x0700000A,
+            // 顔写真取得(F5FRKJNH FJKJNH_GetPortraitR)の照合番号誤り (008 の E_PIN_WRONG_1..9 と E_PIN_WRONG、VERIFICATION_NUMBER_BLOCKED_* と同じ値)。
+            // 013 が pictResult でそのまま返し、009 MainThread F0205 がリトライし、013 F0103 が照合番号Bを取得する10コード
+            RES_PICT_SPOOFING_ERROR_NG = 0x04000011,
+            RES_PICT_SPOOFING_ERROR = 0x04000012,
+            RES_PICT_FACE_QUALITY_ERROR = 0x04000013,
+            RES_PICT_FACE_DETECTION_ERROR = 0x04000014,
+            RES_PICT_DETECTION_COUNTER_ERROR = 0x04000015,
+            RES_PICT_FACE_POSE_ERROR = 0x04000016,
+            RES_PICT_FACE_SIZE_ERROR = 0x04000017,
+            RES_PICT_FACE_POSITION_ERROR = 0x04000018,
+            RES_PICT_BRIGHTNESS_ERROR = 0x04000019,
+            RES_NO_FACE_AUTH_CARD = 0x04000020,
+            // 顔照合不一致 (009 MainThread F0309 が checkFaceAuthNG に渡すだけで、どのプロセスも送らない)
             RES_FACE_AUTH_MISMATCH = 0x0700000B,
         }
 

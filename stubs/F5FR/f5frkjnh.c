@@ -2,11 +2,14 @@
  * Stand-in for F5FRKJNH.dll, which reads the face portrait from the card with the collation
  * number (entry point of 016 InstallerTool/WrapperAPI/F5FRKJNH.cs, called by 013). Device model:
  * f5fr_device.h; the card's collation number is $F5FR_COLLATION (default 123456), and only that
- * number reads the portrait, a 32x40 8-bit grey PGM image drawn here.
+ * number reads the portrait, a 32x40 8-bit grey PGM image drawn here. The card allows 10 wrong
+ * numbers: a wrong one answers 0x04000010 + the tries left (0x04000019 .. 0x04000011), the 10th
+ * blocks the number (0x04000010) until the process ends; the right number restores the 10 tries.
  */
 #include "f5fr_device.h"
 
-#define F5FR_E_VERIFY_ERROR 0x04000002u
+#define F5FR_E_COLLATION_BLOCKED 0x04000010u
+static int collation_tries = 10;
 
 static const char *card_collation(void)
 {
@@ -25,8 +28,11 @@ int32_t FJKJNH_GetPortraitR(const uint16_t *readerName, const unsigned char *pin
         return (int32_t)F5FR_E_PARAM_ERROR;
     if (!f5fr_card_present(reader))
         return (int32_t)F5FR_E_CARD_NOT_FOUND;
+    if (collation_tries == 0)
+        return (int32_t)F5FR_E_COLLATION_BLOCKED;
     if (pinLen != strlen(card_collation()) || memcmp(pin, card_collation(), pinLen) != 0)
-        return (int32_t)F5FR_E_VERIFY_ERROR;
+        return (int32_t)(F5FR_E_COLLATION_BLOCKED + (uint32_t)--collation_tries);
+    collation_tries = 10;
     n = snprintf(header, sizeof header, "P5\n%d %d\n255\n", w, h);
     memcpy(image, header, (size_t)n);
     for (int y = 0; y < h; y++)

@@ -279,5 +279,19 @@ namespace Program.Tests
             Assert.Equal(CommConst.ThreadID.CONNECTION_THREAD, err.threadID);
             Exit();
         }
+
+        // A wrong collation number (E02): the card answers a code of the group that 009 F0205
+        // retries (RES_PICT_*, which 013 F0103 fetches verification number B for).
+        [Fact]
+        public void WrongCollationNumberAnswersACodeThatTheMainAppRetries()
+        {
+            LibrarySettings();
+            Start(debugMode: false);
+            Ask(Head(CommMessage.DEF_MSGID_INIT_REQ), CommMessage.DEF_MSGID_INIT_RES);
+            Ask(Head(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_ICCARD_CHECK_RES);
+            var face = Body<msgGetFacePictMsgRes>(Ask(new msgGetFacePictMsgReq { collationNumber = "654321" }, CommMessage.DEF_MSGID_GET_FACE_PICT_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.RES_PICT_BRIGHTNESS_ERROR, null), ((CommConst.DEF_CONNECTION_RESULT_CODE)face.pictResult, face.facePict));
+            Exit();
+        }
     }
 }
