@@ -226,6 +226,8 @@ namespace OnshiAuth
         return result;
       }
       result.InsuranceId = "1234567890";
+      deviceList[0].InsuranceStatus = InsuranceStatus;
+      deviceList[0].InsuranceId = result.InsuranceId;
 
       finish = false;
 
@@ -287,7 +289,7 @@ namespace OnshiAuth
 
     private Pipe pipe = new Pipe();
     /// <summary>
-    /// Fixed status JSON copied onto the device by both authentication methods.
+    /// Fixed status JSON copied onto the device by both authentication methods and NoPinDelegateAsync.
     /// RecordInsuranceAsync hands it to OqsFaceApp.OutputResult.
     /// </summary>
     private string InsuranceStatus = "{\"XmlMsg\":{\"MessageHeader\":{\"ProcessExecutionTime\":\"20200401155703\",\"QualificationConfirmationDate\":\"20200324\",\"MedicalInstitutionCode\":\"5678901234\",\"ReferenceClassification\":\"2\",\"SegmentOfResult\":\"1\",\"CharacterCodeIdentifier\":\"1\"},\"MessageBody\":{\"ProcessingResultStatus\":\"1\",\"QualificationValidity\":\"1\",\"ResultList\":[{\"ResultOfQualificationConfirmation\":{\"InsuredCardClassification\":\"01\",\"InsurerNumber\":\"209999\",\"InsuredCardSymbol\":\"200000\",\"InsuredIdentificationNumber\":\"2000007\",\"InsuredBranchNumber\":\"01\",\"PersonalFamilyClassification\":\"1\",\"InsuredName\":\"保険\u3000太郎\",\"Name\":\"保険\u3000太郎\",\"NameKana\":\"ﾎｹﾝﾀﾛｳ\",\"Sex1\":\"1\",\"Birthdate\":\"19480422\",\"Address\":\"●●県△△市□\u3000□１１ー22-33\",\"PostNumber\":\"999-9999\",\"InsuredCertificateIssuanceDate\":\"20130522\",\"InsuredCardValidDate\":\"20130522\",\"PreschoolClassification\":\"0\",\"InsurerName\":\"〇●市\",\"ElderlyRecipientCertificateInfo\":{\"ElderlyRecipientCertificateDate\":\"20180422\",\"ElderlyRecipientValidStartDate\":\"20180422\",\"ElderlyRecipientContributionRatio\":\"20\"},\"LimitApplicationCertificateRelatedConsFlg\":\"1\",\"LimitApplicationCertificateRelatedConsTime\":\"20180422\",\"LimitApplicationCertificateRelatedInfo\":{\"LimitApplicationCertificateClassification\":\"01\",\"LimitApplicationCertificateClassificationFlag\":\"A01\",\"LimitApplicationCertificateDate\":\"20190801\",\"LimitApplicationCertificateValidStartDate\":\"20190801\",\"LimitApplicationCertificateValidEndDate\":\"20200731\"},\"SpecificDiseasesCertificateRelatedConsFlg\":\"1\",\"SpecificDiseasesCertificateRelatedConsTime\":\"20180422\",\"SpecificDiseasesCertificateList\":[{\"SpecificDiseasesCertificateInfo\":{\"SpecificDiseasesDiseaseCategory\":\"A01\",\"SpecificDiseasesCertificateDate\":\"20190801\",\"SpecificDiseasesValidStartDate\":\"20190801\",\"SpecificDiseasesValidEndDate\":\"20190801\",\"SpecificDiseasesSelfPay\":\"30000\"}}],\"SpecificHealthCheckupsInfoConsFlg\":\"1\",\"SpecificHealthCheckupsInfoConsTime\":\"20180422\",\"SpecificHealthCheckupsInfoAvailableTime\":\"20180422\",\"PharmacistsInfoConsFlg\":\"1\",\"PharmacistsInfoConsTime\":\"20180422\",\"PharmacistsInfoAvailableTime\":\"20180422\",\"ArbitraryIdentifier\":\"abcde\",\"ReferenceNumbe\":\"1234\"}}]}}}";
@@ -701,7 +703,7 @@ namespace OnshiAuth
         Utility.ErrorLog(readerName + " is not initialized");
         return AppCode.SRV_ERR_NO_INITIALIZE;
       }
-      // The id must be the one the last PinAuthAsync or NoPinAuthAsync stored on this reader. Both
+      // The id must be the one the last PinAuthAsync, NoPinAuthAsync or NoPinDelegateAsync stored on this reader. Both
       // branches below overwrite it, so a second record call with the same id fails here.
       if (!insuranceId.Equals(device.InsuranceId))
       {
