@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.IO;
 using System.Linq;
 using OpenCvSharp;
+using OpenCvSharp.Extensions;
 using EvdeLio;
 using OnshiAuth;
 using InstallerTool.WrapperAPI;

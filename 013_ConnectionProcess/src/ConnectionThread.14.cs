@@ -7,6 +7,7 @@ using System.Threading.Tasks; // Provides types that simplify the work of writin
 
 using EvdeLio; // Provides functionality for communication and error handling
 using OpenCvSharp;
+using OpenCvSharp.Extensions;
 using OnshiAuth; // Provides interfaces and classes for handling authentication requests
 
 using System.Diagnostics;

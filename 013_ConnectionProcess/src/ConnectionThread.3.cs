@@ -14,6 +14,7 @@ namespace ConnectionProcess
     using ConnectionProcess.DataModel;
     using OpenCvSharp.XImgProc;
     using OpenCvSharp;
+    using OpenCvSharp.Extensions;
 
     partial class ConnectionThread : IDisposable
     {

@@ -14,6 +14,7 @@ using ConnectionProcess.DataModel;
 
 using EvdeLio;
 using static EvdeLio.CommConst;
+using OpenCvSharp.Extensions;
 
 using OpenCvSharp;
 

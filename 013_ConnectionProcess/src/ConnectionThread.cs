@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using EvdeLio;
 using OnshiAuth;
 using OpenCvSharp;
+using OpenCvSharp.Extensions;
 
 
 namespace ConnectionProcess
@@ -797,25 +798,5 @@ namespace ConnectionProcess
             return 0;
         }
 
-    }
-
-    /// <summary>
-    /// Mat -> Bitmap (the part of OpenCvSharp.Extensions.BitmapConverter that F0102 uses: 8-bit, 3 channels)
-    /// </summary>
-    internal static class MatBitmapExtensions
-    {
-        internal static Bitmap ToBitmap(this Mat mat)
-        {
-            var bmp = new Bitmap(mat.Width, mat.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            var data = bmp.LockBits(new Rectangle(0, 0, mat.Width, mat.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, bmp.PixelFormat);
-            byte[] row = new byte[mat.Width * 3];
-            for (int y = 0; y < mat.Height; y++)
-            {
-                System.Runtime.InteropServices.Marshal.Copy(mat.Ptr(y), row, 0, row.Length);
-                System.Runtime.InteropServices.Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);
-            }
-            bmp.UnlockBits(data);
-            return bmp;
-        }
     }
 }

@@ -3,6 +3,7 @@ using DisplayControl;
 using FaceVerify;
 using EvdeLio;
 using OpenCvSharp;
+using OpenCvSharp.Extensions;
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -1297,48 +1298,5 @@ namespace FaceCamera
             GC.SuppressFinalize(this);
         }
         #endregion
-    }
-
-    /// <summary>
-    /// Bitmap と Mat の相互変換（frameReady で使用）。画素は BGR 24bit（GDI+ の Format24bppRgb と同じ並び）。
-    /// </summary>
-    internal static class BitmapMatConverter
-    {
-        /// <summary>Bitmap を 8bit 3ch の Mat に複製する（24bpp 以外の Bitmap は LockBits が 24bpp に変換する）</summary>
-        internal static Mat ToMat(this Bitmap src)
-        {
-            BitmapData data = src.LockBits(new Rectangle(0, 0, src.Width, src.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
-            try
-            {
-                using (Mat wrap = Mat.FromPixelData(src.Height, src.Width, MatType.CV_8UC3, data.Scan0, data.Stride))
-                {
-                    return wrap.Clone();
-                }
-            }
-            finally
-            {
-                src.UnlockBits(data);
-            }
-        }
-
-        /// <summary>8bit 3ch の Mat（ToMat の BGR）を 24bpp の Bitmap に複製する</summary>
-        internal static unsafe Bitmap ToBitmap(this Mat src)
-        {
-            Bitmap dst = new Bitmap(src.Width, src.Height, PixelFormat.Format24bppRgb);
-            BitmapData data = dst.LockBits(new Rectangle(0, 0, dst.Width, dst.Height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-            try
-            {
-                long rowBytes = (long)dst.Width * 3;
-                for (int y = 0; y < dst.Height; y++)
-                {
-                    Buffer.MemoryCopy((void*)src.Ptr(y), (byte*)data.Scan0 + (long)y * data.Stride, data.Stride, rowBytes);
-                }
-            }
-            finally
-            {
-                dst.UnlockBits(data);
-            }
-            return dst;
-        }
     }
 }
