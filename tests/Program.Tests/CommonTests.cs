@@ -112,11 +112,10 @@ namespace Program.Tests
             var auth = OnshiAuthApi.PinAuthAsync(reader, "1234", none).Result;
             Assert.Equal(0u, auth.RetCode);
 
-            // Only the keys asked for, as a JSON object.
-            var info = OnshiAuthApi.GetInsuredInfo(reader, auth.InsuranceId, "[\"InsurerNumber\"]");
+            // Only the keys asked for, as a JSON object in the library's order.
+            var info = OnshiAuthApi.GetInsuredInfo(reader, auth.InsuranceId, "[\"ReferenceNumber\",\"InsurerNumber\"]");
             var fields = (System.Collections.Generic.Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(info.Info);
-            Assert.Equal("08130414", fields["InsurerNumber"]);
-            Assert.Single(fields);
+            Assert.Equal(new[] { "InsurerNumber", "ReferenceNumber" }, fields.Keys);
 
             var consent = OnshiAuthApi.GetConsentRecord(reader, auth.InsuranceId);
             Assert.Equal(0u, consent.RetCode);

@@ -214,19 +214,35 @@ namespace Program.Tests
             Assert.Equal(pin.identifier, noPin.identifier);
             var first = Body<msgFirstRegistrationMsgRes>(Ask(Head(CommMessage.DEF_MSGID_NO_PIN_AUTH_FIRST_REQ), CommMessage.DEF_MSGID_FIRST_REGISTRATION_RES));
             Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, first.errorCode);
-            var rec = Body<msgRecordInsuranceAsyncRes>(Ask(new msgRecordInsuranceAsyncReq { prescriptionIssuanceForm = "1" }, CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_RES));
+            // recorded as the main app does after a face check (also the stop below)
+            var rec = Body<msgRecordInsuranceAsyncRes>(Ask(new msgRecordInsuranceAsyncReq { prescriptionIssuanceForm = "1", bioAuthResult = true }, CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_RES));
             Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, rec.errorCode);
             var list = Body<msgCardReaderListMsgRes>(Ask(Head(CommMessage.DEF_MSGID_CARDREADER_CONNECTION_REQ), CommMessage.DEF_MSGID_CARDREADER_CONNECT_RES));
             Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, list.retCode);
-            Ask(new msgPasscodeVerificationMsgReq { inputPin = "9999" }, CommMessage.DEF_MSGID_PASSCODE_VERIFY_RES);
+            File.WriteAllText(Path.Combine(cardDir, "OQS-Auth", "OqsAuth.ini"), "[AWS]\nUSERNAME=staff01\n");   // the staff account
+            var pass = Body<msgPasscodeVerificationMsgRes>(Ask(new msgPasscodeVerificationMsgReq { inputPin = "9999" }, CommMessage.DEF_MSGID_PASSCODE_VERIFY_RES));
+            Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, pass.retcode);
             // the card is checked again, then taken off the reader: the poll reports it
             Ask(Head(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_ICCARD_CHECK_RES);
             System.IO.File.WriteAllText(Path.Combine(cardDir, "Reader1.nocard"), "");
             Reply(CommMessage.DEF_MSGID_EJECT_REQ);
-            Ask(new msgStopMonitoringMsgReq(), CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES);
+            Ask(new msgStopMonitoringMsgReq { bioAuthResultFlg = true }, CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES);
             var abort = Body<msgStopMonitoringMsgRes>(Ask(Head(CommMessage.DEF_MSGID_ABORT_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES));
             Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, abort.errorCode);
             Assert.Single(received, m => m.head.messageID == CommMessage.DEF_MSGID_FIRST_REGISTRATION_RES);
+            Exit();
+        }
+
+        // Staff visual check (E05): the library's delegate session answers the patient's name.
+        [Fact]
+        public void VisualCheckAnswersANameThroughTheLibrary()
+        {
+            LibrarySettings();
+            Start(debugMode: false);
+            Ask(Head(CommMessage.DEF_MSGID_INIT_REQ), CommMessage.DEF_MSGID_INIT_RES);
+            Ask(Head(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_ICCARD_CHECK_RES);
+            var check = Body<msgVisuallyCheckMsgRes>(Ask(new msgVisuallyCheckMsgReq(), CommMessage.DEF_MSGID_VISUALLY_CHECK_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, "保険　太郎"), (check.retCode, check.name));
             Exit();
         }
 
