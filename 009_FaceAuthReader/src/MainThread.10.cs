@@ -518,8 +518,9 @@ namespace FaceAuthReader
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer Stop.");
 
-            // Only FirstRegistration is shown; no transaction flag changes here.
-            UpdateDisplay(CommMessage.DisplayID.FirstRegistration);
+            // Next on the update notice of the first registration (F1224): the registration
+            // complete screen, whose end button (E25) goes on to F1225. No flag changes here.
+            UpdateDisplay(CommMessage.DisplayID.HealthInsuranceCardRegistComplete);
 
             startBuzzerOnTimer(CommConst.BuzzTime.CARE);
 

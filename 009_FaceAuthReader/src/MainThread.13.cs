@@ -880,7 +880,7 @@ namespace FaceAuthReader
             // メッセージから構造体取得
             msgPrescriptionIndivisualSelectMsg receMsg = new msgPrescriptionIndivisualSelectMsg();
             // selectFlg decides the path. True marks every item and checks expiry. False passes
-            // the list and the flag to the remaining-functions screen with a single buzz.
+            // the list and the flag to the individual selection screen with a single buzz.
             msg.getMsgBody(ref receMsg);
 
             // 指定された選択状態
@@ -941,7 +941,7 @@ namespace FaceAuthReader
             else
             {
                 // 本人確認：なし
-                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.SelectPrescription,
+                this.UpdateDisplay(EvdeLio.CommMessage.DisplayID.IndividualSelectionPrescription,
                                    null,
                                    mTransactionData.userName,
                                    mTransactionData.prescription,

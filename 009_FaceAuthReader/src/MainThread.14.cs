@@ -263,7 +263,7 @@ namespace FaceAuthReader
                         // The number of prescriptions is passed as the screen text, e.g. three
                         // prescriptions give "3".
                         var text = mTransactionData.prescription?.Count().ToString();
-                        UpdateDisplay(CommMessage.DisplayID.SelectKindOfPrescription, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
+                        UpdateDisplay(CommMessage.DisplayID.SelectPrescription, in text, mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP, false);
                         buzzerTime = BuzzTime.CARE;
                     }
                 }

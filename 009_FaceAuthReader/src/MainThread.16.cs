@@ -478,7 +478,7 @@ namespace FaceAuthReader
 
         /// <summary>
         /// Both end-check flags are cleared on every call. The timer stop and message 20050 happen
-        /// only once a result was received.
+        /// only once a result was received; in S_06 without one the mode check is sent.
         /// </summary>
         internal int F0664(in DEF_MEVT evt, in CommMessage msg)
         {
@@ -494,6 +494,15 @@ namespace FaceAuthReader
                 CommMessage sendMsg = new CommMessage();
                 sendMsg.setMsgHead(20050);
                 this.sendMessage(sendMsg);
+            }
+            else if (State == DEF_STATE.S_06_EJECT)
+            {
+                // Ended before any result (F1470): nothing to record, so the mode check follows as
+                // after a card stop (F0619).
+                CommMessage modeMsg = new CommMessage();
+                modeMsg.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
+                sendConnectionProcess(modeMsg, true);
+                State = DEF_STATE.S_00_WAITING_FORINIT;
             }
             return 0;
         }
@@ -681,7 +690,7 @@ namespace FaceAuthReader
             switch (mTransactionData.mPasscodeVerifiedResultCode)
             {
                 case CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS:          //正常すべて
-                    this.UpdateDisplay(CommMessage.DisplayID.ConfirmComplete_SP);
+                    this.UpdateDisplay(CommMessage.DisplayID.StaffVisual);
                     CommMessage body = new CommMessage();
                     // Success sends 30002 and then buzzes with DO.
                     body.setMsgHead(30002);
@@ -692,12 +701,12 @@ namespace FaceAuthReader
                 // Shows PIN NG with no error report, unlike the default branch, which reports the
                 // error and uses CARE.
                 case CommConst.DEF_CONNECTION_RESULT_CODE.SP_VERIFICATION_NUMBER_BLOCKED: //寝てる場合
-                    this.UpdateDisplay(CommMessage.DisplayID.PasswordLock_SP);
+                    this.UpdateDisplay(CommMessage.DisplayID.PasscodeVerificationError);
                     startBuzzerOnTimer(CommConst.BuzzTime.DO);
                     break;
 
                 default:
-                    this.UpdateDisplay(CommMessage.DisplayID.ReadFailure_SP);
+                    this.UpdateDisplay(CommMessage.DisplayID.CertificationNumberError);
                     this.ErrorToMainWindow(ReaderLog.LOG_LEVEL.Error, CommConst.getOnshiAuthSPResCode2MessageCode(mTransactionData.mPasscodeVerifiedResultCode), mTransactionData.mPasscodeVerifiedResultCode);
                     startBuzzerOnTimer(CommConst.BuzzTime.CARE); // エラー返却時の処理変更対応_第1.1版
                     break;
@@ -706,13 +715,13 @@ namespace FaceAuthReader
         }
 
         /// <summary>
-        /// Shows the screen that says the step cannot run. Consent confirmation is turned off
-        /// first.
+        /// Shows the confirmation for two or more subsidy certificates (provide all, choose, do not
+        /// provide). Consent confirmation is turned off first.
         /// </summary>
         internal int F0567(in DEF_MEVT evt, in CommMessage msg)
         {
             ReaderLog.Info("F0567 Execute");
-            //処方実施不可確認状態で流れてくるならーむ
+            //公費一覧(2件以上)の次へで流れてくる
             BuzzerRingingTimer.Stop();
             ReaderLog.Info("BuzzerRingingTimer stop");
 
@@ -721,7 +730,7 @@ namespace FaceAuthReader
 
             // Only the user name and isAuthtypeSP are passed. The other optional arguments are
             // empty, null or false.
-            this.UpdateDisplay(CommMessage.DisplayID.InvalidQualified_SP, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
+            this.UpdateDisplay(CommMessage.DisplayID.PublicExpenseInformationConfirmation, "", mTransactionData.userName, null, false, null, null, false, mTransactionData.isAuthtypeSP);
             startBuzzerOnTimer(CommConst.BuzzTime.DO); // エラー返却時の処理変更対応_第1.1版 公認資格確認側でガイドを発報している場合は無音
             return 0;
         }

@@ -154,7 +154,9 @@ namespace FaceAuthReader
 
             //取引記録送信を送信
             CommMessage sendMsgObj = new CommMessage();
-            sendMsgObj.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ);
+            // Before smartphone detection ConnectionProcess is in its smartphone state, which
+            // answers only the smartphone stop (30035 -> 30036, F0664), not the card stop 30009.
+            sendMsgObj.setMsgHead(State == DEF_STATE.S_14_SMARTPHONE_AUTHENTICATION_BEFORE_DETECT ? CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ : CommMessage.DEF_MSGID_STOP_MONITORING_CARD_REQ);
             sendConnectionProcess(sendMsgObj,true);
 
 

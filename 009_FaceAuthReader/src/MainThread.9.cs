@@ -164,8 +164,9 @@ namespace FaceAuthReader
             }
 
             // NOEXISTUSERINFO and NOEXISTUSERINFO_VISUALLY are in this group, so they also change
-            // State, stop the cameras and switch the light off. The switch below still sends them
-            // to error screens, not to DisplayUsageConfirmation.
+            // State, stop the cameras and switch the light off. The switch below sends them to the
+            // first-registration prompt (card) or an error screen (smartphone), not to
+            // DisplayUsageConfirmation.
             if ((mTransactionData.authResult == TransactionData.AuthResultList.SUCCESS) ||
                 (mTransactionData.authResult == TransactionData.AuthResultList.SUCCESS_3MONTHS) ||
                 (mTransactionData.authResult == TransactionData.AuthResultList.CERTIFICATE_INVALIDATION_CREDENTIALS_VALID) ||
@@ -231,9 +232,10 @@ namespace FaceAuthReader
                                 break;
                             case TransactionData.AuthResultList.NOEXISTUSERINFO:
                             case TransactionData.AuthResultList.NOEXISTUSERINFO_VISUALLY:
-                                UpdateDisplay(DisplayID.ConfirmError);
-                                // Unlike the other card errors, there is no eject here and only a
-                                // 1-second buzzer. State stays at the success state set above.
+                                UpdateDisplay(DisplayID.FirstRegistration);
+                                // Unlike the card errors, there is no eject here and only a
+                                // 1-second buzzer. State stays at the success state set above,
+                                // whose E22 (F0522) takes the answer of the prompt.
                                 startBuzzerOnTimer(BuzzTime.DO);
                                 break;
                             case TransactionData.AuthResultList.CARD_ERROR:
