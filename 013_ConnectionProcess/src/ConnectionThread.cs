@@ -555,6 +555,12 @@ namespace ConnectionProcess
 
             try
             {
+                //S_00,S_01 以外の共通メッセージが来たら、ステータスを返却先に戻してから対応する（F0008 と同じ）
+                if (this.state == DEF_STATE.S_02)
+                {
+                    changeStatus(DEF_STATE.S_00);
+                }
+
                 // The mode inquiry runs on a pool thread so the dispatcher keeps serving the
                 // queue. The handler returns 0 at once, so the message is dequeued before the
                 // reply is sent.

@@ -271,6 +271,9 @@ namespace Program.Tests
             var left = Body<msgSPLeftBehindMsgRes>(Ask(Head(CommMessage.DEF_MSGID_SP_LEFT_BEHIND_REQ), CommMessage.DEF_MSGID_SP_LEFT_BEHIND_RES));
             Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, false), (left.retCode, left.isSPEject));
             Ask(Head(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ), CommMessage.DEF_MSGID_STOP_MONITORING_SP_RES);
+            // back at standby (mode check, 009 F0664), the next card is checked again
+            Ask(Head(CommMessage.DEF_MSGID_CHECK_MODE_REQ), CommMessage.DEF_MSGID_CHECK_MODE_RES);
+            Ask(Head(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_ICCARD_CHECK_RES);
             Exit();
         }
 
