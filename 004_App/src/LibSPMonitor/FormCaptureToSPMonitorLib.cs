@@ -186,6 +186,10 @@ namespace LibSPMonitor
 
         public void Dispose()
         {
+            if (_isStarted)
+            {
+                Stop();
+            }
             instanceCount--;
             if (instanceCount == 0)
             {
@@ -501,6 +505,20 @@ namespace LibSPMonitor
             }
             catch (Exception)
             {
+                enableDraw = false;
+                StopCaptureTask();
+                if (_frameQueue != null)
+                {
+                    _frameQueue.CompleteAdding();
+                    _workerThread?.Join();
+                    _frameQueue = null;
+                }
+                if (captureVisual is Window startedWnd)
+                {
+                    CanvasStop(startedWnd);
+                }
+                captureVisual = null;
+                IsCalled = false;
                 _isStarted = false;
                 return false;
             }
@@ -532,13 +550,14 @@ namespace LibSPMonitor
                 return;
             }
 
-            this._cts = new CancellationTokenSource();
+            var cts = new CancellationTokenSource();
+            this._cts = cts;
             var stopwatch = new System.Diagnostics.Stopwatch();
 
             try
             {
                 // 稳定循环
-                while (!this._cts.Token.IsCancellationRequested && this._isStarted)
+                while (!cts.Token.IsCancellationRequested && this._isStarted)
                 {
                     stopwatch.Restart();
 
@@ -556,7 +575,7 @@ namespace LibSPMonitor
 
                     // 补足帧时间 (约 41ms 一帧)
                     int delayMs = Math.Max(sleepMs, 41 - procTime);
-                    await Task.Delay(delayMs, this._cts.Token);
+                    await Task.Delay(delayMs, cts.Token);
                 }
             }
             catch (OperationCanceledException) { }
@@ -565,8 +584,11 @@ namespace LibSPMonitor
             {
                 // Clearing _cts lets a later Start run a new loop. While a loop is running, the
                 // guard at the top turns a second call into a no-op.
-                this._cts?.Dispose();
-                this._cts = null;
+                cts.Dispose();
+                if (this._cts == cts)
+                {
+                    this._cts = null;
+                }
             }
         }
 
@@ -578,6 +600,7 @@ namespace LibSPMonitor
                 // ends the loop through the catch.
                 this._cts?.Cancel();
             }
+            this._cts = null;
         }
 
         private void Current_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
@@ -590,7 +613,7 @@ namespace LibSPMonitor
             LastErrorCode = LibSPMonitorCore.SPMonitorStart();
             if (LastErrorCode != 0)
             {
-                captureVisual = null;
+                _frameQueue!.CompleteAdding();
                 return;
             }
 
