@@ -382,16 +382,19 @@ namespace DisplayControl
             // All three timers are one-shot. Each one is restarted explicitly after its message
             // has been handled.
             AudioLoopTimer.AutoReset = false;
+            AudioLoopTimer.Elapsed -= new ElapsedEventHandler(AudioLoop_Timer);
             AudioLoopTimer.Elapsed += new ElapsedEventHandler(AudioLoop_Timer);
 
             // ScreenBrightnessChangeTimer
             ScreenBrightnessChangeTimer.Interval = Configure.DEF_SCREENBRIGHTNESSCHANGETIMERINTERVAL_VALUE;
             ScreenBrightnessChangeTimer.AutoReset = false;
+            ScreenBrightnessChangeTimer.Elapsed -= new ElapsedEventHandler(ScreenBrightnessChange_Timer);
             ScreenBrightnessChangeTimer.Elapsed += new ElapsedEventHandler(ScreenBrightnessChange_Timer);
 
             // ScreenSwitchingTimer
             ScreenSwitchingTimer.Interval = Configure.DEF_SCREENSWITCHINGTIMERINTERVAL_VALUE;
             ScreenSwitchingTimer.AutoReset = false;
+            ScreenSwitchingTimer.Elapsed -= new ElapsedEventHandler(ScreenSwitching_Timer);
             ScreenSwitchingTimer.Elapsed += new ElapsedEventHandler(ScreenSwitching_Timer);
 
             //タイマ生成・開始
@@ -410,10 +413,13 @@ namespace DisplayControl
                 mSubWindow.getPreviewWidth_Height(ref diplayWidth, ref diplayHeight);
             });
 
-            mPreviewLastFaceGetThread = new Thread(() => LastFaceThreadProc(diplayWidth, diplayHeight));
-            mPreviewLastFaceGetThread.Name = "PreviewLastFaceGetThread";
-            mPreviewLastFaceGetThread.Priority = ThreadPriority.Normal;
-            mPreviewLastFaceGetThread.Start();
+            if (mPreviewLastFaceGetThread == null)
+            {
+                mPreviewLastFaceGetThread = new Thread(() => LastFaceThreadProc(diplayWidth, diplayHeight));
+                mPreviewLastFaceGetThread.Name = "PreviewLastFaceGetThread";
+                mPreviewLastFaceGetThread.Priority = ThreadPriority.Normal;
+                mPreviewLastFaceGetThread.Start();
+            }
 
             // From here on a reply carries msgBodyInitRsp 0 (success) unless a step below fails,
             // in which case it carries 1 and the failure in errorCode.
@@ -1010,6 +1016,7 @@ namespace DisplayControl
                 {
                     CancelSelectAuthDelay();
 
+                    mPreviewLastFaceGetThreadStatus = false;
                     mThisThreadStatus = false;
                     mThisThreadEvent.Set();
                     mThisThreadEvent.Dispose();
