@@ -457,10 +457,10 @@ namespace DisplayControl
                 isButtonMashingFlg = true;
 
                 int i_tag;
-                // This Tag is cast to string and parsed from its third character on. A non-string
+                // This Tag is cast to string and parsed from its fifth character on. A non-string
                 // Tag throws, and a failed parse leaves 0. Adding one gives the tag passed to
                 // calculatePrescriptionIndex for the next page.
-                int.TryParse(((string)this.Prescription_2.Tag).Substring(2), out i_tag);
+                int.TryParse(((string)this.Prescription_2.Tag).Substring(4), out i_tag);
                 ReaderLog.Info(String.Format("[Info]Prescription_2 Tag:{0} count:{1}", this.Prescription_2.Tag, i_tag));
 
                 i_tag++;
