@@ -792,7 +792,7 @@ namespace DisplayControl
             AttachPressedHandlers(NotRegistButtonPressed, NotRegistButton_MouseDown, NotRegistButton_MouseUp, NotRegistButton_MouseUp);
 
             //保険証登録
-            Terms.MouseDown += TermsTextBox_scroll;
+            Terms.AddHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(TermsTextBox_scroll), true);
             AttachPressedHandlers(TermsScrollUpPressedButton, TermsScrollUpButton_MouseDown, TermsScrollUpButton_MouseUp, TermsScrollUpButton_MouseUp);
             AttachPressedHandlers(TermsScrollDownPressedButton, TermsScrollDownButton_MouseDown, TermsScrollDownButton_MouseUp, TermsScrollDownButton_MouseUp);
             AttachPressedHandlers(RegistStartPressedButton, RegistStartButton_MouseDown, RegistStartButton_MouseUp, RegistStartButton_MouseUp);
