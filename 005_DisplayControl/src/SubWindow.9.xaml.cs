@@ -606,6 +606,12 @@ namespace DisplayControl
             else if (offset >= maxOffset)
             {
                 // 文スクロール下・終端
+                TermsScrollUpButton.Visibility = Visibility.Visible;
+                TermsScrollUpPressedButton.Visibility = Visibility.Visible;
+                TermsScrollUpEndButton.Visibility = Visibility.Hidden;
+                ChangeZIndex(TermsScrollUpButton, 1);
+                ChangeZIndex(TermsScrollUpPressedButton, 1);
+                ChangeZIndex(TermsScrollUpEndButton, 0);
                 TermsScrollDownButton.Visibility = Visibility.Hidden;
                 TermsScrollDownPressedButton.Visibility = Visibility.Hidden;
                 TermsScrollDownEndButton.Visibility = Visibility.Visible;
