@@ -21,6 +21,7 @@ namespace CameraDAO.MFController
             IMFAttributes pAttributes = null;
             IMFActivate[] ppDevices = null;
 
+            MediaFoundation.MFExtern.MFStartup(0x00020070, MFStartup.Full);
             try
             {
                 // Each activation object yields a friendly name. Names are listed in enumeration

@@ -56,8 +56,20 @@ namespace MediaFoundation
         }
     }
 
+    /// <summary>How much of Media Foundation a start-up brings up.</summary>
+    public enum MFStartup
+    {
+        Full = 0
+    }
+
     public static class MFExtern
     {
+        /// <summary>Nothing to bring up here.</summary>
+        public static HResult MFStartup(int version, MFStartup flags)
+        {
+            return HResult.S_OK;
+        }
+
         public static HResult MFShutdown()
         {
             return HResult.S_OK;
