@@ -1401,6 +1401,14 @@ namespace CameraDAO
                     updateFrameEvent = null;
                 }
 
+                this.isOpened = false;
+
+                if (this.updateTask != null)
+                {
+                    this.updateTask.Join(5000);
+                    this.updateTask = null;
+                }
+
                 ReleaseCaptureResources();
 
                 if (this.mediaSource != null)
