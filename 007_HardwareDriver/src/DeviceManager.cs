@@ -40,7 +40,7 @@ namespace HardwareDriver
                 {
                     string name = deviceName.ToString();
                     string deviceId = deviceID.ToString();
-                    string status = deviceStatus.ToString();
+                    string status = deviceStatus?.ToString() ?? string.Empty;
                     this.deviceNameList.Add(name);
                     this.deviceIDList.Add(deviceId);
                     this.deviceStatusList.Add(status);
