@@ -205,7 +205,12 @@ namespace HardwareDriver
                     }
 
                     buf = new byte[bytes];
-                    port.Read(buf, 0, bytes);
+                    int read = port.Read(buf, 0, bytes);
+                    if (read < bytes)
+                    {
+                        Array.Resize(ref buf, read);
+                        bytes = read;
+                    }
                     // These are Stopwatch ticks, not DateTime ticks. Compare them with
                     // Stopwatch.GetTimestamp and convert them with Stopwatch.Frequency.
                     this.lastReceivedTicks = Stopwatch.GetTimestamp();
