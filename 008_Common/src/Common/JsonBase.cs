@@ -108,7 +108,7 @@ namespace Common
                 if ((status & 0x80000000) == 0)
                     Message = MessageTable[status];
                 else
-                    Message = MessageTable[(uint)F5frStatus.INTERNAL_ERROR];
+                    Message = MessageCategory.ContainsKey((byte)(status >> 24)) ? MessageCategory[(byte)(status >> 24)] : MessageTable[(uint)F5frStatus.INTERNAL_ERROR];
             }
             private void SetErrorCode(uint status)
             {
