@@ -25,6 +25,7 @@ namespace Common
             catch (Exception ex)
             {
                 Utility.ErrorLog($"Library SendResponse", ex);
+                return false;
             }
             return true;
         }
