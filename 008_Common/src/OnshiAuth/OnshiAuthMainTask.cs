@@ -437,11 +437,19 @@ namespace OnshiAuth
       // The release and removal run inside SearchCardReader's callback, so they happen under the
       // "Device" mutex. Removing from deviceList during its foreach is safe only because the
       // search breaks right after the callback returns.
+      var removed = false;
       SearchCardReader(string.Empty, deviceId, (item) =>
       {
         item.ReleaseMutex();
         deviceList.Remove(item);
+        removed = true;
       });
+      if (!removed)
+      {
+        var retVal = InternalError(InternalErrorCode.OhterRegistException);
+        Utility.ErrorLog(retVal, deviceId + " release failed");
+        return retVal;
+      }
 
       return AppCode.OK;
     }
@@ -484,6 +492,8 @@ namespace OnshiAuth
         using (Mutex mutex = new Mutex(false, "Device"))
         {
           mutex.WaitOne();
+          try
+          {
 
           foreach (var deviceInfo in deviceList)
           {
@@ -508,7 +518,11 @@ namespace OnshiAuth
               break;
             }
           }
-          mutex.ReleaseMutex();
+          }
+          finally
+          {
+            mutex.ReleaseMutex();
+          }
           mutex.Close();
         }
       }
