@@ -242,11 +242,23 @@ namespace OnshiAuth
 
             // WebSocket Receive
             WebSocketReceiveResult result = await webSocket.ReceiveAsync(receivedData, cencelToken);
+            int totalCount = result.Count;
+            while (!result.EndOfMessage && result.MessageType != WebSocketMessageType.Close)
+            {
+                if (totalCount == receiveBuffer.Length)
+                {
+                    Array.Resize(ref receiveBuffer, receiveBuffer.Length * 2);
+                }
+                result = await webSocket.ReceiveAsync(new ArraySegment<byte>(receiveBuffer, totalCount, receiveBuffer.Length - totalCount), cencelToken);
+                totalCount += result.Count;
+            }
 
             response.ReceiveData = receiveBuffer;
-            // Count is the number of bytes from this single ReceiveAsync call.
-            response.ReceivedCount = result.Count;
-            response.ReturnCode = (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
+            // Count is the number of bytes of the whole message.
+            response.ReceivedCount = totalCount;
+            response.ReturnCode = result.MessageType == WebSocketMessageType.Close
+                ? (uint)OnshiAuthApi.ReturnCode.E_NETWORK_ERROR
+                : (uint)OnshiAuthApi.ReturnCode.E_SUCCESS;
 
             return response;
         }
