@@ -236,15 +236,19 @@ namespace pinCard
             // After a short entry, label3 replaces label2.
             do {
                 // トップに強制表示
+                System.Threading.CancellationTokenSource stopTopMost = new System.Threading.CancellationTokenSource();
                 Task.Run(() => {
                     // Brings the dialog back to the front every 500 ms while it waits for input.
                     for (; ; ) {
                         System.Threading.Thread.Sleep(500);
+                        if (stopTopMost.IsCancellationRequested)
+                            break;
                         dlgPinCardInput.ShowTopMost();
                     }
                 });
                 Utility.DebugLog("PinInputDialog start.");
                 dlgPinCardInput.ShowDialog();
+                stopTopMost.Cancel();
                 Utility.DebugLog("PinInputDialog end.");
 
                 outdata = dlgPinCardInput.GetIntext();
