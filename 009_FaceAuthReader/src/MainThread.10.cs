@@ -336,9 +336,9 @@ namespace FaceAuthReader
             // "1111". bodyValue still holds the unmasked number, because Replace returns a new
             // string and the body field keeps the old one. Masking happens before
             // logTransactionData so the log shows only the masked form. Regex.Replace throws on a
-            // null input, so both fields must be non-null at this point.
-            mTransactionData.mGetVerificationNumberB = regex.Replace(mTransactionData.mGetVerificationNumberB, "1");
-            mTransactionData.inputPin = regex.Replace(mTransactionData.inputPin, "1");
+            // null input, so a null field is masked as an empty string.
+            mTransactionData.mGetVerificationNumberB = regex.Replace(mTransactionData.mGetVerificationNumberB ?? "", "1");
+            mTransactionData.inputPin = regex.Replace(mTransactionData.inputPin ?? "", "1");
 
             ReaderLog.Debug("保持している情報");
             mTransactionData.logTransactionData();
