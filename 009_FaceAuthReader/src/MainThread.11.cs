@@ -694,6 +694,11 @@ namespace FaceAuthReader
                 }
             }
 
+            if (resMsg.threadID != CommConst.ThreadID.MAIN_THREAD)
+            {
+                return 0;
+            }
+
             // テンキー制御終了処理
             if (HardwareDriver.HardwareDriver.Instance.TenkeyConnected) {
                 HardwareDriver.HardwareDriver.Instance.ComPortClose();
