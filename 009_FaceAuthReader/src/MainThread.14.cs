@@ -229,7 +229,7 @@ namespace FaceAuthReader
                     ReaderLog.Info("Choose a NoContacted prescription");
 
                     // 1枚の場合
-                    if ((mTransactionData.prescription?.Count()).Value == 1)
+                    if (mTransactionData.prescription?.Count() == 1)
                     {
                         foreach (var item in mTransactionData.prescription)
                         {
@@ -294,7 +294,7 @@ namespace FaceAuthReader
 
             // Zero prescriptions means nothing is left to receive, so the result is set to true;
             // otherwise the no-receipt notice is shown and bioAuthResultFlg is left unchanged.
-            if (count.Value == 0)
+            if ((count ?? 0) == 0)
             {
                 mTransactionData.bioAuthResultFlg = true;
                 ReaderLog.Info($"bioAuthResultFlg:{mTransactionData.bioAuthResultFlg}");
