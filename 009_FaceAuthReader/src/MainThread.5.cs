@@ -490,9 +490,10 @@ namespace FaceAuthReader
 
                             if (!FAEnabledFlag) //顔照合可能フラグが有効になっているか
                             {
-                                // The message code is looked up from errCode, which is NORMAL on
-                                // this path.
-                                DEF_ERROR_MESSAGE_CODE msgcode2 = CommConst.getOnshiAuthNoPINResCode2MessageCode(errCode);
+                                // The message code is chosen for the face-verification disable
+                                // reason, as in F0020.
+                                DEF_ERROR_MESSAGE_CODE msgcode2 = DEF_ERROR_MESSAGE_CODE.CODExxx907;
+                                ReaderLog.Error("エラー理由(FADisableReaseon):{0},code = {1}", FADisableReaseon, msgcode2);
                                 //シーケンス定義書（FT ver7.4.1）2.5.2.10　画面更新処理 引数：表示内容：31 エラー表示
                                 CommMessage.DisplayID dsp2 = CommMessage.DisplayID.NoOperation;
                                 no_opemessage = EvdeLio.CommConst.getErrorMsgCode2NoOperationMessage(msgcode2);
