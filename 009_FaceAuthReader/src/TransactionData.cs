@@ -1182,6 +1182,7 @@ namespace FaceAuthReader
             prescription = null;
             ReaderLog.Info("処方箋情報初期化");
             prescriptionIssuanceForm = 0;
+            submissionSelection = 0;
             mSelectPrescriptionFormFlg = false;
             refillSupportedDispFlg = false;
             mSendVerificationNumberBFlg = false;
