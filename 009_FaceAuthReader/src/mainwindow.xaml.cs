@@ -401,6 +401,8 @@ namespace FaceAuthReader
                                 // 呼ばれた側に画面情報渡す
                                 left = display.Bounds.Left;
                                 top = display.Bounds.Top;
+                                width = display.Bounds.Width;
+                                height = display.Bounds.Height;
                                 ReaderLog.Debug("ShowMainWindowPoint Left = {0}, Top = {1}", left, top);
                                 return 0;
                             }
