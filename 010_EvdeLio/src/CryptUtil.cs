@@ -30,7 +30,9 @@ namespace EvdeLio
         // Machine Guid を取得
         private static string GetMachineGuid()
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography"))
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Default))
+            using (RegistryKey key = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography"))
             {
                 return key?.GetValue("MachineGuid")?.ToString();
             }
