@@ -312,6 +312,7 @@ namespace EvdeLio
                         if (m_pipeServer != null) { m_pipeServer.Close(); }
                         if (this.createServer(m_pipeName, (bool)isLocal) == -1)
                         { break; }
+                        continue;
                     }
                     else if (rcv_rtn == -3)
                     {
@@ -329,6 +330,7 @@ namespace EvdeLio
                             if (m_pipeServer != null) { m_pipeServer.Close(); }
                             if (this.createClient(m_pipeName, (bool)isLocal) == -1)
                             { break; }
+                            continue;
                         }
                     }
                     else if (rcv_rtn == -4)
