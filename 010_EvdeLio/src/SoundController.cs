@@ -1917,12 +1917,15 @@ namespace EvdeLio
                         {
                             // 占有モードで初期化（1つのストリーム管理）
                             m_audioPlayer = new WasapiOut(outputDevice, AudioClientShareMode.Exclusive, true, 100);
+                            m_audioPlayer.Init(m_mixer);
                             ReaderLog.Info("✓ WasapiOut created in EXCLUSIVE mode with device: " + outputDevice.FriendlyName);
                             ReaderLog.Info("  ソフトウェアミキシングにより多重再生が可能です。");
                         }
                         catch (Exception ex)
                         {
                             ReaderLog.Warn("占有モードでの初期化に失敗しました。共有モードにフォールバックします。msg=" + ex.Message);
+                            m_audioPlayer?.Dispose();
+                            m_audioPlayer = null;
                             // フォールバック：共有モードで初期化を試みる
                             try
                             {
@@ -1931,11 +1934,14 @@ namespace EvdeLio
                                 // with the same 100 ms. Both modes feed from the single mixer
                                 // created above.
                                 m_audioPlayer = new WasapiOut(outputDevice, AudioClientShareMode.Shared, false, 100);
+                                m_audioPlayer.Init(m_mixer);
                                 ReaderLog.Info("✓ WasapiOut created in SHARED mode (fallback) with device: " + outputDevice.FriendlyName);
                             }
                             catch (Exception ex2)
                             {
                                 ReaderLog.Error("共有モードでの初期化も失敗しました。msg=" + ex2.Message);
+                                m_audioPlayer?.Dispose();
+                                m_audioPlayer = null;
                                 // Both modes failed. The first file's cache entry is withdrawn,
                                 // and the mixer exists but m_audioPlayer stays null. Plays return
                                 // -1, and status is NOT_READY.
@@ -1946,9 +1952,8 @@ namespace EvdeLio
 
                         // Init binds the mixer as the only source, and Play starts the output at
                         // once. The output keeps running on silence until reopenAll or Dispose,
-                        // and clips start only by adding mixer inputs. An exception from Init or
-                        // Play is not covered by the mode fallback and ends in the outer catch.
-                        m_audioPlayer.Init(m_mixer);
+                        // and clips start only by adding mixer inputs. An exception from Play
+                        // ends in the outer catch.
                         m_audioPlayer.Play();
                         ReaderLog.Debug("WasapiOut初期化完了。ミキサーを起動しました。");
                     }
@@ -2601,19 +2606,25 @@ namespace EvdeLio
                     try
                     {
                         m_audioPlayer = new WasapiOut(outputDevice, AudioClientShareMode.Exclusive, true, 100);
+                        m_audioPlayer.Init(m_mixer);
                         ReaderLog.Info("✓ WasapiOut created in EXCLUSIVE mode with device: " + outputDevice.FriendlyName);
                     }
                     catch (Exception ex)
                     {
                         ReaderLog.Warn("占有モードでの初期化に失敗しました。共有モードにフォールバックします。msg=" + ex.Message);
+                        m_audioPlayer?.Dispose();
+                        m_audioPlayer = null;
                         try
                         {
                             m_audioPlayer = new WasapiOut(outputDevice, AudioClientShareMode.Shared, false, 100);
+                            m_audioPlayer.Init(m_mixer);
                             ReaderLog.Info("✓ WasapiOut created in SHARED mode (fallback) with device: " + outputDevice.FriendlyName);
                         }
                         catch (Exception ex2)
                         {
                             ReaderLog.Error("共有モードでの初期化も失敗しました。msg=" + ex2.Message);
+                            m_audioPlayer?.Dispose();
+                            m_audioPlayer = null;
                             // On failure, the new mixer is left without a player. Unlike in Open,
                             // the cache is kept.
                             return -1;
@@ -2622,9 +2633,14 @@ namespace EvdeLio
 
                     // The new output starts on silence, and nothing that was playing before
                     // resumes.
-                    m_audioPlayer.Init(m_mixer);
                     m_audioPlayer.Play();
                     ReaderLog.Info("WasapiOut再初期化完了。ミキサーを起動しました。");
+
+                    // 未読み込みの音源を読み込む
+                    foreach (var item in m_soundInfoDic.Where(i => !string.IsNullOrEmpty(i.Value.FileName) && !m_cachedSounds.ContainsKey(i.Key)).ToList())
+                    {
+                        OpenCacheOnly(item.Key, item.Value.FileName);
+                    }
 
                     ReaderLog.Info(string.Format("reopenAll完了。キャッシュ済みサウンド数={0}, 音量設定は維持されています。", m_cachedSounds.Count));
                 }
