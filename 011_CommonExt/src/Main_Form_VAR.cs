@@ -111,9 +111,8 @@ namespace CommonExt
         {
             string strLogFile = "";
             CommonFlowLog flowLog = new CommonFlowLog();
-            // This folder is always built as the tool folder plus log_path, even when log_path is
-            // rooted.
-            string strLogFolder = string.Format("{0}{1}", ITS_Directory.Tool_CurrentDirectory, log_path);
+            // This folder is the tool folder plus log_path, or log_path itself when it is rooted.
+            string strLogFolder = Path.IsPathRooted(log_path) ? log_path : string.Format("{0}{1}", ITS_Directory.Tool_CurrentDirectory, log_path);
             if (!Directory.Exists(strLogFolder))
                 Directory.CreateDirectory(strLogFolder);
 
@@ -123,10 +122,9 @@ namespace CommonExt
             if (!log_time)
                 strTime = "";
 
-            // An empty log_path leaves a path that starts with a backslash and has no folder in
-            // front of it.
+            // An empty log_path puts the log file directly in the tool folder.
             if (log_path == "")
-                strLogFile += string.Format("\\ITS_Log{0}.txt", strTime);
+                strLogFile = string.Format("{0}ITS_Log{1}.txt", ITS_Directory.Tool_CurrentDirectory, strTime);
             else if (!Path.IsPathRooted(log_path))
                 strLogFile = string.Format("{0}{1}\\ITS_Log{2}.txt", ITS_Directory.Tool_CurrentDirectory, log_path, strTime);
             else
@@ -337,7 +335,7 @@ namespace CommonExt
         /// <summary>
         /// Resolved once when the class is first touched, like every path here.
         /// </summary>
-        public static readonly String DefaultProfile = (File.Exists(Tool_CurrentDirectory + "Config\\Default.ini")) ? Tool_CurrentDirectory + "Profile\\Default.ini" : Directory.GetParent(Path.GetDirectoryName(Tool_CurrentDirectory)) + "\\Config\\Default.ini";
+        public static readonly String DefaultProfile = (File.Exists(Tool_CurrentDirectory + "Config\\Default.ini")) ? Tool_CurrentDirectory + "Config\\Default.ini" : Directory.GetParent(Path.GetDirectoryName(Tool_CurrentDirectory)) + "\\Config\\Default.ini";
         public static readonly String CsvSetting = (File.Exists(Tool_CurrentDirectory + "Config\\CsvSetting.ini")) ? Tool_CurrentDirectory + "Config\\CsvSetting.ini" : Directory.GetParent(Path.GetDirectoryName(Tool_CurrentDirectory)) + "\\Config\\CsvSetting.ini";
 
         /// <summary>
