@@ -389,13 +389,13 @@ namespace CommonExt
                 else if (Var.GetType().Equals(typeof(int)))
                     strOutPut += string.Format("0x{0:X2},", (int)Var);
                 else if (Var.GetType().Equals(typeof(int[])))
-                    strOutPut += string.Join(",", ((int[])Var).Select(x => string.Format("0x{0:X2}", x)).ToArray());
+                    strOutPut += string.Join("", ((int[])Var).Select(x => string.Format("0x{0:X2},", x)).ToArray());
                 else if (Var.GetType().Equals(typeof(string)))
                     strOutPut += string.Format("{0},", Var);
                 else if (Var.GetType().Equals(typeof(byte)))
                     strOutPut += string.Format("0x{0:X2},", Var);
                 else if (Var.GetType().Equals(typeof(byte[])))
-                    strOutPut += string.Join(",", ((byte[])Var).Select(x => string.Format("0x{0:X2}", x)).ToArray());
+                    strOutPut += string.Join("", ((byte[])Var).Select(x => string.Format("0x{0:X2},", x)).ToArray());
                 else
                     strOutPut += string.Format("0x{0:X2},", (uint)Var);
             }
