@@ -250,7 +250,7 @@ namespace CommonExt
 
         /// <summary>
         /// StartPosition is an offset passed to LineCntShift_1, also when it is 0. LineCount counts
-        /// every line read from there, including lines skipped before StartTag matches.
+        /// lines from the one matching StartTag on; lines skipped before it are not counted.
         /// </summary>
         public bool SeekReadFileRange_LineCnt_1(string FileName, long StartPosition, string StartTag, int LineCount, ref List<string> outList)
         {
@@ -270,12 +270,13 @@ namespace CommonExt
 
                     while ((line = SR.ReadLine()) != null)
                     {
-                        if ((++CurrentLineCount) > LineCount) break;
-
                         if (!isPass) isPass |= Regex.IsMatch(line, StartTag);
 
                         if (!isPass) continue;
-                        else outList.Add(line);
+
+                        if ((++CurrentLineCount) > LineCount) break;
+
+                        outList.Add(line);
                     }
 
                     return true;
@@ -410,7 +411,8 @@ namespace CommonExt
 
         /// <summary>
         /// Finds the first line matching strKeyWord, then collects comma-separated values from
-        /// following lines until one does not start with an optional '-' and a digit. Example:
+        /// following lines until one does not start with an optional '-' and a digit (a hex digit
+        /// under AllowHexSpecifier). Example:
         /// "[MC:", "1,-2,3,", "[SC-X:" gives [1,-2,3].
         /// </summary>
         private List<short> ParseRawBuff(List<string> InBuff, string strKeyWord, NumberStyles _NumberStyles)
@@ -428,9 +430,8 @@ namespace CommonExt
                 }
                 else
                 {
-                    // This decimal test also applies under AllowHexSpecifier, so a hex line
-                    // starting with A-F ends the block.
-                    if (!Regex.IsMatch(iStr, @"^(-?\d+)"))
+                    // Under AllowHexSpecifier a line must start with a hex digit instead.
+                    if (!Regex.IsMatch(iStr, (_NumberStyles & NumberStyles.AllowHexSpecifier) != 0 ? @"^[0-9A-Fa-f]+" : @"^(-?\d+)"))
                     {
                         break;
                     }
