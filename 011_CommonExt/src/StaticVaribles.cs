@@ -69,6 +69,8 @@ namespace CommonExt
         static Socket serverSocket = null, clientSocket = null;
         static ManualResetEvent wifiRecvWait = new ManualResetEvent(false);
         static ManualResetEvent wifiSendWait = new ManualResetEvent(false);
+        private static byte[] recvBuf = null;
+        private static int recvOffset = 0, recvSize = 0;
         public static Boolean connected = false;
 
 
@@ -169,6 +171,10 @@ namespace CommonExt
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                if (clientSocket != null) clientSocket.Close();
+                clientSocket = null;
+                if (serverSocket != null) serverSocket.Close();
+                serverSocket = null;
                 return false;
             }
 
@@ -228,6 +234,9 @@ namespace CommonExt
                 return -200;
             status = enum_Wifi_Status.Receiving;
             wifiRecvWait.Reset();
+            recvBuf = buf;
+            recvOffset = 0;
+            recvSize = rlen;
             try
             {
                 clientSocket.BeginReceive(buf, 0, rlen, SocketFlags.Partial, new AsyncCallback(ReceiveCallback), clientSocket);
@@ -243,6 +252,9 @@ namespace CommonExt
                 CommonFlowLog.tp_err("[WiFi]", "receive timeout, please check\n");
 
 
+                clientSocket.Close();
+                serverSocket.Close();
+                connected = false;
                 MessageBox.Show("Wifi receive timeout, please check", ""
                    , MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return -200;
@@ -291,7 +303,14 @@ namespace CommonExt
             {
                 Socket handler = (Socket)(ar.AsyncState);
                 int receivedSize = handler.EndReceive(ar);
-                wifiRecvWait.Set();
+                recvOffset += receivedSize;
+                if (receivedSize > 0 && recvOffset < recvSize)
+                {
+                    handler.BeginReceive(recvBuf, recvOffset, recvSize - recvOffset, SocketFlags.Partial, new AsyncCallback(ReceiveCallback), handler);
+                    return;
+                }
+                if (recvOffset >= recvSize)
+                    wifiRecvWait.Set();
             }
             catch (Exception e)
             {
