@@ -329,9 +329,9 @@ namespace CommonExt
       ACK_X = 0,
       [System.ComponentModel.Description("Name:Pos_0,Range:42~53,Size:12")]
       Pos_X = 1,
-      [System.ComponentModel.Description("Name:Data,Range:53~94,Size:42")]
+      [System.ComponentModel.Description("Name:Data,Range:54~95,Size:42")]
       Data_X = 2,
-      [System.ComponentModel.Description("Name:SingleTone,Range:94~101,Size:8")]
+      [System.ComponentModel.Description("Name:SingleTone,Range:96~103,Size:8")]
       SingleTone_X = 3,
     }
     public enum TEST_MODE_PEN_USI_Y
@@ -340,9 +340,9 @@ namespace CommonExt
       ACK_Y = 0,
       [System.ComponentModel.Description("Name:Pos_0,Range:42~53,Size:12")]
       Pos_Y = 1,
-      [System.ComponentModel.Description("Name:Data,Range:53~94,Size:42")]
+      [System.ComponentModel.Description("Name:Data,Range:54~95,Size:42")]
       Data_Y = 2,
-      [System.ComponentModel.Description("Name:SingleTone,Range:94~101,Size:8")]
+      [System.ComponentModel.Description("Name:SingleTone,Range:96~103,Size:8")]
       SingleTone_Y = 3,
     }
 
