@@ -614,8 +614,10 @@ namespace ConnectionProcess
 
             {
 
-                // This sends the shared this.body field, not msgBody.
-                message.setMsgBody(this.body);
+                // This sends msgBody with the authentication code and identifier.
+                msgBody.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)result.RetCode;
+                msgBody.identifier = result.InsuranceId;
+                message.setMsgBody(msgBody);
                 this.bw.sendMsg4MainThread(message);
                 return result;
             }
