@@ -538,6 +538,12 @@ namespace ConnectionProcess
 
                     return rtn;
                 });
+                mExecuteTask.ContinueWith(t =>
+                {
+                    icCardCheckFlg = false;
+                    ReaderLog.Error(string.Format("Error in PIN no authentication request task. messeage = {0}", t.Exception));
+                    sendGeneralErrorForMain();
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
