@@ -533,6 +533,12 @@ namespace ConnectionProcess
                         sendMsg4MainThread(sendMsg);
                         return resPinAuth;
                     });
+                mExecuteTask.ContinueWith(t =>
+                {
+                    icCardCheckFlg = false;
+                    ReaderLog.Error(string.Format("Error in PIN authentication request processing task. messeage = {0}", t.Exception));
+                    sendGeneralErrorForMain();
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {
