@@ -72,6 +72,8 @@ namespace ConnectionProcess
                     this.icCardCheckFlg = true;
 
                     OnshiAuthResult pinAuthResult;
+                    try
+                    {
                     if (false == mOnshiAuthDebugMode)
                     {
                         // ＳＰモード専用API 暗証番号なし認証(1回目)
@@ -100,8 +102,12 @@ namespace ConnectionProcess
                         Thread.Sleep(delaytime);
                     }
 
+                    }
+                    finally
+                    {
                     // IC カード確認チェック中を解除
                     this.icCardCheckFlg = false;
+                    }
 
                     // Formats the code as eight hex digits, e.g. RetCode 1 logs "0x00000001".
                     var strPinAuth = string.Format("0x{0}", pinAuthResult.RetCode.ToString("x8"));
@@ -170,7 +176,7 @@ namespace ConnectionProcess
                         nameRetCode = Configure.ONSHI_AUTH_DEBUG_GETINSUREDPERSONNAME_RESULT;
                         name = Configure.ONSHI_AUTH_DEBUG_GETINSUREDPERSONNAME_NAME;
                         // A nonzero null flag forces the name to null. With a zero return code,
-                        // that ends the request with a general error below.
+                        // it is then sent as an empty name.
                         if (Configure.ONSHI_AUTH_DEBUG_GETINSUREDPERSONNAME_NULL != 0)
                         {
                             name = null;
@@ -181,6 +187,7 @@ namespace ConnectionProcess
                     if (string.IsNullOrEmpty(name))
                     {
                         ReaderLog.Debug("[OnshiAuth] GetInsuredPersonName name is null");
+                        name = string.Empty;
 
                         // カード漢字氏名項目が未記載は本番モードにおいてもnullが取得できるため修正
                     }
@@ -196,8 +203,7 @@ namespace ConnectionProcess
                         return pinAuthResult;
                     }
 
-                    // Only null stops here. An empty name passes this check and is trimmed and
-                    // sent.
+                    // A null name was made empty above, so it is trimmed and sent like any other.
                     if (null != name)
                     {
                         string nameTrimming;
