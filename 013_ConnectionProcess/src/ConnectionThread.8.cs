@@ -139,6 +139,8 @@ namespace ConnectionProcess
 
                 mExecuteTask = Task.Run(() =>
                 {
+                    try
+                    {
                     msgSPLeftBehindMsgRes responseMsg = new msgSPLeftBehindMsgRes();
                     CommMessage resMsg = new CommMessage();
 
@@ -187,6 +189,14 @@ namespace ConnectionProcess
                     resMsg.setMsgBody(responseMsg);
                     sendMsg4MainThread(resMsg);
                     return 0;
+                    }
+                    catch (Exception ex)
+                    {
+                        ReaderLog.Error(string.Format("Error in smartphone left behind check processing. messeage = {0}", ex));
+
+                        sendGeneralErrorForMain();  //JavaProcessに共通エラーを送信してException情報に関してエラー送信する
+                        return 0;
+                    }
                 });
             }
             catch (Exception e)
