@@ -788,6 +788,8 @@ namespace ConnectionProcess
                      }
                      catch (Exception e)
                      {
+                         // 顔写真取得フラグOFF
+                         icCardCheckFlg = false;
                          EvdeLio.ReaderLog.Error(String.Format("Error saving and writing request for face photo acquisition. messeage = {0}", e));
                          sendGeneralErrorForMain();
                      }
