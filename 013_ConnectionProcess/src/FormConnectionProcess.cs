@@ -442,6 +442,12 @@ namespace ConnectionProcess
             }
 
             // メッセージ送信
+            if (mProcConnector == null)
+            {
+                // コンソール出力
+                outputConsole("パイプ未接続");
+                return;
+            }
             mProcConnector.sendProcessMsg(msg);
 
             // 戻りイベント待ち
