@@ -230,12 +230,14 @@ public static class DeviceInfoClass
 
 				string? DevicePath = GetDevicePath(hPreInfoSet, ref deviceInterfaceData);
 
+				DevEmployee? record = null;
 				if (!string.IsNullOrEmpty(DevicePath))
 				{
 					// A repeated path keeps its first entry.
 					if (!buff.ContainsKey(DevicePath))
 					{
-						buff.Add(DevicePath, new DevEmployee());
+						record = new DevEmployee { DevicePath = DevicePath };
+						buff.Add(DevicePath, record);
 					}
 
 					Console.WriteLine("{0}", DevicePath);
@@ -255,6 +257,10 @@ public static class DeviceInfoClass
 					}
 
 					Contents.Add(new(item, s.ToString()));
+					if (record != null)
+					{
+						record._SPDRP[item] = s.ToString();
+					}
 				}
 
 				Console.WriteLine("[EnumerateDevices] enSPDRP:{0}", s.ToString());
