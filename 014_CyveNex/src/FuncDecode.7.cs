@@ -319,6 +319,9 @@ namespace CyveNex
                 // carries on.
                 DataStart += 64;
                 ElementIndex += 64;
+                // Stops when the next packet's type or channel index byte would lie past the buffer.
+                if (XYIndex + DataStart >= InBuffer.Count || ElementIndex >= InBuffer.Count)
+                    break;
 
             }
 
