@@ -44,7 +44,7 @@ namespace CyveNex
             int iX = OneFrame[XIndex];
             int iY = OneFrame[YIndex];
             #region Preventing OPEN data is corrupted.
-            if ((iX > LocalVariable.Var_Multi.DevPanelInfo.iAA_X) || (iY > LocalVariable.Var_Multi.DevPanelInfo.iAA_Y))
+            if ((iX >= LocalVariable.Var_Multi.DevPanelInfo.iAA_X) || (iY > LocalVariable.Var_Multi.DevPanelInfo.iAA_Y))
                 return false;
             #endregion
             var iPackSize = 64;
@@ -71,11 +71,11 @@ namespace CyveNex
                     }
 
                     // && binds tighter than ||, so this reads as (hardware key and past row iAA_Y)
-                    // or (not SW_KEY and on row iAA_Y). The break leaves only this packet, so
-                    // later cuts still run.
+                    // or (not SW_KEY and on row iAA_Y). Reaching it ends the whole frame, so
+                    // later cuts are not written.
                     if (LocalVariable.VarCDCTool_Multi.IsHW_Key(LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode) && (iY > LocalVariable.Var_Multi.DevPanelInfo.iAA_Y) || (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode != CommonExt.enKey_Mode.SW_KEY) && (iY == LocalVariable.Var_Multi.DevPanelInfo.iAA_Y))
                     {
-                        break;
+                        return true;
                     }
                 }
             }
