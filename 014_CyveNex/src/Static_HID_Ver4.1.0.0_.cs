@@ -312,6 +312,8 @@ namespace CyveNex
 
         private static void ThreadGetDevPort_DoWork(object sender, DoWorkEventArgs e)
         {
+            try
+            {
             #region USB Port
 
             /// <summary>
@@ -586,9 +588,13 @@ namespace CyveNex
             /// </summary>
             SetupDiDestroyDeviceInfoList(hInfoSet);
 
-            // EnumDevice waits on this flag, so it must be the last step, after m_New_USBDevInfo
-            // is complete.
-            ReadPortOver = true;
+            }
+            finally
+            {
+                // EnumDevice waits on this flag, so it must be the last step, after m_New_USBDevInfo
+                // is complete.
+                ReadPortOver = true;
+            }
         }
 
         #endregion Function of DevicePort
