@@ -468,10 +468,9 @@ namespace CyveNex
                     }
 
                     //確認點位不重複
-                    int inTmp = m_DeviceBinding_List.FindIndex(x => x.Port_Chain.Contains(HIDDevice_Port.Port_Chain));
-                    // Contains is a substring test, not equality, so an existing chain "3_2_15"
-                    // also rejects a new "3_2_1". Every list entry has a non-empty Port_Chain,
-                    // because the check above runs before the only add.
+                    int inTmp = m_DeviceBinding_List.FindIndex(x => x.Port_Chain == HIDDevice_Port.Port_Chain);
+                    // Only an identical chain counts as a duplicate. Every list entry has a
+                    // non-empty Port_Chain, because the check above runs before the only add.
                     if (inTmp != -1)
                     {
                         return;
@@ -768,6 +767,7 @@ namespace CyveNex
                             string Str_Buf = Encoding.Unicode.GetString(By_Buf);//switch to string
                             //Str_Buf＝PCI#VEN_8086&DEV_A2AF&SUBSYS_380317AA&REV_F1#3&11583659&1&D5#&PORT_#0005.0002#{a5dcbf10-6530-11d2-901f-00c04fb951ed}
                             Str_Buf = Str_Buf.Replace("\0", "");
+                            My_PortID = "";
                             // The fixed offset 6 assumes the text begins with "PORT_#". For
                             // example, "PORT_#0005.0002" gives "0005", then 5, then "5". A
                             // non-digit there makes Int32.Parse throw out of the whole method.
