@@ -59,6 +59,8 @@ namespace IWshRuntimeLibrary
       set;
     }
 
+    void _VtblGap1_2();
+
     [DispId(1003)]
     string IconLocation
     {
@@ -72,6 +74,8 @@ namespace IWshRuntimeLibrary
       [param: MarshalAs(UnmanagedType.BStr)]
       set;
     }
+
+    void _VtblGap2_1();
 
     /// <summary>
     /// This is the file the link opens. MakeShortcut also reuses it as the icon source.
@@ -118,6 +122,8 @@ namespace IWshRuntimeLibrary
       [param: MarshalAs(UnmanagedType.BStr)]
       set;
     }
+
+    void _VtblGap3_1();
 
     /// <summary>
     /// Nothing is written to disk until Save is called. Every property set before it is kept only
