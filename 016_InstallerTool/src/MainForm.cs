@@ -451,8 +451,9 @@ namespace InstallerTool
                     // machine's execution policy from affecting the command.
                     process.StartInfo.Arguments = $"-NoProfile -ExecutionPolicy Bypass -Command \"{script}\"";
                     process.Start();
+                    var errorTask = process.StandardError.ReadToEndAsync();
                     string output = process.StandardOutput.ReadToEnd();
-                    string error = process.StandardError.ReadToEnd();
+                    string error = errorTask.Result;
                     process.WaitForExit();
                     // The exit code is only logged. A failure here shows nothing to the user and
                     // does not re-enable any button.
