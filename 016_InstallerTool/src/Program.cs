@@ -31,13 +31,6 @@ namespace InstallerTool
           Application.Run(new MainForm());
           return;
         }
-        catch
-        {
-          //-----------------------------------------------------
-          // 206136 No.21 未処理のユーザーイベントハンドラーで、未処理のエラー発生時の処理が不可能
-          //-----------------------------------------------------
-          return;
-        }
         finally
         {
           Logger.WriteLog($"インストーラを終了します。", nameof(Main));
