@@ -68,6 +68,7 @@ namespace MNCCamera
         /// it stores a new one, so callers only ever get clones.
         /// </summary>
         private Bitmap frame = null;
+        private readonly object frameLock = new object();
 
         /// <summary>
         /// Connecting happens here. Check IsConnected before calling Open, because Open needs the
@@ -509,7 +510,17 @@ namespace MNCCamera
                                     IMFMediaBuffer sampleBuffer;
                                     useSample.GetBufferByIndex(0, out sampleBuffer);
 
-                                    ConsumeBuffer(sampleBuffer, mediaItem);
+                                    try
+                                    {
+                                        ConsumeBuffer(sampleBuffer, mediaItem);
+                                    }
+                                    finally
+                                    {
+                                        if (sampleBuffer != null)
+                                        {
+                                            Marshal.ReleaseComObject(sampleBuffer);
+                                        }
+                                    }
                                 }
                             }
                             catch (Exception ex2)
@@ -575,14 +586,17 @@ namespace MNCCamera
                     {
                         updateFrameEvent.Reset();
 
-                        var oldFrame = frame;
-                        if (oldFrame != null)
+                        lock (frameLock)
                         {
-                            oldFrame.Dispose();
-                            oldFrame = null;
+                            var oldFrame = frame;
+                            if (oldFrame != null)
+                            {
+                                oldFrame.Dispose();
+                                oldFrame = null;
+                            }
+                            // The clone outlives the bitmap, which the using block disposes.
+                            frame = (Bitmap)bitmap.Clone();
                         }
-                        // The clone outlives the bitmap, which the using block disposes.
-                        frame = (Bitmap)bitmap.Clone();
 
                         updateFrameEvent.Set();
 
@@ -620,7 +634,7 @@ namespace MNCCamera
         {
             isOpend = false;
             // The wait can last one blocking ReadSample plus one sleep interval.
-            while (updateTask.Status == TaskStatus.Running)
+            while (!updateTask.IsCompleted)
             {
                 Thread.Sleep(0);
             }
@@ -646,13 +660,16 @@ namespace MNCCamera
         {
             updateFrameEvent.Wait(3000);  //3sec timeout
 
-            if (this.frame == null)
+            lock (frameLock)
             {
-                frame = null;
-                return false;
-            }
+                if (this.frame == null)
+                {
+                    frame = null;
+                    return false;
+                }
 
-            frame = (Bitmap)this.frame.Clone();
+                frame = (Bitmap)this.frame.Clone();
+            }
 
             return true;
         }
