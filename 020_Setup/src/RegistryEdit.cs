@@ -262,7 +262,7 @@ namespace Setup
         private static List<RegEntry> ParseRegFile(string regFilepath)
         {
             var entries = new List<RegEntry>();
-            var lines = File.ReadAllLines(regFilepath, Encoding.Unicode);
+            var lines = JoinContinuationLines(File.ReadAllLines(regFilepath, Encoding.Unicode));
 
             string? currentSubKey = null;
 
@@ -384,6 +384,29 @@ namespace Setup
 
             Logger.WriteLog($"ParseRegFile: 解析完了。エントリ数=[{entries.Count}] File=[{regFilepath}]", nameof(ParseRegFile));
             return entries;
+        }
+
+        /// <summary>
+        /// 末尾が '\' の行を次の行と連結する。
+        /// </summary>
+        private static string[] JoinContinuationLines(string[] lines)
+        {
+            var result = new List<string>();
+            var sb = new StringBuilder();
+            foreach (var l in lines)
+            {
+                string t = l.Trim();
+                if (t.EndsWith("\\"))
+                {
+                    sb.Append(t.Substring(0, t.Length - 1).Trim());
+                    continue;
+                }
+                sb.Append(t);
+                result.Add(sb.ToString());
+                sb.Clear();
+            }
+            if (sb.Length > 0) result.Add(sb.ToString());
+            return result.ToArray();
         }
 
         private static string? DecodeHexToUtf16String(string hexBody)
