@@ -369,12 +369,13 @@ namespace ThirdPartyTools
             if (test.Success)
             {
                 // The regex checks only the start of the string, while this reads fixed pairs from
-                // position 0 with no whitespace skipping. "1A2B" gives {0x1A, 0x2B, 0, ...}. An
+                // position 0 once whitespace is removed. "1A2B" gives {0x1A, 0x2B, 0, ...}. An
                 // odd length makes Substring throw, and more than 64 result bytes make BlockCopy
                 // throw.
-                byte[] result = Enumerable.Range(0, hex.Length)
+                string digits = System.Text.RegularExpressions.Regex.Replace(hex, @"\s", "");
+                byte[] result = Enumerable.Range(0, digits.Length)
                     .Where(x => x % 2 == 0)
-                    .Select(x => Convert.ToByte(hex.Substring(x, 2), 16))
+                    .Select(x => Convert.ToByte(digits.Substring(x, 2), 16))
                     .ToArray();
 
                
