@@ -72,19 +72,19 @@ namespace ThirdPartyTools
             {
                 // Columns come from the runtime type of the first record, and its PropertyInfos
                 // are reused for every later record. An empty sequence gives a table with no
-                // columns. Unlike ToDataTable, Nullable<T> property types are not unwrapped here.
+                // columns. As in ToDataTable, Nullable<T> property types are unwrapped here.
                 if (dtReturn.Columns.Count == 0)
                 {
                     oProps = objRecord.GetType().GetProperties();
                     foreach (var pi in oProps)
                     {
-                        dtReturn.Columns.Add(pi.Name, pi.PropertyType);
+                        dtReturn.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     }
                 }
                 DataRow dr = dtReturn.NewRow();
                 foreach (var pi in oProps)
                 {
-                    dr[pi.Name] = pi.GetValue(objRecord, null);
+                    dr[pi.Name] = pi.GetValue(objRecord, null) ?? DBNull.Value;
                 }
                 dtReturn.Rows.Add(dr);
             }
