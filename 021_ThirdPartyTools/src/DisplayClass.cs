@@ -126,6 +126,7 @@ namespace ThirdPartyTools
                 if(s.DeviceName == DeviceName)
                 {
                     DEVMODE vDevMode = new DEVMODE();
+                    vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
                     // The return value is ignored. If the call fails, vDevMode stays default and
                     // the orientation reads as zero. An unmatched DeviceName also yields
                     // DEGREES_CW_0.
