@@ -783,6 +783,14 @@ namespace FaceCamera
             {
                 try
                 {
+                    // The capture thread is joined first, as in F0203, so readImage is no
+                    // longer running when the camera goes.
+                    if (getFrameDataTask != null)
+                    {
+                        fGetFrameDataTaskStop = true;
+                        getFrameDataTask.Join();
+                        getFrameDataTask = null;
+                    }
                     // exitCamera is requested only here. Errors from it are logged and shutdown
                     // continues.
                     disposeCameraInstance(true);
