@@ -13,8 +13,9 @@ namespace Program.Tests
 {
     // InstallerTool (016). Under Mono its start stops at the first Windows-only call: MainForm's
     // constructor grants Users full control on the registry keys (SetAccessControl is not
-    // supported). The install and the login-ID dialog are then followed in their own process
-    // (InstallerJobs) through MyInstaller and RegistForm, as MainForm calls them.
+    // supported); the error handler logs it and shows its message box. The install and the
+    // login-ID dialog are then followed in their own process (InstallerJobs) through MyInstaller
+    // and RegistForm, as MainForm calls them.
     [Collection("Install tools")]
     public class InstallerTests
     {
@@ -26,11 +27,13 @@ namespace Program.Tests
         internal static void StartStopsWhereTheRegistryAclIsSetBody()
         {
             string t = NewRoot();
-            var r = Run(t, true, Path.Combine(Bin, "InstallerTool.exe"));
-            Assert.True(r.Code == 0, r.Output);
+            // The program waits on the handler's message box ("致命的なエラー") until it is ended.
+            var r = Run(t, true, Path.Combine(Bin, "InstallerTool.exe"), "", 15000);
+            Assert.True(r.Code == -999, r.Output);
             string log = Log(t);
             Assert.Contains("インストーラを起動します", log);
-            Assert.Contains("インストーラを終了します", log);
+            Assert.Contains("[UnhandledExceptionHandler] 不明なエラーが発生しました.", log);
+            Assert.Contains("PlatformNotSupportedException", log);
             // The key was made, then setting its ACL threw: no component was checked.
             Assert.True(Directory.Exists(Path.Combine(t, "reg", "LocalMachine", "software", "lorvolin", "faceauthreader")));
             Assert.DoesNotContain("AppsVersion", log);

@@ -44,7 +44,8 @@ namespace Program.Tests
             Process.Start("chmod", $"+x \"{path}\"").WaitForExit();
         }
 
-        // Runs `mono exe args` in T (a form on the tests' display, Tool.Display); returns exit code and output.
+        // Runs `mono exe args` in T (a form on the tests' display, Tool.Display); returns exit code and
+        // output, or -999 when it is still running after timeoutMs (it is then ended).
         public static (int Code, string Output) Run(string t, bool display, string exe, string args = "", int timeoutMs = 120000)
         {
             var psi = new ProcessStartInfo("mono", $"\"{exe}\" {args}")
@@ -57,9 +58,9 @@ namespace Program.Tests
             using (var p = Process.Start(psi))
             {
                 var err = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
-                if (!p.WaitForExit(timeoutMs)) { p.Kill(); return (-999, output + err.Result); }
-                return (p.ExitCode, output + err.Result);
+                var output = p.StandardOutput.ReadToEndAsync();
+                if (!p.WaitForExit(timeoutMs)) { p.Kill(); return (-999, output.Result + err.Result); }
+                return (p.ExitCode, output.Result + err.Result);
             }
         }
 
