@@ -135,16 +135,16 @@ namespace InstallerTool
           VersionInfoAccess.SaveCurrentVersionInfo();
 
           // ここから先は全て最新バージョンが入ったものとしてバージョンアップをする
-          var version_tampx = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.HardwareVersion, AppDomain.CurrentDomain.BaseDirectory);
+          var hardwareVersion = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.HardwareVersion, AppDomain.CurrentDomain.BaseDirectory);
           // Each of the three blocks looks up the latest version under the base folder, writes it
           // to the registry, and then saves it. If anything after this point throws, the catch
           // block sets each of these keys back to 0.
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.HardwareVersion, version_tampx); // 顔認証リーダーver
-          VersionInfoAccess.SaveHardwareVersion(version_tampx);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.HardwareVersion, hardwareVersion); // 顔認証リーダーver
+          VersionInfoAccess.SaveHardwareVersion(hardwareVersion);
 
-          var version_fimg = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.LatestVersion, AppDomain.CurrentDomain.BaseDirectory);
-          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.LatestVersion, version_fimg); // 認証ｲﾒｰｼﾞ証明書最養成ver
-          VersionInfoAccess.SaveLatestVersion(version_fimg);
+          var latestVersion = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.LatestVersion, AppDomain.CurrentDomain.BaseDirectory);
+          RegistryEdit.RegistVersion(RegistryEdit.VersionKey.LatestVersion, latestVersion); // 認証ｲﾒｰｼﾞ証明書最養成ver
+          VersionInfoAccess.SaveLatestVersion(latestVersion);
 
           var version_driver = VersionInfoAccess.GetLatestVersion(RegistryEdit.VersionKey.DriverPackageVersion, AppDomain.CurrentDomain.BaseDirectory);
           RegistryEdit.RegistVersion(RegistryEdit.VersionKey.DriverPackageVersion, version_driver); // ﾄﾞﾗｲﾊﾞﾊﾟｯｹｰｼﾞver

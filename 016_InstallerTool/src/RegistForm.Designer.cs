@@ -25,7 +25,7 @@ namespace InstallerTool
             this.label1 = new System.Windows.Forms.Label();
             this.TxtLoginId = new System.Windows.Forms.TextBox();
             this.BtnRegist = new System.Windows.Forms.Button();
-            this.BtnCnacel = new System.Windows.Forms.Button();
+            this.BtnCancel = new System.Windows.Forms.Button();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -118,15 +118,15 @@ namespace InstallerTool
             this.BtnRegist.UseVisualStyleBackColor = true;
             this.BtnRegist.Click += new System.EventHandler(this.BtnRegist_Click);
             // 
-            // BtnCnacel
+            // BtnCancel
             // 
-            this.BtnCnacel.Location = new System.Drawing.Point(230, 126);
-            this.BtnCnacel.Name = "BtnCnacel";
-            this.BtnCnacel.Size = new System.Drawing.Size(75, 23);
-            this.BtnCnacel.TabIndex = 99;
-            this.BtnCnacel.Text = "キャンセル";
-            this.BtnCnacel.UseVisualStyleBackColor = true;
-            this.BtnCnacel.Click += new System.EventHandler(this.BtnCnacel_Click);
+            this.BtnCancel.Location = new System.Drawing.Point(230, 126);
+            this.BtnCancel.Name = "BtnCancel";
+            this.BtnCancel.Size = new System.Drawing.Size(75, 23);
+            this.BtnCancel.TabIndex = 99;
+            this.BtnCancel.Text = "キャンセル";
+            this.BtnCancel.UseVisualStyleBackColor = true;
+            this.BtnCancel.Click += new System.EventHandler(this.BtnCancel_Click);
             // 
             // RegistForm
             // 
@@ -134,7 +134,7 @@ namespace InstallerTool
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(399, 161);
-            this.Controls.Add(this.BtnCnacel);
+            this.Controls.Add(this.BtnCancel);
             this.Controls.Add(this.BtnRegist);
             this.Controls.Add(this.groupBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
@@ -160,7 +160,7 @@ namespace InstallerTool
         private System.Windows.Forms.Button BtnRegist;
         private System.Windows.Forms.Button BtnShowPasswd;
         private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Button BtnCnacel;
+        private System.Windows.Forms.Button BtnCancel;
         private readonly string VBUSCONTROL_EXE_PATH = @"C:\FaceAuthReader3\monitoring\VbusControl.exe";
         private readonly string VBUS_ON_COMMAND = "0";
         private readonly string VBUS_OFF_COMMAND = "1";

@@ -143,7 +143,7 @@ namespace InstallerTool
             }
         }
 
-        private void BtnCnacel_Click(object sender, EventArgs e)
+        private void BtnCancel_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
             // As on success, closing powers the reader off in FormClosing.
