@@ -66,7 +66,7 @@ namespace MonitoringTool
                     // アップデートアプリの更新処理は成功しているか
                     bool isUpdAppUpdated = true;
                     // FAN監視ツールの停止処理は成功しているか
-                    bool isFanWatchingToolStoped = true;
+                    bool isFanWatchingToolStopped = true;
                     //Completeが存在していれば、アップデートを実行する
                     if (ExistsComplete())
                     {
@@ -149,14 +149,14 @@ namespace MonitoringTool
                         {
                             Logger.WriteLog($"FAN監視ツールのプロセス終了用batファイルの実行に失敗したため、アップデート処理を中断します。", "Run");
                             // FAN監視ツールの停止処理に失敗した
-                            isFanWatchingToolStoped = false;
+                            isFanWatchingToolStopped = false;
                         }
                         #endregion
                     }
 
                     //アップデートアプリを起動
                     StartUpdateApp(isUpdAppUpdated,    // アップデートアプリの更新処理は成功しているか
-                        isFanWatchingToolStoped);      // FAN監視ツールの停止処理は成功しているか
+                        isFanWatchingToolStopped);      // FAN監視ツールの停止処理は成功しているか
                 }
                 catch (Exception e)
                 {
@@ -355,9 +355,9 @@ namespace MonitoringTool
         private void FaceCameraCheck(ref bool result)
         {
             //レジストリの顔認証ウェブカメラ値を取得
-            string cameraNameRegisry = GetValue(FACE_CAMERA_NAME_KEY);
-            Logger.WriteLog("!!! レジストリの顔認証カメラ名 = " + cameraNameRegisry, "FaceCameraCheck");
-            if (string.IsNullOrEmpty(cameraNameRegisry))
+            string cameraNameInRegistry = GetValue(FACE_CAMERA_NAME_KEY);
+            Logger.WriteLog("!!! レジストリの顔認証カメラ名 = " + cameraNameInRegistry, "FaceCameraCheck");
+            if (string.IsNullOrEmpty(cameraNameInRegistry))
             {
                 result = false;
                 Logger.WriteLog("顔認証用カメラのデバイス名がレジストリから取得できません。", "FaceCameraCheck");
@@ -369,11 +369,11 @@ namespace MonitoringTool
             // GetDeviceName matches by substring, but success here needs the names to be equal.
             // For example, registry "Cam" and device "USB Cam": GetDeviceName returns "USB Cam",
             // the comparison fails, and result becomes false.
-            GetCameraName = GetDeviceName(cameraNameRegisry);
+            GetCameraName = GetDeviceName(cameraNameInRegistry);
             Logger.WriteLog("!!! 接続されてる顔認証用カメラ名 = " + GetCameraName, "FaceCameraCheck");
 
             //接続された顔認証ウェブカメラの値をチェック
-            if (GetCameraName == cameraNameRegisry)
+            if (GetCameraName == cameraNameInRegistry)
             {
                 Logger.WriteLog("顔認証用カメラの接続確認：成功", "FaceCameraCheck");
             }
@@ -442,9 +442,9 @@ namespace MonitoringTool
         private void OcrCameraCheck(ref bool result)
         {
             //レジストリのOCRウェブカメラ値を取得
-            string cameraNameRegisry = GetValue(OCR_CAMERA_NAME_KEY);
-            Logger.WriteLog("!!! レジストリのOCRカメラ名 = " + cameraNameRegisry, "OcrCameraCheck");
-            if (string.IsNullOrEmpty(cameraNameRegisry))
+            string cameraNameInRegistry = GetValue(OCR_CAMERA_NAME_KEY);
+            Logger.WriteLog("!!! レジストリのOCRカメラ名 = " + cameraNameInRegistry, "OcrCameraCheck");
+            if (string.IsNullOrEmpty(cameraNameInRegistry))
             {
                 result = false;
                 Logger.WriteLog("OCR用カメラのデバイス名がレジストリから取得できません。", "OcrCameraCheck");
@@ -455,11 +455,11 @@ namespace MonitoringTool
             string GetCameraName;
             // Same rule as the face camera: the friendly name must equal the registry value
             // exactly.
-            GetCameraName = GetDeviceName(cameraNameRegisry);
+            GetCameraName = GetDeviceName(cameraNameInRegistry);
             Logger.WriteLog("!!! 接続されてるOCRカメラ名 = " + GetCameraName, "OcrCameraCheck");
 
             //接続されたOCRウェブカメラの値をチェック
-            if (GetCameraName == cameraNameRegisry)
+            if (GetCameraName == cameraNameInRegistry)
             {
                 Logger.WriteLog("OCR用カメラの接続確認：成功", "OcrCameraCheck");
             }
@@ -539,17 +539,17 @@ namespace MonitoringTool
         private void TenkeyCheck(ref bool result)
         {
             //レジストリのテンキー値を取得
-            string tenkeyRegisry = GetValue(TENKEY_NAME_KEY);
-            if (string.IsNullOrEmpty(tenkeyRegisry))
+            string tenkeyNameInRegistry = GetValue(TENKEY_NAME_KEY);
+            if (string.IsNullOrEmpty(tenkeyNameInRegistry))
             {
                 result = false;
                 Logger.WriteLog("テンキーのデバイス名がレジストリから取得できません。", "TenkeyCheck");
                 return;
             }
-            Logger.WriteLog("!!! レジストリのテンキー名 = " + tenkeyRegisry, "TenkeyCheck");
+            Logger.WriteLog("!!! レジストリのテンキー名 = " + tenkeyNameInRegistry, "TenkeyCheck");
 
             //テンキーチェック
-            bool ret = _deviceManager.GetDeviceNames(tenkeyRegisry);                //DeviceName
+            bool ret = _deviceManager.GetDeviceNames(tenkeyNameInRegistry);                //DeviceName
             Logger.WriteLog("!!! DeviceManager でのテンキー検索結果 = " + ret.ToString(), "TenkeyCheck");
 
             if (ret == true)
@@ -570,8 +570,8 @@ namespace MonitoringTool
         private void AudioCodecCheck(ref bool result)
         {
             //レジストリのオーディオコーデック値を取得
-            string audioCodecRegisry = GetValue(AUDIOCODEC_NAME_KEY);
-            if (string.IsNullOrEmpty(audioCodecRegisry))
+            string audioCodecNameInRegistry = GetValue(AUDIOCODEC_NAME_KEY);
+            if (string.IsNullOrEmpty(audioCodecNameInRegistry))
             {
                 result = false;
                 Logger.WriteLog("AudioCodecのデバイス名がレジストリから取得できません。", "AudioCodecCheck");
@@ -579,7 +579,7 @@ namespace MonitoringTool
             }
 
             //オーディオコーデックチェック
-            bool ret = _deviceManager.GetDeviceNames(audioCodecRegisry);            //DeviceName
+            bool ret = _deviceManager.GetDeviceNames(audioCodecNameInRegistry);            //DeviceName
             Logger.WriteLog("!!! DeviceManager でのAudioCodec検索結果 = " + ret.ToString(), "AudioCodecCheck");
 
             if (ret == true)
@@ -778,7 +778,7 @@ namespace MonitoringTool
         /// <summary>
         /// アップデートアプリを起動
         /// </summary>
-        private void StartUpdateApp(bool isUpdAppUpdated = true, bool isFanWatchingToolStoped = true)
+        private void StartUpdateApp(bool isUpdAppUpdated = true, bool isFanWatchingToolStopped = true)
         {
             // The flag files live in temp. Run sets a flag to false only after CopyUpdateFolder
             // has recreated temp. When there is no update, temp may not exist, and a delete
@@ -828,7 +828,7 @@ namespace MonitoringTool
                 }
             }
 
-            if (isFanWatchingToolStoped == false)
+            if (isFanWatchingToolStopped == false)
             {
                 //ファイルの内容は中身を書かなくても、tempフォルダを作成する処理で、ファイルダウンロードし直しになるので、中身はなしでよい
                 try
