@@ -480,10 +480,9 @@ namespace FaceAuthReaderSettingTool {
             // (the ideographic space, "、", "。", ...) count as 2. Everything else counts as 1,
             // including half-width katakana. Each half of a surrogate pair counts separately.
             int bytelen = 0;
-            string jsctext = input;
 
-            for(int i = 0;i < jsctext.Length;i++) {
-                char c = jsctext[i];
+            for(int i = 0;i < input.Length;i++) {
+                char c = input[i];
                 int u = (int)c;
 
                 // 全角文字は半角2文字分として数える
