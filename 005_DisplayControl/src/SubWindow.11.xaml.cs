@@ -493,9 +493,9 @@ namespace DisplayControl
                 isButtonMashingFlg = true;
 
                 int coefficient;
-                // Substring(2) throws if the tag is shorter than two characters. If the rest is
+                // Substring(4) throws if the tag is shorter than four characters. If the rest is
                 // not a number, TryParse leaves coefficient at 0.
-                int.TryParse(((string)Referral_2.Tag).Substring(2), out coefficient);
+                int.TryParse(((string)Referral_2.Tag).Substring(4), out coefficient);
                 ReaderLog.Info(string.Format("[Info]Referral_2 Tag:{0} count:{1}", Referral_2.Tag, coefficient));
 
                 //インデックスを求める
