@@ -132,11 +132,11 @@ namespace DisplayControl
                 // 連打禁止
                 isButtonMashingFlg = true;
                 Int32 tagcount;
-                // TryParse leaves tagcount at 0 when the text after the first two characters is
+                // TryParse leaves tagcount at 0 when the text after the first four characters is
                 // not a number, so the next page then starts from tag 1. Tag must be a string of
-                // at least two characters, or Substring throws. For example, if the text after the
-                // first two characters is "3", tagcount is 3 and tag 4 is passed on.
-                int.TryParse(((String)Subsidy_2.Tag).Substring(2), out tagcount);
+                // at least four characters, or Substring throws. For example, if the text after the
+                // first four characters is "3", tagcount is 3 and tag 4 is passed on.
+                int.TryParse(((String)Subsidy_2.Tag).Substring(4), out tagcount);
 
                 ReaderLog.Info(String.Format("[Info]Subsidy_2 Tag:{0} count:{1}", Subsidy_2.Tag, tagcount));
 
