@@ -852,7 +852,7 @@ namespace DisplayControl
                 btn.Opacity = 1.0;
 
                 CommMessage msg = new CommMessage();
-                msg.setMsgHead(20055);
+                msg.setMsgHead(CommMessage.DEF_MSGID_READER_POWER_OFF);
                 owner.sendMsg4MainThread(msg);
             }
         }
@@ -886,7 +886,7 @@ namespace DisplayControl
                 btn.Opacity = 1.0;
 
                 CommMessage msg = new CommMessage();
-                msg.setMsgHead(20056);
+                msg.setMsgHead(CommMessage.DEF_MSGID_READER_REBOOT);
                 owner.sendMsg4MainThread(msg);
             }
         }

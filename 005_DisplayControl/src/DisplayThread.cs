@@ -251,34 +251,34 @@ namespace DisplayControl
                             switch (rcv_msg.head.messageID)
                             {
                             //初期化通知
-                            case 10000:
+                            case CommMessage.DEF_MSGID_INIT_REQ:
                                 evt_number = DEF_MEVT.E00_THREAD_CREATE;
                                 break;
                             //表示更新通知
-                            case 20001:
+                            case CommMessage.DEF_MSGID_DISPLAY_UPDATE_REQ:
                                 evt_number = DEF_MEVT.E01_DISPLAY_UPDATE_NOTICE;
                                 break;
                             //ブザー鳴動開始通知
-                            case 20002:
+                            case CommMessage.DEF_MSGID_BUZZER_START_REQ:
                                 evt_number = DEF_MEVT.E02_BUZZER_RINGING_START_NOTICE;
                                 break;
                             //ブザー鳴動終了通知
-                            case 20003:
+                            case CommMessage.DEF_MSGID_BUZZER_STOP_REQ:
                                 evt_number = DEF_MEVT.E03_BUZZER_RINGING_STOP_NOTICE;
                                 break;
                             //終了通知
-                            case 99998:
+                            case CommMessage.DEF_MSGID_EXIT_APP_REQ:
                                 evt_number = DEF_MEVT.EXIT_NOTICE;
                                 break;
                             //画面輝度通知
-                            case 20057:
+                            case CommMessage.DEF_MSGID_SCREENBRIGHTNESS_TIMEOUT:
                                 evt_number = DEF_MEVT.E05_SCREEN_BRIGHTNESS_NOTICE;
                                 break;
                             //画面切替通知
-                            case 20058:
+                            case CommMessage.DEF_MSGID_CHANGEDISPLAY_TIMEOUT:
                                 evt_number = DEF_MEVT.E06_CHANGE_DISPLAY_NOTICE;
                                 break;
-                            case 20059:
+                            case CommMessage.DEF_MSGID_SOUNDLOOP_TIMEOUT:
                                 evt_number = DEF_MEVT.E07_SOUND_LOOP_NOTICE;
                                 break;
                             // An unknown message ID is skipped and the next queued message is
@@ -871,7 +871,7 @@ namespace DisplayControl
 
             // 画面輝度変更通知をセットイベント
             CommMessage objCommMessage = new CommMessage();
-            objCommMessage.setMsgHead(20057u);
+            objCommMessage.setMsgHead(CommMessage.DEF_MSGID_SCREENBRIGHTNESS_TIMEOUT);
             setMessage(objCommMessage);
             ReaderLog.Info("sendMessage to Displaythread. MessageID:{0}", objCommMessage.head.messageID);
         }
@@ -886,7 +886,7 @@ namespace DisplayControl
 
             // 音声ループ通知をセットイベント
             CommMessage objCommMessage = new CommMessage();
-            objCommMessage.setMsgHead(20059u);
+            objCommMessage.setMsgHead(CommMessage.DEF_MSGID_SOUNDLOOP_TIMEOUT);
             setMessage(objCommMessage);
             ReaderLog.Debug("sendMessage to Displaythread. MessageID:{0}", objCommMessage.head.messageID);
         }
@@ -901,7 +901,7 @@ namespace DisplayControl
 
             // 表示切替通知をセットイベント
             CommMessage objCommMessage = new CommMessage();
-            objCommMessage.setMsgHead(20058u);
+            objCommMessage.setMsgHead(CommMessage.DEF_MSGID_CHANGEDISPLAY_TIMEOUT);
             setMessage(objCommMessage);
             ReaderLog.Info("sendMessage to Displaythread. MessageID:{0}", objCommMessage.head.messageID);
         }
