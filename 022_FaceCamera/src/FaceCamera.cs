@@ -368,19 +368,19 @@ namespace FaceCamera
                             // the rest of the queue is still processed.
                             switch (msg.head.messageID)
                             {
-                                case 10000:
+                                case CommMessage.DEF_MSGID_INIT_REQ:
                                     evt = DEF_MEVT.INIT;
                                     break;
-                                case 50000:
+                                case CommMessage.DEF_MSGID_START_TAKE_FACE_REQ:
                                     evt = DEF_MEVT.READY;
                                     break;
-                                case 50001:
+                                case CommMessage.DEF_MSGID_TAKE_FACE_REQ:
                                     evt = DEF_MEVT.CSTART;
                                     break;
-                                case 50003:
+                                case CommMessage.DEF_MSGID_STOP_TAKE_FACE_REQ:
                                     evt = DEF_MEVT.CSTOP;
                                     break;
-                                case 99998:
+                                case CommMessage.DEF_MSGID_EXIT_APP_REQ:
                                     evt = DEF_MEVT.EXIT;
                                     break;
                                 default:
