@@ -55,7 +55,7 @@ namespace DisplayControl
 		/// <summary>
 		/// Read once, by the field initializer, when the window is constructed.
 		/// </summary>
-		private int ringingBuzzerWaitTime = Convert.ToInt32(((int)Define.BUZZER_WAIT_TIME));
+		private int ringingBuzzerWaitTime = Define.BUZZER_WAIT_TIME;
 
 		private Button currentPressedButton;
 
