@@ -36,9 +36,9 @@ using System.Windows.Shapes;
             // These are Canvas.Top values for three slots 136 units apart: 480, 616 and 752.
             // Buttons are stacked from the bottom, so two buttons take 616 and 752 and three
             // buttons take all three slots.
-            var dat = 480;
-            var at = 616;
-            var il = 752;
+            var topSlot = 480;
+            var middleSlot = 616;
+            var bottomSlot = 752;
 
             //Faceマークのボタン
             this.FaceAuthSelect.Visibility = Visibility.Hidden;
@@ -61,24 +61,24 @@ using System.Windows.Shapes;
             this.PinAuthSelect2_StaffCheckPressed.Visibility = Visibility.Hidden;
 
             //Faceマークのボタン
-            Canvas.SetTop(FaceAuthSelect,il);
-            Canvas.SetTop(FaceAuthSelectPressed, il);
+            Canvas.SetTop(FaceAuthSelect,bottomSlot);
+            Canvas.SetTop(FaceAuthSelectPressed, bottomSlot);
 
             //Pinコードマークのボタン
-            Canvas.SetTop(PinAuthSelect, il);
-            Canvas.SetTop(PinAuthSelectPressed, il);
+            Canvas.SetTop(PinAuthSelect, bottomSlot);
+            Canvas.SetTop(PinAuthSelectPressed, bottomSlot);
 
             //スタッフ確認マークのボタン
-            Canvas.SetTop(PinAuthSelect_StaffCheck, il);
-            Canvas.SetTop(PinAuthSelect_StaffCheckPressed,il);
+            Canvas.SetTop(PinAuthSelect_StaffCheck, bottomSlot);
+            Canvas.SetTop(PinAuthSelect_StaffCheckPressed,bottomSlot);
 
             //Pinコードマークのボタン（PinCode限定）
-            Canvas.SetTop(PinAuthSelect2, il);
-            Canvas.SetTop(PinAuthSelect2Pressed, il);
+            Canvas.SetTop(PinAuthSelect2, bottomSlot);
+            Canvas.SetTop(PinAuthSelect2Pressed, bottomSlot);
 
             //スタッフ確認マークのボタン（PinCode限定）
-            Canvas.SetTop(PinAuthSelect2_StaffCheck, il);
-            Canvas.SetTop(PinAuthSelect2_StaffCheckPressed, il);
+            Canvas.SetTop(PinAuthSelect2_StaffCheck, bottomSlot);
+            Canvas.SetTop(PinAuthSelect2_StaffCheckPressed, bottomSlot);
 
             //Faceマークのボタン
             ChangeZIndex(this.FaceAuthSelect, 0);
@@ -120,8 +120,8 @@ using System.Windows.Shapes;
                     this.FaceAuthSelect.Visibility = Visibility.Visible;
                     this.FaceAuthSelectPressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(FaceAuthSelect, dat);
-                    Canvas.SetTop(FaceAuthSelectPressed, dat);
+                    Canvas.SetTop(FaceAuthSelect, topSlot);
+                    Canvas.SetTop(FaceAuthSelectPressed, topSlot);
 
                     ChangeZIndex(this.FaceAuthSelect, 1);
                     ChangeZIndex(this.FaceAuthSelectPressed, 1);
@@ -130,8 +130,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect.Visibility = Visibility.Visible;
                     this.PinAuthSelectPressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect, at);
-                    Canvas.SetTop(PinAuthSelectPressed, at);
+                    Canvas.SetTop(PinAuthSelect, middleSlot);
+                    Canvas.SetTop(PinAuthSelectPressed, middleSlot);
 
                     ChangeZIndex(this.PinAuthSelect, 1);
                     ChangeZIndex(this.PinAuthSelectPressed, 1);
@@ -140,8 +140,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect_StaffCheck.Visibility = Visibility.Visible;
                     this.PinAuthSelect_StaffCheckPressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect_StaffCheck, il);
-                    Canvas.SetTop(PinAuthSelect_StaffCheckPressed, il);
+                    Canvas.SetTop(PinAuthSelect_StaffCheck, bottomSlot);
+                    Canvas.SetTop(PinAuthSelect_StaffCheckPressed, bottomSlot);
 
                     ChangeZIndex(this.PinAuthSelect_StaffCheck, 1);
                     ChangeZIndex(this.PinAuthSelect_StaffCheckPressed, 1);
@@ -158,8 +158,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect2.Visibility = Visibility.Visible;
                     this.PinAuthSelect2Pressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect2, at);
-                    Canvas.SetTop(PinAuthSelect2Pressed, at);
+                    Canvas.SetTop(PinAuthSelect2, middleSlot);
+                    Canvas.SetTop(PinAuthSelect2Pressed, middleSlot);
 
                     ChangeZIndex(this.PinAuthSelect2, 1);
                     ChangeZIndex(this.PinAuthSelect2Pressed, 1);
@@ -168,8 +168,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect2_StaffCheck.Visibility = Visibility.Visible;
                     this.PinAuthSelect2_StaffCheckPressed.Visibility = Visibility.Visible;
                     
-                    Canvas.SetTop(PinAuthSelect2_StaffCheck, il);
-                    Canvas.SetTop(PinAuthSelect2_StaffCheckPressed, il);
+                    Canvas.SetTop(PinAuthSelect2_StaffCheck, bottomSlot);
+                    Canvas.SetTop(PinAuthSelect2_StaffCheckPressed, bottomSlot);
 
                     ChangeZIndex(this.PinAuthSelect2_StaffCheck, 1);
                     ChangeZIndex(this.PinAuthSelect2_StaffCheckPressed, 1);
@@ -182,8 +182,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect2.Visibility = Visibility.Visible;
                     this.PinAuthSelect2Pressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect2, at);
-                    Canvas.SetTop(PinAuthSelect2Pressed, at);
+                    Canvas.SetTop(PinAuthSelect2, middleSlot);
+                    Canvas.SetTop(PinAuthSelect2Pressed, middleSlot);
 
                     ChangeZIndex(this.PinAuthSelect2, 1);
                     ChangeZIndex(this.PinAuthSelect2Pressed, 1);
@@ -192,8 +192,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect2_StaffCheck.Visibility = Visibility.Visible;
                     this.PinAuthSelect2_StaffCheckPressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect2_StaffCheck, il);
-                    Canvas.SetTop(PinAuthSelect2_StaffCheckPressed, il);
+                    Canvas.SetTop(PinAuthSelect2_StaffCheck, bottomSlot);
+                    Canvas.SetTop(PinAuthSelect2_StaffCheckPressed, bottomSlot);
 
                     ChangeZIndex(this.PinAuthSelect2_StaffCheck, 1);
                     ChangeZIndex(this.PinAuthSelect2_StaffCheckPressed, 1);
@@ -221,8 +221,8 @@ using System.Windows.Shapes;
                     this.FaceAuthSelect.Visibility = Visibility.Visible;
                     this.FaceAuthSelectPressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(FaceAuthSelect, at);
-                    Canvas.SetTop(FaceAuthSelectPressed, at);
+                    Canvas.SetTop(FaceAuthSelect, middleSlot);
+                    Canvas.SetTop(FaceAuthSelectPressed, middleSlot);
 
                     ChangeZIndex(this.FaceAuthSelect, 1);
                     ChangeZIndex(this.FaceAuthSelectPressed, 1);
@@ -231,8 +231,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect.Visibility = Visibility.Visible;
                     this.PinAuthSelectPressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect, il);
-                    Canvas.SetTop(PinAuthSelectPressed, il);
+                    Canvas.SetTop(PinAuthSelect, bottomSlot);
+                    Canvas.SetTop(PinAuthSelectPressed, bottomSlot);
 
                     ChangeZIndex(this.PinAuthSelect, 1);
                     ChangeZIndex(this.PinAuthSelectPressed, 1);
@@ -246,8 +246,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect2.Visibility = Visibility.Visible;
                     this.PinAuthSelect2Pressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect2, il);
-                    Canvas.SetTop(PinAuthSelect2Pressed, il);
+                    Canvas.SetTop(PinAuthSelect2, bottomSlot);
+                    Canvas.SetTop(PinAuthSelect2Pressed, bottomSlot);
 
                     ChangeZIndex(this.PinAuthSelect2, 1);
                     ChangeZIndex(this.PinAuthSelect2Pressed, 1);
@@ -260,8 +260,8 @@ using System.Windows.Shapes;
                     this.PinAuthSelect2.Visibility = Visibility.Visible;
                     this.PinAuthSelect2Pressed.Visibility = Visibility.Visible;
 
-                    Canvas.SetTop(PinAuthSelect2, il);
-                    Canvas.SetTop(PinAuthSelect2Pressed, il);
+                    Canvas.SetTop(PinAuthSelect2, bottomSlot);
+                    Canvas.SetTop(PinAuthSelect2Pressed, bottomSlot);
 
                     ChangeZIndex(this.PinAuthSelect2, 1);
                     ChangeZIndex(this.PinAuthSelect2Pressed, 1);
