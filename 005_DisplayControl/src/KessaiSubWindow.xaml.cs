@@ -114,17 +114,17 @@ namespace DisplayControl
                 return;
             }
 
-            Button n = (Button)sender;
+            Button button = (Button)sender;
 
             // 押されているかどうか
-            if (n.Opacity == 1)
+            if (button.Opacity == 1)
             {
                 e.Handled = true;
 
                 ReaderLog.Info("[Info]Subsidy_NextButton_Pressed Click.");
 
                 // 押したボタンを記録しておく
-                PrevMouseUpButtonName = n.Name;
+                PrevMouseUpButtonName = button.Name;
 
                 // 押したボタンを非表示にする
                 Subsidy_NextButton_Pressed.Opacity = 0;
