@@ -51,6 +51,7 @@ namespace Common
             catch (Exception ex)
             {
                 Utility.ErrorLog($"Browser SendRequest", ex);
+                return false;
             }
             return true;
         }
