@@ -80,6 +80,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void NoPinCardNamesTheCategoryOfARequestError()
+        {
+            using (var p = Start("NoPinCard.exe"))
+            {
+                var answer = Ask(p, "{\"type\":\"REQUEST_NOPIN_PHASE4\",\"text\":{}}");
+                Assert.Equal("request error", answer["text"]["message"]);
+                p.StandardInput.Close();
+                Assert.True(p.WaitForExit(30000));
+            }
+        }
+
+        [Fact]
         public void PinCardFindsTheCardAndEndsOnCancel()
         {
             using (var p = Start("PinCard.exe"))
@@ -150,6 +162,35 @@ namespace Program.Tests
             // The record uses up the session's insurance id.
             Assert.Equal((uint)OnshiAuthApi.ReturnCode.E_INSURANCEINFO_NOT_FOUND, OnshiAuthApi.GetPrescriptionList(reader, auth.InsuranceId).RetCode);
             Assert.Equal(0u, OnshiAuthApi.FinalizeAsync("F0CommonTests", none).Result);
+        }
+
+        [Fact]
+        public void AThrowingSearchCallbackLeavesTheReadersFree()
+        {
+            const string reader = "CommonTestsSearchReader";
+            var none = CancellationToken.None;
+            Assert.Equal(0u, OnshiAuthApi.InitializeAsync("F0CommonTestsSearch", reader, none).Result);
+            var task = OnshiAuthMainTask.OnshiAuthMainTaskInstance;
+            using (var searched = new ManualResetEventSlim())
+            using (var end = new ManualResetEventSlim())
+            {
+                // The thread lives on after the throw, so only a release frees the lock.
+                var thread = new Thread(() =>
+                {
+                    task.SearchCardReader(reader, string.Empty, item => throw new InvalidOperationException(item.ReaderName));
+                    searched.Set();
+                    end.Wait();
+                });
+                thread.Start();
+                Assert.True(searched.Wait(5000));
+                var next = System.Threading.Tasks.Task.Run(() => task.SearchCardReader(reader, string.Empty));
+                var free = next.Wait(5000);
+                end.Set();
+                thread.Join();
+                Assert.True(free, "the readers stay locked");
+                Assert.Equal(reader, next.Result.ReaderName);
+            }
+            Assert.Equal(0u, OnshiAuthApi.FinalizeAsync("F0CommonTestsSearch", none).Result);
         }
     }
 }
