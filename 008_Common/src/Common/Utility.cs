@@ -75,7 +75,7 @@ namespace Common
 
         private readonly uint TraceLevel;
         private readonly int TraceSize;
-        private const int TcaceMinSize = 100000;
+        private const int TraceMinSize = 100000;
         private readonly string LogPath = String.Empty;
         public static Mutex Mut { get; } = new Mutex(false, "UtilityLogMutex");
 
@@ -117,14 +117,14 @@ namespace Common
                 string traceSize = kapi.GetProfileString(settingPath, SectionLogging, KeyLogSize);
                 TraceSize = int.Parse(traceSize, System.Globalization.NumberStyles.Integer);
                 TraceSize = TraceSize * 1024;
-                if (TraceSize <= TcaceMinSize)
+                if (TraceSize <= TraceMinSize)
                 {
-                    TraceSize = TcaceMinSize;
+                    TraceSize = TraceMinSize;
                 }
             }
             catch (Exception)
             {
-                TraceSize = TcaceMinSize;
+                TraceSize = TraceMinSize;
             }
         }
 
@@ -348,9 +348,9 @@ namespace Common
                 return string.Empty;
             }
         }
-        public static uint ErrorCode( F5frStatus status, ProgramId proguramId, ComponentId componentId, uint detail )
+        public static uint ErrorCode( F5frStatus status, ProgramId programId, ComponentId componentId, uint detail )
         {
-            return (uint)status | (uint)proguramId | (uint)componentId | detail ;
+            return (uint)status | (uint)programId | (uint)componentId | detail ;
         }
         public static void AddExternalLogger(ExternalLogger logger)
         {

@@ -137,7 +137,7 @@ namespace NoPinCard
             // EXHLから証明書と署名を取得
             byte[] certificate, signature;
             // A parse failure returns a CardAccess error code, not the parser's own code.
-            if (NoPinCard.ExhlParser.DevideEXHL(
+            if (NoPinCard.ExhlParser.DivideEXHL(
                 Utility.Base64Decode(extAuthNum), out certificate, out signature) != 0)
             {
                 F5frInstance.EndAuthentication(handle);

@@ -23,7 +23,7 @@ namespace NoPinCard
         /// <param name="certificate">証明書</param>
         /// <param name="signature">署名</param>
         /// <returns>エラーコード</returns>
-        public static uint DevideEXHL(byte[] byteData, out byte[] certificate, out byte[] signature)
+        public static uint DivideEXHL(byte[] byteData, out byte[] certificate, out byte[] signature)
         {
             // Both outputs are set to empty arrays first, so every error return still hands the
             // caller non-null arrays.
@@ -37,7 +37,7 @@ namespace NoPinCard
             if (info1.Length <= 0)
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhkErrorDetail.InvalidDataFormat);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhlErrorDetail.InvalidDataFormat);
                 Utility.ErrorLog(
                     "Invalid data format", new object[] { });
                 return errorCode;
@@ -45,7 +45,7 @@ namespace NoPinCard
             if (info1.Tag != EXHLTAGID_TOP)
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhkErrorDetail.InvalidTopTag);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhlErrorDetail.InvalidTopTag);
                 Utility.ErrorLog(
                     "Invalid top tag id {0:x4}",
                     new object[] {info1.Tag});
@@ -56,7 +56,7 @@ namespace NoPinCard
             if (info2.Length <= 0)
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhkErrorDetail.InvalidPart1Length);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhlErrorDetail.InvalidPart1Length);
                 Utility.ErrorLog(
                     "Invalid part1 length {0}",
                     new object[] { info2.Length });
@@ -70,7 +70,7 @@ namespace NoPinCard
             if (info2.Tag != EXHLTAGID_PART1)
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhkErrorDetail.InvalidPart1Length);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhlErrorDetail.InvalidPart1Length);
                 Utility.ErrorLog(
                     "Invalid part1 tag id {0:x4}",
                     new object[] { info2.Tag });
@@ -85,7 +85,7 @@ namespace NoPinCard
             if (info3.Tag != EXHLTAGID_PART2)
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhkErrorDetail.InvalidPart2Tag);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhlErrorDetail.InvalidPart2Tag);
                 Utility.ErrorLog(
                     "Invalid part2 tag id {0:x4}",
                     new object[] { info3.Tag });
@@ -95,7 +95,7 @@ namespace NoPinCard
             if (info3.Length <= 0)
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER,(uint)ExhkErrorDetail.InvalidPart2Length);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER,(uint)ExhlErrorDetail.InvalidPart2Length);
                 Utility.ErrorLog(
                     "Invalid part2 length {0}",
                     new object[] { info3.Length });
@@ -106,7 +106,7 @@ namespace NoPinCard
                 info2.Length + info2.GetOffsetOfValue() + info3.Length + info3.GetOffsetOfValue())
             {
                 errorCode = Utility.ErrorCode(
-                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhkErrorDetail.InvalidPart2Length);
+                    F5frStatus.INTERNAL_ERROR, ProgramId.NOPINAUTH, ComponentId.EXHLPARSER, (uint)ExhlErrorDetail.InvalidPart2Length);
                 Utility.ErrorLog(
                     "Invalid body ength {0} not equal(Part1 {1}+{2} Part2 {3}+{4})",
                     new object[] { info1.GetValue().Length, info2.Length, info2.GetOffsetOfValue(), info3.Length, info3.GetOffsetOfValue() });
@@ -118,7 +118,7 @@ namespace NoPinCard
             return 0;
         }
 
-        enum ExhkErrorDetail : uint
+        enum ExhlErrorDetail : uint
         {
             InvalidDataFormat,
             InvalidTopTag,

@@ -10,6 +10,6 @@ namespace OnshiAuth
         /// </summary>
         Task<uint> Connect(string url, string idToken, CancellationToken cancelToken);
         Task<uint> Send(string request, CancellationToken cancelToken);
-        Task<WebSocketResponse> Receive(CancellationToken cencelToken);
+        Task<WebSocketResponse> Receive(CancellationToken cancelToken);
     }
 }

@@ -220,9 +220,9 @@ namespace OnshiAuth
         /// <summary>
         /// Receive
         /// </summary>
-        /// <param name="cencelToken"></param>
+        /// <param name="cancelToken"></param>
         /// <returns></returns>
-        public virtual async Task<WebSocketResponse> Receive(CancellationToken cencelToken)
+        public virtual async Task<WebSocketResponse> Receive(CancellationToken cancelToken)
         {
             WebSocketResponse response = new WebSocketResponse();
             // A new 4096-byte buffer is made per call. One ReceiveAsync call fills at most that
@@ -241,7 +241,7 @@ namespace OnshiAuth
             }
 
             // WebSocket Receive
-            WebSocketReceiveResult result = await webSocket.ReceiveAsync(receivedData, cencelToken);
+            WebSocketReceiveResult result = await webSocket.ReceiveAsync(receivedData, cancelToken);
             int totalCount = result.Count;
             while (!result.EndOfMessage && result.MessageType != WebSocketMessageType.Close)
             {
@@ -249,7 +249,7 @@ namespace OnshiAuth
                 {
                     Array.Resize(ref receiveBuffer, receiveBuffer.Length * 2);
                 }
-                result = await webSocket.ReceiveAsync(new ArraySegment<byte>(receiveBuffer, totalCount, receiveBuffer.Length - totalCount), cencelToken);
+                result = await webSocket.ReceiveAsync(new ArraySegment<byte>(receiveBuffer, totalCount, receiveBuffer.Length - totalCount), cancelToken);
                 totalCount += result.Count;
             }
 
