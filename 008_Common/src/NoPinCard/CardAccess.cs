@@ -58,7 +58,7 @@ namespace NoPinCard
                 // unchanged; a cancelled wait returns 0x03000002.
                 resultCode = F5frInstance.CheckCard(readerName);
 
-                if (resultCode != 0x03000002 || token.IsCancellationRequested) // FJSIC_CheckCard_OK
+                if (resultCode != (uint)F5frStatus.E_CARD_NOT_FOUND || token.IsCancellationRequested) // FJSIC_CheckCard_OK
                 {
                     ContinueFlag = false;
                 }

@@ -649,7 +649,7 @@ namespace OnshiAuth
       // so cardEjected stays false and a successful CardAccess.EndCheck also yields 3.
       if (retVal == Utility.SUCCESS && cardEjected == false)
       {
-        retVal = 3;
+        retVal = (uint)OnshiAuthApi.ReturnCode.E_CARD_NOT_EJECT;
       }
 
       return retVal;
@@ -682,7 +682,7 @@ namespace OnshiAuth
         // This code means CheckCard has not succeeded since the last EndCheck. It is checked
         // before the ejected flag, because CardEjected starts out meaningless until CheckCard
         // runs.
-        return 0x01000004u;
+        return (uint)OnshiAuthApi.ReturnCode.E_RW_NOT_CHECKED;
       }
       // E_SUCCESS means the card is still inserted. E_CARD_EJECTED means a removal notice arrived
       // after CheckCard.

@@ -39,7 +39,7 @@ namespace pinCard
             // error, is returned to the caller as is.
             do {
                 retval = f5frp.CheckCard();
-                if ( retval == 0x03000002) {
+                if ( retval == (uint)F5frStatus.E_CARD_NOT_FOUND) {
                     Utility.DebugLog("Card not found.");
                     SleepTask();
                 }

@@ -156,7 +156,7 @@ namespace pinCard
                         outResponse.Text.Certificate = b64Certificate;
                         outResponse.Text.Signature = b64Signature;
                         responseMessage = JsonBase.Serialize(outResponse);
-                    } else if ((0x04000011 <= rc) && (rc <= 0x0400001F)) {
+                    } else if (((uint)F5frStatus.E_PIN_WRONG_1 <= rc) && (rc <= (uint)F5frStatus.E_PIN_WRONG_F)) {
                         // ダイアログに表示する残り回数を編集
                         remain = (0x0F & rc).ToString();
                         pin = null;
