@@ -110,7 +110,7 @@ namespace pinCard
             };
             // Codes below 0x80000000 get a per-code message. Others get a message chosen by their
             // category byte.
-            if (errorCode < (uint)PinCardConstant.PINCARD_INTERNAL_ERROR_BORDER) {
+            if (errorCode < PinCardConstant.PINCARD_INTERNAL_ERROR_BORDER) {
                 outResponse.Text.Message = GetErrorMessage(errorCode);
             } else {
                 outResponse.Text.Message = GetErrorMessageInner(errorCode);
@@ -132,7 +132,7 @@ namespace pinCard
                     Status = PinCardError.ResponseStatusFail,
                 }
             };
-            if (errorCode < (uint)PinCardConstant.PINCARD_INTERNAL_ERROR_BORDER) {
+            if (errorCode < PinCardConstant.PINCARD_INTERNAL_ERROR_BORDER) {
                 outResponse.Text.Message = GetErrorMessage(errorCode);
             } else {
                 outResponse.Text.Message = GetErrorMessageInner(errorCode);
@@ -154,7 +154,7 @@ namespace pinCard
             return MessageCategory[errorNum];
         }
         private static string GetErrorMessage(uint errorCode) {
-            return MessageTable[(uint)errorCode];
+            return MessageTable[errorCode];
         }
         #endregion
 

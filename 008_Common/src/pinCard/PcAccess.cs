@@ -88,7 +88,7 @@ namespace pinCard
             try {
                 rc = f5frp.Sign(readerName, pinbuf, data, (uint)data.Length,
                                     de_cert, ref certsize, sig, ref sigsize, flag);
-                if (rc == (uint)PinCardConstant.PINCARD_SUCCESS) {  
+                if (rc == PinCardConstant.PINCARD_SUCCESS) {  
                     // A success code with an empty signature or certificate becomes 0xF0232032,
                     // and both outputs become empty strings.
                     if((uint)sigsize.ToInt32()>0 && (uint)certsize.ToInt32()>0) {

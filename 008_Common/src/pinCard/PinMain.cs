@@ -84,7 +84,7 @@ namespace pinCard
                 // Blocks until the library returns something other than 0x03000002.
                 uint rc = PinCardAccess.CheckCard();
                 // 動作：かざしたカードを取得する
-                if (rc == (uint)PinCardConstant.PINCARD_SUCCESS) {
+                if (rc == PinCardConstant.PINCARD_SUCCESS) {
                     // --- 正常 ---
                     responseMessage = JsonBase.Serialize(new JsonSerialize.ResponsePinPhase1 {
                         Type = PinCardConstant.ResponseTypePinPhase1,
@@ -94,7 +94,7 @@ namespace pinCard
                             ErrorCode = PinCardConstant.ResponseErrorcodeNormalDefault
                         }
                     });
-                } else if (((uint)PinCardError.PINCARD_INTERNAL_ERROR & rc) != 0x0) {
+                } else if ((PinCardError.PINCARD_INTERNAL_ERROR & rc) != 0x0) {
                     // --- 内部エラー(readerなし、未サポート、指定のReaderは未接続など） ---
                     responseMessage = JsonSerialize.GetResponse_Phase1Error(rc);
                 } else {
@@ -148,7 +148,7 @@ namespace pinCard
                     // The request names no reader: the empty name is the card on the one reader that
                     // phase 1 checked (FJPIC_CheckCard takes no name either).
                     rc = PinCardAccess.Sign("", pin, random, out b64Certificate, out b64Signature);
-                    if (rc == (uint)PinCardConstant.PINCARD_SUCCESS) {
+                    if (rc == PinCardConstant.PINCARD_SUCCESS) {
                         JsonSerialize.ResponsePinPhase2 outResponse = new JsonSerialize.ResponsePinPhase2 {
                             Type = PinCardConstant.ResponseTypePinPhase2
                         };
