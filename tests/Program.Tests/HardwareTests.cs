@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using Xunit;
 
 namespace Program.Tests
@@ -47,5 +49,58 @@ namespace Program.Tests
             Receive(0x00, 0x2A, 0x01, 0x31, 0x01, 0x31);
             Assert.Equal(new[] { "Action=Press Key=Key1", "Action=Release Key=Key1" }, received);
         }
+
+        // A port that reports 4 bytes waiting but hands over only the 2 it has yet (one frame).
+        class ShortReadPort : RealProxy
+        {
+            public Delegate DataReceived;
+            public ShortReadPort(Type type) : base(type) { }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object ret = null;
+                switch (call.MethodName)
+                {
+                    case "get_IsOpen": ret = true; break;
+                    case "get_BytesToRead": ret = 4; break;
+                    case "add_DataReceived": DataReceived = (Delegate)call.Args[0]; break;
+                    case "Read":
+                        var buffer = (byte[])call.Args[0];
+                        buffer[0] = 0x00;
+                        buffer[1] = 0x35;
+                        ret = 2;
+                        break;
+                }
+                return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void ShortSerialReadPassesOnlyTheBytesRead()
+        {
+            Type wrapper = Driver.GetType("HardwareDriver.ISerialPortWrapper");
+            var fake = new ShortReadPort(wrapper);
+            object port = fake.GetTransparentProxy();
+            Type factoryType = typeof(Func<,>).MakeGenericType(typeof(string), wrapper);
+            Delegate factory = Delegate.CreateDelegate(factoryType, port,
+                typeof(ShortReadPortFactory).GetMethod("Same").MakeGenericMethod(wrapper));
+            object controller = Activator.CreateInstance(Driver.GetType("HardwareDriver.FAComPortController"),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { factory }, null);
+            byte[] data = null;
+            controller.GetType().GetEvent("ComDataReceived").AddEventHandler(controller,
+                new HardwareDriver.ComDataReceivedHandler((d, hex, chars) => data = d));
+            Assert.True((bool)controller.GetType().GetMethod("Open").Invoke(controller,
+                new object[] { "COM1", 9600, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One }));
+
+            fake.DataReceived.DynamicInvoke(port, null);
+
+            Assert.Equal(new byte[] { 0x00, 0x35 }, data);
+        }
+    }
+
+    static class ShortReadPortFactory
+    {
+        // The factory FAComPortController takes: it hands back the one fake port.
+        public static T Same<T>(object port, string name) => (T)port;
     }
 }
