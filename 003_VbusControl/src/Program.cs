@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Setup;
 
 namespace VbusControl
@@ -15,7 +14,6 @@ namespace VbusControl
             // A logging failure is swallowed so that the power command still runs.
             try
             {
-                string path = Assembly.GetExecutingAssembly().Location;
                 Logger.WriteLog($"起動: args.Length={(args != null ? args.Length : 0)}, args[0]={(args != null && args.Length > 0 ? args[0] : "なし")}", "VbusControl");
             }
             catch { }
@@ -116,8 +114,8 @@ namespace VbusControl
             // Bits 3 (NFC2) and 4 (NFC1) of the driver result decide the outcome. Only a result
             // with both bits set is reported as 0; any other gives FALSE_EXIT_CODE, for example
             // 0x18 gives 0 and 0x08 or 0 (the driver's failure) give -1.
-            bool success1 = ((uint)driverResult & (1 << 3)) != 0;
-            bool success2 = ((uint)driverResult & (1 << 4)) != 0;
+            bool success1 = (driverResult & (1 << 3)) != 0;
+            bool success2 = (driverResult & (1 << 4)) != 0;
 
             if (!success2 || !success1)
             {
