@@ -114,10 +114,10 @@ namespace VbusControl
             // Bits 3 (NFC2) and 4 (NFC1) of the driver result decide the outcome. Only a result
             // with both bits set is reported as 0; any other gives FALSE_EXIT_CODE, for example
             // 0x18 gives 0 and 0x08 or 0 (the driver's failure) give -1.
-            bool success1 = (driverResult & (1 << 3)) != 0;
-            bool success2 = (driverResult & (1 << 4)) != 0;
+            bool nfc2On = (driverResult & (1 << 3)) != 0;
+            bool nfc1On = (driverResult & (1 << 4)) != 0;
 
-            if (!success2 || !success1)
+            if (!nfc1On || !nfc2On)
             {
                 returnValue = FALSE_EXIT_CODE;
             }
