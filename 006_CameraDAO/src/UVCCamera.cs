@@ -164,7 +164,7 @@ namespace CameraDAO
         /// <summary>
         /// Guards frame. Every swap and every dispose of frame happens under this lock.
         /// </summary>
-        object _frame = new object();
+        object _frameLock = new object();
 
         private System.Timers.Timer fTimer = new System.Timers.Timer();
 
@@ -255,7 +255,7 @@ namespace CameraDAO
                     }
                 }
 
-                lock (_frame)
+                lock (_frameLock)
                 {
                     frame?.Dispose();
                     frame = null;
@@ -382,7 +382,7 @@ namespace CameraDAO
         {
             updateFrameEvent.Wait(3000);
 
-            lock (_frame)
+            lock (_frameLock)
             {
                 if (this.frame == null)
                 {
@@ -470,7 +470,7 @@ namespace CameraDAO
                     ReaderLog.Info("startCamera: 新規 mediaSource のため SourceReader を再生成します。 cam={0}", this.ProcNumber);
                 }
 
-                lock (_frame)
+                lock (_frameLock)
                 {
                     frame?.Dispose();
                     frame = null;
@@ -1027,7 +1027,7 @@ namespace CameraDAO
                         fGetLastImageTime = DateTime.Now;
                         // The old frame is disposed inside the lock, so readImage, which also
                         // locks, never sees a disposed bitmap.
-                        lock (_frame)
+                        lock (_frameLock)
                         {
                             var wasFrame = this.frame;
                             this.frame = new Bitmap(bitmap);
@@ -1080,7 +1080,7 @@ namespace CameraDAO
                     {
                         updateFrameEvent.Reset();
                         fGetLastImageTime = DateTime.Now;
-                        lock (_frame)
+                        lock (_frameLock)
                         {
                             var wasFrame = this.frame;
                             this.frame = (Bitmap)bitmap.Clone();
@@ -1216,7 +1216,7 @@ namespace CameraDAO
                 }
             }
 
-            lock (_frame)
+            lock (_frameLock)
             {
                 frame?.Dispose();
                 frame = null;
@@ -1347,7 +1347,7 @@ namespace CameraDAO
                 {
                     CameraFrameEventArgs args = new CameraFrameEventArgs();
                     args.FrameNumber = fFrameNumber;
-                    lock (_frame) { args.FaceBitmap = frame; }
+                    lock (_frameLock) { args.FaceBitmap = frame; }
                     args.FrameTime = currentFrameTime;
                     args.MemoryID = 0;
                     lock (_fpsLock) { args.CurrentFPS = this.measuredFps; }
@@ -1391,7 +1391,7 @@ namespace CameraDAO
                     this.fTimer.Stop();
                     this.fTimer.Dispose();
 
-                    lock (_frame)
+                    lock (_frameLock)
                     {
                         frame?.Dispose();
                         frame = null;
