@@ -49,7 +49,7 @@ namespace LibSPMonitor
             public HideMode targetHide { get; set; } = HideMode.None;
         };
 
-        private static SimulatorHost? blobSelector = null;
+        private static SimulatorHost? simulatorHost = null;
         private static int instanceCount = 0;
         private SPMonitorConfig? configUser = null;
         private volatile bool _isInitialized = false;
@@ -163,10 +163,10 @@ namespace LibSPMonitor
 
                     // Trigger for screen on / off
                     SystemEvents.PowerModeChanged += OnPowerModeChanged;
-                    if (blobSelector == null)
+                    if (simulatorHost == null)
                     {
                         // Created once and shared by all instances for the life of the process.
-                        blobSelector = new SimulatorHost(600, 1024);
+                        simulatorHost = new SimulatorHost(600, 1024);
                     }
                 }
                 targetVis = target;
@@ -459,9 +459,9 @@ namespace LibSPMonitor
                 _workerThread.Start();
 
 
-                if (blobSelector != null)
+                if (simulatorHost != null)
                 {
-                    blobSelector.Attach((captureVisual as Window)!);
+                    simulatorHost.Attach((captureVisual as Window)!);
                 }
 
                 wndCapture = captureVisual as Window;
@@ -929,9 +929,9 @@ namespace LibSPMonitor
                 return false;
             }
 
-            if (blobSelector != null)
+            if (simulatorHost != null)
             {
-                blobSelector.Detach();
+                simulatorHost.Detach();
             }
 
             enableDraw = false;
@@ -1228,12 +1228,12 @@ namespace LibSPMonitor
         {
             if (configUser != null && captureVisual != null)
             {
-                if (blobSelector != null)
+                if (simulatorHost != null)
                 {
                     // astate 0 is treated as pressed, and the inject call receives the inverse
                     // encoding: 1 for pressed, 0 otherwise.
                     this.touchPressed = astate == 0;
-                    blobSelector.Inject(ax, ay, astate == 0 ? 1 : 0);
+                    simulatorHost.Inject(ax, ay, astate == 0 ? 1 : 0);
                     if (this.touchPressed)
                     {
                         // A press grants the next 12 capture-loop iterations a shorter minimum
