@@ -538,7 +538,7 @@ namespace LibSPMonitor
         {
             while (this._isInitialized)
             {
-                await Application.Current.Dispatcher.InvokeAsync(limb_force_refresh, DispatcherPriority.Normal);
+                await Application.Current.Dispatcher.InvokeAsync(InvalidateTarget, DispatcherPriority.Normal);
                 await Task.Delay(200);
             }
         }
@@ -562,7 +562,7 @@ namespace LibSPMonitor
                     stopwatch.Restart();
 
                     // 在渲染优先级下截取并发送一帧
-                    await Application.Current.Dispatcher.InvokeAsync(limb_update_screen, DispatcherPriority.Render);
+                    await Application.Current.Dispatcher.InvokeAsync(CaptureFrame, DispatcherPriority.Render);
 
                     int procTime = (int)stopwatch.ElapsedMilliseconds;
                     int sleepMs = 0;
@@ -1176,7 +1176,7 @@ namespace LibSPMonitor
         private FrameworkElement? resetElement = null;
         private Canvas? captureCanvas = null;
 
-        private void limb_force_refresh()
+        private void InvalidateTarget()
         {
             try
             {
@@ -1191,7 +1191,7 @@ namespace LibSPMonitor
             }
         }
 
-        private void limb_update_screen()
+        private void CaptureFrame()
         {
             if (!enableDraw)
             {
