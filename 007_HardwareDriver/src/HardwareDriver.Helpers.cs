@@ -97,6 +97,8 @@ namespace HardwareDriver
         private const int hw_FancheckCheckCount = 2;
         // I2Cコマンド表の基数（16進）
         private const int hw_PWMGenSpecifiedBase_I2CWriter = 16;
+        // デバイス認識待ちの確認間隔（ミリ秒）
+        private const int hw_DeviceCheckPollInterval = 100;
 
         // GPIO拡張チップの入力ポート0（bit 0x08：GPIOチップ稼働中）
         private readonly string[,] GPIO_PWMG_SD_ReadCmd = new string[1, 3] { { "0x42", "0x00", "0x00" } };
@@ -205,8 +207,8 @@ namespace HardwareDriver
                     return false;
                 }
                 // GetDeviceStatusと同じ確認間隔
-                System.Threading.Thread.Sleep(DEF_HW_BRIGHTNESS_MAX);
-                waited += DEF_HW_BRIGHTNESS_MAX;
+                System.Threading.Thread.Sleep(hw_DeviceCheckPollInterval);
+                waited += hw_DeviceCheckPollInterval;
             }
         }
 

@@ -25,7 +25,7 @@ namespace HardwareDriver
         private bool GetDeviceStatus(string deviceName,int deviceWaitTime,ref string deviceInstancePath)
         {
             bool retStatus = false;
-            int procWaitTime = DEF_HW_BRIGHTNESS_MAX;
+            int procWaitTime = hw_DeviceCheckPollInterval;
             int totalWaitTime = 0;
             DeviceManager devMgr = new DeviceManager();
             // totalWaitTime counts only the sleeps, not the time spent enumerating devices, so the
