@@ -58,7 +58,7 @@ namespace HardwareDriver
             {
                 for (int i = 0; i < this.deviceNameList.Count; i++)
                 {
-                    if (this.deviceNameList[i].ToString().Contains(searchString))
+                    if (this.deviceNameList[i].Contains(searchString))
                     {
                         ret = true;
                         break;
@@ -82,9 +82,9 @@ namespace HardwareDriver
             {
                 for (int i = 0; i < this.deviceNameList.Count; i++)
                 {
-                    if (this.deviceNameList[i].ToString().Contains(searchString))
+                    if (this.deviceNameList[i].Contains(searchString))
                     {
-                        if (this.deviceStatusList[i].ToString().ToUpperInvariant() != StatusOK) break;
+                        if (this.deviceStatusList[i].ToUpperInvariant() != StatusOK) break;
                         ret = true;
                         break;
                     }
@@ -103,7 +103,7 @@ namespace HardwareDriver
             {
                 for (int i = 0; i < this.deviceIDList.Count; i++)
                 {
-                    if (this.deviceIDList[i].ToString().Contains(searchString))
+                    if (this.deviceIDList[i].Contains(searchString))
                     {
                         ret = true;
                         break;
@@ -127,9 +127,9 @@ namespace HardwareDriver
             {
                 for (int i = 0; this.deviceIDList.Count > i; i++)
                 {
-                    if (this.deviceIDList[i].ToString().Contains(searchString))
+                    if (this.deviceIDList[i].Contains(searchString))
                     {
-                        if (this.deviceStatusList[i].ToString().ToUpperInvariant() != StatusOK) break;
+                        if (this.deviceStatusList[i].ToUpperInvariant() != StatusOK) break;
                         ret = true;
                         break;
 
@@ -156,17 +156,17 @@ namespace HardwareDriver
                 {
                     // The bound uses deviceIDList but indexes deviceNameList, which relies on the
                     // lists having equal length.
-                    if (this.deviceNameList[i].ToString().Contains(searchString))
+                    if (this.deviceNameList[i].Contains(searchString))
                     {
                         if (string.IsNullOrEmpty(devInsString))
                         {
-                            ret = deviceIDList[i].ToString();
+                            ret = deviceIDList[i];
                             break;
                         }
 
-                        if (!string.Equals(devInsString, this.deviceIDList[i].ToString()))
+                        if (!string.Equals(devInsString, this.deviceIDList[i]))
                         {
-                            ret = deviceIDList[i].ToString();
+                            ret = deviceIDList[i];
                             break;
                         }
                     }
