@@ -132,6 +132,41 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ServerTakesTheNextClientAndPassesOnlyItsMessages()
+        {
+            // 013 ends and starts again: the main app's pipe waits for the new client, and its
+            // owner sees the new client's first message, nothing before it
+            string name = "evtest_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var srvEvt = new AutoResetEvent(false); var srvQueue = new ConcurrentQueue<CommMessage>();
+            IProcessConnector server = new ProcessConnector(srvEvt, srvQueue);
+            IProcessConnector first = new ProcessConnector(new AutoResetEvent(false), new ConcurrentQueue<CommMessage>());
+            IProcessConnector second = new ProcessConnector(new AutoResetEvent(false), new ConcurrentQueue<CommMessage>());
+            try
+            {
+                Task<int> serverStart = Task.Run(() => server.createServerProcessComm(name));
+                Thread.Sleep(300);
+                Assert.Equal(0, first.createClientProcessComm(name));
+                Assert.True(serverStart.Wait(20000));
+                first.closeConnectProcess();
+                Thread.Sleep(500);
+
+                Assert.Equal(0, second.createClientProcessComm(name));
+                var msg = new CommMessage();
+                msg.setMsgBody(new msgNoPINAuthMsgRes { identifier = "ID-2" });
+                second.sendProcessMsg(msg);
+
+                CommMessage got = Wait(srvEvt, srvQueue);
+                Assert.Equal(CommMessage.DEF_MSGID_NOPIN_AUTH_RES, got.head.messageID);
+            }
+            finally
+            {
+                first.closeConnectProcess();
+                second.closeConnectProcess();
+                server.closeConnectProcess();
+            }
+        }
+
+        [Fact]
         public void ResultCodesMapToMessageCodeBranchAndText()
         {
             // constInit takes the first three characters of the vendor ID for "xxx907" texts
