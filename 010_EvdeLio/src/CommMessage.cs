@@ -612,7 +612,7 @@ namespace EvdeLio
             {
                 byte[] headbuff = new byte[(this.head.buffLength())];      // 取得输入字符
                 int buffReceiveLength = 0;
-                int FaceWantLength = this.head.buffLength();
+                int headWantLength = this.head.buffLength();
 
                 while (true)
                 {
@@ -636,7 +636,7 @@ namespace EvdeLio
                     {
                         break;
                     }
-                    int headReadSize = this.ioStream.Read(headbuff, buffReceiveLength, FaceWantLength);
+                    int headReadSize = this.ioStream.Read(headbuff, buffReceiveLength, headWantLength);
                     // 0バイトは相手側の切断 (IsConnectedが落ちない環境では閉じて次の判定で切断とする)
                     if (headReadSize == 0) { this.ioStream.Close(); }
                     buffReceiveLength += headReadSize;
@@ -646,7 +646,7 @@ namespace EvdeLio
                         {
                             break;
                         }
-                        FaceWantLength = this.head.buffLength() - buffReceiveLength;
+                        headWantLength = this.head.buffLength() - buffReceiveLength;
                     }
                 }
 
