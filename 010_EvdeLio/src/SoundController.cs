@@ -1899,7 +1899,7 @@ namespace EvdeLio
                         // 【アーキテクチャ】ミキサー方式：複数の音声を1つのストリームに合成
                         // → NAudio.Wasapiの排他モードではストリーム管理が1つだけ必要
                         // → C#層でマルチプレイを実現しつつ、排他モードの拒否を回避
-                        WaveFormat mixerWaveFormat = WaveFormat.CreateIeeeFloatWaveFormat(44100, 2);
+                        WaveFormat mixerWaveFormat = AudioFormatConstants.StandardFormat;
                         // The mixer format is fixed at 44.1 kHz, 2 channels, 32-bit float. Every
                         // cached sound added later must match it exactly, because AddMixerInput
                         // rejects mismatched inputs.
@@ -2595,7 +2595,7 @@ namespace EvdeLio
                     ReaderLog.Info("音声再生デバイス (占有モード + ソフトウェアミキシング): " + outputDevice.FriendlyName + " (ID=" + m_targetDeviceId + ")");
 
                     // 音声ミキサーを再初期化
-                    WaveFormat mixerWaveFormat = WaveFormat.CreateIeeeFloatWaveFormat(44100, 2);
+                    WaveFormat mixerWaveFormat = AudioFormatConstants.StandardFormat;
                     m_mixer = new MixingSampleProvider(mixerWaveFormat);
                     // Same fixed format and ReadFully setting as in Open. Cached sounds decoded
                     // for the old mixer must still match 44.1 kHz stereo float.
