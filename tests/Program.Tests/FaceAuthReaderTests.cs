@@ -43,6 +43,17 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ClearDropsTheSubmissionChoiceOfThePreviousPatient()
+        {
+            var t = new TransactionData();
+            t.submissionSelection = 1;
+
+            t.Clear();
+
+            Assert.Equal(0, t.submissionSelection);
+        }
+
+        [Fact]
         public void OcrRetryKeepsPinTriesAndNumberBRetriesButDropsTheOcrResult()
         {
             var t = new TransactionData();
