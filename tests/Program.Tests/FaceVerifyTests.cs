@@ -22,7 +22,7 @@ namespace Program.Tests
         [Fact]
         public void FaceVerifyThreadReportsTheRefusedInitAndIgnoresFeatureAndVerifyRequests()
         {
-            // As 009 MainThread.4.cs creates it.
+            // As 009 MainThread.ThreadInit.cs creates it.
             var queue = new ConcurrentQueue<CommMessage>();
             var ev = new AutoResetEvent(false);
             var thread = new FaceVerifyThread(queue, ev);

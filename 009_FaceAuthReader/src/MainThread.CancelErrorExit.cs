@@ -20,7 +20,7 @@ namespace FaceAuthReader
 {
     public partial class MainThread : IDisposable
     {
-        // AppCloseOption: the fuller copy in MainThread.18.cs is built; this one stays out of the build.
+        // AppCloseOption: the fuller copy in MainThread.Definitions.cs is built; this one stays out of the build.
         ///// <summary>
         ///// Chosen action after the hardware thread ends in F9999.
         ///// </summary>
