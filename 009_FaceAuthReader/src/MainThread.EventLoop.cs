@@ -302,244 +302,244 @@ namespace FaceAuthReader
                                 // exactly one event, and the event value must match its column in
                                 // the table. A new message type needs a case here as well as a
                                 // column.
-                                case 10001:
+                                case CommMessage.DEF_MSGID_INIT_RES:
                                     mEvt = DEF_MEVT.E01_SETUP_RES;
                                     break;
-                                case 30003:
+                                case CommMessage.DEF_MSGID_ICCARD_CHECK_RES:
                                     mEvt = DEF_MEVT.E02_FIND_ICCARD_RES;
                                     break;
-                                case 20006:
+                                case CommMessage.DEF_MSGID_CHOICE_AUTH_RES:
                                     mEvt = DEF_MEVT.E03_AUTH_SYS;
                                     break;
-                                case 40002:
+                                case CommMessage.DEF_MSGID_OCR_RESULT_RES:
                                     mEvt = DEF_MEVT.E04_OCR_RES;
                                     break;
-                                case 30001:
+                                case CommMessage.DEF_MSGID_GET_FACE_PICT_RES:
                                     mEvt = DEF_MEVT.E05_GET_FACE_RES;
                                     break;
-                                case 60001:
+                                case CommMessage.DEF_MSGID_FEATURE_EXTRACTION_RES:
                                     mEvt = DEF_MEVT.E06_FEATURE_QUANTITY_RES;
                                     break;
-                                case 50002:
+                                case CommMessage.DEF_MSGID_TAKE_FACE_RES:
                                     mEvt = DEF_MEVT.E07_TAKE_FACE_RES;
                                     break;
-                                case 60003:
+                                case CommMessage.DEF_MSGID_FACE_AUTH_RES:
                                     mEvt = DEF_MEVT.E08_FA_RES;
                                     break;
-                                case 90001:
+                                case CommMessage.DEF_MSGID_FACE_AUTH_FAILURE_REQ:
                                     mEvt = DEF_MEVT.E09_FA_NG;
                                     break;
-                                case 30005:
+                                case CommMessage.DEF_MSGID_NOPIN_AUTH_RES:
                                     mEvt = DEF_MEVT.E10_AUTH_NOPIN_RES;
                                     break;
-                                case 20007:
+                                case CommMessage.DEF_MSGID_INPUT_PIN_REQ:
                                     mEvt = DEF_MEVT.E11_START_INPUT_PIN;
                                     break;
-                                case 20008:
+                                case CommMessage.DEF_MSGID_INPUT_PIN_AUTH_REQ:
                                     mEvt = DEF_MEVT.E12_PIN_INPUT;
                                     break;
-                                case 30007:
+                                case CommMessage.DEF_MSGID_PIN_AUTH_RES:
                                     mEvt = DEF_MEVT.E13_AUTH_PIN_RES;
                                     break;
-                                case 20020:
+                                case CommMessage.DEF_MSGID_CONSENT_HEALTH_REQ:
                                     mEvt = DEF_MEVT.E14_CONF_AGREE;
                                     break;
-                                case 20010:
+                                case CommMessage.DEF_MSGID_VALIDATED_DATE_REQ:
                                     mEvt = DEF_MEVT.E15_CONF_VARIDITY;
                                     break;
-                                case 20011:
+                                case CommMessage.DEF_MSGID_GET_CONSENT_REQ:
                                     mEvt = DEF_MEVT.E16_GET_AGREE;
                                     break;
-                                case 20012:
+                                case CommMessage.DEF_MSGID_CHOICE_EXPENSIVE_REQ:
                                     mEvt = DEF_MEVT.E17_EXPENSIVE;
                                     break;
-                                case 30008:
+                                case CommMessage.DEF_MSGID_EJECT_REQ:
                                     mEvt = DEF_MEVT.E18_EJECT;
                                     break;
-                                case 30010:
+                                case CommMessage.DEF_MSGID_STOP_MONITORING_CARD_RES:
                                     mEvt = DEF_MEVT.E19_STOP_MONITORING_CARD_RES;
                                     break;
-                                case 30019:
+                                case CommMessage.DEF_MSGID_CHECK_MODE_RES:
                                     mEvt = DEF_MEVT.E20_CHECK_MODE_RES;
                                     break;
-                                case 30014:
+                                case CommMessage.DEF_MSGID_VISUALLY_CHECK_RES:
                                     mEvt = DEF_MEVT.E21_VISUALLYAUTH_RES;
                                     break;
-                                case 20013:
+                                case CommMessage.DEF_MSGID_FIRST_REGISTRATION_RECEPTION:
                                     mEvt = DEF_MEVT.E22_FIRST_REGIST_RECEPTION;
                                     break;
-                                case 20014:
+                                case CommMessage.DEF_MSGID_FIRST_REGISTRATION_REQ:
                                     mEvt = DEF_MEVT.E23_FIRST_REGIST_RES;
                                     break;
-                                case 30017:
+                                case CommMessage.DEF_MSGID_FIRST_REGISTRATION_RES:
                                     mEvt = DEF_MEVT.E24_FIRST_REGIST_COMPLLETE_RES;
                                     break;
-                                case 20015:
+                                case CommMessage.DEF_MSGID_FIRST_REGISTRATION_EXIT:
                                     mEvt = DEF_MEVT.E25_FIRST_REGIST_EXIT_RES;
                                     break;
-                                case 90003:
+                                case CommMessage.DEF_MSGID_FA_TIMEOUT_REQ:
                                     mEvt = DEF_MEVT.E26_FA_TIMEOUT;
                                     break;
-                                case 90009:
+                                case CommMessage.DEF_MSGID_BUZZER_TIMEOUT_REQ:
                                     mEvt = DEF_MEVT.E27_BUZZER_TIMEOUT;
                                     break;
-                                case 90007:
+                                case CommMessage.DEF_MSGID_ROTATION_TIMEOUT_REQ:
                                     mEvt = DEF_MEVT.E28_ROTATION_TIMEOUT;
                                     break;
-                                case 90008:
+                                case CommMessage.DEF_MSGID_WAITING_CONNECTION_TIMEOUT_REQ:
                                     mEvt = DEF_MEVT.E29_WAITING_CONNECT_TIMEOUT;
                                     break;
-                                case 20017:
+                                case CommMessage.DEF_MSGID_ERROR_REQ:
                                     mEvt = DEF_MEVT.E30_ERROR_NOTIFICATION;
                                     break;
-                                case 20018:
+                                case CommMessage.DEF_MSGID_CANCELBUTTON_REQ:
                                     mEvt = DEF_MEVT.E31_CANCELLATION;
                                     break;
-                                case 99999:
+                                case CommMessage.DEF_MSGID_EXIT_APP_RES:
                                     mEvt = DEF_MEVT.E32_EXIT_APP;
                                     break;
-                                case 99997:
+                                case CommMessage.DEF_MSGID_EXIT_PEOCESS_REQ:
                                     mEvt = DEF_MEVT.E33_EXIT;
                                     break;
-                                case 20009:
+                                case CommMessage.DEF_MSGID_CONSENT_PHARM_REQ:
                                     mEvt = DEF_MEVT.E34_CONF_AGREE_PHARM;
                                     break;
-                                case 90011:
+                                case CommMessage.DEF_MSGID_CONNECTIONPROCESS_TIMEOUT_REQ:
                                     mEvt = DEF_MEVT.E35_CONNECTION_PROCESS_TIMEOUT;
                                     break;
-                                case 30025:
+                                case CommMessage.DEF_MSGID_RECORD_INSURANCE_ASYNC_RES:
                                     mEvt = DEF_MEVT.E36_RECORD_INSURANCE_ASYNC_RES;
                                     break;
-                                case 20021:
+                                case CommMessage.DEF_MSGID_CONSENT_DIAGNOSIS_REQ:
                                     mEvt = DEF_MEVT.E37_CONF_AGREE_DIAGNOSIS;
                                     break;
-                                case 20023:
+                                case CommMessage.DEF_MSGID_ISSUANCE_FORM:
                                     mEvt = DEF_MEVT.E38_PRESCRIPTION_ISSUANCE_FORM;
                                     break;
-                                case 20028:
+                                case CommMessage.DEF_MSGID_SUBMISSION_SELECT:
                                     mEvt = DEF_MEVT.E39_SELECT_KIND_OF_PRESCRIPTION;
                                     break;
-                                case 20024:
+                                case CommMessage.DEF_MSGID_INDIVISUAL_SELECT:
                                     mEvt = DEF_MEVT.E40_SELECT_ALL_OR_NOT;
                                     break;
-                                case 20025:
+                                case CommMessage.DEF_MSGID_SELECT_PRESCRIPTION:
                                     mEvt = DEF_MEVT.E41_SELECT_PRESCRIPTIONT;
                                     break;
-                                case 20026:
+                                case CommMessage.DEF_MSGID_CONSENT_OPERATION_BUTTON_SELECT:
                                     mEvt = DEF_MEVT.E42_CONF_AGREE_OPERATION;
                                     break;
-                                case 20027:
+                                case CommMessage.DEF_MSGID_REFILL_NO_SUPPORTED:
                                     mEvt = DEF_MEVT.E43_REFILL_NO_SUPPORTED;
                                     break;
-                                case 20029:
+                                case CommMessage.DEF_MSGID_DELIVERABLE_PUBLIC_REQ:
                                     mEvt = DEF_MEVT.E44_PUBLICLY_FUNDED;
                                     break;
-                                case 20030:
+                                case CommMessage.DEF_MSGID_INCLUSIVE_CONSENT_BUTTON_SELECT:
                                     mEvt = DEF_MEVT.E45_INCLUSIVE_CONSENT;
                                     break;
-                                case 20031:
+                                case CommMessage.DEF_MSGID_INHERITANCE_CONFIMATION_BUTTON_SELECT:
                                     mEvt = DEF_MEVT.E46_INHERITANCE_CONFIMATION;
                                     break;
-                                case 20032:
+                                case CommMessage.DEF_MSGID_CONSENT_INFORMATION_CONFIRMATION_BUTTON_SELECT:
                                     mEvt = DEF_MEVT.E47_CONSENT_INFORMATION_CONFIRMATION;
                                     break;
-                                case 20033:
+                                case CommMessage.DEF_MSGID_CONSENT_INFORMATION_RETURN_BUTTON_SELECT:
                                     mEvt = DEF_MEVT.E48_CONSENT_INFORMATION_RETURN;
                                     break;
-                                case 20034:
+                                case CommMessage.DEF_MSGID_CERTIFICATE_INVALIDATION_NEXT_BUTTON_SELECT:
                                     mEvt = DEF_MEVT.E49_CERTIFICATE_INVALIDATION_NEXT;
                                     break;
-                                case 20035:
+                                case CommMessage.DEF_MSGID_SELECT_REFERRAL:
                                     mEvt = DEF_MEVT.E50_SELECT_REFERRAL;
                                     break;
-                                case 20036:
+                                case CommMessage.DEF_MSGID_SELECT_REFERRAL_RETURN:
                                     mEvt = DEF_MEVT.E51_SELECT_REFERRAL_RETURN;
                                     break;
-                                case 20037:
+                                case CommMessage.DEF_MSGID_SELECT_PRESCRIPTION_RETURN:
                                     mEvt = DEF_MEVT.E52_SELECT_KIND_OF_PRESCRIPTION_RETURN;
                                     break;
-                                case 20038:
+                                case CommMessage.DEF_MSGID_SP_USAGE:
                                     mEvt = DEF_MEVT.E53_SP_USAGE;
                                     break;
-                                case 20039:
+                                case CommMessage.DEF_MSGID_STAFF_MODE:
                                     mEvt = DEF_MEVT.E54_STAFF_MODE;
                                     break;
-                                case 20040:
+                                case CommMessage.DEF_MSGID_OPERATION_ABORT:
                                     mEvt = DEF_MEVT.E55_OPERATION_ABORT;
                                     break;
-                                case 20041:
+                                case CommMessage.DEF_MSGID_SP_SELECT:
                                     mEvt = DEF_MEVT.E56_SP_SELECT;
                                     break;
-                                case 20042:
+                                case CommMessage.DEF_MSGID_SP_SCAN_RETRY:
                                     mEvt = DEF_MEVT.E57_SP_SCAN_RETRY;
                                     break;
-                                case 20043:
+                                case CommMessage.DEF_MSGID_SP_PIN_INPUT:
                                     mEvt = DEF_MEVT.E58_SP_PIN_INPUT;
                                     break;
-                                case 20044:
+                                case CommMessage.DEF_MSGID_SP_PIN_RETRY:
                                     mEvt = DEF_MEVT.E59_SP_PIN_RETRY;
                                     break;
-                                case 30029:
+                                case CommMessage.DEF_MSGID_SP_EXIST_RES:
                                     mEvt = DEF_MEVT.E60_SP_EXISTS_RES;
                                     break;
-                                case 30031:
+                                case CommMessage.DEF_MSGID_SP_PIN_AUTH_RES:
                                     mEvt = DEF_MEVT.E61_SP_PIN_INPUT_RES;
                                     break;
-                                case 30033:
+                                case CommMessage.DEF_MSGID_SP_BIO_AUTH_RES:
                                     mEvt = DEF_MEVT.E62_SP_FACE_AUTH_RES;
                                     break;
-                                case 30034:
+                                case CommMessage.DEF_MSGID_SP_EJECT:
                                     mEvt = DEF_MEVT.E63_SP_EJECT;
                                     break;
-                                case 30036:
+                                case CommMessage.DEF_MSGID_STOP_MONITORING_SP_RES:
                                     mEvt = DEF_MEVT.E64_SP_MONITORING_STOP_RES;
                                     break;
                                 case 20045:
                                     mEvt = DEF_MEVT.E65_CERTIFICATE_NUMBER_INPUT;
                                     break;
-                                case 30038:
+                                case CommMessage.DEF_MSGID_PASSCODE_VERIFY_RES:
                                     mEvt = DEF_MEVT.E66_PASSCODE_VERIFY_RES;
                                     break;
-                                case 20047:
+                                case CommMessage.DEF_MSGID_SUBSIDY_LIST:
                                     mEvt = DEF_MEVT.E67_SUBSIDY_LIST;
                                     break;
-                                case 20048:
+                                case CommMessage.DEF_MSGID_SUBSIDY_INFO_PROVIDE:
                                     mEvt = DEF_MEVT.E68_SUBSIDY_INFO_PROVIDE;
                                     break;
-                                case 20049:
+                                case CommMessage.DEF_MSGID_SUBSIDY_SELECT:
                                     mEvt = DEF_MEVT.E69_SUBSIDY_SELECT;
                                     break;
-                                case 20050:
+                                case CommMessage.DEF_MSGID_OPERATION_END:
                                     mEvt = DEF_MEVT.E70_OPERATION_END;
                                     break;
-                                case 30040:
+                                case CommMessage.DEF_MSGID_CARDREADER_CONNECT_RES:
                                     mEvt = DEF_MEVT.E71_CARDREADER_CONNECT_RES;
                                     break;
-                                case 20051:
+                                case CommMessage.DEF_MSGID_SELECT_SUBSIDY_RESET:
                                     mEvt = DEF_MEVT.E72_SUBSIDY_SELECT_RESET;
                                     break;
-                                case 20052:
+                                case CommMessage.DEF_MSGID_STAFF_VISUALLY_GUIDE:
                                     mEvt = DEF_MEVT.E73_STAFF_VISUALLY_GUIDE;
                                     break;
-                                case 30043:
+                                case CommMessage.DEF_MSGID_SP_LEFT_BEHIND_RES:
                                     mEvt = DEF_MEVT.E74_SP_LEFT_BEHIND_RES;
                                     break;
-                                case 90012:
+                                case CommMessage.DEF_MSGID_PIPE_DISCONNECTED_NOTIFY:
                                     mEvt = DEF_MEVT.E75_PIPE_DISCONNECTED_NOTIFY;
                                     break;
-                                case 20054:
+                                case CommMessage.DEF_MSGID_DISPLAY_CHANGE:
                                     mEvt = DEF_MEVT.E76_DISPLAY_CHANGE;
                                     break;
-                                case 20055:
+                                case CommMessage.DEF_MSGID_READER_POWER_OFF:
                                     mEvt = DEF_MEVT.E77_READER_POWER_OFF;
                                     break;
-                                case 20056:
+                                case CommMessage.DEF_MSGID_READER_REBOOT:
                                     mEvt = DEF_MEVT.E78_READER_REBOOT;
                                     break;
-                                case 20060:
+                                case CommMessage.DEF_MSGID_BUZZER_EXTEND_REQ:
                                     mEvt = DEF_MEVT.E79_BUZZER_EXTEND;
                                     break;
-                                case 20002:
+                                case CommMessage.DEF_MSGID_BUZZER_START_REQ:
                                     mEvt = DEF_MEVT.E80_BUZZER_START;
                                     break;
                                 // Unknown IDs are logged and dropped. continue skips the dispatch,

@@ -203,7 +203,7 @@ namespace FaceAuthReader
             CommMessage _msgA = new CommMessage();
             // The standby display request goes out before the result code is checked, so it is
             // also sent when the response carries an error.
-            _msgA.setMsgHead(20003u);
+            _msgA.setMsgHead(CommMessage.DEF_MSGID_BUZZER_STOP_REQ);
             sendDisplayThread(_msgA);
 
             //バッファ問い合わせタイマー停止
@@ -404,7 +404,7 @@ namespace FaceAuthReader
                 fAHardwareThread.NFCSetting(1, 2);
 
                 //接続処理スレッドに認証処理実行要求送信
-                _msg.setMsgHead(30002u);
+                _msg.setMsgHead(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ);
                 // Asks the connection thread to run authentication. This is sent only when the
                 // result code is NORMAL.
                 sendConnectionProcess(_msg, false);
@@ -628,7 +628,7 @@ namespace FaceAuthReader
                     CommMessage _msg1 = new CommMessage();
                     // The start-capture request (40000) must reach the camera thread before the
                     // OCR request (40001).
-                    _msg1.setMsgHead(40000u);
+                    _msg1.setMsgHead(CommMessage.DEF_MSGID_START_OCR_CAMERA_REQ);
                     sendMNCCameraThread(_msg1);     // OCR撮影開始要求
                     // mStartCameraWait is a pause in milliseconds on this thread between the two
                     // requests. A value of 0 skips the pause.
@@ -638,7 +638,7 @@ namespace FaceAuthReader
 
                     ReaderLog.Info("[OCR] OCR Request sending.");
                     CommMessage _msg = new CommMessage();
-                    _msg.setMsgHead(40001u);
+                    _msg.setMsgHead(CommMessage.DEF_MSGID_START_OCR_REQ);
                     sendMNCCameraThread(_msg);
 
                     //カメラからのOCR結果要求

@@ -30,7 +30,7 @@ namespace FaceAuthReader
             ReaderLog.Info("F0660 Execute");
             //マイナンバーカードのNFC面が重ならない位置にあるため、資格確認端末から、第１認証の図形指示の要求を送信
             CommMessage reqMessage = new CommMessage();
-            reqMessage.setMsgHead(30035);
+            reqMessage.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ);
             // A failed indicator is reported as fatal through the main thread queue, yet message
             // 30035 is still sent below.
             bool rt = fAHardwareThread.SetNFCIndicator(0, 0, 0); // READER_1407対応　マイナカード認証時は完了インジケータ(NFC)は消灯させる
@@ -255,14 +255,14 @@ namespace FaceAuthReader
             // スマホ認証結果が失敗の場合認証有効優勢の処理結果の確認をせずに終了するため　終了時にスマホ認証有効化終了要求
             if (mTransactionData.authResult == TransactionData.AuthResultList.FAILURE)
             {
-                sendMsg.setMsgHead(30035);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ);
 
                 // スマホ認証に失敗の場合顔認証が完了するのを待たずに終了するため、必ず終了要求をするようにフラグをたてる
                 mTransactionData.processingEndCheckSPFlg = true;
             }
             else   // 公的認証アプリからの画面データ受取の要求          
             {
-                sendMsg.setMsgHead(30042);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_SP_LEFT_BEHIND_REQ);
             }
             this.sendConnectionProcess(sendMsg, true);
             return 0;
@@ -413,11 +413,11 @@ namespace FaceAuthReader
             // スマホ認証結果が失敗の場合認証有効優勢の処理結果の確認をせずに終了するため　終了時にスマホ認証有効化終了要求
             if (mTransactionData.authResult == TransactionData.AuthResultList.FAILURE) 
             { 
-                sendMsg.setMsgHead(30035);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ);
             } 
             else  // 公的認証アプリからの画面データ受取の要求
             {
-                sendMsg.setMsgHead(30042);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_SP_LEFT_BEHIND_REQ);
             }
             this.sendConnectionProcess(sendMsg, true);
             return 0;
@@ -442,7 +442,7 @@ namespace FaceAuthReader
             if (resMsg.isSPEject)  // 2021-12-01 JCC-4564対応で変更
             {
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead(30035);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ);
 
                 //公認資格確認アプリでカードが排出されていることを確認してから処理に戻る
                 mTransactionData.processingEndCheckSPFlg = true;
@@ -469,7 +469,7 @@ namespace FaceAuthReader
             // スマホ認証結果がスマホ認証置去りの場合認証有効優勢の処理結果の確認をせずに終了するため　終了時にスマホ認証有効化終了要求
             // 公認資格確認アプリでカードが排出されていることを確認してから処理に戻る
             CommMessage sendMsg = new CommMessage();
-            sendMsg.setMsgHead(30035);
+            sendMsg.setMsgHead(CommMessage.DEF_MSGID_STOP_MONITORING_SP_REQ);
 
             mTransactionData.processingEndCheckSPFlg = true;
             this.sendConnectionProcess(sendMsg, true);
@@ -492,7 +492,7 @@ namespace FaceAuthReader
                 ReaderLog.Info("OnWaitingConnectionProcess_Timer Stop");
 
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead(20050);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_OPERATION_END);
                 this.sendMessage(sendMsg);
             }
             else if (State == DEF_STATE.S_06_EJECT)
@@ -658,7 +658,7 @@ namespace FaceAuthReader
                 ReaderLog.Info("Cancell Choiced  On PIN Authentication Process");
 
                 // The cancel path sends 20050 straight away and sends no passcode request.
-                body.setMsgHead(20050);
+                body.setMsgHead(CommMessage.DEF_MSGID_OPERATION_END);
                 sendMessage(body);
             }
             return 0;
@@ -693,7 +693,7 @@ namespace FaceAuthReader
                     this.UpdateDisplay(CommMessage.DisplayID.StaffVisual);
                     CommMessage body = new CommMessage();
                     // Success sends 30002 and then buzzes with DO.
-                    body.setMsgHead(30002);
+                    body.setMsgHead(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ);
                     sendConnectionProcess(body);
                     startBuzzerOnTimer(CommConst.BuzzTime.DO); // 処方実施認可に必要な情報取得成功
                     break;

@@ -179,7 +179,7 @@ namespace FaceAuthReader
 
                 // The same message object is passed as the init request to every worker thread
                 // below.
-                sendMsg.setMsgHead(10000);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_INIT_REQ);
 
                 // Timers are created for indices 0 up to one below the largest ThreadID value.
                 // Each thread below looks up InitResTimers by its ThreadID, so every such ID must
@@ -259,7 +259,7 @@ namespace FaceAuthReader
             else
             {
 
-                sendMsg.setMsgHead(10000);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_INIT_REQ);
 
                 ReaderLog.Info("Set WaitingInitResponseTimer. Interval:{0} ", Configure.DEF_TIMER_FOR_INIT_RESPONSE);
                 //タイマーの作成
@@ -579,7 +579,7 @@ namespace FaceAuthReader
                 FaceVerificationThreshodInit();
 
                 CommMessage sendMsg = new CommMessage();
-                sendMsg.setMsgHead(30018);
+                sendMsg.setMsgHead(CommMessage.DEF_MSGID_CHECK_MODE_REQ);
                 sendConnectionProcess(sendMsg, true);
 
                 // The loop stops at the first failed thread, so only that thread is logged.
