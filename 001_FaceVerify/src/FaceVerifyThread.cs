@@ -350,7 +350,7 @@ namespace FaceVerify
                 string msg_detail = "";
                 // The result text is used only for logging. Codes not in the list get a generic
                 // text instead of failing.
-                if (!NativeMethodsFaceVerify1vs1.FACE_VERIFY_RESULT_CD_LIST.TryGetValue((int)retInt, out msg_detail))
+                if (!NativeMethodsFaceVerify1vs1.FACE_VERIFY_RESULT_CD_LIST.TryGetValue(retInt, out msg_detail))
                 {
                     msg_detail = "FaceVerify1vs1ライブラリから予期せぬエラー";
                 }
@@ -844,7 +844,7 @@ namespace FaceVerify
             sw.Stop();
             ReaderLog.Info("FaceVerify.ExtractFeature() time={0}", sw.ElapsedMilliseconds);
 
-            if (!NativeMethodsFaceVerify1vs1.FACE_VERIFY_RESULT_CD_LIST.TryGetValue((int)response, out logMsg))
+            if (!NativeMethodsFaceVerify1vs1.FACE_VERIFY_RESULT_CD_LIST.TryGetValue(response, out logMsg))
             {
                 logMsg = "FaceVerify1vs1ライブラリから予期せぬエラー";
             }
@@ -887,7 +887,7 @@ namespace FaceVerify
             response = faceVerify1vs1Service.CalcScoreFromFeature(cardFeatureData, CaptureImage, mask_correction_value, systemFlag, faceSDR_Flag, qualityCheck_Flag, out faceDataInfo);
 
             string msg_detail = "";
-            if (!NativeMethodsFaceVerify1vs1.FACE_VERIFY_RESULT_CD_LIST.TryGetValue((int)response, out msg_detail))
+            if (!NativeMethodsFaceVerify1vs1.FACE_VERIFY_RESULT_CD_LIST.TryGetValue(response, out msg_detail))
             {
                 msg_detail = "FaceVerify1vs1ライブラリから予期せぬエラー";
             }
