@@ -187,7 +187,7 @@ namespace FaceAuthReader
             get { return _operationInfoConsFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change operationInfoConsFlg:{value}"));
+                ReaderLog.Info($"Change operationInfoConsFlg:{value}");
                 _operationInfoConsFlg = value;
             }
         }
@@ -286,7 +286,7 @@ namespace FaceAuthReader
             get { return _publicExpenseInfoConsFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change publicExpenseInfoConsFlg:{value}"));
+                ReaderLog.Info($"Change publicExpenseInfoConsFlg:{value}");
                 _publicExpenseInfoConsFlg = value;
             }
         }
@@ -298,7 +298,7 @@ namespace FaceAuthReader
             get { return _publicExpenseInfoDispFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change publicExpenseInfoDispFlg:{value}"));
+                ReaderLog.Info($"Change publicExpenseInfoDispFlg:{value}");
                 _publicExpenseInfoDispFlg = value;
             }
         }
@@ -595,7 +595,7 @@ namespace FaceAuthReader
             get { return _refillSupportedDispFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change refillSupportedDispFlg:{value}"));
+                ReaderLog.Info($"Change refillSupportedDispFlg:{value}");
                 _refillSupportedDispFlg = value;
             }
         }
@@ -615,7 +615,7 @@ namespace FaceAuthReader
             get { return _submissionSelection; }
             set
             {
-                ReaderLog.Info(string.Format($"Change submissionSelection:{value}"));
+                ReaderLog.Info($"Change submissionSelection:{value}");
                 _submissionSelection = value;
             }
         }
@@ -635,7 +635,7 @@ namespace FaceAuthReader
             get { return _prescriptionIssuanceForm; }
             set
             {
-                ReaderLog.Info(string.Format($"Change prescriptionIssuanceForm:{value}"));
+                ReaderLog.Info($"Change prescriptionIssuanceForm:{value}");
                 _prescriptionIssuanceForm = value;
             }
 
@@ -655,7 +655,7 @@ namespace FaceAuthReader
             get { return _duplicateFlag; }
             set
             {
-                ReaderLog.Info(string.Format($"Change duplicateFlag:{value}"));
+                ReaderLog.Info($"Change duplicateFlag:{value}");
                 _duplicateFlag = value;
             }
         }
@@ -669,7 +669,7 @@ namespace FaceAuthReader
             get { return _operationDispFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change operationDispFlg:{value}"));
+                ReaderLog.Info($"Change operationDispFlg:{value}");
                 _operationDispFlg = value;
             }
         }
@@ -682,7 +682,7 @@ namespace FaceAuthReader
             get { return _mSelectPrescriptionFormFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change mSelectPrescriptionFormFlg:{value}"));
+                ReaderLog.Info($"Change mSelectPrescriptionFormFlg:{value}");
                 _mSelectPrescriptionFormFlg = value;
             }
         }
@@ -698,7 +698,7 @@ namespace FaceAuthReader
             get { return _mSendVerificationNumberBFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change mSendVerificationNumberBFlg:{value}"));
+                ReaderLog.Info($"Change mSendVerificationNumberBFlg:{value}");
                 _mSendVerificationNumberBFlg = value;
             }
         }
@@ -712,7 +712,7 @@ namespace FaceAuthReader
             get { return _mGetFaceImageResultCode; }
             set
             {
-                ReaderLog.Info(string.Format($"Change mGetFaceImageResultCode:{value}"));
+                ReaderLog.Info($"Change mGetFaceImageResultCode:{value}");
                 _mGetFaceImageResultCode = value;
             }
         }
@@ -728,7 +728,7 @@ namespace FaceAuthReader
             get { return _diseasesDispFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change diseasesDispFlg:{value}"));
+                ReaderLog.Info($"Change diseasesDispFlg:{value}");
                 _diseasesDispFlg = value;
             }
         }
@@ -744,7 +744,7 @@ namespace FaceAuthReader
             get { return _inclusiveConsentFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inclusiveConsentFlg:{value}"));
+                ReaderLog.Info($"Change inclusiveConsentFlg:{value}");
                 _inclusiveConsentFlg = value;
             }
 
@@ -758,7 +758,7 @@ namespace FaceAuthReader
             get { return _consentInheritanceFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change consentInheritanceFlg:{value}"));
+                ReaderLog.Info($"Change consentInheritanceFlg:{value}");
                 _consentInheritanceFlg = value;
 
             }
@@ -771,7 +771,7 @@ namespace FaceAuthReader
             get { return _inheritanceFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inheritanceFlg:{value}"));
+                ReaderLog.Info($"Change inheritanceFlg:{value}");
                 _inheritanceFlg = value;
             }
         }
@@ -783,7 +783,7 @@ namespace FaceAuthReader
             get { return _inheritanceDispFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inheritanceDispFlg:{value}"));
+                ReaderLog.Info($"Change inheritanceDispFlg:{value}");
                 _inheritanceDispFlg = value;
             }
         }
@@ -795,7 +795,7 @@ namespace FaceAuthReader
             get { return _comprehensiveDispFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change comprehensiveDispFlg:{value}"));
+                ReaderLog.Info($"Change comprehensiveDispFlg:{value}");
                 _comprehensiveDispFlg = value;
             }
         }
@@ -849,7 +849,7 @@ namespace FaceAuthReader
             get { return _inheritedOperationInfoConsFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inheritedOperationInfoConsFlg:{value}"));
+                ReaderLog.Info($"Change inheritedOperationInfoConsFlg:{value}");
                 _inheritedOperationInfoConsFlg = value;
             }
         }
@@ -861,7 +861,7 @@ namespace FaceAuthReader
             get { return _inheritedDiagnosisInfoConsFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inheritedDiagnosisInfoConsFlg:{value}"));
+                ReaderLog.Info($"Change inheritedDiagnosisInfoConsFlg:{value}");
                 _inheritedDiagnosisInfoConsFlg = value;
             }
         }
@@ -873,7 +873,7 @@ namespace FaceAuthReader
             get { return _inheritedPharmConsFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inheritedPharmConsFlg:{value}"));
+                ReaderLog.Info($"Change inheritedPharmConsFlg:{value}");
                 _inheritedPharmConsFlg = value;
             }
         }
@@ -885,7 +885,7 @@ namespace FaceAuthReader
             get { return _inheritedHealthConsFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change inheritedHealthConsFlg:{value}"));
+                ReaderLog.Info($"Change inheritedHealthConsFlg:{value}");
                 _inheritedHealthConsFlg = value;
             }
         }
@@ -902,7 +902,7 @@ namespace FaceAuthReader
             set
             {
                 // The log entry uses the name authenticationType, not authType.
-                ReaderLog.Info(string.Format($"Change authenticationType:{value}"));
+                ReaderLog.Info($"Change authenticationType:{value}");
                 _authenticationType = value;
             }
         }
@@ -931,7 +931,7 @@ namespace FaceAuthReader
                 // null element throws before the assignment.
                 if (value == null)
                 {
-                    ReaderLog.Info(string.Format($"Change medicalExpenseSubsidyListInfo:null"));
+                    ReaderLog.Info($"Change medicalExpenseSubsidyListInfo:null");
                 }
                 else
                 {
@@ -962,7 +962,7 @@ namespace FaceAuthReader
             get { return _SPtrialChance; }
             set
             {
-                ReaderLog.Info(string.Format($"Change SPTrialChance:{value}"));
+                ReaderLog.Info($"Change SPTrialChance:{value}");
                 _SPtrialChance = value;
             }
         }
@@ -978,7 +978,7 @@ namespace FaceAuthReader
             get { return _needEndCheckSPFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change needEndCheckSPFlg:{value}"));
+                ReaderLog.Info($"Change needEndCheckSPFlg:{value}");
                 _needEndCheckSPFlg = value;
             }
         }
@@ -995,7 +995,7 @@ namespace FaceAuthReader
             get { return _processingEndCheckSPFlg; }
             set
             {
-                ReaderLog.Info(string.Format($"Change processingEndCheckSPFlg:{value}"));
+                ReaderLog.Info($"Change processingEndCheckSPFlg:{value}");
                 _processingEndCheckSPFlg = value;
             }
         }
@@ -1009,7 +1009,7 @@ namespace FaceAuthReader
             {
                 // Logged as passcodeVerifiedFlg, although the value is a connection result code
                 // and not a bool.
-                ReaderLog.Info(string.Format($"Change passcodeVerifiedFlg:{value}"));
+                ReaderLog.Info($"Change passcodeVerifiedFlg:{value}");
                 _passcodeVerifiedFlg = value;
             }
         }
@@ -1022,7 +1022,7 @@ namespace FaceAuthReader
             set
             {
                 // Logged as passcodeVerifyingFlg.
-                ReaderLog.Info(string.Format($"Change passcodeVerifyingFlg:{value}"));
+                ReaderLog.Info($"Change passcodeVerifyingFlg:{value}");
                 _passcodeVerifyingFlag = value;
             }
         }
