@@ -210,7 +210,7 @@ namespace FaceVerify
         internal void threadProc()
         {
             //内部関数の定義
-            FaceVerifyFuncDelegate[,] f = {
+            FaceVerifyFuncDelegate[,] matrixFunction = {
                                    // EVT
                                    //INIT   FEATURE  FACE_VERIFY  VSTOP  EXIT
                 { F0000, FNOP,     FNOP,     FNOP,      F9999 }, /* IDLE */
@@ -222,9 +222,9 @@ namespace FaceVerify
             ThreadPool.GetMinThreads(out minWok, out minIoc);
             ReaderLog.Info("GetMinThread work={0}, i/o={1}", minWok, minIoc);
 
-            int maxWok, maxIoc;
-            ThreadPool.GetMaxThreads(out maxWok, out maxIoc);
-            ReaderLog.Info("GetMaxThread work={0}, i/o={1}", maxWok, maxIoc);
+            int maxWorker, maxIoc;
+            ThreadPool.GetMaxThreads(out maxWorker, out maxIoc);
+            ReaderLog.Info("GetMaxThread work={0}, i/o={1}", maxWorker, maxIoc);
 
             try
             {
@@ -283,7 +283,7 @@ namespace FaceVerify
                             }
 
                             // 状態遷移管理＋メッセージに応じた処理を実施
-                            _ = f[(uint)fThisStatus, (uint)evt](evt, msg);
+                            _ = matrixFunction[(uint)fThisStatus, (uint)evt](evt, msg);
                         }
                     }
                 }
