@@ -211,14 +211,14 @@ namespace FaceAuthReader
             // authType is set before the result code is checked, so it stays spBio even when an
             // error is reported.
             mTransactionData.authType = TransactionData.AuthType.spBio;
-            msgCardReaderListMsgRes wk;
-            wk = new msgCardReaderListMsgRes();
-            msg.getMsgBody(ref wk);
-            if (wk.retCode == CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
+            msgCardReaderListMsgRes resMsg;
+            resMsg = new msgCardReaderListMsgRes();
+            msg.getMsgBody(ref resMsg);
+            if (resMsg.retCode == CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
             {
                 // Connected shows screen 087 with a long buzzer and leaves the state as it is. Not
                 // connected shows screen 088 with a short buzzer and moves to S_06.
-                if (wk.isConnect == true)
+                if (resMsg.isConnect == true)
                 {
                     // 在席状態の場合
                     // 画面更新
@@ -239,7 +239,7 @@ namespace FaceAuthReader
             }
             else
             {
-                sendErrorMessageFromOnshiLibNoPin(wk.retCode);
+                sendErrorMessageFromOnshiLibNoPin(resMsg.retCode);
             }
             return 0;
         }
