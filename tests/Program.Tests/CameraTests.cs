@@ -35,7 +35,7 @@ namespace Program.Tests
         [Fact]
         public void OcrCameraThreadAnswersInitAndReadRequests()
         {
-            // As 009 MainThread.4.cs creates it: the main thread's queue and event, no OCR engine.
+            // As 009 MainThread.ThreadInit.cs creates it: the main thread's queue and event, no OCR engine.
             var queue = new ConcurrentQueue<CommMessage>();
             var ev = new AutoResetEvent(false);
             var thread = new MNCCameraThread(queue, ev, null);
