@@ -573,12 +573,18 @@ namespace ConnectionProcess
 
                     return noPinDelegateAsyncResult;
                 });
+                mExecuteTask.ContinueWith(t =>
+                {
+                    icCardCheckFlg = false;
+                    ReaderLog.Error($"Error in visual confirmation request processing task. messeage = {t.Exception}");
+                    sendGeneralErrorForMain();
+                }, TaskContinuationOptions.OnlyOnFaulted);
 
             }
             catch (Exception e)
             {
                 // This catch covers only the work done before the task starts. Exceptions thrown
-                // inside the task body are held by mExecuteTask and do not reach it.
+                // inside the task body are held by mExecuteTask and reach the continuation above.
                 ReaderLog.Error($"Error saving and writing visual confirmation request processing. messeage = {e}");
                 sendGeneralErrorForMain();
             }
@@ -790,6 +796,12 @@ namespace ConnectionProcess
                 // unwraps the async method. mExecuteTask is therefore the task of
                 // ExecuteFirstIssuanceAsync itself and finishes when that method does.
                 mExecuteTask = Task.Run(new Func<Task<OnshiAuthResult>>(ExecuteFirstIssuanceAsync));
+                mExecuteTask.ContinueWith(t =>
+                {
+                    icCardCheckFlg = false;
+                    ReaderLog.Error($"Error in PIN no authentication first time request processing task. messeage = {t.Exception}");
+                    sendGeneralErrorForMain();
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {

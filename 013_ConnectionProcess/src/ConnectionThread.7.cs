@@ -536,6 +536,12 @@ namespace ConnectionProcess
                     sendMsg4MainThread(sendMsg);
                     return retBioAuthResult;
                 });
+                mExecuteTask.ContinueWith(t =>
+                {
+                    icCardCheckFlg = false;
+                    ReaderLog.Error(string.Format("Error in face recognition request processing task. messeage = {0}", t.Exception));
+                    sendGeneralErrorForMain();
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception e)
             {
