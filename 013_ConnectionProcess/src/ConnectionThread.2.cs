@@ -150,7 +150,11 @@ namespace ConnectionProcess
                     }
 
                     ReaderLog.Info("[OnshiAuth] GetInsuredPersonName retCode = {0}", string.Format("0x{0}", ret2.ToString("x8")));
-                    if (string.IsNullOrEmpty(name)) ReaderLog.Debug("[OnshiAuth] GetInsuredPersonName name is null");
+                    if (string.IsNullOrEmpty(name))
+                    {
+                        ReaderLog.Debug("[OnshiAuth] GetInsuredPersonName name is null");
+                        name = string.Empty;
+                    }
 
                     if (ret2 != 0)
                     {
@@ -160,8 +164,7 @@ namespace ConnectionProcess
                         sendMsg4MainThread(sendMsg);
                         return rtn;
                     }
-                    // Only null is rejected here. An empty name is trimmed and sent like any
-                    // other.
+                    // A null name was made empty above, so it is trimmed and sent like any other.
                     if (name != null)
                     {
                         string trimingedName = trimingName(name); // 2021/07/15 姓名上限チェック処理移送
