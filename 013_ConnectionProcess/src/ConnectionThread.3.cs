@@ -163,11 +163,12 @@ namespace ConnectionProcess
                         retCode_Tmp = string.Format("0x{0}", getInsuredPersonNameResult.ToString("x8"));
                         ReaderLog.Info("[OnshiAuth] GetInsuredPersonName retCode = {0}", retCode_Tmp);
 
-                        // An empty name is only logged here. Only a null name counts as an error
-                        // below, so an empty string still goes on to trimingName.
+                        // A null name is made empty here, so it goes on to trimingName like any
+                        // other.
                         if(string.IsNullOrEmpty(insuredPersonName))
                         {
                             ReaderLog.Debug("[OnshiAuth] GetInsuredPersonName name is null");
+                            insuredPersonName = string.Empty;
                         }
 
                         // The return code is checked before the name, so a failing call is
