@@ -144,11 +144,12 @@ namespace ConnectionProcess
                     }
                     ReaderLog.Info("[OnshiAuth] GetInsuredPersonName retCode = {0}", string.Format("0x{0}", sRetCode.ToString("x8")));
 
-                    // An empty name is only logged at this point. The return code is checked
-                    // first, so a failing code is reported even when the name is also missing.
+                    // A null name is made empty here. The return code is checked first, so a
+                    // failing code is reported even when the name is also missing.
                     if (string.IsNullOrEmpty(name))
                     {
                         ReaderLog.Debug("[OnshiAuth] GetInsuredPersonName name is null");
+                        name = string.Empty;
                     }
 
                     if (sRetCode != (uint)DEF_CONNECTION_RESULT_CODE.SUCCESS)
