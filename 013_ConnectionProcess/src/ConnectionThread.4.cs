@@ -187,9 +187,13 @@ namespace ConnectionProcess
                     }
                     string retCode2 = $"0x{getInsuredPersonNameRetCode:x8}";
                     ReaderLog.Info("[OnshiAuth] GetInsuredPersonName retCode = {0}", retCode2);
-                    // The name is checked before its return code. A null name always sends a
-                    // general error, whatever the code. A non-null name with a failing code is
-                    // still trimmed and sent in the reply together with that code.
+                    // The name is checked before its return code. A null name (a card whose
+                    // kanji-name field is blank) is made empty, and the name is trimmed and sent
+                    // in the reply, with a failing code too.
+                    if (name == null)
+                    {
+                        name = string.Empty;
+                    }
                     if (name != null)
                     {
                         string nameString = trimingName(name);
