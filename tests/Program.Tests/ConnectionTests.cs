@@ -101,6 +101,7 @@ namespace Program.Tests
                 Configure.DEF_FAREADER_PIPE_BASE_NAME = pipeName;
                 Configure.ONSHI_AUTH_DEBUG_MODE = 0;
                 Configure.DEF_PAIR_CARDREADER_DEVICE_NAME = "";
+                Configure.ONSHI_AUTH_DEBUG_GETINSUREDPERSONNAME_NULL = 0;
             }
         }
 
@@ -296,6 +297,48 @@ namespace Program.Tests
             // the identifier is used up: a second record has none and gets the general error
             var err = Body<msgErrorMsgReq>(Ask(new msgRecordInsuranceAsyncReq(), CommMessage.DEF_MSGID_ERROR_REQ));
             Assert.Equal(CommConst.ThreadID.CONNECTION_THREAD, err.threadID);
+            Exit();
+        }
+
+        // A referral list that comes back null (E04, E03): the task fails, the main app gets the
+        // general error, and the next request is answered.
+        [Fact]
+        public void AFailedAuthenticationTaskAnswersTheGeneralError()
+        {
+            DebugValues();
+            Configure.ONSHI_AUTH_DEBUG_NOPINAUTHASYNC_RESULT = 0;
+            Configure.ONSHI_AUTH_DEBUG_NOPINAUTHASYNC_INSURANCEID = "INS-NOPIN";
+            Write("r.json", "{\"referralList\":null}");
+            Start(debugMode: true);
+            Ask(Head(CommMessage.DEF_MSGID_INIT_REQ), CommMessage.DEF_MSGID_INIT_RES);
+            Ask(Head(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_ICCARD_CHECK_RES);
+            Ask(new msgPINAuthMsgReq { inputPin = "1234", cisUsageFlg = true }, CommMessage.DEF_MSGID_ERROR_REQ);
+            Ask(new msgNoPINAuthMsgReq { cisUsageFlg = true }, CommMessage.DEF_MSGID_ERROR_REQ);
+            var pin = Body<msgPINAuthMsgRes>(Ask(new msgPINAuthMsgReq { inputPin = "1234" }, CommMessage.DEF_MSGID_PIN_AUTH_RES));
+            Assert.Equal(("INS-PIN", CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS), (pin.identifier, pin.retCode));
+            Exit();
+        }
+
+        // A card whose kanji-name field is blank: the name comes back null with code 0 and is sent
+        // empty, with the smartphone PIN (E13) and the card PIN (E04).
+        [Fact]
+        public void ABlankCardNameIsSentEmpty()
+        {
+            DebugValues();
+            Configure.DEF_PAIR_CARDREADER_DEVICE_NAME = "Pair1";
+            Configure.ONSHI_AUTH_DEBUG_PINAUTHASYNCSP_RESULT = 0;
+            Configure.ONSHI_AUTH_DEBUG_PINAUTHASYNCSP_INSURANCEID = "INS-SP";
+            Configure.ONSHI_AUTH_DEBUG_GETINSUREDPERSONNAME_RESULT = 0;
+            Configure.ONSHI_AUTH_DEBUG_GETINSUREDPERSONNAME_NULL = 1;
+            Start(debugMode: true);
+            Ask(Head(CommMessage.DEF_MSGID_INIT_REQ), CommMessage.DEF_MSGID_INIT_RES);
+            Ask(Head(CommMessage.DEF_MSGID_CARDREADER_CONNECTION_REQ), CommMessage.DEF_MSGID_CARDREADER_CONNECT_RES);
+            var sp = Body<msgSPInputPINMsgRes>(Ask(new msgSPPINAuthMsgReq { inputPin = "1234" }, CommMessage.DEF_MSGID_SP_PIN_AUTH_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, "INS-SP", ""), (sp.retCode, sp.identifier, sp.name));
+            Ask(Head(CommMessage.DEF_MSGID_CHECK_MODE_REQ), CommMessage.DEF_MSGID_CHECK_MODE_RES);
+            Ask(Head(CommMessage.DEF_MSGID_ICCARD_CHECK_REQ), CommMessage.DEF_MSGID_ICCARD_CHECK_RES);
+            var pin = Body<msgPINAuthMsgRes>(Ask(new msgPINAuthMsgReq { inputPin = "1234" }, CommMessage.DEF_MSGID_PIN_AUTH_RES));
+            Assert.Equal((CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS, "INS-PIN", ""), (pin.retCode, pin.identifier, pin.name));
             Exit();
         }
 
