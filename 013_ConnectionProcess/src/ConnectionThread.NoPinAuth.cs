@@ -98,7 +98,7 @@ namespace ConnectionProcess
                     ReaderLog.Info("[OnshiAuth] NoPinAuthAsync retCode = {0}", rtnChar);
 
                     // 2021/11/10 戻り値が"認証に失敗しました"のときにAPIエラーとして返す No.134 start
-                    if (rtn.RetCode == 2164260872)
+                    if (rtn.RetCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.CANCEL)
                     {
                         ReaderLog.Info("[OnshiAuth] NoPinAuthAsync cancel");
                         // This code (logged as 0x81000008) is answered before the accepted-code
@@ -110,11 +110,11 @@ namespace ConnectionProcess
                     }
                     // UpdateTerms runs for 2164260871 (logged as 0x81000007), but the flow still
                     // ends in the error branch below because that code is not in the accepted set.
-                    if (rtn.RetCode == 2164260871) UpdateTerms();
+                    if (rtn.RetCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.NO_LINKING_INFO) UpdateTerms();
                     // Only 0, 1, 5 and 2164260876 (logged as 0x8100000c) go on to the lookups.
                     // Every other code, including the one that triggered UpdateTerms above, is
                     // sent back unchanged as retCode.
-                    if (rtn.RetCode != 0 && rtn.RetCode != 1 && rtn.RetCode != 5 && rtn.RetCode != 2164260876)
+                    if (rtn.RetCode != 0 && rtn.RetCode != 1 && rtn.RetCode != 5 && rtn.RetCode != (uint)CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS)
                     {
                         ReaderLog.Error("[OnshiAuth] NoPinAuthAsync Not Success");
                         body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)rtn.RetCode;

@@ -120,7 +120,7 @@ namespace ConnectionProcess
                     body.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)pinAuthResult.RetCode;
 
                     // 中断
-                    if (2164260872 == pinAuthResult.RetCode)
+                    if ((uint)CommConst.DEF_CONNECTION_RESULT_CODE.CANCEL == pinAuthResult.RetCode)
                     {
                         // The cancel reply holds no identifier or name, because neither has been
                         // set yet.
@@ -133,7 +133,7 @@ namespace ConnectionProcess
                     }
 
                     // 正常終了・認証失敗・読み違え再挿入のみエラー判定対象
-                    if ((0 != pinAuthResult.RetCode && 1 != pinAuthResult.RetCode && 2164260876 != pinAuthResult.RetCode))
+                    if ((0 != pinAuthResult.RetCode && 1 != pinAuthResult.RetCode && (uint)CommConst.DEF_CONNECTION_RESULT_CODE.INVALID_CREDENTIALS != pinAuthResult.RetCode))
                     {
                         // Any code other than 0, 1 and 2164260876 stops here. Those three go on to
                         // read the insured's data.
