@@ -161,10 +161,10 @@ namespace ConnectionProcess
 
                     ReaderLog.Info("[OnshiAuth] CheckSPEject retCode = " + string.Format("0x" + retCode.ToString("x8")));
 
-                    if ((uint)retCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
+                    if (retCode == (uint)CommConst.DEF_CONNECTION_RESULT_CODE.SUCCESS)
                     {
                         responseMsg.isSPEject = false;
-                        responseMsg.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)(int)retCode;
+                        responseMsg.retCode = (CommConst.DEF_CONNECTION_RESULT_CODE)retCode;
                         // Clearing the latch lets SmartPhoneExistsCheck resume polling the phone
                         // reader after a successful check.
                         bEjectDetectSP = false;
@@ -174,13 +174,13 @@ namespace ConnectionProcess
                     else if((uint)CommConst.DEF_CONNECTION_RESULT_CODE.SP_EJECT == retCode)
                     {
                         responseMsg.isSPEject = true;
-                        responseMsg.retCode = ((CommConst.DEF_CONNECTION_RESULT_CODE)(int)retCode);
+                        responseMsg.retCode = ((CommConst.DEF_CONNECTION_RESULT_CODE)retCode);
                         ReaderLog.Info(string.Format("isSPEject = {0}", responseMsg.isSPEject));
                     }
                     else
                     {
                         ReaderLog.Error("[OnshiAuth] CheckSPEject is not Success");
-                        CommConst.DEF_CONNECTION_RESULT_CODE rtnCode = (CommConst.DEF_CONNECTION_RESULT_CODE)(int)retCode;
+                        CommConst.DEF_CONNECTION_RESULT_CODE rtnCode = (CommConst.DEF_CONNECTION_RESULT_CODE)retCode;
                         sendErrorForMain(CommConst.DEF_ERROR_CODE.ONSHI_LIB_ERROR, CommConst.getOnshiAuthSPResCode2MessageCode(rtnCode), rtnCode, CommConst.getOnshiAuthResCode2BranchNo(rtnCode));
                         // On failure only the error message goes out. No left-behind response
                         // follows it.

@@ -599,7 +599,7 @@ namespace ConnectionProcess
                     result.RetCode = ret;
                     {
                         // Shown as eight hex digits; for example, 10 logs as 0x0000000a.
-                        string strTmp = string.Format("0x{0}", ((uint)ret).ToString("x8"));
+                        string strTmp = string.Format("0x{0}", ret.ToString("x8"));
                         ReaderLog.Info("[OnshiAuth] ModeInquiry retCode = {0}", strTmp);
                     }
                     if (ret != 0)
