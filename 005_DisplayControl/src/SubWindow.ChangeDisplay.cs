@@ -534,7 +534,7 @@ namespace DisplayControl
                 case CommMessage.DisplayID.ConnectError:
                     //接続失敗
                     string connectErrorTitle = Configure.DEF_CONNECT_ERROR_TITLE;
-                    string publicInfoErrorMessage = Configure.DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG;
+                    string publicInfoErrorMessage = Configure.DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG;
                     this._viewModel.fTitle = this.SetMessage(connectErrorTitle);
                     this._viewModel.fText1 = this.SetMessage(publicInfoErrorMessage);
                     fPin = "";

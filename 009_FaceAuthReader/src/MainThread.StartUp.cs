@@ -199,10 +199,10 @@ namespace FaceAuthReader
 
             // Only WaitingConnectionTimer is started here. RotationTimer, CardCheckNgTimer and
             // ExtractFeatureResponseTimer are just given an interval and a handler.
-            WaitingConnectionTimer.Interval = Configure.DEF_TIMER_FOR_WAITING_CONNCTION;
+            WaitingConnectionTimer.Interval = Configure.DEF_TIMER_FOR_WAITING_CONNECTION;
             WaitingConnectionTimer.Elapsed += OnWaitingConnection_Timer;
             WaitingConnectionTimer.Start();
-            ReaderLog.Info("Set WaitingConnectionTimer. Interval:{0} ", Configure.DEF_TIMER_FOR_WAITING_CONNCTION);
+            ReaderLog.Info("Set WaitingConnectionTimer. Interval:{0} ", Configure.DEF_TIMER_FOR_WAITING_CONNECTION);
 
 
             RotationTimer.Interval = Configure.DEF_TIMER_FOR_CHECK_MODE;
@@ -218,7 +218,7 @@ namespace FaceAuthReader
 
             // This replaces the 100 ms interval set at the start. The AppExit_Timer handler
             // attached there stays in place.
-            AppExitTimer.Interval = Configure.DEF_TIMER_FOR_WAITING_CONNCTION;
+            AppExitTimer.Interval = Configure.DEF_TIMER_FOR_WAITING_CONNECTION;
 
             return 0;
         }

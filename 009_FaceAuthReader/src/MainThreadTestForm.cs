@@ -607,7 +607,7 @@ namespace FaceAuthReader
             tempRegistry(Configure.DEF_CONFIRMATION_COMPLETE_TITLE);
             tempRegistry(Configure.DEF_CONFIRMATION_COMPLETE_MESSAGE);
             tempRegistry(Configure.DEF_PROVIDING_LIMIT_INFORMATION_TITLE);
-            tempRegistry(Configure.DEF_PROVIIDING_LIMIT_INFORMATION_MESSAGE);
+            tempRegistry(Configure.DEF_PROVIDING_LIMIT_INFORMATION_MESSAGE);
             tempRegistry(Configure.DEF_SELECT_INFORMATION_TITLE);
             tempRegistry(Configure.DEF_SELECT_INFORMATION_MESSAGE);
             tempRegistry(Configure.DEF_PROVISION_COMPLETE_TITLE);
@@ -661,7 +661,7 @@ namespace FaceAuthReader
             tempRegistry(Configure.DEF_DISPLAY_WIDTH);
             tempRegistry(Configure.DEF_DISPLAY_HEIGHT);
             tempRegistry(Configure.DEF_TIMER_FOR_CHECK_MODE);
-            tempRegistry(Configure.DEF_TIMER_FOR_WAITING_CONNCTION);
+            tempRegistry(Configure.DEF_TIMER_FOR_WAITING_CONNECTION);
             tempRegistry(Configure.DEF_TIMER_FOR_OPERATION_ALARM);
             tempRegistry(Configure.DEF_TIMER_FOR_CONNECTION_PROCESS);
             tempRegistry(Configure.DEF_TIMER_FOR_CONNECTION_PROCESS_VISUALLY);
@@ -879,7 +879,7 @@ namespace FaceAuthReader
 
             tempRegistry(Configure.DEF_ERRMSG_017);
             tempRegistry(Configure.DEF_ERRMSG_018);
-            tempRegistry(Configure.DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG);
+            tempRegistry(Configure.DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG);
 
             //2020/09/18 Task2658 プレビューサイズを認証用カメラクラスに保持を可能とする INS START
             tempRegistry(Configure.DEF_PREVIEW_HEIGHT_SIZE);

@@ -357,7 +357,7 @@ namespace EvdeLio
         public const string DEF_REGNAME_DISPLAY_WIDTH = REG_SETTINGS + "DisplayWidth";
         public const string DEF_REGNAME_DISPLAY_HEIGHT = REG_SETTINGS + "DisplayHeight";
         public const string DEF_REGNAME_TIMER_FOR_CHECK_MODE = REG_SETTINGS + "TimerForCheckMode";
-        public const string DEF_REGNAME_TIMER_FOR_WAITING_CONNCTION = REG_SETTINGS + "TimerForWaitingConnction";
+        public const string DEF_REGNAME_TIMER_FOR_WAITING_CONNECTION = REG_SETTINGS + "TimerForWaitingConnction";
         public const string DEF_REGNAME_TIMER_FOR_INIT_RESPONSE = REG_SETTINGS + "TimerForInitResponse";
         public const string DEF_REGNAME_TIMER_FOR_EXTRACT_FEATURE_RESPONSE = REG_SETTINGS + "TimerForExtractFeatureResponse";
         public const string DEF_REGNAME_TIMER_FOR_OPERATION_ALARM = REG_SETTINGS + "TimerForOperationAlarm";
@@ -622,7 +622,7 @@ namespace EvdeLio
         public const string DEF_REGNAME_MNP_MAINTENANCE_NAVIGATION_ERROR_MESSAGE = REG_MESSAGE + "MNPMaintenanceNavigationErrorMessage";
         public const string DEF_REGNAME_ERRMSG_017 = REG_MESSAGE + "Errmsg017";
         public const string DEF_REGNAME_ERRMSG_018 = REG_MESSAGE + "Errmsg018";
-        public const string DEF_REGNAME_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG = REG_MESSAGE + "OnnectionProcessTimeoutNavigationErrmsg";
+        public const string DEF_REGNAME_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG = REG_MESSAGE + "OnnectionProcessTimeoutNavigationErrmsg";
         public const string DEF_REGNAME_PREVIEW_WIDTH_SIZE = REG_SETTINGS + "PreviewWidthSize";
         public const string DEF_REGNAME_PREVIEW_HEIGHT_SIZE = REG_SETTINGS + "PreviewHeightSize";
         public const string DEF_REGNAME_FACECAMERA_FRAME_RATE = REG_SETTINGS + "FacecameraFrameRate";
@@ -727,7 +727,7 @@ namespace EvdeLio
         public const string DEF_REGNAME_ONSHI_AUTH_DEBUG_GETREFERRALLIST_INFO = REG_SETTINGS + "OnshiAuthDebugGetreferrallistInfo";
         public const string DEF_REGNAME_PAIR_CARDREADER_DEVICE_NAME = REG_SETTINGS + "PairCardreaderDeviceName";
         public const string DEF_REGNAME_ONSHI_AUTH_DEBUG_CHECKSP_RESULT = REG_SETTINGS + "OnshiAuthDebugCheckspResult";
-        public const string DEF_REGNAME_PROVIIDING_LIMIT_INFORMATION_MESSAGE = REG_MESSAGE + "ProviidingLimitInformationMessage";
+        public const string DEF_REGNAME_PROVIDING_LIMIT_INFORMATION_MESSAGE = REG_MESSAGE + "ProviidingLimitInformationMessage";
         public const string DEF_REGNAME_SELECT_INFORMATION_TITLE = REG_MESSAGE + "SelectInformationTitle";
         public const string DEF_REGNAME_SELECT_INFORMATION_MESSAGE = REG_MESSAGE + "SelectInformationMessage";
         public const string DEF_REGNAME_PROVISION_COMPLETE_TITLE = REG_MESSAGE + "ProvisionCompleteTitle";
@@ -1154,7 +1154,7 @@ namespace EvdeLio
         internal static string _DEF_MNP_MAINTENANCE_TITLE = "ただいま\\nメンテナンス中です";
         internal static string _DEF_ERRMSG_017 = "資格情報記載の保険者に問い合わせてください。";
         internal static string _DEF_ERRMSG_018 = "顔認証付きカードリーダーの管理者にお問い合わせください。";
-        internal static string _DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG = "処理に時間がかかっています。\\n終了ボタンを押し、受付窓口ま\\nでお越しください。";
+        internal static string _DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG = "処理に時間がかかっています。\\n終了ボタンを押し、受付窓口ま\\nでお越しください。";
         internal static string _DEF_ERRMSG_FACE_CAMERA_UNMATCH = "顔認証カメラを確認できません\\nでした。\\n終了ボタンを押し、受付窓口ま\\nでお越しください。";
         internal static string _DEF_DIAGNOSIS_CONSENT_CONFIRMATION_MESSAGE = "過去の診療・お薬の情報を\\n提供しますか。";
         internal static string _DEF_ISSUANCE_FORM_MESSAGE = "処方箋の受け取り方法を\\n選んでください。";
@@ -1193,7 +1193,7 @@ namespace EvdeLio
         internal static string _DEF_ONSHI_AUTH_DEBUG_GETCONSENTRECORD_INFO = @"C:\testdata\ConsentRecord.xml";
         internal static string _DEF_ONSHI_AUTH_DEBUG_GETREFERRALLIST_INFO = @"C:\testdata\ReferralList.xml";
         internal static string _DEF_PAIR_CARDREADER_DEVICE_NAME = "";
-        internal static string _DEF_PROVIIDING_LIMIT_INFORMATION_MESSAGE = "限度額の情報を提供しますか。";
+        internal static string _DEF_PROVIDING_LIMIT_INFORMATION_MESSAGE = "限度額の情報を提供しますか。";
         internal static string _DEF_SELECT_INFORMATION_TITLE = "提供する情報を\\n選んでください";
         internal static string _DEF_SELECT_INFORMATION_MESSAGE = "医療機関に提供する情報を\\n選んでください。";
         internal static string _DEF_PROVISION_COMPLETE_TITLE = "情報の登録が\\n完了しました";

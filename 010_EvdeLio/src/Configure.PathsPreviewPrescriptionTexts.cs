@@ -915,13 +915,13 @@ namespace EvdeLio
 		/// <summary>
 		/// 12.4.86　画面下道案内　規定時間規定回数処理タイムアウトエラー発生時
 		/// </summary>
-		public static string DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG
+		public static string DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG
 		{
 			get
 			{
 				// 文字型のデフォルト値定義
 				string milleniumValue = getStringValue(
-				  DEF_REGNAME_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG);
+				  DEF_REGNAME_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG);
 
 				// 取得不可の場合に登録を試行
 				if (milleniumValue == null)
@@ -931,12 +931,12 @@ namespace EvdeLio
 					{
 						// 文字型レジストリへの保存値定義
 						setStringValue(
-						  DEF_REGNAME_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG,
-						  _DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG);
-						// The default comes from _DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG.
+						  DEF_REGNAME_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG,
+						  _DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG);
+						// The default comes from _DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG.
 						// The property, key and field share the same spelling and have to be kept
 						// in step when renamed.
-						milleniumValue = _DEF_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG;
+						milleniumValue = _DEF_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG;
 
 					}
 					catch (Exception e)
@@ -948,7 +948,7 @@ namespace EvdeLio
 			}
 			set
 			{
-				setStringValue(DEF_REGNAME_ONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG, value);
+				setStringValue(DEF_REGNAME_CONNECTION_PROCESS_TIMEOUT_NAVIGATION_ERRMSG, value);
 			}
 		}
 		#endregion

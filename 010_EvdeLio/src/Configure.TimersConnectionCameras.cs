@@ -271,16 +271,16 @@ namespace EvdeLio
         /// <summary>
         /// デフォルトの接続待機タイマー
         /// </summary>
-        public static Int32 DEF_TIMER_FOR_WAITING_CONNCTION
+        public static Int32 DEF_TIMER_FOR_WAITING_CONNECTION
         {
             get
             {
-                Int32 val = getInt32Value( DEF_REGNAME_TIMER_FOR_WAITING_CONNCTION );
+                Int32 val = getInt32Value( DEF_REGNAME_TIMER_FOR_WAITING_CONNECTION );
                 if ( val == DEF_GETINTVALUE_FAIL )
                 {
                     try
                     {
-                        setInt32Value( DEF_REGNAME_TIMER_FOR_WAITING_CONNCTION, 100 );
+                        setInt32Value( DEF_REGNAME_TIMER_FOR_WAITING_CONNECTION, 100 );
                         val = 100;
                     }
                     catch ( Exception exp )
@@ -293,7 +293,7 @@ namespace EvdeLio
             }
             set
             {
-                setInt32Value( DEF_REGNAME_TIMER_FOR_WAITING_CONNCTION, value );
+                setInt32Value( DEF_REGNAME_TIMER_FOR_WAITING_CONNECTION, value );
             }
         }
 

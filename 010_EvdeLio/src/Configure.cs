@@ -12,13 +12,13 @@ namespace EvdeLio
         /// next read. Changing a default only affects installs where the text is still missing; a
         /// text already stored keeps its value.
         /// </summary>
-        public static string DEF_PROVIIDING_LIMIT_INFORMATION_MESSAGE
+        public static string DEF_PROVIDING_LIMIT_INFORMATION_MESSAGE
         {
             get
             {
                 // Only null counts as missing. Any non-null result from getStringValue is returned
                 // exactly as read, and the default is not applied.
-                string ret = getStringValue(DEF_REGNAME_PROVIIDING_LIMIT_INFORMATION_MESSAGE);
+                string ret = getStringValue(DEF_REGNAME_PROVIDING_LIMIT_INFORMATION_MESSAGE);
                 if (ret == null)
                 {
                     try
@@ -27,8 +27,8 @@ namespace EvdeLio
                         // it has been stored. If setStringValue throws, ret stays null and the
                         // getter returns null, and the next read tries the write again. Swapping
                         // the two lines would show the default while leaving the store without it.
-                        setStringValue(DEF_REGNAME_PROVIIDING_LIMIT_INFORMATION_MESSAGE, _DEF_PROVIIDING_LIMIT_INFORMATION_MESSAGE);
-                        ret = _DEF_PROVIIDING_LIMIT_INFORMATION_MESSAGE;
+                        setStringValue(DEF_REGNAME_PROVIDING_LIMIT_INFORMATION_MESSAGE, _DEF_PROVIDING_LIMIT_INFORMATION_MESSAGE);
+                        ret = _DEF_PROVIDING_LIMIT_INFORMATION_MESSAGE;
                     }
                     catch (Exception e)
                     {
@@ -45,7 +45,7 @@ namespace EvdeLio
             // default write in the getter. The value goes to setStringValue unchanged.
             set
             {
-                setStringValue(DEF_REGNAME_PROVIIDING_LIMIT_INFORMATION_MESSAGE, value);
+                setStringValue(DEF_REGNAME_PROVIDING_LIMIT_INFORMATION_MESSAGE, value);
             }
         }
         /// <summary>
