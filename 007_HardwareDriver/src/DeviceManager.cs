@@ -22,7 +22,7 @@ namespace HardwareDriver
         /// Must be called before any lookup. Until then, and after Dispose, every lookup returns
         /// false or an empty string. Each call replaces the previous snapshot.
         /// </summary>
-        public void GetDviceManagerList()
+        public void GetDeviceManagerList()
         {
             this.deviceNameList = new List<string>();
             this.deviceIDList = new List<string>();

@@ -292,7 +292,7 @@ namespace HardwareDriver
                 if (nfc2PhoneOn)
                 {
                     // 復旧後はデバイスインスタンス検証
-                    devMgr.GetDviceManagerList();
+                    devMgr.GetDeviceManagerList();
                     if(!devMgr.GetDeviceInstancePathValid(hw_DeviceInstancePath_Nfc2))
                     {
                         nfc2PhoneOn = false;
@@ -472,7 +472,7 @@ namespace HardwareDriver
                 if (nfc1CardOn)
                 {
                     // 復旧後はデバイスインスタンス検証
-                    devMgr.GetDviceManagerList();
+                    devMgr.GetDeviceManagerList();
                     if (!devMgr.GetDeviceInstancePathValid(hw_DeviceInstancePath_Nfc1))
                     {
                         nfc1CardOn = false;

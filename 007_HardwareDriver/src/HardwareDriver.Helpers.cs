@@ -197,7 +197,7 @@ namespace HardwareDriver
             while (true)
             {
                 WDTReset_ProcBody();
-                dm.GetDviceManagerList();
+                dm.GetDeviceManagerList();
                 if (found())
                 {
                     return true;
@@ -358,7 +358,7 @@ namespace HardwareDriver
                 string portName;
                 using (DeviceManager dm = new DeviceManager())
                 {
-                    dm.GetDviceManagerList();
+                    dm.GetDeviceManagerList();
                     portName = dm.GetCOMPortByDeviceID(deviceId);
                 }
                 if (string.IsNullOrEmpty(portName))

@@ -51,7 +51,7 @@ namespace HardwareDriver
                 }
                 // The device list is fetched again on every pass, so a device that appears after
                 // power-on is seen on a later pass.
-                devMgr.GetDviceManagerList();
+                devMgr.GetDeviceManagerList();
                 // Any path other than the dummy value is treated as already known, and it only has
                 // to be valid again. The dummy value means no path has been found yet, so the
                 // device is looked up by name instead.

@@ -281,7 +281,7 @@ namespace HardwareDriver
                 // デバイスマネージャーのリスト取得
                 EvdeLio.ReaderLog.Debug("DeviceValidCheck_Proc デバイスマネージャーのリスト取得");
                 var devMan = new DeviceManager();
-                devMan.GetDviceManagerList();
+                devMan.GetDeviceManagerList();
 
                 // LCD接続確認
                 int lcdResult = CheckDeviceStatus(devMan, hw_DeviceNameLCD, 1, DeviceSearchType.ByName);

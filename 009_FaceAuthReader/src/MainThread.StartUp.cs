@@ -274,7 +274,7 @@ namespace FaceAuthReader
             DeviceManager deviceManager = new DeviceManager();
             var deviceInstancePath = Configure.DEF_HW_DEVICEID_AUDIOCODEC;
 
-            deviceManager.GetDviceManagerList();
+            deviceManager.GetDeviceManagerList();
 
             // ① AudioRoutingManager 起動
             this.mAudioManager.Start();

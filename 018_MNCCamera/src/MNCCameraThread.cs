@@ -268,7 +268,7 @@ namespace MNCCamera
             {
                 ReaderLog.Info("F0101.sts={0}({0:d}),evt={1}({1:d})", fThisStatus, evt);
                 fCamera.Open();
-                if (!fCamera.IsOpend())
+                if (!fCamera.IsOpened())
                 {
                     cameraError();
                     return 0;
@@ -354,7 +354,7 @@ namespace MNCCamera
             ReaderLog.Info("F9999.sts={0}({0:d}),evt={1}({1:d})", fThisStatus, evt);
             try
             {
-                if (fCamera != null && fCamera.IsOpend())
+                if (fCamera != null && fCamera.IsOpened())
                 {
                     fCamera.Release();
                 }

@@ -621,7 +621,7 @@ namespace MNCCamera
             // Place a breakpoint here to observe the failures.
         }
 
-        public bool IsOpend()
+        public bool IsOpened()
         {
             return isOpend;
         }

@@ -288,7 +288,7 @@ namespace MonitoringTool
             bool result = true;
 
             // デバイスマネージャから情報をリストにいれる。
-            _deviceManager.GetDviceManagerList();
+            _deviceManager.GetDeviceManagerList();
 
             // 各デバイスの存在チェック
             if (FACE_CAMERA_CHECK_FLAG == true)
