@@ -160,6 +160,37 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FuncDecode_OpenFrame_EndsAtTheKeyRowAndRejectsAStartPastTheArea()
+        {
+            var v = Panel(3, 2);
+            v.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.HW_Key_1, null);
+            v.VarCDCTool_Multi.MutualData = new int[3, 3];
+            const string format = "0x03,0:0x08,2:X,4:Y,5:DATA,6;DECODECUTS,2";
+            // the first packet fills the whole area; the second cut must not reach the key row
+            var frame = new System.Collections.Generic.List<byte>(Packet(6, 1, 2, 3, 4, 5, 6));
+            frame.AddRange(Packet(6, 7, 8, 9));
+            Assert.True(new DecodeMethod_V3(ref v).Parse_NewOpen_Data_HID(frame, format));
+            Assert.Equal(new int[,] { { 1, 4, 0 }, { 2, 5, 0 }, { 3, 6, 0 } }, v.VarCDCTool_Multi.MutualData);
+
+            var outside = Packet(6, 99);
+            outside[4] = 3;   // column 3 of a 3-column area
+            Assert.False(new DecodeMethod_V3(ref v).Parse_NewOpen_Data_HID(new System.Collections.Generic.List<byte>(outside), format));
+        }
+
+        [Fact]
+        public void FuncDecode_SelfFrame_EndsWhenThePacketsRunOut()
+        {
+            var v = Panel(3, 2);
+            // length 0x0C gives five 16-bit values a packet; DECODECUTS says two packets, one came
+            var frame = new System.Collections.Generic.List<byte>(Packet(6, 1, 2, 3, 4, 5));
+            Assert.True(new DecodeMethod_V3(ref v).Parse_CDC_SelfRawData(frame,
+                "0x03,0:0x0C,2:TYPE,2:INDEX,3:DATA,6;DATA_RESOLUTION_SELF,_16_Bits:CDC_SIGNED_SELF,_Signed:DECODECUTS,2"));
+
+            Assert.Equal(new[] { 1, 2, 3 }, v.VarCDCTool_Multi.SelfData[enSelf.X]);
+            Assert.Equal(new[] { 4, 5 }, v.VarCDCTool_Multi.SelfData[enSelf.Y]);
+        }
+
+        [Fact]
         public void PacketCore_WifiFrame_GoesToTheDecoderOfTheCurrentDecodeType()
         {
             var v = Panel(2, 2);

@@ -81,6 +81,31 @@ namespace Program.Tests
             Assert.Equal(DataRowState.Unchanged, viaExtension.Rows[0].RowState);
         }
 
+        [Fact]
+        public void ListToDataTable_TakesANullableProperty()
+        {
+            DataTable table = new[] { new Reading { Name = "X0", Value = 5 }, new Reading { Name = "X1", Value = null } }.ListToDataTable();
+            Assert.Equal(typeof(int), table.Columns["Value"].DataType);
+            Assert.Equal(5, table.Rows[0]["Value"]);
+            Assert.Equal(DBNull.Value, table.Rows[1]["Value"]);
+        }
+
+        [Fact]
+        public void StringToByteArray_SkipsTheSpacesBetweenBytePairs()
+        {
+            byte[] data = ArrayTool.StringToByteArray("1A 2B 3C");
+            Assert.Equal(64, data.Length);
+            Assert.Equal(new byte[] { 0x1A, 0x2B, 0x3C, 0 }, new ArraySegment<byte>(data, 0, 4));
+        }
+
+        [Fact]
+        public void SendCMD_Format_KeepsACommaAfterAnArray()
+        {
+            var common = new MultiCommon_VAR();
+            Assert.Equal("0x01,0x02,0x03,A", common.SendCMD_Format(new byte[] { 1, 2 }, 3, "A"));
+            Assert.Equal("0x10,0x20,0x05", common.SendCMD_Format(new[] { 0x10, 0x20 }, (byte)5));
+        }
+
         static string WriteLog(string text)
         {
             string file = Path.Combine(Path.GetTempPath(), "touchlog_" + Path.GetRandomFileName() + ".txt");
@@ -133,6 +158,19 @@ namespace Program.Tests
             Assert.True(log.Transfer_Painting(employee, 5, out var paint));
             Assert.Equal(new byte[] { 0x00, 0x1F, 0xFF, 0x7E }, paint);
             Assert.False(log.Transfer_Painting(employee, 9, out paint));
+        }
+
+        [Fact]
+        public void ParseLog_PaintingFrameIsReadFromALogWithAByteOrderMark()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "touchlog_" + Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(file, "#5@1ms\r\nPaint\r\n00,1F,\r\n#6@2ms\r\nPaint\r\n7E,\r\n", new UTF8Encoding(true));
+            var log = new ParseLog();
+            var employee = new _FileEmployee { FileName = file };
+            log.Capture_All_TagID(file, ref employee.ID_Table);
+
+            Assert.True(log.Transfer_Painting(employee, 6, out var paint));
+            Assert.Equal(new byte[] { 0x7E }, paint);
         }
 
         [Fact]
