@@ -289,7 +289,7 @@ namespace CommonExt
             error_code = 0;
             if (_buf[0] != 0) //Error
             {
-                error_code = (int)((-0x100) | _buf[0]);
+                error_code = (-0x100) | _buf[0];
                 CommonFlowLog.tp_err("[WiFi]", String.Format("Remote device operation failed, err: {0}\n", error_code));
                 if (error_code != -203)
                     return error_code;
