@@ -201,7 +201,7 @@ namespace CyveNex {
                 for (int iCell = 0, Each_Data_Range = Data_0_Idx; iCell < SettingCell; iCell++, Each_Data_Range += 2) {
                     // Key values are kept as int, so they stay in 0..65535, unlike the signed raw
                     // tables.
-                    LocalVariable.VarCDCTool_Multi.MutualKey[iCell] = (((byte)InBuffer[Each_Data_Range + 1]) << 8) + (byte)InBuffer[Each_Data_Range];
+                    LocalVariable.VarCDCTool_Multi.MutualKey[iCell] = (InBuffer[Each_Data_Range + 1] << 8) + InBuffer[Each_Data_Range];
                 }
 
                 // Key_CDC frames also feed the short test. Dic_ShortValue must already be
@@ -215,7 +215,7 @@ namespace CyveNex {
                     for (int iCell = 0; iCell < LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts; iCell++) {
                         LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Key].ListArray.Add(LocalVariable.VarCDCTool_Multi.MutualKey[iCell]);
                     }
-                    int tmp_GetShortData_Y = ((byte)InBuffer[Data_Last_Idx] << 8) + (byte)InBuffer[Data_Last_Idx - 1];
+                    int tmp_GetShortData_Y = (InBuffer[Data_Last_Idx] << 8) + InBuffer[Data_Last_Idx - 1];
                     LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Max_RX].ListArray.Add(tmp_GetShortData_Y);
                 }
             }
@@ -227,7 +227,7 @@ namespace CyveNex {
                     int SettingCell = LocalVariable.VarCDCTool_Multi.SelfKey[SelfData].Length;
 
                     for (int iCell = 0; iCell < SettingCell; iCell++) {
-                        LocalVariable.VarCDCTool_Multi.SelfKey[SelfData][iCell] = (((byte)InBuffer[tmp_iOffset + 1]) << 8) + (byte)InBuffer[tmp_iOffset];
+                        LocalVariable.VarCDCTool_Multi.SelfKey[SelfData][iCell] = (InBuffer[tmp_iOffset + 1] << 8) + InBuffer[tmp_iOffset];
                         tmp_iOffset += 2;
                     }
                 }
@@ -384,7 +384,7 @@ namespace CyveNex {
                     if (tmp_iOffset >= buffersize) {
                         return false;
                     }
-                    LocalVariable.VarCDCTool_Multi.MutualKey[iCell] = (((byte)InBuffer[tmp_iOffset + 1]) << 8) + (byte)InBuffer[tmp_iOffset];
+                    LocalVariable.VarCDCTool_Multi.MutualKey[iCell] = (InBuffer[tmp_iOffset + 1] << 8) + InBuffer[tmp_iOffset];
                     tmp_iOffset += 2;
                 }
 
@@ -399,7 +399,7 @@ namespace CyveNex {
                     }
                     // The last two bytes of the whole buffer, high byte last, are the Max_RX
                     // value.
-                    int tmp_GetShortData_Y = ((byte)InBuffer[buffersize - 1] << 8) + (byte)InBuffer[buffersize - 2];
+                    int tmp_GetShortData_Y = (InBuffer[buffersize - 1] << 8) + InBuffer[buffersize - 2];
                     LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Max_RX].ListArray.Add(tmp_GetShortData_Y);
                 }
             }
@@ -411,7 +411,7 @@ namespace CyveNex {
                         if (tmp_iOffset >= buffersize) {
                             return false;
                         }
-                        LocalVariable.VarCDCTool_Multi.SelfKey[SelfData][iCell] = (((byte)InBuffer[tmp_iOffset + 1]) << 8) + (byte)InBuffer[tmp_iOffset];
+                        LocalVariable.VarCDCTool_Multi.SelfKey[SelfData][iCell] = (InBuffer[tmp_iOffset + 1] << 8) + InBuffer[tmp_iOffset];
                         tmp_iOffset += 2;
                     }
                 }

@@ -133,7 +133,7 @@ namespace CyveNex
                             LocalVariable.VarCDCTool_Multi.MutualData[axis_y, axis_x] = (sbyte)InBuffer[tmpInt];
                         }
                         else
-                            LocalVariable.VarCDCTool_Multi.MutualData[axis_y, axis_x] = (byte)InBuffer[tmpInt];
+                            LocalVariable.VarCDCTool_Multi.MutualData[axis_y, axis_x] = InBuffer[tmpInt];
 
                     }
 
@@ -288,7 +288,7 @@ namespace CyveNex
                                     LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][tmpXIndex] = (sbyte)InBuffer[tmpInt];
                                 }
                                 else
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][tmpXIndex] = (byte)InBuffer[tmpInt];
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][tmpXIndex] = InBuffer[tmpInt];
                             }
                             else
                             {
@@ -299,7 +299,7 @@ namespace CyveNex
                                     LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][XY_Axis] = (sbyte)InBuffer[tmpInt];
                                 }
                                 else
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][XY_Axis] = (byte)InBuffer[tmpInt];
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][XY_Axis] = InBuffer[tmpInt];
                             }
                         }
                         else if (InBuffer[ElementIndex] == 1)
@@ -309,7 +309,7 @@ namespace CyveNex
                                 LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][tmpXIndex] = (sbyte)InBuffer[tmpInt];
                             }
                             else
-                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][tmpXIndex] = (byte)InBuffer[tmpInt];
+                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][tmpXIndex] = InBuffer[tmpInt];
                         }
                     }
                     tmpXIndex++;

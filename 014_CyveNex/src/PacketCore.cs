@@ -838,12 +838,12 @@ namespace CyveNex
                 {
                     if (Wifi_Var.packetType == 1)
                     {
-                        if (Wifi_Var.AsyncSend((byte)1, ref buf, iSendLen) < 0)
+                        if (Wifi_Var.AsyncSend(1, ref buf, iSendLen) < 0)
                             throw new OperationCanceledException("AsyncSend failed");
                     }
                     else
                     {
-                        if (Wifi_Var.AsyncSend((byte)0, ref buf, iSendLen) < 0)
+                        if (Wifi_Var.AsyncSend(0, ref buf, iSendLen) < 0)
                             throw new OperationCanceledException("AsyncSend failed");
                         // Only a Command_Response_R packet with 0xA3 in byte 1 and 0x00 in byte 3
                         // waits for an ACK; all other packets start the listener.
