@@ -740,7 +740,7 @@ namespace CyveNex
             var strReadCMDFormat = strReadCMD.ToUpper().Split(';');
             var strsetCheckCMDPacket = new List<string>(strReadCMDFormat[0].Split(':'));
             var strsetAnalysisType = strReadCMDFormat[1].Split(':');
-            int iDataLen = 64;
+            int iDataLen = USB_PACKET_SIZE;
             // The checks run only when byte 0 is Command_Response_R; any other report goes
             // straight to the decoder with length 64. A 0xAD in byte 1 ends the analysis with
             // success and no decoding.

@@ -1024,7 +1024,7 @@ namespace CyveNex
                 {
                     USBHID_DATA BuffVar = new USBHID_DATA();
                     BuffVar.NowDevStatus = DevStatus.None;
-                    BuffVar.UI_Idx = -1;
+                    BuffVar.UI_Idx = INVALID_VALUE;
                     StaticVar.lsMain_USBDevInfo[nCounter++] = BuffVar;
                 }
                 bResult = true;
