@@ -347,28 +347,28 @@ namespace CommonExt
         /// </summary>
         public bool AddVab(string strVab)
         {
-            var Sus_Fal = false;
+            var isAdded = false;
             strVab = strVab.ToUpper();
             if (!ICMemory.ContainsKey(strVab))
             {
                 ICMemory.Add(strVab, (byte)0);
-                Sus_Fal = true;
+                isAdded = true;
             }
-            return Sus_Fal;
+            return isAdded;
         }
         /// <summary>
         /// Val is used only when the name is new. An existing value is never overwritten.
         /// </summary>
         public bool AddVab(string strVab, byte Val)
         {
-            var Sus_Fal = false;
+            var isAdded = false;
             strVab = strVab.ToUpper();
             if (!ICMemory.ContainsKey(strVab))
             {
                 ICMemory.Add(strVab, Val);
-                Sus_Fal = true;
+                isAdded = true;
             }
-            return Sus_Fal;
+            return isAdded;
         }
         #endregion
 

@@ -294,12 +294,12 @@ namespace CommonExt
         }
 
         /// <summary>
-        /// lineNumber is a byte offset from the stream start, not a line count. Call this only
-        /// before the reader has read, because its buffer is not discarded.
+        /// byteOffset counts bytes from the stream start. Call this only before the reader has
+        /// read, because its buffer is not discarded.
         /// </summary>
-        public void LineCntShift_1(StreamReader SR, long lineNumber)
+        public void LineCntShift_1(StreamReader SR, long byteOffset)
         {
-            SR.BaseStream.Seek(lineNumber, SeekOrigin.Begin);
+            SR.BaseStream.Seek(byteOffset, SeekOrigin.Begin);
         }
 
         /// <summary>
