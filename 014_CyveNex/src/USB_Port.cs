@@ -774,9 +774,9 @@ namespace CyveNex
                             if (Str_Buf.ToUpper().Contains("PORT_#") == true)
                             {
                                 //INTEL 7 port
-                                string Str_1 = Str_Buf.Substring(6, 4);
-                                int I_2 = Int32.Parse(Str_1);
-                                My_PortID = I_2.ToString();
+                                string strPortNumber = Str_Buf.Substring(6, 4);
+                                int iPortNumber = Int32.Parse(strPortNumber);
+                                My_PortID = iPortNumber.ToString();
                             }
                             else if (Str_Buf.Contains("0000.0014") == true)
                             {
