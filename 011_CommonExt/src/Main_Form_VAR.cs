@@ -54,7 +54,7 @@ namespace CommonExt
                     // Assume a console, then clear the flag if probing it throws.
                     _console_present = true;
                     // Reading the window height fails when the process has no console.
-                    try { int foo = Console.WindowHeight; }
+                    try { _ = Console.WindowHeight; }
                     catch (IOException) { _console_present = false; }
                 }
                 return _console_present.Value;
