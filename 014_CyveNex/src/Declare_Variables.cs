@@ -272,7 +272,7 @@ namespace CyveNex
 					{
 						isOK = HIDD_Set_OutputReport(WriteHandle,
 							pBuffer,
-							uLen + 1);//+1 : Add Report ID length = 1.
+							uLen);//Byte 0 already holds the Report ID.
 						break;
 					}
 				case USB_ReportID.HID_SetFeature:
