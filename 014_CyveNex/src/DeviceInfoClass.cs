@@ -280,8 +280,8 @@ public static class DeviceInfoClass
 		}
 
 		Static_HID.SetupDiDestroyDeviceInfoList(hPreInfoSet);
-		// The result is the last recorded Win32 error, not a dedicated success value.
-		return (WinErrors)Marshal.GetLastWin32Error();
+		// The loop ends when SetupDiEnumDeviceInfo runs out of devices (ERROR_NO_MORE_ITEMS): a normal end.
+		return WinErrors.ERROR_SUCCESS;
 	}
 
 	/// <summary>
