@@ -24,7 +24,7 @@ namespace FaceAuthReader
             ReaderLog.Info("F0541 Execute.");
             ReaderLog.Info("BuzzerRingingTimer stop");
             // Any running buzzer timer is stopped first; startBuzzerOnTimer restarts it at the end
-            // with the buzz time chosen below.
+            // with the buzz time chosen below (NONE leaves it stopped).
             BuzzerRingingTimer.Stop();
 
             // The flag is set as soon as a selection arrives and cleared again below only when
@@ -210,8 +210,8 @@ namespace FaceAuthReader
             msg.getMsgBody(ref msgObj);
             BuzzTime buzzerTime = BuzzTime.NONE;
 
-            // The finally block makes sure the buzzer is always restarted with whatever buzzerTime
-            // holds; if nothing assigned it, NONE is used.
+            // The finally block restarts the buzzer with whatever buzzerTime holds; if nothing
+            // assigned it, NONE leaves it stopped.
             try
             {
                 // 初期表示時：「受付済み」

@@ -360,8 +360,7 @@ namespace FaceAuthReader
             switch (buzzTimePattern)
             {
                 case BuzzTime.NONE:
-                    BuzzerRingingTimer.Interval = mBuzzPattternNone;       // なし
-                    break;
+                    return;                                             // なし（タイマを起動しない）
                 case BuzzTime.DO:
                     BuzzerRingingTimer.Interval = mBuzzPatternDo;       // ブザ音
                     break;
