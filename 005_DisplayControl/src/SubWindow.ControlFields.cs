@@ -731,6 +731,10 @@ namespace DisplayControl
 
         //管理者ツール
         internal AdminWindowUserControl adminUC = new AdminWindowUserControl();
+        internal Button patientRestartButton = new Button();
+        internal Button settingToolButton = new Button();
+        internal Button closeButton = new Button();
+        internal Button shutdownButton = new Button();
 #endregion
 
 #region 画面部品のイベント設定
@@ -914,13 +918,9 @@ namespace DisplayControl
             AttachOperationEndHandlers(PinReaining_AbortButton_Pressed);
 
             //管理者ツール
-            Button patientRestartButton = new Button();
             AttachPressedHandlers(patientRestartButton, patientRestartBtn_MouseEnter, patientRestartBtn_Click, patientRestartBtn_Click);
-            Button settingToolButton = new Button();
             AttachPressedHandlers(settingToolButton, settingToolBtn_MouseEnter, settingToolBtn_Click, settingToolBtn_Click);
-            Button closeButton = new Button();
             AttachPressedHandlers(closeButton, btnClose_MouseEnter, btnClose_Click, btnClose_Click);
-            Button shutdownButton = new Button();
             AttachPressedHandlers(shutdownButton, shutdownBtn_MouseEnter, shutdownBtn_Click, shutdownBtn_Click);
         }
 
