@@ -19,12 +19,12 @@ namespace DisplayControl
 			}
 			else
 			{
-                return true;
+                return false;
 			}
         }
         /// <summary>
-        /// Every caller shown runs this inside Dispatcher.Invoke before disableAllTabItem, so the
-        /// status is stored on the UI thread ahead of the page swap.
+        /// Every caller shown runs this inside Dispatcher.Invoke before disableAllTabItem, so a
+        /// status that passes isPreviousPageSt is stored on the UI thread ahead of the page swap.
         /// </summary>
         public void setPreviousPageSt(int currentSt)
         {
