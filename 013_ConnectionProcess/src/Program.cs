@@ -63,9 +63,6 @@ namespace ConnectionProcess
         {
             try
             {
-                m_sysMutex.ReleaseMutex();
-                m_sysMutex.Close();
-
                 Exception e = (Exception)args.ExceptionObject;
                 ReaderLog.Fatal("想定外異常発生");
                 ReaderLog.Fatal(e.ToString());
@@ -80,6 +77,11 @@ namespace ConnectionProcess
                 {
                     ReaderLog.Fatal("プロセス初期化前の想定外異常");
                 }
+
+                // Released after the log: off the Main thread, which owns the mutex, ReleaseMutex
+                // throws.
+                m_sysMutex.ReleaseMutex();
+                m_sysMutex.Close();
             }
             catch (Exception ue)
             {

@@ -342,6 +342,30 @@ namespace Program.Tests
             Exit();
         }
 
+        // An unhandled exception on a thread other than Main, which owns the single-instance mutex,
+        // is logged (the log set-up that ships with the program).
+        [Fact]
+        public void AnUnhandledExceptionOffTheMainThreadIsLogged()
+        {
+            NLog.LogManager.Configuration = new NLog.Config.XmlLoggingConfiguration(Path.Combine(Path.GetDirectoryName(Exe()), "NLog.config"));
+            ReaderLog.startLog();
+            var program = System.Reflection.Assembly.LoadFrom(Exe()).GetType("ConnectionProcess.Program");
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            string marker = "unhandled-" + Guid.NewGuid().ToString("N");
+            using (var mutex = new Mutex(true))
+            {
+                program.GetField("m_sysMutex", flags).SetValue(null, mutex);
+                var worker = new Thread(() => program.GetMethod("CurrentDomain_UnhandledException", flags)
+                    .Invoke(null, new object[] { null, new UnhandledExceptionEventArgs(new InvalidOperationException(marker), true) }));
+                worker.Start();
+                Assert.True(worker.Join(10000));
+                mutex.ReleaseMutex();
+            }
+            NLog.LogManager.Flush();
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "Error_" + DateTime.Now.ToString("yyyy-MM-dd") + ".log");
+            Assert.Contains(marker, File.ReadAllText(log));
+        }
+
         // A wrong collation number (E02): the card answers a code of the group that 009 F0205
         // retries (RES_PICT_*, which 013 F0103 fetches verification number B for).
         [Fact]
