@@ -189,10 +189,11 @@ namespace FanWatchdogTool
             Log.Info("FAN制御実行: MANUAL適用 pwm={0}", settings.RecoveryPwm);
 
             // A stop request during the recovery wait ends the sequence early with StopRequested.
+            // The token is already cancelled here, so the AUTO switch runs without it.
             if (WaitForCancellation(cancellationToken, settings.RecoveryWaitMs))
             {
                 Log.Info("停止要求を受信したため、AUTO制御へ戻して終了します。");
-                TryExecuteOnce(() => SetAutoRpm(settings.AutoMinRpm, settings.AutoMaxRpm), "FAN AUTO設定", cancellationToken);
+                TryExecuteOnce(() => SetAutoRpm(settings.AutoMinRpm, settings.AutoMaxRpm), "FAN AUTO設定", CancellationToken.None);
                 return RecoveryFlowResult.StopRequested;
             }
 

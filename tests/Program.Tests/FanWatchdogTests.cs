@@ -129,5 +129,29 @@ namespace Program.Tests
             Assert.True(t.Join(10000));
             Assert.Equal(0, ran);
         }
+
+        // A stop during the recovery wait (5000 ms by default) returns the fan from MANUAL to AUTO.
+        [Fact]
+        public void StopDuringTheRecoveryWaitReturnsTheFanToAuto()
+        {
+            var main = System.Reflection.Assembly.Load("FanWatchdogTool").GetType("FanWatchdogTool.Program")
+                .GetMethod("Main", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            var fan = new Susi4.APIs.SusiFan.SusiFanControl();
+            Environment.SetEnvironmentVariable("SUSI4_FAN_RPM", "0");
+            try
+            {
+                var t = new Thread(() => main.Invoke(null, new object[] { new string[0] }));
+                t.Start();
+                for (int i = 0; i < 100 && fan.Mode != 2; i++) { Thread.Sleep(50); Susi4.APIs.SusiFan.SusiFanControlGetConfig(0x22000, ref fan); }
+                Assert.Equal(2u, fan.Mode);
+                Assert.Equal(0, (int)main.Invoke(null, new object[] { new[] { "--stop" } }));
+                Assert.True(t.Join(10000));
+            }
+            finally { Environment.SetEnvironmentVariable("SUSI4_FAN_RPM", null); }
+            Susi4.APIs.SusiLib.SusiLibInitialize();
+            Susi4.APIs.SusiFan.SusiFanControlGetConfig(0x22000, ref fan);
+            Susi4.APIs.SusiLib.SusiLibUninitialize();
+            Assert.Equal(3u, fan.Mode);
+        }
     }
 }
