@@ -581,7 +581,7 @@ namespace Setup
             var rules = new RegistrySecurity();
             var rule = new RegistryAccessRule(
                 new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null),   // ← これで "Users" を列挙
-                RegistryRights.FullControl,                  // 読取り/作成/削除/設定変更を包括
+                RegistryRights.ReadKey | RegistryRights.WriteKey,   // 値の読取り/設定、サブキーの作成
                 InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                 PropagationFlags.None,
                 AccessControlType.Allow
