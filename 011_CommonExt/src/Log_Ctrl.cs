@@ -7,7 +7,7 @@ namespace CommonExt
 {
     /// <summary>
     /// Writes text to the console when shown and to a file named ITS_Log_yyyy_MM_dd_HH_mm_ss.txt
-    /// when enabled.
+    /// (or ITS_Log_yyyy_MM_dd_HH_mm_ss_n.txt when that name is taken) when enabled.
     /// </summary>
     public class Log_Ctrl
     {
@@ -52,10 +52,11 @@ namespace CommonExt
             {
                 if (!Directory.Exists(Path.GetDirectoryName(m_str_log_path)))
                     Directory.CreateDirectory(Path.GetDirectoryName(m_str_log_path));
-                // File names have one-second resolution, and an existing file with the same name
-                // is deleted first.
-                if (File.Exists(m_str_log_path))
-                    File.Delete(m_str_log_path);
+                // File names have one-second resolution, so a name already taken (e.g. by another
+                // logger of the same folder in the same second) gets a _1, _2, ... suffix.
+                string str_log_name = m_str_log_path;
+                for (int i = 1; File.Exists(m_str_log_path); i++)
+                    m_str_log_path = Path.ChangeExtension(str_log_name, null) + string.Format("_{0}.txt", i);
                 m_fs_log = File.Create(m_str_log_path);
             }
             

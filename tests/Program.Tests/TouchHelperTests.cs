@@ -174,6 +174,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LogCtrl_TwoLoggersOfOneFolderInOneSecondEachKeepTheirOwnFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "itslog_" + Path.GetRandomFileName());
+            var first = new Log_Ctrl(true, dir, false);
+            var second = new Log_Ctrl(true, dir, false);
+            first.Write("first");
+            second.Write("second");
+            first.CloseFile();
+            second.CloseFile();
+
+            var texts = new List<string>();
+            foreach (string f in Directory.GetFiles(Path.GetDirectoryName(dir + "\\x"), "*ITS_Log_*"))
+                texts.Add(File.ReadAllText(f));
+            texts.Sort();
+            Assert.Equal(new[] { "first", "second" }, texts);
+        }
+
+        [Fact]
         public void BridgeSetting_ReadsHexAddressesAndVoltagesFromTheSettingIni()
         {
             string ini = Path.Combine(Path.GetTempPath(), "bridge_" + Path.GetRandomFileName() + ".ini");
