@@ -190,14 +190,15 @@ namespace CommonExt
 
         /// <summary>
         /// The wrappers discard the native return value, so callers cannot see whether the call
-        /// failed.
+        /// failed. A posted string goes as a copy in global memory (ANSI here, UTF-16 from the
+        /// params overload) that outlives the call; the window frees it with Marshal.FreeHGlobal.
         /// </summary>
         public void MultiDev_SendMSG(IntPtr hWnd, enWM_MSG Msg, IntPtr wParam, IntPtr lParam) { SendMessage(hWnd, Msg, wParam, lParam); }
         public void MultiDev_SendMSG(IntPtr hWnd, enWM_MSG Msg, IntPtr wParam, string lParam) { SendMessage(hWnd, Msg, wParam, lParam); }
         public void MultiDev_SendMSG(IntPtr hWnd, enWM_MSG Msg, string wParam, string lParam) { SendMessage(hWnd, Msg, wParam, lParam); }
         public void MultiDev_SendMSG(IntPtr hWnd, enWM_MSG Msg, string wParam, int lParam) { SendMessage(hWnd, Msg, wParam, lParam); }
         public void MultiDev_PostMSG(IntPtr hWnd, enWM_MSG Msg, IntPtr wParam, IntPtr lParam) { PostMessage(hWnd, Msg, wParam, lParam); }
-        public void MultiDev_PostMSG(IntPtr hWnd, enWM_MSG Msg, string wParam, string lParam) { PostMessage(hWnd, Msg, wParam, lParam); }
+        public void MultiDev_PostMSG(IntPtr hWnd, enWM_MSG Msg, string wParam, string lParam) { PostMessage(hWnd, Msg, Marshal.StringToHGlobalAnsi(wParam), Marshal.StringToHGlobalAnsi(lParam)); }
         public void MultiDev_SendMSG(IntPtr hWnd, uint Msg, uint wParam, int lParam) { SendMessage(hWnd, Msg, wParam, lParam); }
         /// <summary>
         /// In console mode, _para[0] is a MsgType. RefreshProgressbar expects (BarEmployee, int)
@@ -226,7 +227,7 @@ namespace CommonExt
                 if (strPara_3_Type.Equals(typeof(IntPtr)))
                     PostMessage((IntPtr)_para[0], (enWM_MSG)_para[1], (IntPtr)_para[2], (IntPtr)_para[3]);
                 else if (strPara_3_Type.Equals(typeof(string)))
-                    PostMessage((IntPtr)_para[0], (enWM_MSG)_para[1], (IntPtr)_para[2], (string)_para[3]);
+                    PostMessage((IntPtr)_para[0], (enWM_MSG)_para[1], (IntPtr)_para[2], Marshal.StringToHGlobalUni((string)_para[3]));
             }
         }
         /// <summary>
