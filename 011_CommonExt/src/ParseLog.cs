@@ -139,14 +139,13 @@ namespace CommonExt
                     bool isPass = String.IsNullOrEmpty(StartTag);
                     long tmp = 0;
                     long newTmp = 0;
+                    long charCnt = 0;
 
-                    while ((line = SR.ReadLine()) != null)
+                    while ((line = ReadLineCnt_1(SR, ref charCnt)) != null)
                     {
-                        // Reads StreamReader's non-public charPos, an index into its current
-                        // character buffer, so the sum tracks the file only within the first
-                        // buffer fill. If the field is absent, GetField returns null and this line
-                        // throws.
-                        newTmp = StartPosition + (int)SR.GetType().GetField("charPos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SR) + 1;
+                        // charCnt counts the characters read since StartPosition, line ends
+                        // included, so StartPosition + charCnt is where the next line starts.
+                        newTmp = StartPosition + charCnt + 1;
 
                         // StartTag is a regular expression. Once one line matches, every later
                         // line is kept until an end condition.
@@ -300,6 +299,26 @@ namespace CommonExt
         public void LineCntShift_1(StreamReader SR, long byteOffset)
         {
             SR.BaseStream.Seek(byteOffset, SeekOrigin.Begin);
+        }
+
+        /// <summary>
+        /// Reads one line ended by '\n' (a '\r' before it is dropped), as Capture_All_TagID splits
+        /// lines, and adds the characters read, the line end included, to charCount. Returns null
+        /// at end of file.
+        /// </summary>
+        private string ReadLineCnt_1(StreamReader SR, ref long charCount)
+        {
+            StringBuilder str_build = new StringBuilder();
+            Int32 c;
+            while ((c = SR.Read()) >= 0)
+            {
+                charCount++;
+                if (c == '\n') break;
+                str_build.Append((char)c);
+            }
+            if (c < 0 && str_build.Length == 0) return null;
+            if (str_build.Length > 0 && str_build[str_build.Length - 1] == '\r') str_build.Length--;
+            return str_build.ToString();
         }
 
         /// <summary>

@@ -174,6 +174,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ParseLog_EndTagPositionIsTheNextFrameTagPastTheReaderBuffer()
+        {
+            string file = WriteLog("ITS recorded log\n#1@10ms\n[MC:\n" + new string('1', 1500) + "\n#2@20ms\n[MC:\n0,\n");
+            var log = new ParseLog();
+            var employee = new _FileEmployee { FileName = file };
+            log.Capture_All_TagID(file, ref employee.ID_Table);
+
+            var lines = new List<string>();
+            Assert.True(log.SeekReadFileRange_EndTag_1(file, employee.ID_Table[1][0].Position, "#1@", "#2@", out long end, ref lines));
+            Assert.Equal(3, lines.Count);
+            Assert.Equal(employee.ID_Table[2][0].Position, end);
+        }
+
+        [Fact]
         public void LogCtrl_TwoLoggersOfOneFolderInOneSecondEachKeepTheirOwnFile()
         {
             string dir = Path.Combine(Path.GetTempPath(), "itslog_" + Path.GetRandomFileName());
