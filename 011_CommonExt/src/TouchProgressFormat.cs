@@ -372,7 +372,7 @@ namespace CommonExt
     {
       /// <summary>
       /// No placeholders, so this line is used as is. ADDR_Y comes before ADDR_X, and each takes a
-      /// single position instead of an L~H pair.
+      /// single position instead of an L~H pair. DATA_START gives the data start alone, with no ~end.
       /// </summary>
       public static string Format = "SIZE,3:ADDR_Y,4:ADDR_X,5:DATA_START,6;";
       /// <summary>
@@ -381,7 +381,7 @@ namespace CommonExt
       /// </summary>
       public static string ADDR_Y = "ADDR_Y,(.*)";
       public static string ADDR_X = "ADDR_X,(.*)";
-      public static string DATA_RANGE = "DATA_START,(.*)~(.*)";
+      public static string DATA_RANGE = "DATA_START,(.*)";
     }
     public static class CDC_RawData
     {

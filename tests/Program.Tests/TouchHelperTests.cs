@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using CommonExt;
 using ThirdPartyTools;
 using Xunit;
@@ -203,6 +204,15 @@ namespace Program.Tests
                 texts.Add(File.ReadAllText(f));
             texts.Sort();
             Assert.Equal(new[] { "first", "second" }, texts);
+        }
+
+        [Fact]
+        public void V3Format_DataStartFieldMatchesItsPattern()
+        {
+            string field = DecodeFormat.V3CDC_RawData.Format.TrimEnd(';').Split(':')[3];
+            Match m = Regex.Match(field, DecodeFormat.V3CDC_RawData.DATA_RANGE);
+            Assert.True(m.Success);
+            Assert.Equal("6", m.Groups[1].Value);
         }
 
         [Fact]
