@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO.Pipes;
 using System.Text;
 using System.Runtime.Serialization;
+using System.Reflection;
 
 namespace EvdeLio
 {
@@ -489,6 +490,37 @@ namespace EvdeLio
             public override Type BindToType(string assemblyName, string typeName)
             {
                 return m_t;
+            }
+        }
+
+        // 受信したメッセージボディーから、ボディーの型とそのフィールドで辿れる型だけを復元する
+        public class MsgBodyDeserializationBinder : SerializationBinder
+        {
+            private Dictionary<string, Type> m_types = new Dictionary<string, Type>();
+            public MsgBodyDeserializationBinder(Type bodyType)
+            {
+                addType(bodyType);
+            }
+
+            private void addType(Type t)
+            {
+                if (t.FullName == null || m_types.ContainsKey(t.FullName))
+                    return;
+                m_types.Add(t.FullName, t);
+                if (t.HasElementType)
+                    addType(t.GetElementType());
+                else if (!typeof(ISerializable).IsAssignableFrom(t))
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (!f.IsNotSerialized)
+                            addType(f.FieldType);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t;
+                if (m_types.TryGetValue(typeName, out t))
+                    return t;
+                throw new SerializationException("message body type not allowed: " + typeName);
             }
         }
 
@@ -1013,6 +1045,8 @@ namespace EvdeLio
 
                         if (useBinder)
                             b.Binder = new CopyDataObjectDataDeserializationBinder(typeof(T));
+                        else
+                            b.Binder = new MsgBodyDeserializationBinder(typeof(T));
 
                         return (T)b.Deserialize(ms);
                     }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using EvdeLio;
@@ -164,6 +166,67 @@ namespace Program.Tests
                 second.closeConnectProcess();
                 server.closeConnectProcess();
             }
+        }
+
+        [Serializable]
+        public class OtherBody
+        {
+            public static bool Built;
+            [OnDeserialized]
+            void Done(StreamingContext c) { Built = true; }
+        }
+
+        [Fact]
+        public void BodiesAreReadAsTheirSendersWriteThemAndNoOtherTypeIsBuilt()
+        {
+            // what 009 and 013 write: lists, enums, a nested enum, a picture, strings, floats, a device reply
+            var msg = new CommMessage();
+            msg.setMsgBody(new msgDisplayUpdateMsgReq
+            {
+                displayID = CommMessage.DisplayID.SelectProvision,
+                list = new List<Prescription> { new Prescription { id = "P1" } },
+                subsidyList = new List<MedicalExpenseSubsidy> { new MedicalExpenseSubsidy { subsidyID = "S1" } },
+                connectionResultCode = CommConst.DEF_CONNECTION_RESULT_CODE.NG,
+            });
+            var upd = new msgDisplayUpdateMsgReq();
+            msg.getMsgBody(ref upd);
+            Assert.Equal(CommMessage.DisplayID.SelectProvision, upd.displayID);
+            Assert.Equal("P1", Assert.Single(upd.list).id);
+            Assert.Equal("S1", Assert.Single(upd.subsidyList).subsidyID);
+            Assert.Equal(CommConst.DEF_CONNECTION_RESULT_CODE.NG, upd.connectionResultCode);
+
+            msg.setMsgBody(new msgGetFacePictMsgRes { pictResult = 1, facePict = new Bitmap(3, 2) });
+            var pict = new msgGetFacePictMsgRes();
+            msg.getMsgBody(ref pict);
+            Assert.Equal(1, pict.pictResult);
+            Assert.Equal(new Size(3, 2), pict.facePict.Size);
+
+            msg.setMsgBody(new msgStopMonitoringMsgReq { identifier = "ID", selectedPrescriptions = new List<string> { "P1" } });
+            var stop = new msgStopMonitoringMsgReq();
+            msg.getMsgBody(ref stop);
+            Assert.Equal("P1", Assert.Single(stop.selectedPrescriptions));
+
+            msg.setMsgBody(new msgChoiceExpensiveMsgReq { offerInfo = msgChoiceExpensiveMsgReq.InfoType.PROVIDEMEDICAL });
+            var choice = new msgChoiceExpensiveMsgReq();
+            msg.getMsgBody(ref choice);
+            Assert.Equal(msgChoiceExpensiveMsgReq.InfoType.PROVIDEMEDICAL, choice.offerInfo);
+
+            msg.setMsgBody(new msgFaceAuthMsgRes { faceScore = 5, faceQuality = new float[] { 0.5f } });
+            var face = new msgFaceAuthMsgRes();
+            msg.getMsgBody(ref face);
+            Assert.Equal(0.5f, Assert.Single(face.faceQuality));
+
+            msg.setMsgBody(new msgSetScreenBrightnessMsgRes { resultFlg = true });
+            var bright = new msgSetScreenBrightnessMsgRes();
+            msg.getMsgBody(ref bright);
+            Assert.True(bright.resultFlg);
+
+            // a body of a type that no sender writes is not built
+            CommMessage.SaveToBinaryMemory(new OtherBody(), out msg.msgBody);
+            var check = new msgConnectCheckMsgRes { result = 1 };
+            msg.getMsgBody(ref check);
+            Assert.False(OtherBody.Built);
+            Assert.Equal(0, check.result);
         }
 
         [Fact]
