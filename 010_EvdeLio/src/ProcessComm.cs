@@ -615,7 +615,7 @@ namespace EvdeLio
                                                                      clientPipeName,
                                                                      PipeDirection.InOut,
                                                                      System.IO.Pipes.PipeOptions.None,
-                                                                     System.Security.Principal.TokenImpersonationLevel.Impersonation);
+                                                                     System.Security.Principal.TokenImpersonationLevel.Identification);
 
                         ReaderLog.Info("wait for client connection. pipe is [{0}] server is [{1}]", clientPipeName, serverIp);
                         this.m_pipeClient.Connect(3000);
