@@ -12,7 +12,7 @@ using static Program.Tests.ToolsHost;
 namespace Program.Tests
 {
     // InstallerTool (016). Under Mono its start stops at the first Windows-only call: MainForm's
-    // constructor grants Users full control on the registry keys (SetAccessControl is not
+    // constructor grants Users read and write on the registry keys (SetAccessControl is not
     // supported); the error handler logs it and shows its message box. The install and the
     // login-ID dialog are then followed in their own process (InstallerJobs) through MyInstaller
     // and RegistForm, as MainForm calls them.
