@@ -858,9 +858,9 @@ namespace CyveNex
                 }
                 catch (Exception e)
                 {
-                    // Send and ACK failures are only written to the console; the method still
-                    // returns true.
+                    // Send and ACK failures are written to the console and fail the command.
                     Console.WriteLine(e.ToString());
+                    return false;
                 }
             }
             return true;

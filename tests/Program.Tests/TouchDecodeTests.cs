@@ -204,5 +204,23 @@ namespace Program.Tests
             v.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DECODE_CDC_OPEN;
             Assert.False(core.Wifi_Decode_Data(ref data, ""));
         }
+
+        [Fact]
+        public void PacketCore_Script_FailsWhenTheWifiSendFails()
+        {
+            var v = Panel(2, 2);
+            var core = new PacketCore(0, null, ref v);
+            // Wi-Fi chosen but no link: the 0xA3 command cannot go out
+            var script = new string[2, 2] { { "W_HID", "0x03,0xA3,0x00,0x00,0x00,0x00" }, { null, null } };
+            Wifi_Var.useWifi = true;
+            try
+            {
+                Assert.False(core.vbDecode(1, script));
+            }
+            finally
+            {
+                Wifi_Var.useWifi = false;
+            }
+        }
     }
 }
