@@ -447,7 +447,8 @@ namespace CyveNex
                         MyTool.Delay_ms(Convert.ToInt32(strArg));
                         break;
                     case CMD_Type.Delay_Query:
-                        Read_FeaturePkt(strArg);
+                        if (Read_FeaturePkt(strArg) == false)
+                            return false;
                         break;
                     default:
                         break;

@@ -222,5 +222,15 @@ namespace Program.Tests
                 Wifi_Var.useWifi = false;
             }
         }
+
+        [Fact]
+        public void PacketCore_Script_FailsOnAFeatureReadOfAnUndefinedReport()
+        {
+            var v = Panel(2, 2);
+            var core = new PacketCore(0, null, ref v);
+            // report 0x0D is not one of the device's feature reports, so nothing is read
+            var script = new string[2, 2] { { "Delay_Query", "0x0D,0:0x40,2;0xA6,2" }, { null, null } };
+            Assert.False(core.vbDecode(1, script));
+        }
     }
 }
