@@ -438,7 +438,8 @@ namespace CyveNex
 									// The callee scans the table from row 0 and uses the first
 									// Continue_DataType_Format row it finds, not necessarily row
 									// i+1. Rows after the first null command cell are never seen.
-									Continue_InterruptIn_Data(strArg, strData);
+									if (Continue_InterruptIn_Data(strArg, strData) == false)
+										return false;
 									//Second correspondence should not go through the first correspondence If analyzing the single format. (Need to skip the 2nd command in the formatting.)
 									i++;
 								}
