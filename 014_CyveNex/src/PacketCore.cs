@@ -805,10 +805,9 @@ namespace CyveNex
 
             if (!CommonExt.Wifi_Var.useWifi)
             {
-                // With a clock setting of 4 or more, 0xA3 commands only clear the ACK flag; no
-                // wait happens here. The wait below applies only to I2C devices with a lower
-                // setting.
-                if ((LocalVariable.BriSettings_Var.byI2CClock_CM >= 4) && (buf[1] == 0xA3))
+                // 0xA3 commands clear the ACK flag before the write. Only I2C devices with a clock
+                // setting below 4 wait for it below; with 4 or more no wait happens here.
+                if (buf[1] == 0xA3)
                     LocalVariable.Var_Multi.HID_Receive_ACK = false;
 
                 if (StaticVar.iNowDeviceCnts == 0)
