@@ -197,8 +197,8 @@ namespace FaceCamera
 			this.fSubWindow = new SubWindow();
 
 			// The verify, display and camera threads all get the same fUTRcvQueue and
-			// fUTThreadEvent, so replies from every worker arrive on one queue and are taken in
-			// arrival order.
+			// fUTThreadEvent, so replies from every worker arrive on one queue; waitResponse takes
+			// all that are queued when it wakes.
 			this.fFaceVerifyThread = new FaceVerify.FaceVerifyThread(this.fUTRcvQueue, this.fUTThreadEvent);
 
 			// 表示スレッドを、受信キュー、スレッドイベント、登録用サブ画面の情報取得処理スレッドと共に作成する
@@ -498,20 +498,27 @@ namespace FaceCamera
 			private int waitResponse(uint responseMessage, int waitTime, out CommMessage rcvmsg)
 			{
 				rcvmsg = new CommMessage();
+				int ret = -1;
 
 				//返信が返ってくる事と、受信待ちキューにメッセージが入っていることを確認する
-				if (fUTThreadEvent.WaitOne(waitTime) && fUTRcvQueue.TryDequeue(out rcvmsg))
+				// The auto-reset event can merge several Set calls into one wake-up, so every
+				// queued message is taken and the newest with the awaited ID is returned.
+				if (fUTThreadEvent.WaitOne(waitTime))
 				{
-					if (rcvmsg.head.messageID == responseMessage)
+					while (fUTRcvQueue.TryDequeue(out CommMessage msg))
 					{
-						return 0;
-					}
-					else
-					{
-						ReaderLog.Warn("invalid response id=" + rcvmsg.head.messageID);
+						if (msg.head.messageID == responseMessage)
+						{
+							rcvmsg = msg;
+							ret = 0;
+						}
+						else
+						{
+							ReaderLog.Warn("invalid response id=" + msg.head.messageID);
+						}
 					}
 				}
-				return -1;
+				return ret;
 			}
 
 			private void formFcInit()
