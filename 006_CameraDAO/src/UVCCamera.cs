@@ -764,13 +764,21 @@ namespace CameraDAO
             ReaderLog.Info("EnsureCaptureResources: GetMediaTypeByIndex typeIndex={0} hr=0x{1:X8}", this.mediaItem.TypeIndex, (uint)mtyHr);
             captureReleaser.Add(mediaType);
             // The chosen media type is set on the stream before the reader is created, so the
-            // reader delivers that format. A failure is logged and creation continues with the
-            // device's current type.
+            // reader reads that format (and, for toRgb24, delivers it as RGB24, set below). A
+            // failure is logged and creation continues with the device's current type.
             MediaFoundation.HResult setHr = mediaTypeHandler.SetCurrentMediaType(mediaType);
             ReaderLog.Info("EnsureCaptureResources: SetCurrentMediaType hr=0x{0:X8}", (uint)setHr);
             if (setHr != MediaFoundation.HResult.S_OK)
             {
                 ReaderLog.Error("EnsureCaptureResources: SetCurrentMediaType 失敗 hr=0x{0:X8}", (uint)setHr);
+            }
+
+            // A type other than MJPEG and RGB24 (YUY2, NV12, ...) is converted to RGB24 by the
+            // reader's video processor, because ConsumeBuffer copies the bytes as 24 bpp RGB.
+            bool toRgb24 = this.mediaItem.SubType != MFMediaType.MJPG && this.mediaItem.SubType != MFMediaType.RGB24;
+            if (toRgb24)
+            {
+                readerAttributes.SetUINT32(MFAttributesClsid.MF_SOURCE_READER_ENABLE_ADVANCED_VIDEO_PROCESSING, 1);
             }
 
             MediaFoundation.HResult srHr = MediaFoundation.MF.CreateSourceReaderFromMediaSource(mediaSource, readerAttributes, out IMFSourceReader sourceReader);
@@ -785,6 +793,21 @@ namespace CameraDAO
             }
 
             captureReleaser.Add(sourceReader);
+
+            if (toRgb24)
+            {
+                // The output keeps the chosen type's attributes, such as frame size, and changes
+                // subtype, stride and sample size. The stride keeps the chosen type's direction,
+                // so ConsumeBuffer's flip on item.Stride < 0 still holds.
+                IMFMediaType rgbType = MediaFoundation.MF.CreateMediaType();
+                captureReleaser.Add(rgbType);
+                mediaType.CopyAllItems(rgbType);
+                rgbType.SetGUID(MFAttributesClsid.MF_MT_SUBTYPE, MFMediaType.RGB24);
+                rgbType.SetUINT32(MFAttributesClsid.MF_MT_DEFAULT_STRIDE, (this.mediaItem.Stride < 0 ? -3 : 3) * this.mediaItem.Width);
+                rgbType.SetUINT32(MFAttributesClsid.MF_MT_SAMPLE_SIZE, 3 * this.mediaItem.Width * this.mediaItem.Height);
+                MediaFoundation.HResult rgbHr = ((CameraDAO.MFController.IMFSourceReaderAsync)sourceReader).SetCurrentMediaType(this.mediaItem.DescIndex, null, rgbType);
+                ReaderLog.Info("EnsureCaptureResources: RGB24 出力設定 hr=0x{0:X8}", (uint)rgbHr);
+            }
 
             this.cachedSourceReader = sourceReader;
             ReaderLog.Info("EnsureCaptureResources: 非同期SourceReader 生成完了。 mediaItem={0}", this.mediaItem.Name);
@@ -1047,7 +1070,8 @@ namespace CameraDAO
         }
 
         /// <summary>
-        /// Assumes the buffer holds 24 bpp RGB rows in the bitmap's layout. Only the smaller of
+        /// Assumes the buffer holds 24 bpp RGB rows in the bitmap's layout, which
+        /// EnsureCaptureResources has the reader deliver for every non-MJPEG type. Only the smaller of
         /// buffer length and bitmap size is copied. Example: 640x480 gives stride 1920 and 921,600
         /// bytes, and a shorter buffer leaves the remaining rows black.
         /// </summary>

@@ -15,6 +15,7 @@ namespace MediaFoundation
         public static readonly Guid MF_MT_DEFAULT_STRIDE = new Guid("3f0a1c01-6b8e-4d52-9c1e-000000000006");
         public static readonly Guid MF_MT_SAMPLE_SIZE = new Guid("3f0a1c01-6b8e-4d52-9c1e-000000000007");
         public static readonly Guid MF_SOURCE_READER_ASYNC_CALLBACK = new Guid("3f0a1c01-6b8e-4d52-9c1e-000000000008");
+        public static readonly Guid MF_SOURCE_READER_ENABLE_ADVANCED_VIDEO_PROCESSING = new Guid("3f0a1c01-6b8e-4d52-9c1e-000000000009");
     }
 
     public static class MFMediaType
