@@ -22,7 +22,7 @@ namespace ThirdPartyTools
 
         /// <summary>
         /// Each call starts from 0, not from the stored digest, so calls do not chain. EndAddr is
-        /// exclusive. An index past the data is swallowed and leaves the previous digest in place.
+        /// exclusive. An index past the data throws and leaves the previous digest in place.
         /// </summary>
         public void Update_Addr(byte[] data, uint offset, uint EndAddr,uint u32CrcRule)
         {
@@ -38,7 +38,7 @@ namespace ThirdPartyTools
             }
             catch(Exception ex)
             {
-
+                throw;
             }
         }
 
@@ -57,7 +57,7 @@ namespace ThirdPartyTools
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 

@@ -32,6 +32,16 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Crc_RangeEndingPastTheData_FailsInsteadOfLeavingThePreviousDigest()
+        {
+            var crc = new CRC_CCITT();
+            crc.Update_Range(Check, 0, 9, 0x8408);
+
+            Assert.Throws<IndexOutOfRangeException>(() => crc.Update_Range(Check, 0, 10, 0x8408));
+            Assert.Throws<IndexOutOfRangeException>(() => crc.Update_Addr(Check, 0, 10, 0x8408));
+        }
+
+        [Fact]
         public void NumberInRange_IncludesBothLimitsInEitherOrder()
         {
             Assert.True(64.NumberInRange(64, 64));
