@@ -79,6 +79,29 @@ namespace Program.Tests
             }
         }
 
+        // A pipe hands a message larger than its buffer over in several reads, as ReadFile does on Windows.
+        class PipeInPieces : Common.WindowsApi
+        {
+            readonly Stream pipe;
+            public PipeInPieces(Stream pipe) { this.pipe = pipe; }
+            public override IntPtr GetStdHandleWrapper(int handle) => IntPtr.Zero;
+            public override bool ReadFileWrapper(IntPtr hFile, byte[] lpBuffer, uint nNumberOfBytesToRead, out uint lpNumberOfBytesRead, int lpOverlapped)
+            {
+                lpNumberOfBytesRead = (uint)pipe.Read(lpBuffer, 0, (int)Math.Min(nNumberOfBytesToRead, 4096));
+                return true;
+            }
+        }
+
+        [Fact]
+        public void ReadStdInTakesAMessageThatComesInPieces()
+        {
+            var body = Encoding.UTF8.GetBytes("{\"type\":\"REQUEST_NOPIN_PHASE2\",\"text\":{\"extauthnum\":\"" + Convert.ToBase64String(new byte[6000]) + "\"}}");
+            var kapi = new Common.KernelApi();
+            kapi.SetWindowsApiInstance(new PipeInPieces(new MemoryStream(BitConverter.GetBytes(body.Length).Concat(body).ToArray())));
+            Assert.True(kapi.ReadStdIn(out byte[] message));
+            Assert.Equal(body, message);
+        }
+
         [Fact]
         public void NoPinCardNamesTheCategoryOfARequestError()
         {

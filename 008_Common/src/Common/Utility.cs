@@ -491,12 +491,18 @@ namespace Common
                 }
 
                 buffer = new byte[length];
-                readRet = WindowsApiInstance.ReadFileWrapper(handle, buffer, length, out readLength, 0);
-                Utility.DebugLog($"received data {Encoding.ASCII.GetString(buffer)}");
-                if (readRet == false || readLength == 0)
+                // A pipe may hand a large message over in several reads: read until all of it is in.
+                for (uint total = 0; total < length; total += readLength)
                 {
-                    return false;
+                    var part = new byte[length - total];
+                    readRet = WindowsApiInstance.ReadFileWrapper(handle, part, length - total, out readLength, 0);
+                    if (readRet == false || readLength == 0)
+                    {
+                        return false;
+                    }
+                    Array.Copy(part, 0, buffer, total, readLength);
                 }
+                Utility.DebugLog($"received data {Encoding.ASCII.GetString(buffer)}");
                 return true;
             }
             catch (Exception ex)
